@@ -1,0 +1,12 @@
+using CoreGraphics;
+using UIKit;
+
+namespace Jalvelix.iOS.Providers
+{
+    public class ContainerCollectionViewLayoutProvider
+    {
+        public ContainerCollectionViewLayoutProvider()
+        {
+        }
+    }
+}

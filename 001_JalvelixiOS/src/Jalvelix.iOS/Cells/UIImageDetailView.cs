@@ -1,0 +1,43 @@
+using CoreGraphics;
+using Foundation;
+using UIKit;
+using Jalvelix.iOS.Controllers;
+using Jalvelix.iOS.Utilities;
+
+namespace Jalvelix.iOS.Cells
+{
+    public class UIImageDetailView : UIScrollView
+    {
+        public UIImageView ImageView { get; private set; }
+
+
+        [Export("initWithFrame:")]
+        public UIImageDetailView(CGRect frame) : base(frame)
+        {
+
+        }
+
+        public void Configure()
+        {
+            ImageView = new UIImageView();
+            ImageView.TranslatesAutoresizingMaskIntoConstraints = false;
+
+            var widthConstraint = UIScreen.MainScreen.Bounds.Width / 1.5f >= UIScreen.MainScreen.Bounds.Height ? 500f : 185f;
+
+
+            ImageView.WidthAnchor.ConstraintEqualTo(widthConstraint * (95 / 100));
+            ImageView.HeightAnchor.ConstraintEqualTo(widthConstraint * (97 / 100));
+
+
+            //this gets rid off the top of images from being cut off
+            ContentInsetAdjustmentBehavior = UIScrollViewContentInsetAdjustmentBehavior.Never;
+
+
+            ContentSize = new CGSize(widthConstraint * (95 / 100),widthConstraint * (97 / 100));
+
+            ContentSize = new CGSize(ImageView.Frame.Width, ImageView.Frame.Height);
+
+            ShowsVerticalScrollIndicator = false;
+        }
+    }
+}

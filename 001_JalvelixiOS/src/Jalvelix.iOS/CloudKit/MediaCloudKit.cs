@@ -1,0 +1,420 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using CloudKit;
+using Foundation;
+using UIKit;
+using Jalvelix.Helpers;
+using System.Linq;
+using Jalvelix.iOS.Helpers;
+using Jalvelix.iOS.Models;
+using Jalvelix.IContracts;
+using GalaSoft.MvvmLight.Ioc;
+using Jalvelix.Services;
+using Jalvelix.Models;
+
+[assembly: Xamarin.Forms.Dependency(typeof(Jalvelix.iOS.CloudKit.MediaCloudKit))]
+
+namespace Jalvelix.iOS.CloudKit
+{
+    public class MediaCloudKit : CloudKitBase, IMediaCloudKit
+    {
+        private const string ParentRecordType = "Vehicle";
+        private const string RecordType = "Media";
+        private const string Name = "Name";
+        private const string Description = "Description";
+        private const string FileName = "FileName";
+        private const string Extension = "Extension";
+        private const string FolderName = "FolderName";
+        private const string MediaFileType = "MediaFileType";
+        private const string Duration = "Duration";
+        private const string VideoFileName = "VideoFileName";
+        private const string VehicleId = "VehicleId";
+        private const string IsPinned = "IsPinned";
+        private const string IsTagged = "IsTagged";
+        private const string MediaBlob = "MediaBlob";
+        private const string MediaVideoBlob = "MediaVideoBlob";
+        private const string DateTaken = "DateTaken";
+        private const string LastUpdatedDate = "LastUpdatedDate";
+        private const string Sequence = "Sequence";
+        private const string Vehicle = "Vehicle";
+
+        List<MediaItem> nf;
+        CKQueryCursor postCursor;
+        List<MediaItem> _Data { set; get; }
+
+        public MediaCloudKit()
+        {
+        }
+
+        public void SaveMediaBackgroundTask(List<MediaItem> items)
+        {
+        }
+
+        private void _TaskOperation_BeginTaskCompleted(object sender, CompletedTaskEventArgs e)
+        {
+            try
+            {
+                if (sender is BackgroundTaskOperation)
+                {
+                    BackgroundTaskOperation bto = (BackgroundTaskOperation)sender;
+
+                    if (bto.IsFaulted == false)
+                    {
+                        Console.WriteLine("bto.IsFaulted == false");
+                    }
+                    else
+                    {
+                        Console.WriteLine("bto.IsFaulted == true");
+                    }
+                    bto.Dispose();
+                }
+
+                SimpleIoc.Default.GetInstance<LogService>().Log(new Exception("NF : " + nf[0].ToJson()));
+
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+            }
+        }
+
+        public async Task<bool> SaveMedia(IEnumerable<MediaItem> items, Guid? parentId = null)
+        {
+            try
+            {
+                if (!items.Any()) { return false; }
+
+                var _Zone = await SetRecordZone();
+
+                var bags = items.Where(b => b.RowGuid != default(Guid));
+                var Vehicles = items.Where(b => !b.Vehicle.IsNull());
+                //Saving media from inspection page
+                if (!bags.Any() && parentId != null)
+                {
+                    var vehicle = await GetVehicle(parentId);
+                    Vehicles = items.Select(i => { i.Vehicle = vehicle;return i; });
+                }
+
+
+                var record = await FetchRecord(_Zone, bags);
+
+                await ExcecuteDeleteOperation(_Zone, bags);
+
+                await BatchSaveOperation(bags, Vehicles, record, _Zone);
+
+
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return false;
+            }
+
+
+        }
+
+        private async Task BatchSaveOperation(IEnumerable<MediaItem> bags, IEnumerable<MediaItem> vehicles, List<CKRecord> record, CKRecordZone _Zone)
+        {
+            var recordsToSave = record == null ? new CKRecord[] { } : record.ToArray();
+            var deletedRecordIds = new CKRecordID[] { };
+            var isAtomic = false;
+
+            var task = new Task(() =>
+            {
+                Database.Add(new CKModifyRecordsOperation(recordsToSave, deletedRecordIds)
+                {
+                    Configuration =
+                    {
+                        QualityOfService = NSQualityOfService.UserInitiated,
+                        Container = Container
+                    },
+                    Atomic = isAtomic,
+                    ModifyRecordsCompletionBlock = (savedRecords, deletedRecordIDs, operationError) =>
+                        {
+                        }
+                }
+              );
+            });
+
+
+            task.Start();
+            await task;
+        }
+
+
+        private async Task<List<CKRecord>> FetchRecord(CKRecordZone zone, IEnumerable<MediaItem> items)
+        {
+            return await ExcecuteFetchRecordOperation(zone, items);
+        }
+
+        private async Task<List<CKRecord>> ExcecuteFetchRecordOperation(CKRecordZone _Zone, IEnumerable<MediaItem> items)
+        {
+            var Records = new List<CKRecord>();
+
+            var list = items.Select(i => new CKRecordID(i.RowGuid.ToString(), _Zone.ZoneID));
+
+            var fetchOperation = new CKFetchRecordsOperation(list.ToArray())
+            {
+                Configuration =
+                    {
+                        QualityOfService = NSQualityOfService.UserInitiated,
+                        Container = Container,
+                    }
+            };
+            fetchOperation.FetchRecordsCompletionBlock += (records, error) =>
+            {
+                if (error == null)
+                {
+                    Records = records.Select(r => r.Value as CKRecord).ToList();
+                }
+            };
+
+
+            Database.Add(fetchOperation);
+
+            return Records;
+        }
+
+        private async Task ExcecuteDeleteOperation(CKRecordZone zone, IEnumerable<MediaItem> bags)
+        {
+            foreach (var bag in bags)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(new Exception("Deleting "+ bag.Name + bag.RowGuid + bag.LastUpdatedDate));
+                var record_id = new CKRecordID(bag.RowGuid.ToString(), zone.ZoneID);
+                Database.DeleteRecord(record_id, new Action<CKRecordID, NSError>((i, n) =>
+                {
+                }));
+            }
+        }
+
+        private void ExcecuteSaveOperation(List<CKRecord> _Group, TaskCompletionSource<LocalizedError> source)
+        {
+        }
+
+        private void OnSaveBatchCompleted(CKRecord[] savedRecords, CKRecordID[] deletedRecordIds, NSError operationError,
+            TaskCompletionSource<LocalizedError> source)
+        {
+            SimpleIoc.Default.GetInstance<LogService>().Log(new Exception($"CKErrorCode!=Vehicle:{operationError.Description}"));
+        }
+
+        public void ExcecuteQueryOperation(CKQueryOperation queryoperation, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<MediaItem>> source)
+        {
+        }
+
+        private void OnPostFetched(CKRecord item)
+        {
+            nf.Add(ConvertMediaItem(item));
+        }
+        private void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue,
+            TaskCompletionSource<BagCompletionItem<MediaItem>> source)
+        {
+        }
+
+        public async Task<RecordSaveResult<MediaItem>> FetchMedia(Guid id)
+        {
+            try
+            {
+                var _Zone = await SetRecordZone();
+                return new RecordSaveResult<MediaItem>();
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return null;
+            }
+        }
+
+        public async Task<List<MediaItem>> FetchAllMedia(Guid? id)
+        {
+            try
+            {
+                var _Zone = await SetRecordZone();
+                var _OperationQueue = new NSOperationQueue()
+                {
+
+                };
+                var _PredicateAb = NSPredicate.FromFormat("VehicleId == %@", new NSString(id.ToString()));
+                var query = new CKQuery(RecordType, _PredicateAb)
+                {
+                    ZoneID = _Zone.ZoneID
+                };
+                var ckQueryOperation = new CKQueryOperation(query)
+                {
+                    Configuration =
+                    {
+                        QualityOfService = NSQualityOfService.UserInitiated,
+                        Container = Container
+                    }
+                };
+                var taskCompletionSource = new TaskCompletionSource<BagCompletionItem<MediaItem>>();
+                ExcecuteQueryOperation(ckQueryOperation, _OperationQueue, taskCompletionSource);
+                var result = await taskCompletionSource.Task;
+                return result.Data;
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return null;
+            }
+        }
+
+        public async Task<bool> DeleteMedia(MediaItem item)
+        {
+            var _Zone = await SetRecordZone();
+
+            var recordId = new CKRecordID(item.RowGuid.ToString(), _Zone.ZoneID);
+
+            CKModifyRecordsOperation ckModifyRecordsOperation = new CKModifyRecordsOperation(null, new CKRecordID[] { recordId })
+            {
+                Configuration =
+                {
+                    QualityOfService = NSQualityOfService.UserInitiated,
+                    Container = Container
+                },
+            };
+            ckModifyRecordsOperation.ModifyRecordsCompletionBlock += (CKRecord[] savedRecords, CKRecordID[] deleteRecordIDs, NSError operationError) =>
+            {
+                if (operationError != null)
+                {
+                    var ckErrorCode = (CKErrorCode)(long)operationError.Code;
+                    if (ckErrorCode == CKErrorCode.ZoneNotFound || ckErrorCode == CKErrorCode.UserDeletedZone)
+                    {
+                        SimpleIoc.Default.GetInstance<LogService>().Log(new Exception($"CKErrorCode==Vehicle:{operationError.Description}"));
+
+                    }
+                    else
+                    {
+                        SimpleIoc.Default.GetInstance<LogService>().Log(new Exception($"CKErrorCode!=Vehicle:{operationError.Description}"));
+                    }
+                }
+            };
+            Database.Add(ckModifyRecordsOperation);
+            return true;
+        }
+
+        public async Task<bool> UpdateBag(MediaItem item)
+        {
+            try
+            {
+                var _Zone = await SetRecordZone();
+                Database.FetchRecord(new CKRecordID(item.RowGuid.ToString(), _Zone.ZoneID), delegate (CKRecord @record, NSError err)
+                {
+                    if (record == null)
+                    {
+                        return;
+                    }
+                    UpdateMedia(item, record);
+
+                    Database.SaveRecord(record, delegate (CKRecord r, NSError e)
+                    {
+                    });
+                });
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return false;
+            }
+
+        }
+
+        public async Task<bool> UpdateTag(MediaItem media)
+        {
+            try
+            {
+                var _Zone = await SetRecordZone();
+                Database.FetchRecord(new CKRecordID(media.RowGuid.ToString(), _Zone.ZoneID), delegate (CKRecord @record, NSError err)
+                {
+                    if (record == null)
+                    {
+                        return;
+                    }
+
+                    UpdateTag(media, record);
+
+                    Database.SaveRecord(record, delegate (CKRecord r, NSError e)
+                    {
+                    
+                    });
+                });
+
+                return true;
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return false;
+            }
+        }
+
+        private async Task<CKRecord> GetRecord(MediaItem item)
+        {
+            try
+            {
+                var _Zone = await SetRecordZone();
+                var tcs = new TaskCompletionSource<CKRecord>();
+                Database.FetchRecord(new CKRecordID(item.RowGuid.ToString(), _Zone.ZoneID), delegate (CKRecord rec, NSError e)
+                {
+
+                    tcs.SetResult(rec);
+                });
+                return await tcs.Task;
+            }
+            catch (Exception ex)
+            {
+                SimpleIoc.Default.GetInstance<LogService>().Log(ex);
+                return null;
+            }
+        }
+
+        private void SetRecord(MediaItem media, CKRecord _Record)
+        {
+            _Record.SetObject((NSString)media.Name, Name);
+            _Record.SetObject((NSString)media.Description, Description);
+            _Record.SetObject((NSString)media.FileName, FileName);
+            _Record.SetObject((NSString)media.Extension, Extension);
+            _Record.SetObject((NSString)media.FolderName, FolderName);
+            _Record.SetObject(NSNumber.FromInt32((int)media.MediaFileType), MediaFileType);
+            _Record.SetObject(NSNumber.FromDouble(media.Duration), Duration);
+            _Record.SetObject((NSString)media.VideoFileName, VideoFileName);
+            _Record.SetObject(media.VehicleId != null ? new NSString(media.VehicleId.ToString()) : null, VehicleId);
+            _Record.SetObject(media.IsPinned ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsPinned);
+            _Record.SetObject(media.IsTagged ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsTagged);
+            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.FileName)), MediaBlob);
+            _Record.SetObject(media.MediaVideoBlob == null ? null : NSData.FromArray(media.MediaVideoBlob), MediaVideoBlob);
+            _Record.SetObject((NSDate)media.DateTaken, DateTaken);
+            _Record.SetObject((NSDate)media.LastUpdatedDate, LastUpdatedDate);
+            _Record.SetObject(NSNumber.FromInt32(media.Sequence), Sequence);
+        }
+
+        private void UpdateTag(MediaItem media, CKRecord _Record)
+        {
+            _Record.SetObject(media.IsTagged ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsTagged);
+        }
+
+        private void UpdateMedia(MediaItem media, CKRecord _Record)
+        {
+            _Record.SetObject((NSString)media.Name, Name);
+            _Record.SetObject((NSString)media.Description, Description);
+            _Record.SetObject((NSString)media.FileName, FileName);
+            _Record.SetObject((NSString)media.Extension, Extension);
+            _Record.SetObject((NSString)media.FolderName, FolderName);
+            _Record.SetObject(NSNumber.FromInt32((int)media.MediaFileType), MediaFileType);
+            _Record.SetObject(NSNumber.FromDouble(media.Duration), Duration);
+            _Record.SetObject((NSString)media.VideoFileName, VideoFileName);
+            _Record.SetObject(media.VehicleId != null ? new NSString(media.VehicleId.ToString()) : null, VehicleId);
+            _Record.SetObject(media.IsPinned ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsPinned);
+            _Record.SetObject(media.IsTagged ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsTagged);
+            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.FileName)), MediaBlob);
+            _Record.SetObject(media.MediaVideoBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.VideoFileName)), MediaVideoBlob);
+            _Record.SetObject((NSDate)media.DateTaken, DateTaken);
+            _Record.SetObject((NSDate)media.LastUpdatedDate, LastUpdatedDate);
+            _Record.SetObject(NSNumber.FromInt32(media.Sequence), Sequence);
+        }
+    }
+}

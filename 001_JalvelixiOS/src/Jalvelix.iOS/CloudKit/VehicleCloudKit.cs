@@ -1,0 +1,423 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Jalvelix.IContracts;
+using Jalvelix.EF.Models;
+using Jalvelix.iOS.Models;
+using CloudKit;
+using Foundation;
+using Jalvelix.iOS.Enums;
+using Jalvelix.ViewModels;
+using Jalvelix.Enums;
+using Jalvelix.Models;
+
+namespace Jalvelix.iOS.CloudKit
+{
+    public class VehicleCloudKit : CloudKitBase, IVehicleCloudKit
+    {
+        #region Private Constant Memeber
+        
+        private const string RecordType = "Vehicle";
+        private const string Name = "Name";
+        private const string Make = "Make";
+        private const string Model = "Model";
+        private const string Year = "Year";
+        private const string Mileage = "Mileage";
+        private const string Color = "Color";
+        private const string OilType = "OilType";
+        private const string TireMakeSize = "TireMakeSize";
+        private const string TirePressure = "TirePressure";
+        private const string Engine = "Engine";
+        private const string VIN = "VIN";
+        private const string LicensePlate = "LicensePlate";
+        private const string PurchaseDate = "PurchaseDate";
+        private const string LastUpdatedDate = "LastUpdatedDate";
+        private const string IsPrimaryVehicle = "IsPrimaryVehicle";
+        private const string IsDeleted = "IsDeleted";
+
+        #endregion
+
+        #region Private Member
+        private List<Vehicle> _Vehicles = new List<Vehicle>();
+        CKQueryCursor postCursor = null;
+        #endregion
+
+
+        public VehicleCloudKit()
+        {
+        }
+        List<Vehicle> _Data
+        {
+            set
+            {
+            }
+        }
+        async Task<List<Jalvelix.Models.VehicleItem>> IVehicleCloudKit.ReadVehiclesOnlyAsync()
+        {
+            List<Jalvelix.Models.VehicleItem> vi = new List<Jalvelix.Models.VehicleItem>();
+
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            CKQuery q = new CKQuery(RecordType, NSPredicate.FromValue(true));
+
+            CKQueryOperation qo = new CKQueryOperation(q);
+            qo.DesiredKeys = new string[]
+            {
+                Name, Make,Model, Year,Mileage,
+                Color,OilType, TireMakeSize,TirePressure,
+                Engine,VIN,LicensePlate,PurchaseDate,
+                LastUpdatedDate,IsPrimaryVehicle,IsDeleted
+            };
+
+            qo.Query.Sorts = new[] { new NSSortDescriptor("CreationDate", false) };
+
+            qo.QueryCompletionHandler = (_Cursor, _Error) =>
+            {
+                OnBatchFetchCompleted(_Cursor, _Error);
+            };
+
+            qo.RecordFetchedHandler = (record) =>
+            {
+                OnRecordFetched(record);
+            };
+
+            BagCompletionItem<Jalvelix.Models.VehicleItem> bag = new BagCompletionItem<Jalvelix.Models.VehicleItem>();
+            bag.Items = new List<Jalvelix.Models.VehicleItem>(0);
+
+            await Task.Factory.StartNew(() => ReadVehRecords(vi, qo, bag)).ContinueWith((t) =>
+            {
+                postCursor = null;
+
+            });
+
+            return bag.Items;
+        }
+        async Task<Jalvelix.Models.VehicleItem> IVehicleCloudKit.ReadVehicleAsync(Guid id)
+        {
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            Jalvelix.Models.VehicleItem item = new Jalvelix.Models.VehicleItem();
+
+            CKRecordID recid = new CKRecordID(id.ToString().ToUpper());
+
+            PublicCloudDatabase.FetchRecord(
+                recid,
+                (record, err) =>
+                {
+                    // error in fetching record, Example: error will be raised if Id not found.
+                    if (err != null)
+                    {
+                        this.OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                        return;
+                    }
+                    if (record == null)
+                    {
+                        this.OnError(this, new Events.LocalStorageEventArgs { Error = new NSError(new NSString("-1"), -1) });
+                        return;
+                    }
+
+                    this.OnRecordFetched(record);
+                }
+                );
+
+            return item;
+        }
+
+        /// <summary>
+        /// Adds a VehicleItem Record in  iCloud Records.
+        /// </summary>
+        /// <param name="item">Item.</param>
+        async Task<bool> IVehicleCloudKit.AddVehicleAsync(Jalvelix.Models.VehicleItem item)
+        {
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            CKRecord record = new CKRecord(RecordType, zone.ZoneId);
+
+            SetRecord(item, record);
+
+            PublicCloudDatabase.SaveRecord(
+                record,
+                (r, e) =>
+                {
+                    if (e != null)
+                    {
+                        OnError(this, new Events.LocalStorageEventArgs { Error = e });
+                        return;
+                    }
+                    Console.WriteLine("Success");
+                }
+            );
+
+            return true;
+        }
+
+        async Task<bool> IVehicleCloudKit.DeleteVehicleAsync(Guid id)
+        {
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            CKRecordID recordId = new CKRecordID(id.ToString().ToUpper());
+
+            PublicCloudDatabase.DeleteRecord(recordId, (CKRecordID arg1, NSError arg2) =>
+            {
+                if (arg2 != null)
+                {
+                    OnError(this, new Events.LocalStorageEventArgs { Error = arg2 });
+                    return;
+                }
+                Console.WriteLine($"Success deleted record id is {arg1}");
+            });
+
+            return true;
+        }
+        async Task<Error> IVehicleCloudKit.UpdateVehicleAsync(Jalvelix.Models.VehicleItem item)
+        {
+            Error result = Error.Sucess;
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            CKRecord _Vehicle = new CKRecord(new NSString(item.Id.ToString().ToUpper()), zone.ZoneId);
+
+            // Dummy Read
+            PublicCloudDatabase.FetchRecord
+                (_Vehicle.ID,
+                (record, err) =>
+                {
+                    if (err != null)
+                    {
+                        OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                        return;
+                    }
+
+                    SetRecord(item, _Vehicle);
+
+                    PublicCloudDatabase.SaveRecord(_Vehicle, (record1, err1) =>
+                    {
+                        // Error in updating record.
+                        if (err1 != null)
+                        {
+                            OnError(this, new Events.LocalStorageEventArgs { Error = err1 });
+                            return;
+                        }
+                        Console.WriteLine($"Successfully updated a record {record1.ID}");
+                    });
+                });
+
+            return result;
+        }
+        Task<Error> IVehicleCloudKit.UpdateVehiclesAsync(List<Jalvelix.Models.VehicleItem> bags)
+        {
+            List<CKRecord> _ItemsInGroup = new List<CKRecord>
+            {
+                Capacity = UploadStepSize
+            };
+
+            List<CKRecord> remainingItems = new List<CKRecord>(bags.Count);
+            List<Error> errors = new List<Error>(0);
+            TaskCompletionSource<Error> source = new TaskCompletionSource<Error>();
+
+            for (int ctr = 0; ctr < bags.Count; ctr++)
+            {
+                Jalvelix.Models.VehicleItem current = bags[ctr];
+
+                CKRecord _Vehicle = new CKRecord(new NSString(current.Id.ToString().ToUpper()));
+
+                // Dummy Read
+                PublicCloudDatabase.FetchRecord
+                    (_Vehicle.ID,
+                    (record, err) =>
+                    {
+                        if (err != null)
+                        {
+                            OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                            return;
+                        }
+
+                        SetRecord(current, _Vehicle);
+
+                        if (_ItemsInGroup.Count < UploadStepSize)
+                        {
+                            _ItemsInGroup.Add(_Vehicle);
+                            remainingItems.Add(_Vehicle);
+                            return;
+                        }
+
+                        // copy all remaining items into list.
+
+                        List<CKRecord> _Group = new List<CKRecord>(_ItemsInGroup.Count);
+                        _Group.AddRange(_ItemsInGroup);
+
+                        _ItemsInGroup.Clear();
+                        _ItemsInGroup = null;
+                        _ItemsInGroup = new List<CKRecord>(UploadStepSize);
+
+                        ExcecuteSaveOperation(_Group, source);
+                    });
+            }
+
+            return source.Task;
+        }
+
+        async Task<List<VehicleItem>> IVehicleCloudKit.ReadVehiclesAsync(Guid id)
+        {
+            List<Jalvelix.Models.VehicleItem> vi = new List<Jalvelix.Models.VehicleItem>();
+
+            CKRecordZone zone = await GetCurrentRecordZone();
+
+            CKQueryOperation qo = new CKQueryOperation(new CKQuery(RecordType, NSPredicate.FromValue(true)));
+
+            qo.DesiredKeys = new string[]
+            {
+                Name, Make,Model, Year,Mileage,
+                Color,OilType, TireMakeSize,TirePressure,
+                Engine,VIN,LicensePlate,PurchaseDate,
+                LastUpdatedDate,IsPrimaryVehicle,IsDeleted
+            };
+
+            qo.Query.Sorts = new[] { new NSSortDescriptor("CreationDate", false) };
+
+            qo.QueryCompletionHandler = (_Cursor, _Error) =>
+            {
+                OnBatchFetchCompleted(_Cursor, _Error);
+            };
+
+            qo.RecordFetchedHandler = (record) =>
+            {
+                OnRecordFetched(record);
+            };
+
+            BagCompletionItem<Jalvelix.Models.VehicleItem> bag = new BagCompletionItem<Jalvelix.Models.VehicleItem>();
+            bag.Items = new List<Jalvelix.Models.VehicleItem>(0);
+
+            await Task.Factory.StartNew(() => ReadVehRecords(vi, qo, bag)).ContinueWith((t) =>
+            {
+                postCursor = null;
+
+            }).ConfigureAwait(false);
+
+            return bag.Items;
+
+        }
+
+        private void ExcecuteSaveOperation(List<CKRecord> _Group, TaskCompletionSource<Jalvelix.iOS.Enums.Error> source)
+        {
+            var operation = new CKModifyRecordsOperation(_Group.ToArray());
+
+            operation.ModifyRecordsCompletionHandler = (savedRecords, ids, operationError) => {
+
+                OnSaveBatchCompleted(savedRecords, ids, operationError, source);
+
+            };
+
+            PublicCloudDatabase.AddOperation(operation);
+        }
+
+        void OnSaveBatchCompleted(CKRecord[] savedRecords,
+                                    CKRecordID[] deletedRecordIds,
+                                    NSError operationError,
+                                    TaskCompletionSource<Error> source)
+        {
+            if (operationError == null)
+            {
+                source.SetResult(Error.Sucess);
+            }
+            else
+            {
+                this.OnError(this, new Events.LocalStorageEventArgs { Error = operationError });
+                source.SetResult(Error.Failure);
+            }
+        }
+
+        #region Batches
+
+
+
+        public void ExcecuteQueryOperation(CKQueryOperation queryoperation,
+                                                NSOperationQueue operationQueue,
+                                                TaskCompletionSource<BagCompletionItem<Vehicle>> source)
+        {
+            queryoperation.RecordFetchedHandler = (postRecord) => OnPostFetched(postRecord);
+
+            queryoperation.QueryCompletionHandler = (cursor, operationError) =>
+            {
+                OnBatchCompleted(cursor, operationError, operationQueue, source);
+
+            };
+
+            PublicCloudDatabase.AddOperation(queryoperation);
+        }
+
+        void OnPostFetched(CKRecord item)
+        {
+            if (item == null)
+                return;
+
+            _Vehicles.Add(new Vehicle
+            {
+                CKRecordName = item.ID.RecordName,
+                Name = item.ValueForKey((NSString)Name).ToString(),
+                Make = item.ValueForKey((NSString)Make).ToString(),
+                Model = item.ValueForKey((NSString)Model).ToString(),
+                Year = item.ValueForKey((NSString)Year).ToString(),
+                Mileage = item.ValueForKey((NSString)Mileage).ToString(),
+                Color = item.ValueForKey((NSString)Color).ToString(),
+                OilType = item.ValueForKey((NSString)OilType).ToString(),
+                TireMakeSize = item.ValueForKey((NSString)TireMakeSize).ToString(),
+                TirePressure = item.ValueForKey((NSString)TirePressure).ToString(),
+                Engine = item.ValueForKey((NSString)Engine).ToString(),
+                VIN = item.ValueForKey((NSString)VIN).ToString(),
+                LicensePlate = item.ValueForKey((NSString)LicensePlate).ToString(),
+                PurchaseDate = DateTime.Parse(item.ValueForKey((NSString)PurchaseDate).ToString()),
+                LastUpdatedDate = DateTime.Parse(item.ValueForKey((NSString)LastUpdatedDate).ToString()),
+                IsPrimaryVehicle = bool.Parse(item.ValueForKey((NSString)IsPrimaryVehicle).ToString()),
+                IsDeleted = bool.Parse(item.ValueForKey((NSString)IsDeleted).ToString()),
+                FileSize = long.Parse(item.ValueForKey((NSString)LocalDBConstants.FileSize).ToString()),
+            });
+
+            _Data = _Vehicles;
+        }
+
+        void OnBatchCompleted(CKQueryCursor cursor,
+                                 NSError operationError,
+                                 NSOperationQueue operationQueue,
+                                 TaskCompletionSource<BagCompletionItem<Vehicle>> source)
+        {
+            if (operationError != null)
+            {
+                source.SetResult(new BagCompletionItem<Vehicle>
+                {
+                    Error = (Error.FailedToFetch)
+                });
+                return;
+            }
+        }
+
+
+        #endregion
+
+        #region Transform
+
+        static void SetRecord(Jalvelix.Models.VehicleItem vehicle, CKRecord _ContactRecord)
+        {
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Name), (NSString)Name);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Make), (NSString)Make);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Model), (NSString)Model);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Year), (NSString)Year);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Mileage), (NSString)Mileage);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Color), (NSString)Color);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.OilType), (NSString)OilType);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.TireMakeSize), (NSString)TireMakeSize);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.TirePressure), (NSString)TirePressure);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.Engine), (NSString)Engine);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.VIN), (NSString)VIN);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.LicensePlate), (NSString)LicensePlate);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.PurchaseDate.ToString()), (NSString)PurchaseDate);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.LastUpdatedDate.ToString()), (NSString)LastUpdatedDate);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.IsPrimaryVehicle.ToString()), (NSString)IsPrimaryVehicle);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.IsDeleted.ToString()), (NSString)IsDeleted);
+
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.FileSize.ToString()), (NSString)LocalDBConstants.FileSize);
+            _ContactRecord.SetObjectForKey(new NSString(vehicle.FileName.ToString()), (NSString)LocalDBConstants.FileName);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Jalvelix.iOS
+{
+    public sealed class CompletedTaskEventArgs : EventArgs
+    {
+        public nint TaskIdentifier { get; private set; }
+
+        public CompletedTaskEventArgs(nint taskIdentifier)
+        {
+            TaskIdentifier = taskIdentifier;
+        }
+    }
+}

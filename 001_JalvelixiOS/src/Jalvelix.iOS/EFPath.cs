@@ -1,0 +1,11 @@
+using Jalvelix.IContracts;
+
+namespace Jalvelix.iOS
+{
+    public class EFPath : IEFPath
+    {
+        public EFPath ()
+        {
+        }
+    }
+}

@@ -1,0 +1,156 @@
+using CloudKit;
+using Foundation;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Jalvelix.EF.Models;
+using Jalvelix.EF.Repository;
+using Jalvelix.iOS.CloudKit;
+using Jalvelix.iOS.Enums;
+using Jalvelix.iOS.Extensions;
+using Jalvelix.iOS.Models;
+using Jalvelix.IoC;
+using Jalvelix.Models;
+
+namespace Jalvelix.iOS.CloudKit
+{
+    public class InsuranceCompanyCloudKit : CloudKitBase, Jalvelix.IContracts.IInsuranceCompanyCloudKit
+    {
+        const string RecordType = "InsuranceCompany";
+        const string Name = "Name";
+        const string PolicyNumber = "PolicyNumber";
+        const string Phone = "Phone";
+        const string Website = "Website";
+        const string Address = "Address";
+        const string LastUpdatedDate = "LastUpdatedDate";
+        const string IsDeleted = "IsDeleted";
+        List<InsuranceCompany> _data;
+        CKQueryCursor postCursor;
+        List<InsuranceCompany> _Data
+        {
+            set
+            {
+                _data = value;
+            }
+        }
+
+        public InsuranceCompanyCloudKit()
+        {
+        }
+
+
+        void ExcecuteSaveOperation(List<CKRecord> _Group, TaskCompletionSource<Error> source)
+        {
+            //Create our batch save operation
+            var modifyOperation = new CKModifyRecordsOperation()
+            {
+                QualityOfService = NSQualityOfService.UserInitiated,
+                AtomicForSave = false,
+                SavePolicy = CKRecordSavePolicy.IfServerRecordUnchanged,
+                RecordsToSave = _Group.ToArray()
+            };
+            modifyOperation.SavedRecordsDelegate = (r, e) =>
+            {
+            };
+            modifyOperation.ModifyRecordsCompletionBlock = (savedRecords, deletedRecordIds, operationError) => OnSaveBatchCompleted(savedRecords, deletedRecordIds, operationError, source);
+            var db = CloudKitConfig._Container.PrivateCloudDatabase;
+            db.AddOperation(modifyOperation);
+
+        }
+
+
+        void OnSaveBatchCompleted(CKRecord[] savedRecords, CKRecordID[] deletedRecordIds, NSError operationError, TaskCompletionSource<Error> source)
+        {
+            if (operationError == null)
+            {
+                source.SetResult(Enums.Error.None);
+            }
+            else
+            {
+                source.SetResult(Enums.Error.Error);
+            }
+        }
+
+        public void ExcecuteQueryOperation(CKQueryOperation queryoperation, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<InsuranceCompany>> source)
+        {
+            queryoperation.RecordFetchedDelegate = (item) =>
+            {
+                OnPostFetched(item);
+            };
+            queryoperation.QueryCompletionDelegate = (cursor, operationError) =>
+            {
+                OnBatchCompleted(cursor, operationError, operationQueue, source);
+            };
+            operationQueue.AddOperation(queryoperation);
+        }
+
+        void OnPostFetched(CKRecord item)
+        {
+            
+            var i = new InsuranceCompany();
+            if (item[Name] != null)
+                i.Name = ((NSString)item[Name]);
+            if (item[PolicyNumber] != null)
+                i.PolicyNumber = ((NSString)item[PolicyNumber]);
+            if (item[Phone] != null)
+                i.Phone = ((NSString)item[Phone]);
+            if (item[Website] != null)
+                i.Website = ((NSString)item[Website]);
+            if (item[Address] != null)
+                i.Address = ((NSString)item[Address]);
+            if (item[IsDeleted] != null)
+                i.IsDeleted = (bool)((NSNumber)item[IsDeleted]);
+            i.Pushed = DateTime.UtcNow;
+
+            // Assign the date the record was updated on the server
+            i.LastUpdatedDate = DateTimeHelper.ToUTCDateTime(((NSDate)item[LastUpdatedDate]).ToDateTime());
+            i.Id = Guid.Parse(item.RecordID.RecordName);
+            _data.Add(i);
+             
+        }
+
+        void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<InsuranceCompany>> source)
+        {
+            postCursor = cursor;
+            if (operationError != null)
+            {
+                source.SetResult(new BagCompletionItem<InsuranceCompany>()
+                {
+                    _Items = _data.ToList(),
+                    CloudKitStatusCode = Enums.Error.Error
+                }) ;
+            }
+            else
+            {
+                // If cursor exist, we need to create a operation and continue the query
+                if (cursor != null)
+                {
+                    ExcecuteQueryOperation(new CKQueryOperation((CKQueryCursor)cursor), operationQueue, source);
+                }
+                else
+                {
+
+                    source.SetResult(new BagCompletionItem<InsuranceCompany>()
+                    {
+                        _Items = _data.ToList(),
+                        CloudKitStatusCode = Enums.Error.None
+                    });
+                }
+            }
+
+        }
+
+        static void SetRecord(InsuranceCompanyItem item, CKRecord _Record)
+        {
+            _Record[Name] = NSString.FromObject(item.InsuranceCompany.Name);
+            _Record[PolicyNumber] = NSString.FromObject(item.InsuranceCompany.PolicyNumber);
+
+            _Record[Phone] = NSString.FromObject(item.InsuranceCompany.Phone);
+            _Record[Website] = NSString.FromObject(item.InsuranceCompany.Website);
+            _Record[Address] = NSString.FromObject(item.InsuranceCompany.Address);
+            _Record[LastUpdatedDate] = NSDate.FromDateTime(DateTimeHelper.ToLocalDateTime(item.InsuranceCompany.LastUpdatedDate));
+            _Record[IsDeleted] = NSNumber.FromBoolean(item.InsuranceCompany.IsDeleted);
+        }
+    }
+}

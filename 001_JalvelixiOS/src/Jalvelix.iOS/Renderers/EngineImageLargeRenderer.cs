@@ -1,0 +1,25 @@
+using CoreGraphics;
+using Jalvelix.iOS.Renderers;
+using CGRect = System.Drawing.RectangleF;
+using UIKit;
+using Jalvelix.Controls;
+using Jalvelix.ViewModels;
+using Jalvelix;
+using Jalvelix.RestServices;
+using Jalvelix.Models;
+using Xamarin.Forms.Platform.iOS;
+using Xamarin.Forms;
+using Foundation;
+using Jalvelix.Messages;
+
+[assembly: ExportRenderer(typeof(Image), typeof(EngineImageLargeRenderer))]
+namespace Jalvelix.iOS.Renderers
+{
+    public class EngineImageLargeRenderer : ImageRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Image> e)
+        {
+            base.OnElementChanged(e);
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UIKit;
+using Jalvelix;
+using Jalvelix.Controls;
+using Jalvelix.iOS.Renderers;
+using Jalvelix.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.iOS;
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.MileageNativeImage), typeof(MileageNativeImage))]
+namespace Jalvelix.iOS.Renderers
+{
+	public class MileageNativeImage : FormsUIImageView
+	{ 
+		public MileageNativeImage() : base()
+		{
+			
+		}
+	}
+}

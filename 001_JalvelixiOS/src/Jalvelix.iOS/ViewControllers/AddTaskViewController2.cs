@@ -1,0 +1,85 @@
+using SaladUI;
+using System;
+using UIKit;
+using Jalvelix.Enums;
+using Jalvelix.iOS.Models;
+using Jalvelix.iOS.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.iOS;
+
+namespace Jalvelix.iOS.ViewControllers
+{
+    public class AddTaskViewController2 : UIViewController
+    {
+        PhotoInfo _PhotoInfo;
+        UITextView _TextView;
+        public UITextView TextView
+        {
+            set => _TextView = value;
+        }
+        bool isEditMode;
+        public bool IsEditMode
+        {
+            set
+            {
+                isEditMode = value;
+            }
+        }
+        UITextField _quantitytextField;
+        Jalvelix.ViewModels.DiffableScheduledServiceViewModel _viewModel;
+        public AddTaskViewController2(Jalvelix.ViewModels.DiffableScheduledServiceViewModel viewMode)
+        {
+            _viewModel = viewMode;
+            View.BackgroundColor = new UIColor(red: 0.051f, green: 0.051f, blue: 0.051f, alpha: 0.3f);
+        }
+        public override void WillMoveToParentViewController(UIViewController parent)
+        {
+            if (parent == null)
+                this.View.RemoveFromSuperview();
+            base.WillMoveToParentViewController(parent);
+        }
+        public override async void ViewDidLoad()
+        {
+            base.ViewDidLoad();
+            var subview = new UIView(new CoreGraphics.CGRect(10, 60, View.Frame.Width - 20, 330));
+            View.AddSubview(subview);
+
+            var subview3 = new UIView(new CoreGraphics.CGRect(0, 45, subview.Frame.Width, 45));
+            subview.AddSubview(subview3);
+
+            _TextView = new UITextView(new CoreGraphics.CGRect(10, 0, subview3.Frame.Width - 20, 40))
+            {
+                AlwaysBounceVertical = false,
+                ContentMode = UIViewContentMode.CenterTop,
+                Delegate = new Utils.CustomUITextViewDelegate(),
+                Font = Font.OfSize(18).ToUIFont()
+            };
+            _TextView.AccessibilityIdentifier = AutomationIdFormatter.GenerateAndSaveId(_TextView, _TextView.GetType().Name.ToString());
+            subview3.AddSubview(_TextView);
+
+            UIButton _saveButton = new UIButton(new CoreGraphics.CGRect(0, 0, 120, 40));
+            _saveButton.SetTitleColor(UIColor.SystemBlueColor, UIControlState.Normal);
+            AutomationIdHelper.SetAutomationId(_saveButton, (isEditMode ? "Edit" : "Add") + "TaskPopover" + "SaveButton");
+            subview3.AddSubview(_saveButton);
+
+            UIButton _cancelButton = new UIButton(new CoreGraphics.CGRect(subview3.Frame.Width - 120, 0, 120, 40));
+            _cancelButton.SetTitleColor(UIColor.SystemBlueColor, UIControlState.Normal);
+            AutomationIdHelper.SetAutomationId(_cancelButton, (isEditMode ? "Edit" : "Add") + "TaskPopover" + "CancelButton");
+            subview3.AddSubview(_cancelButton);
+
+            _quantitytextField = new UITextField(new CoreGraphics.CGRect(0, 100, View.Frame.Width - 20, 40))
+            {
+                BackgroundColor = UIColor.White,
+                BorderStyle = UITextBorderStyle.RoundedRect,
+                KeyboardType = UIKeyboardType.DecimalPad,
+                TextAlignment = UITextAlignment.Center,
+                AttributedPlaceholder = new Foundation.NSAttributedString("Quantity/Total/Km/Amount", UIFont.FromName("Rockwell", 18f), UIColor.Gray)
+            };
+            AutomationIdHelper.SetAutomationId(_quantitytextField, (isEditMode ? "Edit" : "Add") + "TaskPopover" + "PriceEntryField");
+            subview.AddSubview(_quantitytextField);
+
+            var segmentedControl = new SaladSegmentedControl(items: Enum.GetNames(typeof(Item_TypeEnum)));
+            subview.AddSubview(segmentedControl);
+        }
+    }
+}

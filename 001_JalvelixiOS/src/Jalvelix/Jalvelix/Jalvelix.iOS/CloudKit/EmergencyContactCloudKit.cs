@@ -1,0 +1,250 @@
+using CloudKit;
+using Foundation;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading.Tasks;
+using Jalvelix.iOS.Enums;
+using Jalvelix.iOS.Models;
+using Jalvelix.Models;
+
+namespace Jalvelix.iOS.CloudKit
+{
+    using EmergencyContact = Jalvelix.EF.Models.EmergencyContact;
+    using Error = Jalvelix.iOS.Enums.Error;
+    using EmergencyContactItem = Jalvelix.Models.EmergencyContactItem;
+
+    public class EmergencyContactCloudKit : CloudKitBase, IContracts.IEmergencyContactCloudKit
+    {
+        //Table Name
+        private const string RecordType = "EmergencyContact";
+
+        //Table Columns
+        private const string Name = "Name";
+        private const string Phone = "Phone";
+        private const string Notes = "Notes";
+        private const string LastUpdatedDate = "LastUpdatedDate";
+        private const string IsDeleted = "IsDeleted";
+
+        private List<EmergencyContact> _Data
+        {
+            set
+            {
+                if (nb == null)
+                    nb = new List<EmergencyContact>();
+                nb.AddRange(value);
+                //Reset
+
+                if (postCursor == null)
+                {
+                    nb = new List<EmergencyContact>();
+                }
+            }
+        }
+
+        private List<EmergencyContact> nb;
+        private CKQueryCursor postCursor;
+
+        public EmergencyContactCloudKit()
+        {
+           
+        }
+
+        public async Task UpSyncTableDataAsync(List<EmergencyContactItem> bags)
+        {
+            var _Group = new List<CKRecord>();
+            CKRecord _Record;
+            try
+            {
+                var recordID = await GetRecordZones();
+
+                foreach (var bag in bags)
+                {
+                    var record = await GetRecord(bag.Id);
+                    if (record == null)
+                        _Record = new CKRecord(new NSString(RecordType), new CKRecordID(Guid.NewGuid().ToString(), recordID.ZoneId));
+                    else
+                        _Record = new CKRecord(new NSString(RecordType), record.Id);
+
+                    SetRecord(bag, _Record);
+                    _Group.Add(_Record);
+                }
+            }
+            catch (Exception ex)
+            {
+                Debug.WriteLine(ex);
+            }
+
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(_Group, source);
+
+            //This puts the task system into a wait mega when it goes into this function
+            var result = await source.Task;
+
+            if (result == Error.NoError && bags.Count > MaxBatchSize)
+            {
+                var item = bags.GetRange(0, MaxBatchSize);
+                bags.RemoveRange(0, MaxBatchSize);
+                await this.UpSyncTableDataAsync(item);
+            }
+        }
+
+        private void ExcecuteSaveOperation(List<CKRecord> _Group, TaskCompletionSource<Error> source)
+        {
+            var config = new CKOperationConfiguration
+            {
+                QualityOfService = NSQualityOfService.UserInitiated,
+            };
+
+            var operation = new CKModifyRecordsOperation
+            {
+                RecordsToSave = _Group.ToArray(),
+                RecordIdsToDelete = _Group.Where(I => ((NSNumber)I[IsDeleted]).BoolValue).Select(I => I.Id).ToArray(),
+                SavePolicy = CKRecordSavePolicy.SaveAllKeys,
+                Configuration = config,
+            };
+
+            operation.Completed = (savedRecords, deletedRecordIds, operationError) =>
+            {
+                this.OnSaveBatchCompleted(savedRecords, deletedRecordIds, operationError, source);
+            };
+
+            if (null != CKPublicDatabase)
+            {
+                CKPublicDatabase.AddOperation(operation);
+            }
+        }
+
+        private void OnSaveBatchCompleted(CKRecord[] savedRecords, CKRecordID[] deletedRecordIds, NSError operationError, TaskCompletionSource<Error> source)
+        {
+            if (savedRecords != null)
+                foreach (var savedRecord in savedRecords)
+                {
+                    bool deleted = savedRecord[IsDeleted] != null && ((NSNumber)savedRecord[IsDeleted]).BoolValue;
+                    if (deleted)
+                    {
+                        _DbContext.Delete<EmergencyContact>(Guid.Parse(savedRecord.Id.RecordName));
+                    }
+                    else
+                    {
+                        var item = EmergencyContact.Create();
+                        item.Id = Guid.Parse(savedRecord.Id.RecordName);
+                        item.Name = savedRecord[Name].ToString();
+                        item.Phone = savedRecord[Phone].ToString();
+                        item.Notes = savedRecord[Notes].ToString();
+                        item.LastUpdatedDate = GetLocalTimeFromUTC((NSDate)savedRecord[LastUpdatedDate]);
+                        item.ModifiedAt = DateTime.UtcNow;
+
+                        this._DbContext.InsertOrReplace(item);
+                    }
+                }
+
+            if (deletedRecordIds != null)
+            {
+                foreach (var deleteId in deletedRecordIds)
+                    _DbContext.Delete<EmergencyContact>(Guid.Parse(deleteId.RecordName));
+            }
+
+            if (operationError != null)
+            {
+                this.DisplayOptrationErrorInformation(operationError);
+                Debug.WriteLine(operationError);
+            }
+
+            source.SetResult(GetCloudKitError(operationError));
+        }
+
+        public void ExcecuteQueryOperation(CKQueryOperation queryoperation, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<EmergencyContact>> source)
+        {
+            _Data = new List<EmergencyContact>();
+
+            queryoperation.RecordFetched = this.OnPostFetched;
+
+            queryoperation.Completed = (cursor, operationError) =>
+            {
+                this.OnBatchCompleted(cursor, operationError, operationQueue, source);
+            };
+
+            if (CKPublicDatabase != null)
+            {
+                CKPublicDatabase.AddOperation(queryoperation);
+            }
+        }
+
+        private void OnPostFetched(CKRecord item)
+        {
+            this.nb.Add(new EmergencyContact
+            {
+                Id = Guid.Parse(item.Id.RecordName),
+                Name = item[Name].ToString(),
+                Phone = item[Phone].ToString(),
+                Notes = item[Notes].ToString(),
+                LastUpdatedDate = GetLocalTimeFromUTC((NSDate)item[LastUpdatedDate])
+            });
+        }
+
+        private void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<EmergencyContact>> source)
+        {
+            if (operationError != null)
+            {
+                string reason = null;
+                string suggestion = null;
+                string domain = null;
+
+                var _Description = operationError.LocalizedDescription != null ? operationError.LocalizedDescription : null;
+                var _ErrorString = operationError.Description != null ? operationError.Description : null;
+                var _Code = operationError.Code > 0 ? operationError.Code.ToString() : null;
+
+                if (operationError.UserInfo != null && operationError.UserInfo.Count > 0)
+                {
+                    reason = operationError.UserInfo.ContainsKey(NSError.LocalizedFailureReasonErrorKey) ? (NSString)operationError.UserInfo[NSError.LocalizedFailureReasonErrorKey] : null;
+                    suggestion = operationError.UserInfo.ContainsKey(NSError.LocalizedRecoverySuggestionErrorKey) ? (NSString)operationError.UserInfo[NSError.LocalizedRecoverySuggestionErrorKey] : null;
+                    domain = operationError.Domain.ToString();
+                }
+
+                //Message for Application debugging
+                var dev_message = String.Format("Error Code: \n{0} \n\n", this.FormatString(_Code));
+                dev_message += String.Format("Domain: \n{0} \n\n", this.FormatString(domain));
+                dev_message += string.Format("Local Description: \n{0} \n\n", this.FormatString(_Description));
+                dev_message += String.Format("Error String: \n{0} \n\n", this.FormatString(_ErrorString));
+                dev_message += string.Format("Reason: \n{0} \n\n", this.FormatString(reason));
+                dev_message += String.Format("Suggestion: \n{0} ", this.FormatString(suggestion));
+
+                Debug.WriteLine(dev_message);
+            }
+
+            var isComplete = cursor == null;
+
+            if (!isComplete)
+            {
+                postCursor = cursor;
+            }
+            else
+            {
+                this.postCursor = null;
+            }
+
+            var completionItem = new BagCompletionItem<EmergencyContact>
+            {
+                Items = nb.ToList(),
+                Count = nb.Count,
+                IsCompleted = isComplete,
+                Error = GetCloudKitError(operationError)
+            };
+
+            operationQueue.Dispose();
+
+            source.SetResult(completionItem);
+        }
+
+        private static void SetRecord(EmergencyContactItem item, CKRecord _Record)
+        {
+            _Record[Notes] = new NSString(item.Notes != null ? item.Notes : " ");
+            _Record[Phone] = new NSString(item.Phone != null ? item.Phone : " ");
+            _Record[Name] = new NSString(item.Name != null ? item.Name : " ");
+            _Record[LastUpdatedDate] = getUTCDateFromLocalTime(item.LastUpdatedDate);
+            _Record[IsDeleted] = getBoolNumberFrom(item.IsDeleted);
+        }
+    }
+}

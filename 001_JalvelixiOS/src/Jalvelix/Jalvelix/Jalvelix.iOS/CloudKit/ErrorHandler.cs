@@ -1,0 +1,11 @@
+using CloudKit;
+
+namespace Jalvelix.iOS.CloudKit
+{
+    public class ErrorHandler
+    {
+        public ErrorHandler()
+        {
+        }
+    }
+}

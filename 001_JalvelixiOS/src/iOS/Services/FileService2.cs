@@ -1,0 +1,36 @@
+using System;
+using System.Threading.Tasks;
+using Jalvelix.iOS;
+using Jalvelix.iOS.Services;
+using Jalvelix.Attributes.iOS;
+using Jalvelix.IContracts;
+using Xamarin.Forms;
+
+[assembly: Dependency(typeof(FileService2))]
+namespace Jalvelix.iOS.Services
+{
+	public class FileService2:IFileService2
+	{
+        public async Task SaveFile(string location, string name, System.IO.Stream data)
+        {
+            try
+            {
+                using (var ms = new System.IO.MemoryStream())
+                {
+                    data.CopyTo(ms);
+                    var a = ms.ToArray();
+                    // iCloud backup blocker
+                    using (var fileStream = System.IO.File.Open(System.IO.Path.Combine(location, name), System.IO.FileMode.Create))
+                    {
+                        await fileStream.WriteAsync(a, 0,
+                                  (int)a.Length);
+                    }
+                    System.IO.Path.Combine(location, name).MarkFileNoBackup();
+                }
+            }
+            catch (Exception e)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,200 @@
+using System;
+using System.Collections.Generic;
+using Jalvelix.IContracts;
+using System.Threading.Tasks;
+using System.Windows.Input;
+using Xamarin.Forms;
+using Jalvelix.Models;
+using Jalvelix.Pages;
+using Jalvelix.Helpers;
+using Jalvelix.EF.Models;
+
+namespace Jalvelix.ViewModels
+{
+    public class VehicleImagePageViewModel : ViewModelBase
+    {
+        IVehicleAgent _VehicleAgent;
+        ObservableRangeCollection<VehicleImageItem> _VehicleImageBag;
+        bool _NoRecordsFound;
+        string _Message = "";
+        VehicleItem _Vehicle;
+        ICommand deleteVehicleImageCommand;
+
+        public VehicleItem Vehicle
+        {
+            set
+            {
+                if (_Vehicle != value)
+                {
+                    _Vehicle = value;
+                    OnPropertyChanged("Vehicle");
+                }
+            }
+
+        }
+
+        public string Message
+        {
+            set
+            {
+                if (_Message != value)
+                {
+                    _Message = value;
+                    OnPropertyChanged("Message");
+                }
+            }
+
+        }
+
+        public bool NoRecordsFound
+        {
+            set
+            {
+                if (_NoRecordsFound != value)
+                {
+                    _NoRecordsFound = value;
+                    OnPropertyChanged("NoRecordsFound");
+                }
+            }
+
+        }
+
+        public ObservableRangeCollection<VehicleImageItem> VehicleImageBag
+        {
+
+            set
+            {
+                if (_VehicleImageBag != value)
+                {
+                    _VehicleImageBag = value;
+                    OnPropertyChanged("VehicleImageBag");
+
+                }
+            }
+            
+        }
+
+        public VehicleImagePageViewModel(IVehicleAgent VehicleAgent, VehicleItem vehicle)
+        {
+            this._VehicleAgent = VehicleAgent;
+            this._Vehicle = vehicle;
+
+            // Set VehicleImageBag
+            Task.Run(async () =>
+            {
+                try
+                {
+                    var data = await _VehicleAgent.GetVehicleImageByVehicleId(_Vehicle.Id);
+                    var lstVehicleImageItem = new List<VehicleImageItem>();
+
+                    foreach (var image in data)
+                    {
+
+                        lstVehicleImageItem.Add(new VehicleImageItem
+                        {
+                            Id = image.Id,
+                            ImageDescription = image.ImageDescription,
+                            OutPath = image.OutPath,
+                            OutPath150 = image.OutPath150,
+                            OutPath200 = image.OutPath200,
+                            OutPath250 = image.OutPath250,
+                            VehicleId = image.VehicleId,
+                            SourceFileHash = image.SourceFileHash, 
+                            CreateDate = image.CreateDate,
+                            SaveInAzure = _Vehicle.SaveInAzure
+                        });
+                    }
+
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        VehicleImageBag = new ObservableRangeCollection<VehicleImageItem>(lstVehicleImageItem);
+
+                    });
+                    
+                    BagCount = lstVehicleImageItem.Count;
+                    NoRecordsFound = BagCount == 0;
+
+                    if (_NoRecordsFound == true)
+                    {
+                        Message = ResxLocalizationService.GetStringResource("NoRecordsFound");
+                    }
+
+
+                }
+                catch (Exception ex)
+                {
+                    await Application.Current.MainPage.DisplayAlert("Error while loading VehicleImages", ex.Message, "Ok");
+                }
+
+            }).ConfigureAwait(false);
+
+        }
+        public ICommand DeleteCommand => deleteVehicleImageCommand ?? (deleteVehicleImageCommand = new Command<VehicleImageItem>(async (r) =>
+        {
+            try
+            {
+                var vehicleImage = new VehicleImageItem { Id = r.Id };
+
+                var ok = await Application.Current.MainPage.DisplayAlert(
+                        ResxLocalizationService.GetStringResource("Confirm"),
+                        ResxLocalizationService.GetStringResource("DeleteVehicleImage"),
+                            ResxLocalizationService.GetStringResource("Yes"),
+                            ResxLocalizationService.GetStringResource("Cancel"));
+
+                if (ok == true)
+                {
+                    int status = await _VehicleAgent.DeleteVehicleImage(vehicleImage);
+
+                    if (status == 0)
+                    {
+                        await Application.Current.MainPage.DisplayAlert(
+                            ResxLocalizationService.GetStringResource("Error"),
+                            ResxLocalizationService.GetStringResource("CouldNotDeleteVehicleImage"),
+                            ResxLocalizationService.GetStringResource("Ok"));
+                    }
+                    else
+                    {
+                        // Refresh
+                        var data = await _VehicleAgent.GetVehicleImageByVehicleId(_Vehicle.Id);
+                        var lstVehicleImageItem = new List<VehicleImageItem>();
+
+                        lstVehicleImageItem.Clear();
+                        foreach (var image in data)
+                        {
+
+                            lstVehicleImageItem.Add(new VehicleImageItem
+                            {
+                                Id = image.Id,
+                                OutPath = image.OutPath,
+                                OutPath150 = image.OutPath150,
+                                OutPath200 = image.OutPath200,
+                                OutPath250 = image.OutPath250,
+                                VehicleId = image.VehicleId,
+                                SaveInAzure = _Vehicle.SaveInAzure
+                            });
+
+                        }
+
+                        VehicleImageBag = new ObservableRangeCollection<VehicleImageItem>(lstVehicleImageItem);
+                        BagCount = _VehicleImageBag.Count;
+                        NoRecordsFound = BagCount == 0;
+
+                        if (_NoRecordsFound == true)
+                        {
+                            Message = ResxLocalizationService.GetStringResource("NoRecordsFound");
+                        }
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                await Application.Current.MainPage.DisplayAlert(
+                              ResxLocalizationService.GetStringResource("Error"),
+                              ex.Message,
+                              ResxLocalizationService.GetStringResource("Ok"));
+            }
+        }));
+    }
+
+}

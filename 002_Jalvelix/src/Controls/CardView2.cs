@@ -1,0 +1,12 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public class CardView2 : Frame
+	{
+		public CardView2()
+        { 
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+    public class CloseImage : Image
+    {
+        public CloseImage()
+        {
+		 }
+
+	}
+
+}

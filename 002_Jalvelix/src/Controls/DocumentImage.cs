@@ -1,0 +1,13 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+    public class DocumentImage : Image
+    {
+        public DocumentImage()
+        {
+		 }
+
+	}
+}

@@ -1,0 +1,12 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+    public class DoneEntry : Entry
+    {
+        public DoneEntry()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public partial class HeaderDivider : ContentView
+	{
+		public HeaderDivider()
+		{
+			InitializeComponent();
+		 }
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalvelix.EF.Models
+{
+	public class Maintenance
+	{
+		public Guid Id { get; set; }
+		public string Name { get; set; }
+		public string Description { get; set; }
+		public string ServiceAdvisor { get; set; }
+		public DateTime ServiceDate { get; set; }
+		public DateTime WarrantyExpirationDate { get; set; }
+		public bool HasWarranty { get; set; }
+		public Guid VehicleId { get; set; }
+		public virtual Vehicle Vehicle { get; set; }
+		public Guid ShopId { get; set; }
+		public virtual Shop Shop { get; set; }
+		public Guid ExpenseId { get; set; }
+		public virtual Expense Expense { get; set; }
+		public List<SupportingDocument> SuppotingDocuments { get; set; }
+		public string LastUpdatedDate { get; set; }
+		public bool IsDeleted { get; set; }
+	}
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Jalvelix.EF.Models
+{
+	public class Purchase
+	{
+		// Records the result of app store purchases; this model does not track last updated or deleted values.
+
+		public Guid Id { get; set; }
+		public string PurchaseId { get; set; }
+		public string PurchaseToken { get; set; }
+		public string PurchaseState { get; set; }
+		public string Name { get; set; }
+		public int ItemType { get; set; }
+		public bool IsFeatureWithinApp { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace Jalvelix.Pages
+{
+    public class SfChartExt: Syncfusion.SfChart.XForms.SfChart
+    {
+        public SfChartExt()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,149 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Jalvelix.Models;
+using Jalvelix.Services;
+using Jalvelix.Utilities;
+using Jalvelix.ViewModels;
+using Jalvelix.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using FormsToolkit;
+using Plugin.Media;
+using Syncfusion.XForms.Buttons;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MileagePage : ContentPage
+    {
+        public MileagePage()
+        {
+            InitializeComponent();
+
+            Device.StartTimer(new TimeSpan(0, 0, 0, 0, 0), () =>
+            {
+                bool spinnerLoading = false;
+                for (int i = 0; i < VM.Pages.GetMonthlyMilesCharts.Count; i++)
+                {
+                    if (VM.Pages.GetMonthlyMilesCharts[i].IsSpinnerLoading)
+                        spinnerLoading = true;
+                }
+
+                if (!spinnerLoading && VM.Pages.GetMonthlyMilesChartTotal.IsSpinnerLoading && VM.Pages.GetMonthlyMilesChartTotal.MonthlyMilesActiveItems != null && VM.Pages.GetMonthlyMilesChartTotal.MonthlyMilesActiveItems.Count > 0)
+                {
+                    for (int i = 0; i < VM.Pages.GetMonthlyMilesCharts.Count; i++)
+                    {
+                        VM.Pages.GetMonthlyMilesCharts[i].IsSpinnerLoading = false;
+                        VM.Pages.GetMonthlyMilesCharts[i].IsSpinnerLoaded = true;
+                    }
+                    VM.Pages.GetMonthlyMilesChartTotal.IsSpinnerLoading = false;
+                    VM.Pages.GetMonthlyMilesChartTotal.IsSpinnerLoaded = true;
+
+                    return false;
+                }
+                else
+                    return true;
+            });
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            RenderPage();
+        }
+
+        async private void MileageListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (VM.Pages.Milage.SelectedMileageType == 0)
+            {
+                if (Settings.HasCars == false)
+                {
+                    if (Device.RuntimePlatform == Device.iOS)
+                    {
+                        if (await this.VM.Pages.Configuration.VerifyAndDisplayToast("Can't add!", $"Looks like you have be removed from the Beta Program for iOS!\n\nuse the Android version if you want to participate!", FontSizeType.NormalText))
+                            return;
+                    }
+                    else
+                    {
+                        if (await this.VM.Pages.Configuration.VerifyAndDisplayToast("Can't add!", $"Please add a car first!", FontSizeType.NormalText))
+                            return;
+                    }
+                }
+            }
+            else
+            {
+                if (Settings.HasCars == false || VM.Pages.Milage.CarItemSource.Count < 2)
+                {
+                    try
+                    {
+                        if (await this.VM.Pages.Configuration.VerifyAndDisplayToast("Awww!", $"Looks like you haven't connected a secondary vehicle to JalveLix yet!\n\nGo to Settings and add it so I can unnder the current secondary vehicle name!", FontSizeType.NormalText))
+                            return;
+                    }
+                    catch (System.Exception ex)
+                    {
+                        ex.Track();
+                    }
+                }
+            }
+
+            Navigation.PushAsync(new AddMileagePage(false));
+        }
+
+        private void MileageListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (VM.Pages.Milage.IsScrolling)
+                return;
+
+            VM.Pages.Milage.SelectedMileageItem = null;
+        }
+
+        void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
+        {
+            if (VM.Pages.Milage.IsScrolling)
+                return;
+
+            if (VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].IsSpinnerLoading || VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MilageChart.SelectionIndex == -1)
+                return;
+
+            try
+            {
+                int selectionIndex = VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MilageChart.SelectionIndex;
+
+                VM.Pages.Milage.MilageActiveGroupItems = new List<MileageCarrecord>(VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesActiveItems.Where((c) => (c.Stamp == VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesDisplayItems[selectionIndex].Stamp))).ToList();
+            }
+            catch
+            {
+
+            }
+        }
+
+        private void nativeListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (VM.Pages.Milage.IsScrolling)
+                return;
+
+            if (VM.Pages.Milage.SelectedMileage != null)
+                ((ListView)sender).SelectedItem = null;
+        }
+
+        async void RenderPage()
+        {
+            try
+            {
+                if (VM.Pages.Milage.MileageOverviewView != null && Settings.HasCars == true)
+                {
+                    await VM.Pages.Milage.MileageOverviewView.RefreshView();
+                }
+                else
+                {
+                    VM.Pages.Milage.MileageOverviewView = new MileageOverviewView();
+                }
+            }
+            catch (System.Exception ex)
+            {
+                ex.Track();
+            }
+        }
+    }
+}

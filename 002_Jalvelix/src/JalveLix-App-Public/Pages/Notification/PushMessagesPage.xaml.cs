@@ -1,0 +1,46 @@
+using System.CodeDom.Compiler;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Jalvelix.Models;
+using Jalvelix.Utilities;
+using Syncfusion.XForms.Buttons;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PushMessagesPage : ContentPage
+    {
+        public PushMessagesPage()
+        {
+            InitializeComponent();
+        }
+
+        async void NotificationListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (sender is Xamarin.Forms.ListView sendor)
+            {
+                if (sendor.SelectedItem != null)
+                    VM.Pages.NotificationMessages.SelectedMessageItem = sendor.SelectedItem as Jalvelix.Models.AppMessageItem;
+
+                if (VM.Pages.NotificationMessages.SelectedMessageItem != null)
+                {
+                    await Navigation.PushAsync(new AppMessageDetailPage(VM.Pages.NotificationMessages.SelectedMessageItem));
+                    await Task.Run(async () => { 
+                        await Task.Delay(0);
+                        VM.Pages.NotificationMessages.SelectedMessageItem = null;
+                    });
+                }
+                else
+                    await Task.CompletedTask;
+            }
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            RenderPage();
+        }
+    }
+}

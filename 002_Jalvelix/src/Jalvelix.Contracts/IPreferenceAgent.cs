@@ -1,0 +1,22 @@
+using Jalvelix.EF.Models;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Runtime.CompilerServices;
+
+namespace Jalvelix.IContracts
+{
+    public interface IPreferenceAgent
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Preference>> GetPreferencesAsync();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<Preference> GetPreferenceByTypeAsync(int type);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> AddPreferenceAsync(Preference preference);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> UpdatePreferenceAsync(Preference preference);
+    }
+}

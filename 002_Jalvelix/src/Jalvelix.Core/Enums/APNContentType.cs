@@ -1,0 +1,9 @@
+namespace Jalvelix.Enums
+{
+    public enum APNContentType
+    {
+        Static,
+        IAPPromotion,
+        NewAppPromotion
+    }
+}

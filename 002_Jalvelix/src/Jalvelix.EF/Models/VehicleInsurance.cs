@@ -1,0 +1,27 @@
+using System;
+
+namespace Jalvelix.EF.Models
+{
+    public class VehicleInsurance
+    {
+
+        public Guid Id { get; set; }
+
+        public DateTime EffectiveDate { get; set; }
+
+        public DateTime ExpirationDate { get; set; }
+
+        public Guid InsuranceCompanyId { get; set; }
+
+        public InsuranceCompany InsuranceCompany { get; set; }
+
+        public Guid VehicleId { get; set; }
+
+        public Vehicle Vehicle { get; set; }
+
+        public string LastUpdatedDate { get; set; }
+
+        public bool IsDeleted { get; set; }
+
+    }
+}

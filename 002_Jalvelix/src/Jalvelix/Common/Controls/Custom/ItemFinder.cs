@@ -1,0 +1,9 @@
+namespace Jalvelix.Controls
+{
+    public class ItemFinder
+    {
+        public ItemFinder()
+        {
+        }
+    }
+}

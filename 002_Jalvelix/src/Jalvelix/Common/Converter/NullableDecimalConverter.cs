@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Converters
+{
+    public partial class NullableDecimalConverter : IValueConverter
+    {
+        public NullableDecimalConverter()
+        {
+        }
+    }
+}

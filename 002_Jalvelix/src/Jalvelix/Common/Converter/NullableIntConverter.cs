@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Converters
+{
+    partial class NullableIntConverter : IValueConverter
+    {
+        public NullableIntConverter()
+        {
+        }
+    }
+}

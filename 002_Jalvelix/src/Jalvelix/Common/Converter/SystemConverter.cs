@@ -1,0 +1,12 @@
+using System;
+using Xamarin.Forms;
+
+namespace Jalvelix.Converter
+{
+    public partial class StringCaseConverter : IValueConverter
+    {
+        public StringCaseConverter()
+        {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public class CustomTabbedPage : TabbedPage
+	{
+		public CustomTabbedPage()
+		{
+
+		}
+	}
+}

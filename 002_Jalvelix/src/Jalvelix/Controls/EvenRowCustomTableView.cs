@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public class EvenRowCustomTableView : TableView
+	{
+		public EvenRowCustomTableView()
+		{
+		}
+	}
+}

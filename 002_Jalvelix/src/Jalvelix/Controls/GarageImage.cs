@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+namespace Jalvelix.Controls
+{
+	public class GarageImage : Image
+	{
+		public GarageImage()
+		{
+			
+		}
+
+	}
+}

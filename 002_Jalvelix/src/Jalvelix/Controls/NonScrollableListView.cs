@@ -1,0 +1,13 @@
+using Jalvelix.Abstractions;
+using Jalvelix.Models;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public class NonScrollableListView : ListView
+	{
+        public NonScrollableListView()
+		{
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+	public class SpecialFrame : Frame
+	{
+		public SpecialFrame()
+		{
+
+		}
+
+	}
+}

@@ -1,0 +1,36 @@
+using Jalvelix.Abstractions;
+using Jalvelix.Utilities;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace Jalvelix.Controls
+{
+	public class SupportingDocumentsListView : ListView
+	{
+		public delegate void CellItemTapedEvent(object sender, SupportingDocumentsListViewCell cell);
+		public new event CellItemTapedEvent CellItemTaped;
+
+		public SupportingDocumentsListView()
+		{
+		}
+		protected override void SetupContent(Cell content, int index)
+		{
+			((SupportingDocumentsListViewCell)content).CellTaped += Cell_CellTaped;
+			base.SetupContent(content, index);
+		}
+
+		void Cell_CellTaped(object source, System.EventArgs e)
+		{
+			if (source is SupportingDocumentsListViewCell cell)
+			{
+				CellItemTaped(this, cell);
+			}
+		}
+
+		protected override void UnhookContent(Cell content)
+		{
+			((SupportingDocumentsListViewCell)content).CellTaped -= Cell_CellTaped;
+			base.UnhookContent(content);
+		}
+	}
+}

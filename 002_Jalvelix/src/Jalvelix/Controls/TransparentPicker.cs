@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+    public class TransparentPicker : Picker
+    {
+        public TransparentPicker()
+        {
+        }
+
+        public string Image { set => StyleId = value; } //Overried StyleID to set
+
+    }
+}

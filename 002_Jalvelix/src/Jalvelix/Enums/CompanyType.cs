@@ -1,0 +1,8 @@
+namespace Jalvelix.Enums
+{
+    public enum CompanyType
+    {
+        Recruiting = 0,
+        Client = 1
+    }
+}

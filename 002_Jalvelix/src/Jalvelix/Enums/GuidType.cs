@@ -1,0 +1,8 @@
+namespace Jalvelix.Enums
+{
+    public enum GuidType
+    {
+        Company = 0,
+        Recruiter = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace Jalvelix.Enums
+{
+    public enum JalvelixEventType
+    {
+        Service = 0,
+        Other = 1
+    }
+
+}

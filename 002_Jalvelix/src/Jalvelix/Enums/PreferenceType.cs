@@ -1,0 +1,19 @@
+namespace Jalvelix.Enums
+{
+    public enum PreferenceType
+    {
+        CloudKitSync = 0,
+        SoundEffect = 1,
+        ShowSalaryHistoryGraph = 2,
+        FuelExpenseFilter = 3,
+        MaintenanceExpenseFilter = 4,
+        VehiclePaymentFilter = 5,
+        VehiclePartsFilter = 6,
+        VehicleParkingFilter = 7,
+        VehicleRentalFilter = 8,
+        VehicleTowingFilter = 9,
+        VehicleWashFilter = 10,
+        TollsExpenseFilter = 11,
+        OtherExpenseFilter = 12
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalvelix.Enums
+{
+    public enum PurchaseItemType
+    {
+        ThemePack = 0
+    }
+}

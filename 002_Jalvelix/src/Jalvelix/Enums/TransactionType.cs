@@ -1,0 +1,8 @@
+namespace Jalvelix.Enums
+{
+    public enum TransactionType
+    {
+        Add = 0,
+        Update = 1
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Jalvelix.EF.Models;
+using Jalvelix.Models;
+
+namespace Jalvelix.IContracts
+{
+    public interface IVehicleInsuranceCloudKit
+    {
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task SaveVehicleInsurance(VehicleInsuranceItem insurance);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task SaveVehicleInsurances(List<VehicleInsuranceItem> insurances);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<List<VehicleInsurance>> GetVehicleInsuranceRecords();
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task PurgeRecord(Guid id);
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Plugin.InAppBilling;
+using Jalvelix.IContracts;
+
+namespace Jalvelix.ViewModels
+{
+    public class RestorePurchasesViewModel : ViewModelBase
+    {
+        private string _Message = null;
+
+        private IPurchaseAgent _PurchaseAgent = null;
+
+        public string Message
+        {
+            get { return _Message; }
+            set { _Message = value; OnPropertyChanged(nameof(Message)); }
+        }
+
+        public RestorePurchasesViewModel(IPurchaseAgent PurchaseAgent)
+        {
+            _PurchaseAgent = PurchaseAgent;
+        }
+
+        private async Task<bool> DeleteItems()
+        {
+            var billing = CrossInAppBilling.Current;
+
+            try
+            {
+                if (await billing.ConnectAsync())
+                {
+                    List<String> products = new List<String> { StoreConstants.
+                        AdultMannequinGuest, StoreConstants.ChildrenMannequinGuest};
+
+                    foreach (String item in products)
+                    {
+                        var purchases = await billing.GetPurchasesAsync(ItemType.InAppPurchase);
+
+                        foreach (var purchase in purchases.Where(p => p.ProductId == item))
+                        {
+                            await _PurchaseAgent.DeletePurchase(purchase);
+                        };
+                    }
+                }
+            }
+            finally
+            {
+                await billing.DisconnectAsync();
+            }
+            return true;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using Polly;
+using Xamarin.Forms;
+
+namespace Jalvelix.Converters
+{
+    public partial class CurrencyConverter : IValueConverter
+    {
+        public CurrencyConverter()
+        {
+        }
+    }
+}

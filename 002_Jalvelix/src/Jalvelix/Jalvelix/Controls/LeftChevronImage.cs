@@ -1,0 +1,13 @@
+using Jalvelix.Contracts;
+using Xamarin.Forms;
+
+namespace Jalvelix.Controls
+{
+    public class LeftChevronImage : Image
+    {
+        public LeftChevronImage()
+        {
+         }
+
+    }
+}

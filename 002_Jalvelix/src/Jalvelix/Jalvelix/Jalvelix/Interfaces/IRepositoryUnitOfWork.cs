@@ -1,0 +1,41 @@
+using Jalvelix.EF;
+
+namespace Jalvelix.IContracts
+{
+    public interface IRepositoryUnitOfWork : IUnitOfWork<DatabaseContext>
+    {
+        IPreferenceRepository PreferenceRepository { get; }
+
+        IVehicleRepository VehicleRepository { get; }
+
+        IVehicleInsuranceRepository VehicleInsuranceRepository { get; }
+
+        IMaintenanceRepository MaintenanceRepository { get; }
+
+        IExpenseRepository ExpenseRepository { get; }
+
+        IShopRepository ShopRepository { get; }
+
+        IInsuranceCompanyRepository InsuranceCompanyRepository { get; }
+
+        IDashboardRepository DashboardRepository { get; }
+
+        IAppMessageRepository AppMessageRepository { get; }
+
+        IThemeRepository ThemeRepository { get; }
+
+        ISeedDataRepository SeedDataRepository { get; }
+
+        IServiceRepository ServiceRepository { get; }
+
+        IPurchaseRepository PurchaseRepository { get; }
+
+        IMileageRepository MileageRepository { get; }
+
+        IEmergencyContactRepository EmergencyContactRepository { get; }
+
+        IMediaRepository MediaRepository { get; }
+
+        ISupportingDocumentRepository SupportingDocumentRepository { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Jalvelix.IContracts
+{
+    public interface ISeedDataService
+    {
+        Task<int> SeedData();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalvelix.IContracts
+{
+    public interface ISelectableContentViewModel
+    {
+        string Content { get; set; }
+    }
+}

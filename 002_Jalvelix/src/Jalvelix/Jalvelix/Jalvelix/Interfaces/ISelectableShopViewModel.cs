@@ -1,0 +1,9 @@
+using Jalvelix.Models;
+
+namespace Jalvelix.IContracts
+{
+    public interface ISelectableShopViewModel
+    {
+        ShopItem Shop { get; set; }
+    }
+}

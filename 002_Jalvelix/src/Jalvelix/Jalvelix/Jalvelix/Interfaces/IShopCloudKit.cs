@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Jalvelix.EF.Models;
+using Jalvelix.Models;
+
+namespace Jalvelix.IContracts
+{
+    public interface IShopCloudKit
+    {
+        Task SaveShop(ShopItem shop);
+
+        Task SaveShops(List<ShopItem> shops);
+
+        Task<List<Shop>> GetShopRecords();
+
+        Task PurgeRecord(Guid id);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalvelix.IContracts
+{
+    public interface ISlideUpInfoView
+    {
+        void GetTableView();
+    }
+}

@@ -1,0 +1,369 @@
+using System;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Essentials;
+using Plugin.Media.Abstractions;
+using Jalvelix.Validation;
+using System.Runtime.CompilerServices;
+using Jalvelix.Services;
+using Jalvelix.Enums;
+
+namespace Jalvelix.Models
+{
+    public class MediaItem : ValidatableBase
+    {
+        private Guid _Id;
+        private Guid _VehicleId;
+        private string _Name;
+        private string _Description;
+        private string _FileName;
+        private MediaFileType _MediaFileType;
+        private bool _IsSelected;
+        private bool _IsTagged;
+        private bool _IsVideo;
+        private ImageSource _Image;
+        private string _VideoFileName;
+        private string _Duration;
+        private string _FilePath;
+        private string _VideoFilePath;
+        private DateTime _LastUpdatedDate;
+        private DateTime _DateTaken;
+        private string _DateTakenString;
+        private DateTime _CreatedDate;
+        private string _CreatedDateDisplay;
+        private byte[] _ImageBytes;
+        private int _CloudKitTransactionType;
+        private string _FolderName;
+        private string _Extension;
+        private bool _IsPinned;
+        private int _MediaIndex;
+        private bool _NeedsRefresh;
+        private int _Sequence;
+        private bool _IsSubAlbumPlaceHolder;
+
+        #region Properties
+
+        public bool NeedsRefresh
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _NeedsRefresh = value; }
+        }
+
+        public int CloudKitTransactionType
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _CloudKitTransactionType = value; }
+        }
+
+        public string FolderName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _FolderName = value; }
+        }
+
+        public bool IsPinned
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _IsPinned = value; }
+        }
+
+        public string Extension
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _Extension = value; }
+        }
+
+        public int Sequence
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _Sequence = value; }
+        }
+
+        public int MediaIndex
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _MediaIndex = value; }
+        }
+
+        public bool IsSubAlbumPlaceHolder
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set { _IsSubAlbumPlaceHolder = value; }
+        }
+
+        public Guid Id
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Id = value; }
+        }
+
+        public Guid VehicleId
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _VehicleId = value; }
+        }
+
+        public string Name
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Name = value; }
+        }
+
+        public string Description
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Description = value; }
+        }
+
+        public string FileName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _FileName = value; }
+        }
+
+        public MediaFileType MediaFileType
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _MediaFileType = value; }
+        }
+
+        public string FilePath
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _FilePath = value; }
+        }
+
+        public string VideoFilePath
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _VideoFilePath = value; }
+        }
+
+        public string VideoFileName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _VideoFileName = value; }
+        }
+
+        public string Duration
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Duration = value; }
+        }
+
+        public ImageSource Image
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Image = value; }
+        }
+
+        public bool IsSelected
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _IsSelected = value; }
+        }
+
+        public bool IsTagged
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _IsTagged = value; }
+        }
+
+        public bool IsVideo
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _IsVideo = value; }
+        }
+
+        public byte[] ImageBytes
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _ImageBytes = value; }
+        }
+
+        public DateTime LastUpdatedDate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _LastUpdatedDate = value;
+
+                if (_LastUpdatedDate == Constants.DefaultDate)
+                {
+                    _DateTakenString = AppLanguageResources.LocaleNotTaken;
+                }
+                else
+                {
+                    _DateTakenString = _LastUpdatedDate.ToString("MM/dd/yyyy");
+                }
+            }
+        }
+
+        public DateTime CreatedDate
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _CreatedDate = value;
+
+                _CreatedDateDisplay = _CreatedDate.ToString("d", Thread.CurrentThread.CurrentCulture);
+            }
+        }
+
+        public string CreatedDateDisplay
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _CreatedDateDisplay = value; }
+        }
+
+        public DateTime DateTaken
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _DateTaken = value;
+
+                if (_DateTaken == Constants.DefaultDate)
+                {
+                    _DateTakenString = AppLanguageResources.LocaleNotTaken;
+                }
+                else
+                {
+                    _DateTakenString = _DateTaken.ToString("MM/dd/yyyy");
+                }
+            }
+        }
+
+        public string DateTakenString
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _DateTakenString = value; }
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public MediaItem()
+        {
+            Clear();
+        }
+
+        public void Clear()
+        {
+            Id = Constants.GuidDefault;
+            _VehicleId = Constants.GuidDefault;
+            _Name = string.Empty;
+            _Description = string.Empty;
+            _FileName = string.Empty;
+            _MediaFileType = MediaFileType.Image;
+            _FilePath = string.Empty;
+            _IsSelected = false;
+            _IsTagged = false;
+
+            _Image = null;
+            _ImageBytes = null;
+
+            LastUpdatedDate = Constants.DefaultDate;
+            CreatedDate = Constants.DefaultDate;
+            DateTaken = Constants.DefaultDate;
+
+            FolderName = string.Empty;
+            IsSelected = false;
+
+            IsVideo = false;
+            VideoFileName = string.Empty;
+            Duration = string.Empty;
+            VideoFilePath = string.Empty;
+
+            IsPinned = false;
+            Extension = string.Empty;
+            Sequence = 0;
+            MediaIndex = 0;
+            IsSubAlbumPlaceHolder = false;
+            CloudKitTransactionType = TransactionType.NoChange;
+        }
+
+        public override void Validate()
+        {
+        }
+
+        #endregion
+
+    }
+
+    public class MediaPluginFile
+    {
+        #region Private Fields
+
+        private MediaFile _MediaFile;
+        private FileResult _MediaFile2;
+        private string _FileName;
+        private string _VideoThumbnailName;
+        private string _Path;
+
+        #endregion
+
+        #region Properties
+
+        public MediaFile MediaFile
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _MediaFile = value; }
+        }
+
+        public FileResult MediaFile2
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _MediaFile2 = value; }
+        }
+
+        public string FileName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _FileName = value; }
+        }
+
+        public string VideoThumbnailName
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _VideoThumbnailName = value; }
+        }
+
+        public string Path
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _Path = value; }
+        }
+
+        #endregion
+
+        #region Public Methods
+
+        public MediaPluginFile() { }
+
+        #endregion
+    }
+}

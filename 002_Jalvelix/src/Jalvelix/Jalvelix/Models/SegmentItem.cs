@@ -1,0 +1,25 @@
+using Syncfusion.XForms.Buttons;
+using Jalvelix.Enums;
+using System.Runtime.CompilerServices;
+
+namespace Jalvelix.Models
+{
+    public class SegmentItem : SfSegmentItem
+    {
+        private int _ReportFilterType;
+
+        #region Properties
+
+        public int ReportFilterType
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                _ReportFilterType = value;
+            }
+        }
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,30 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Jalvelix.ViewModels;
+using Jalvelix.Models;
+using Jalvelix.Controls;
+using Syncfusion.XForms.Buttons;
+using Xamanimation;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ServiceFilterContentView : ContentView
+    {
+        public ServiceFilterContentView(DiffableScheduledServiceViewModel viewModel)
+        {
+            this.InitializeComponent();
+            this.MainSection.BackgroundColor = Color.FromHex("#FFFFFF");
+
+            this.BindingContext = viewModel;
+        }
+
+
+        public void GetTableView()
+        {
+            this.ListView_TableView.HasUnevenRows = true;
+            this.ListView_TableView.Padding = new Thickness(8, 10, 8, 10);
+        }
+    }
+}

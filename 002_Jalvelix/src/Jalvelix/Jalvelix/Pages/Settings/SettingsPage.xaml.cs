@@ -1,0 +1,71 @@
+using System;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using FormsToolkit;
+
+using Ac = Jalvelix.Utilities.AppConfigurationKeys;
+using MessageKeys = Jalvelix.Utilities.MessageKeys;
+
+
+using Jalvelix.ViewModels;
+using Jalvelix.Models;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SettingsPage : ContentPage
+    {
+        public SettingsPage()
+        {
+            this.InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            this.BindingContext = new SettingsViewModel();
+        }
+
+        private async void OverviewListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var itemTapped = (e.Item as InfoItem);
+            if (itemTapped != null)
+            {
+                var page = new TermsOfUsePage();
+                await this.Navigation.PushAsync(page);
+            }
+
+            var listView = sender as ListView;
+            listView.SelectedItem = null; //deselect the item that was clicked
+        }
+
+        private async void VehiclesListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var itemTapped = (e.Item as InfoItem);
+            if (itemTapped != null)
+            {
+                var page = new TermsOfUsePage();
+                await this.Navigation.PushAsync(page);
+            }
+
+            var listView = sender as ListView;
+            listView.SelectedItem = null; //deselect the item that was clicked
+        }
+
+        private async void SupportSectionListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            var itemTapped = (e.Item as InfoItem);
+            if (itemTapped != null)
+            {
+                var page = new TermsOfUsePage();
+                await this.Navigation.PushAsync(page);
+            }
+
+            var listView = sender as ListView;
+            listView.SelectedItem = null; //deselect the item that was clicked
+        }
+    }
+}

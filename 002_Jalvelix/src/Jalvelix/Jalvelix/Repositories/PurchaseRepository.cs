@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using System.Linq.Expressions;
+using Jalvelix.EF.Models;
+using Jalvelix.EF;
+using System.Resources;
+using Jalvelix.IContracts;
+
+namespace Jalvelix.Repositories
+{
+    public class PurchaseRepository : EntityRepositoryBase<Purchase, DatabaseContext>, IPurchaseRepository
+    {        
+        public async Task<IEnumerable<Purchase>> GetPurchases()
+        {
+            var list = await GetList(item => item.IsSyncd != true, item => item.DateOccurred, null);
+            return list;
+        }
+
+        public async Task<Purchase> SaveNewPurchase(Purchase purchase)
+        {
+            var returnedPurchase = await GetSingle(x => x.Id == purchase.Id);
+            if (returnedPurchase == null)
+            {
+                purchase.Id = Guid.NewGuid();
+                purchase.DateAdded = DateTime.Now;
+                var query = await EntityDB.Purchases.AddAsync(purchase);
+                await EntityDB.SaveChangesAsync();
+                return query.Entity;
+            }
+            else
+            {
+                returnedPurchase.Amount = purchase.Amount;
+                returnedPurchase.DateAdded = DateTime.Now;
+                returnedPurchase.PurchaseType = purchase.PurchaseType;
+                returnedPurchase.DateOccurred = purchase.DateOccurred;
+                returnedPurchase.IsSyncd = purchase.IsSyncd;
+                returnedPurchase.Quantity = purchase.Quantity;
+                var query = EntityDB.Purchases.Update(returnedPurchase);
+                await EntityDB.SaveChangesAsync();
+                return query.Entity;
+            }
+        }
+
+        public async Task<Purchase> GetSinglePurchase(Guid purchaseId)
+        {
+            var list = await GetSingle(item => item.Id == purchaseId);
+            return list;
+        }
+
+        public async Task<IEnumerable<Purchase>> GetPurchasesByType(int purchaseType)
+        {
+            var list = await GetList(item => item.PurchaseType == purchaseType && item.IsSyncd != true, item => item.DateOccurred, null);
+            return list;
+        }
+
+        public async Task<IEnumerable<Purchase>> GetIncome()
+        {
+            var list = await GetList(item => item.PurchaseType == (int)EF.Models.PurchaseType.Income && item.IsSyncd != true, item => item.DateOccurred, null);
+            return list;
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System.Threading.Tasks;
+using Jalvelix.Contracts;
+using Jalvelix.Enums;
+using Jalvelix.Helpers;
+using Jalvelix.IContracts;
+using Jalvelix.Interface;
+using Jalvelix.Models;
+using Xamarin.Forms;
+using Jalvelix.SystemContracts;
+using Jalvelix.SystemRepositoies;
+
+namespace Jalvelix.ViewModels
+{
+    public class AddFuelPageViewModel : ViewModelBase
+    {
+        #region constructor
+
+        public AddFuelPageViewModel(INavigation Navigation, IVehicleAgent VehicleAgent, IExpenseAgent ExpenseAgent, bool isEditMode,  ExpenseItem expense = null )
+        {
+            _Navigation = Navigation;
+            _VehicleAgent = VehicleAgent;
+            _ExpenseAgent = ExpenseAgent;
+
+            if (isEditMode == true)
+            {
+                _ExpenseItem = new ExpenseItem();
+                ExpenseItem.Id = expense.Id;
+                ExpenseItem.VehicleId = expense.VehicleId;
+                ExpenseItem.StationName = expense.StationName;
+                ExpenseItem.Amount = expense.Amount;
+                ExpenseItem.Date = expense.Date;
+                ExpenseItem.Note = expense.Note;
+                ExpenseItem.VehicleMileage = expense.VehicleMileage;
+                ExpenseItem.FuellingDistanceUnit = expense.FuellingDistanceUnit;
+                ExpenseItem.FuelUnit = expense.FuelUnit;
+                ExpenseItem.FuelConsumptionFigure = expense.FuelConsumptionFigure;
+                ExpenseItem.FuelConsumptionUnit = expense.FuelConsumptionUnit;
+                ExpenseItem.IsTankCompletelyFilled = expense.IsTankCompletelyFilled;
+
+                Vehicle = expense.Vehicle;
+            }
+        }
+           
+        #endregion
+
+        
+
+        #region Private Variables
+
+        private INavigation _Navigation;
+
+        private IVehicleAgent _VehicleAgent;
+
+        private IExpenseAgent _ExpenseAgent;
+        #endregion
+
+        #region Properties
+
+        private ExpenseItem _ExpenseItem;
+
+        private string _StatusMessage;
+        public IiOSSound SoundPlayer { get; set; }
+
+        private bool _IsFormVisible;
+
+        private ObservableRangeCollection<VehicleItem> _VehicleBag = new ObservableRangeCollection<VehicleItem>();
+
+        private VehicleItem _Vehicle;
+
+        private string _Content;
+
+        public bool IsEditMode { get; set; }
+        public ExpenseItem ExpenseItem
+        {
+            get => _ExpenseItem;
+            set
+            {
+                _ExpenseItem = value;
+                OnPropertyChanged(nameof(ExpenseItem));
+            }
+        }
+
+        public VehicleItem Vehicle
+        {
+            get => _Vehicle;
+            set
+            {
+                _Vehicle = value;
+                OnPropertyChanged(nameof(Vehicle));
+            }
+        }
+
+        public ObservableRangeCollection<VehicleItem> VehicleBag
+        {
+            get => _VehicleBag;
+            set
+            {
+                _VehicleBag = value;
+                OnPropertyChanged(nameof(VehicleBag));
+            }
+        }
+
+        public string StatusMessage
+        {
+            get => _StatusMessage;
+            set
+            {
+                _StatusMessage = value;
+                OnPropertyChanged(nameof(StatusMessage));
+            }
+        }
+
+        public bool IsFormVisible
+        {
+            get => _IsFormVisible;
+            set
+            {
+                _IsFormVisible = value;
+                OnPropertyChanged(nameof(IsFormVisible));
+            }
+        }
+
+        public string Content
+        {
+            get => _Content;
+            set
+            {
+                _Content = value;
+                OnPropertyChanged(nameof(Content));
+            }
+        }
+        #endregion
+
+        #region Private Methods
+
+        public async Task GetVehicles()
+        {
+            
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,19 @@
+using Jalvelix.IContracts;
+using Xamarin.Forms;
+using Jalvelix.ViewModels;
+using Jalvelix.Helpers;
+using Jalvelix.Menu;
+namespace Jalvelix.ViewModels
+{
+    public class ContentViewModel : ViewModelBase
+    {
+        INavigation _Navigation;
+        private readonly ISelectableContentViewModel _ParentViewModel;
+
+        public ISelectableContentViewModel Parent { get; }
+        public ContentViewModel(ISelectableContentViewModel parent, INavigation navigation) 
+            {
+            }
+  }
+
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Windows.Input;
+using Jalvelix.IContracts;
+using Jalvelix.Models;
+using Xamarin.Forms;
+
+namespace Jalvelix.ViewModels
+{
+    public class VehicleImageDetailPageViewModel : ViewModelBase
+    {
+        private INavigation _Navigation;
+        private IVehicleAgent _VehicleAgent;
+        private VehicleImageItem _VehicleImage;
+        private string _PageHeaderInfo;
+        private IiOSSound _SoundPlayer;
+        private ICommand updateCommand;
+
+        public IiOSSound SoundPlayer { set => _SoundPlayer = value; }
+        public VehicleImageItem VehicleImage {
+            set { _VehicleImage = value; } }
+
+        public string PageHeaderInfo { set => _PageHeaderInfo = value; }
+
+        public VehicleImageDetailPageViewModel(INavigation Navigation, IVehicleAgent VehicleAgent, VehicleImageItem vehicleImage
+        )
+        {
+            _Navigation = Navigation;
+            _VehicleAgent = VehicleAgent;
+            _VehicleImage = vehicleImage;
+        }
+
+        public ICommand UpdateCommand => new Command(async () =>
+        {
+            await Navigation.PopAsync();
+        });
+    }
+}

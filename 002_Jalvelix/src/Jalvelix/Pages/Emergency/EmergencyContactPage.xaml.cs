@@ -1,0 +1,46 @@
+using System;
+using Jalvelix.Abstractions;
+using Jalvelix.Models;
+using Jalvelix.Resources.Texts;
+using Jalvelix.Utilities;
+using Jalvelix.Utilities.Helper;
+using Jalvelix.ViewModels;
+using Jalvelix.ViewModels.Emergency;
+using Jalvelix.Views.Emergency;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class EmergencyContactPage : ContentPage
+    {
+        public EmergencyContactPage()
+        {
+            InitializeComponent();
+        }
+
+        void EmergencyContactListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            if (EmergencyContactListView.SelectedItem != null)
+                EmergencyContactListView.SelectedItem = null;
+        }
+
+        void EmergencyContactListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+
+            if (e.SelectedItem != null)
+            {
+                Navigation.PushAsync(new EditEmergencyContactsPage((EmergencyContact)e.SelectedItem));
+
+                EmergencyContactListView.SelectedItem = null;
+            }
+        }
+
+        protected override async void OnAppearing()
+        {
+            var EmergencyContact = await App.Database.GetEmergencyContactAsync();
+            BindingContext = new EmergencyContactViewModel(EmergencyContact);
+        }
+    }
+}

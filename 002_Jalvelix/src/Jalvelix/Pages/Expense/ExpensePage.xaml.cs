@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using Jalvelix.Abstractions;
+using Jalvelix.Models;
+using Jalvelix.Resources.Images;
+using Jalvelix.Resources.Texts;
+using Jalvelix.Utilities.Helper;
+using Jalvelix.Utilities.Validation;
+using Jalvelix.ViewModels;
+using Jalvelix.Views.PartHistory;
+using Jalvelix.Views.ServiceRecord;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Jalvelix.Pages
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ExpensePage : ContentPage
+    {
+        public ExpensePage()
+        {
+            InitializeComponent();
+        }
+
+        void FeedListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (e.SelectedItem != null)
+            {
+                NavigationPage navigationPage = new NavigationPage(new AddExpensePage2(true, (ExpenseItem)e.SelectedItem));
+                Navigation.PushModalAsync(navigationPage);
+                FeedListView.SelectedItem = null;
+            }
+        }
+
+        void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
+        {
+            switch (e.Index)
+            {
+                case 3:
+                    if (settingItemList.Count > 0)
+                    {
+                        FeedListView.ItemsSource = null;
+                        FeedListView.ItemsSource = expenseItemList;
+                        settingButton.Text = Texts.filter + Labels.general;
+                    }
+                    break;
+            }
+        }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+
+            BindingContext = null;
+
+            expenseItemList = new ObservableCollection<ExpenseItem>();
+
+            settingItemList = new ObservableCollection<ExpenseItem>();
+
+            TotalPartCost = 0;
+
+            List<myColor> reportItemList = new List<myColor>();
+            
+            var fillupList = await App.Database.GetExpenseAsync();
+            foreach (var item in fillupList)
+            {
+                ExpenseItem expense = new ExpenseItem();
+                expense.Describe = item.FullDate;
+                expense.Date = item.Date;
+                expense.Money = item.Money;
+                expense.MoneyString = item.MoneyString;
+                expense.VehicleName = item.VehicleName;
+                expense.Odometer = item.Odometer;
+                expenseItemList.Add(expense);
+
+                if (reportItemList.Exists(x => x.type == item.VehicleName))
+                {
+                    int indexPosition = reportItemList.FindIndex(x => x.type == item.VehicleName);
+
+                    reportItemList[indexPosition].value += item.Money;
+                }
+                else
+                {
+                    myColor tempMyColor = new myColor();
+
+                    tempMyColor.type = item.VehicleName;
+
+                    tempMyColor.value = item.Money;
+
+                    reportItemList.Add(tempMyColor);
+                }
+
+                double currentMilage = StringToDecimalPlace1.Convert(item.Odometer.ToString());
+                if (currentMilage > maxNumber)
+                    maxNumber = currentMilage;
+
+                double currentPartCost = item.Money;
+
+                if (currentPartCost > maxPartCost)
+                    maxPartCost = currentPartCost;
+
+                TotalPartCost += currentPartCost;
+
+                NumberOfParts = expenseItemList.Count;
+
+                if (reportItemList.Count > 0)
+                {
+                    savedImage.Source = ImagePathHelper.ImagePath(ImageLibrary.ANALYZE);
+                }
+                else
+                {
+                    savedImage.Source = ImagePathHelper.ImagePath(ImageLibrary.GREY_EDIT);
+                }
+            }
+            FeedListView.ItemsSource = expenseItemList;
+
+            reportView.ItemsSource = reportItemList;
+            BindingContext = expenseItemList;
+
+            settingItemList = expenseItemList;
+
+            serviceLabel.Text = MileValidation.readableCurrency(TotalPartCost);
+            var convertedString = DateFormating.YearFilterRemoverString(DateTime.Now);
+            monthlyOutText.Text = Labels.monthlyOut + " - " + convertedString;
+
+            var filterminyDate = DateFormating.MonthFilterString(DateTime.Now);
+            string thisMonthPartString = await PartCalculations.totalPartThisMonth(filterminyDate);
+            serviceLabelP.Text = thisMonthPartString;
+
+            int dayDifference = 0;
+            if (expenseItemList.Count > 0)
+            {
+                var firstDate = expenseItemList[0].Date;
+                var secondDate = expenseItemList[expenseItemList.Count - 1].Date;
+                TimeSpan ts = secondDate - firstDate;
+
+                dayDifference = (int)ts.TotalDays;
+            }
+            if (dayDifference == 0)
+            {
+                dailyOutText.Text = Calculations.DailyCostString;
+                dailyOut.Text = Calculations.Not_Available;
+            }
+            else
+            {
+                string mileperday = ((double)(TotalPartCost / dayDifference)).ToString();
+                dailyOutText.Text = Calculations.DailyCostString;
+                dailyOut.Text = Calculations.DollarSignString + StringToDecimalPlace1.Convert(mileperday);
+            }
+        }
+
+        void nativeListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            if (e.SelectedItem != null)
+            {
+                NavigationPage navigationPage = new NavigationPage(new AddExpensePage2(true, (ExpenseItem)e.SelectedItem));
+                Navigation.PushModalAsync(navigationPage);
+                ((ListView)sender).SelectedItem = null;
+            }
+        }
+    }
+}

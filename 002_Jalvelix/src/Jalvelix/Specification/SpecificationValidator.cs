@@ -1,0 +1,25 @@
+using System;
+using Jalvelix.IContracts;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+
+namespace Jalvelix.Specification
+{
+    public class SpecificationValidator
+    {
+        public static void Validate<T>(ISpecification<T> leftChild, ISpecification<T> rightChild) where T : class, new()
+        {
+
+        }
+
+        public static void Validate<T>(ISpecification<T> originalSpecification) where T : class, new()
+        {
+
+        }
+
+        public static void Validate<T>(Expression<Func<T, bool>> predicate, string ArgumentNullExceptionMessage) where T : class, new()
+        {
+           
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Jalvelix.IContracts;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
+
+namespace Jalvelix.Specification
+{
+    public class TrueSpecification<T> : Specification<T> where T : class, new()
+    {
+    }
+}

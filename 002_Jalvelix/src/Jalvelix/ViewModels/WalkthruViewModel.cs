@@ -1,0 +1,179 @@
+using Jalvelix.EF.Models;
+using Jalvelix.Helpers;
+using Jalvelix.IContracts;
+using Jalvelix.Models;
+using Jalvelix.Pages;
+using Jalvelix.Resources;
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using System.Linq;
+using System.Windows.Input;
+
+namespace Jalvelix.ViewModels
+{
+    public class WalkthruViewModel : ViewModelBase
+    {
+
+#region Private Variables
+
+        private ObservableRangeCollection<Walkthru> _WalkThruBag;
+        private string _Message;
+        private string _GetStarted;
+        private bool _IsSetMainPage;
+        private bool _IsCloudKitSyncDisabled;
+
+        private INavigation _Navigation;
+
+        private IPreferenceAgent _PreferenceAgent;
+
+        IiOSSound _SoundPlayer;
+#endregion
+
+#region Properties
+
+        public IiOSSound SoundPlayer
+        {
+            set { SetProperty(ref _SoundPlayer, value); }
+        }
+
+        public string GetStarted
+        {
+            set { SetProperty(ref _GetStarted, value); }
+        }
+
+        public string Message
+        {
+            set { SetProperty(ref _Message, value); }
+        }
+
+        public bool IsSetMainPage
+        {
+            set { SetProperty(ref _IsSetMainPage, value); }
+        }
+
+        public bool IsCloudKitSyncDisabled
+        {
+            set { SetProperty(ref _IsCloudKitSyncDisabled, value); }
+        }
+
+        public ObservableRangeCollection<Walkthru> WalkThruBag
+        {
+            set { SetProperty(ref _WalkThruBag, value); }
+        }
+
+#endregion
+
+#region Constructors
+
+        public WalkthruViewModel(IPreferenceAgent PreferenceAgent, INavigation Navigation, bool isSetMainPage)
+        {
+            DependencyService.Get<IAnalytics>()?.TrackPage($"WalkthruViewModel");
+
+            _IsSetMainPage = isSetMainPage;
+            _PreferenceAgent = PreferenceAgent;
+            _Navigation = Navigation;
+
+            WalkThruBag = new ObservableRangeCollection<Walkthru>();
+
+            closeCommand =
+              new Command(async
+               () => await Close());
+
+            cloudKitCommand =
+              new Command(async
+               () => await EnableCloudKit());
+
+            LoadWalkthru();
+        }
+
+#endregion
+
+#region Commands
+
+        ICommand closeCommand, cloudKitCommand;
+        public ICommand CloseCommand => closeCommand;
+        public ICommand EnableCloudKitCommand => cloudKitCommand;
+
+#endregion
+
+#region Methods
+
+        /// <summary>
+        /// Sets up main menu and LibraryPage as the first page.
+        /// </summary>
+        private async void SetUpFirstDefaultPage()
+        {
+            MessagingCenter.Send(this, "menuDidChange", 0);
+            LibraryPage libraryPage = new LibraryPage();
+            LibraryViewModel libraryPageViewModel = new LibraryViewModel(_PreferenceAgent, libraryPage, _Navigation);
+            libraryPage.ViewModel = libraryPageViewModel;
+
+            await _Navigation.PushAsync(new HomeTabbedPage(new NavigationPage(libraryPage)));
+            await AppShell.Current.Navigation.PopModalAsync();
+        }
+        private async void LoadWalkthru()
+        {
+            try
+            {
+                Message = WalkthruResources.Message;
+                GetStarted = WalkthruResources.GetStarted;
+
+                IList<Walkthru> walkthrus = await _PreferenceAgent.GetWalkthrusBydeviceIdIncludingRelatedLinks(DeviceInfo.Model + " " + DeviceInfo.Platform);
+                if (walkthrus.Count() > 0)
+                {
+                    WalkThruBag.ReplaceRange(walkthrus);
+                }
+                else
+                {
+                    WalkThruBag.Clear();
+                }
+            }
+            catch (Exception exc)
+            {
+                Logger.Report(exc, "Method", "WalkthruViewModel.LoadWalkthru");
+            }
+        }
+
+        private async Task EnableCloudKit()
+        {
+            try
+            {
+                int rowsAffected = await _PreferenceAgent.EnableUseCloudKit();
+            }
+            catch (Exception exc)
+            {
+                Logger.Report(exc, "Method", "WalkthruViewModel.EnableCloudKit");
+            }
+        }
+
+        private async Task Close()
+        {
+            try
+            {
+                _SoundPlayer.PlayAlertSound();
+
+                if (_IsSetMainPage)
+                {
+                    SetUpFirstDefaultPage();
+                    await _PreferenceAgent.SaveShowNewUserWalkthru(false);
+                    IsBusy = false;
+                }
+                else
+                {
+                    await AppShell.Current.Navigation.PopModalAsync();
+                }
+
+            }
+            catch (Exception exc)
+            {
+                Logger.Report(exc, "Method", "WalkthruViewModel.Close");
+            }
+        }
+#endregion
+    }
+
+
+}

@@ -1,0 +1,22 @@
+using System;
+using Jalvelix.Models;
+
+namespace Jalvelix.EF.Models
+{
+    public class Expense
+    {
+        public Guid Id { get; set; }
+        public decimal Amount { get; set; }
+       
+        public string Description { get; set; }
+        public System.DateTime CreatedDate { get; set; }
+        public int ExpenseType { get; set; }
+        public Guid VehicleId { get; set; }
+        public virtual Vehicle Vehicle { get; set; }
+
+        public Maintenance Maintenance { get; set; } 
+        public bool IsSystemGenerated { get; set; }
+        public string LastUpdatedDate { get; set; }
+        public bool IsDeleted { get; set; }
+    }
+}
