@@ -21,5 +21,12 @@ namespace Jalvelix.EF.Models
 		public List<SupportingDocument> SuppotingDocuments { get; set; }
 		public string LastUpdatedDate { get; set; }
 		public bool IsDeleted { get; set; }
+		public DateTime? MaintenanceDate { get; set; }
+		public DateTime? ExpiryDate { get; set; }
+		public DateTime? UsableLife { get; set; }
+		public DateTime? ReplacementReminderDate { get; set; }
+		public string OdometerReading { get; set; }
+		public string OdometerReadingToNotifyAt { get; set; }
+		public decimal Amount { get; set; }
 	}
 }

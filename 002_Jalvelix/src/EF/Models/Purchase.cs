@@ -13,5 +13,10 @@ namespace Jalvelix.EF.Models
 		public string Name { get; set; }
 		public int ItemType { get; set; }
 		public bool IsFeatureWithinApp { get; set; }
+		public int? PurchaseType { get; set; }
+		public DateTime? PurchaseDate { get; set; }
+		public DateTime LastPurchasedDate { get; set; }
+		public DateTime? ExpiryDate { get; set; }
+		public decimal Amount { get; set; }
 	}
 }

@@ -56,6 +56,14 @@ namespace Jalvelix.EF.Models
 
         public bool IsDeleted { get; set; }
 
+        public string OdometerReading { get; set; }
+
+        public string OdometerReadingToNotifyAt { get; set; }
+
+        public int? OdometerReadingUnit { get; set; }
+
+        public DateTime? NumberPlateExpiryDate { get; set; }
+
     }
 
 }

@@ -9,11 +9,8 @@ using Jalvelix.Controls;
 using Jalvelix.ViewModels;
 using Jalvelix.Enums;
 using Jalvelix.Models;
-using Jalvelix.Services.Contracts;
 using Jalvelix.Utilities;
 
-using ImageCircle.Forms.Plugin.Abstractions;
-using Jalvelix.Services.Product;
 using Polly;
 
 

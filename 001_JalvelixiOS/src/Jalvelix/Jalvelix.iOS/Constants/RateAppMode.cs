@@ -1,0 +1,8 @@
+namespace Jalvelix.Constants
+{
+    public enum RateAppMode
+    {
+        Automatic = 0,
+        Settings = 1
+    }
+}

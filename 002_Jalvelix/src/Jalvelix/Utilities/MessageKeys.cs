@@ -1,0 +1,7 @@
+namespace Jalvelix.Utilities
+{
+    public static class MessageKeys
+    {
+        public const string DeepLinkPage = nameof(DeepLinkPage);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Jalvelix.EF.Models
+{
+    public enum PreferenceCategories
+    {
+        General = 0
+    }
+}

@@ -1,0 +1,147 @@
+// Stand-in for Xamarin.Forms' XAML loader (not served here): builds the element tree of an embedded .xaml
+// onto the object whose InitializeComponent() calls it: elements, attribute values, event handlers, names.
+using System;
+using System.Collections;
+using System.Collections.Concurrent;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml.Linq;
+using Xamarin.Forms.Internals;
+
+namespace Xamarin.Forms.Xaml
+{
+    public enum XamlCompilationOptions
+    {
+        Skip = 1,
+        Compile = 2
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Module | AttributeTargets.Class)]
+    public sealed class XamlCompilationAttribute : Attribute
+    {
+        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
+    }
+
+    public static class Extensions
+    {
+        const string FormsNs = "http://xamarin.com/schemas/2014/forms";
+        const string XNs = "http://schemas.microsoft.com/winfx/2009/xaml";
+
+        public static TXaml LoadFromXaml<TXaml>(this TXaml view, Type callingType)
+        {
+            var root = XamlResources.For(callingType);
+            Apply(view, root, view as Element, callingType.Assembly);
+            return view;
+        }
+
+        static void Apply(object target, XElement node, Element root, Assembly assembly)
+        {
+            foreach (var attribute in node.Attributes().Where(a => !a.IsNamespaceDeclaration))
+            {
+                if (attribute.Name.NamespaceName == XNs)
+                {
+                    if (attribute.Name.LocalName == "Name" && root != null)
+                        root.Names[attribute.Value] = target;
+                    continue;
+                }
+                SetMember(target, attribute.Name.LocalName, attribute.Value, root);
+            }
+            foreach (var child in node.Elements())
+            {
+                var local = child.Name.LocalName;
+                var dot = local.IndexOf('.');
+                if (dot > 0)
+                {
+                    var property = target.GetType().GetProperty(local.Substring(dot + 1));
+                    foreach (var item in child.Elements())
+                        AddOrSet(target, property, Create(item, root, assembly));
+                    continue;
+                }
+                AddOrSet(target, ContentProperty(target.GetType()), Create(child, root, assembly));
+            }
+        }
+
+        static object Create(XElement node, Element root, Assembly assembly)
+        {
+            var instance = Activator.CreateInstance(Resolve(node.Name, assembly));
+            Apply(instance, node, root, assembly);
+            return instance;
+        }
+
+        static void AddOrSet(object target, PropertyInfo property, object value)
+        {
+            if (property.GetValue(target) is IList list && !(value is IList))
+                list.Add(value);
+            else
+                property.SetValue(target, value);
+            if (value is Element element && target is Element parent && element.Parent == null)
+                element.Parent = parent;
+        }
+
+        static PropertyInfo ContentProperty(Type type)
+        {
+            var attribute = type.GetCustomAttribute<ContentPropertyAttribute>(true)
+                ?? throw new InvalidOperationException(type.Name + " takes no content");
+            return type.GetProperty(attribute.Name);
+        }
+
+        static void SetMember(object target, string name, string value, Element root)
+        {
+            var type = target.GetType();
+            var ev = type.GetEvent(name);
+            if (ev != null)
+            {
+                var handler = root.GetType().GetMethod(value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                ev.AddEventHandler(target, Delegate.CreateDelegate(ev.EventHandlerType, root, handler));
+                return;
+            }
+            var property = type.GetProperty(name) ?? throw new MissingMemberException(type.Name, name);
+            property.SetValue(target, Convert(value, property.PropertyType));
+        }
+
+        internal static object Convert(string value, Type type)
+        {
+            if (type == typeof(string) || type == typeof(object))
+                return value;
+            var converter = TypeDescriptor.GetConverter(type);
+            return converter.ConvertFromInvariantString(value);
+        }
+
+        static Type Resolve(XName name, Assembly assembly)
+        {
+            if (name.NamespaceName == FormsNs)
+                return typeof(Element).Assembly.GetType("Xamarin.Forms." + name.LocalName, true);
+            var parts = name.NamespaceName.Substring("clr-namespace:".Length).Split(';');
+            var from = parts.Length > 1 ? Assembly.Load(parts[1].Substring("assembly=".Length)) : assembly;
+            return from.GetType(parts[0] + "." + name.LocalName, true);
+        }
+    }
+}
+
+namespace Xamarin.Forms.Internals
+{
+    /// <summary>The embedded .xaml whose x:Class is a type.</summary>
+    static class XamlResources
+    {
+        const string XNs = "http://schemas.microsoft.com/winfx/2009/xaml";
+        static readonly ConcurrentDictionary<Type, XElement> _Documents = new ConcurrentDictionary<Type, XElement>();
+
+        internal static XElement For(Type type) => _Documents.GetOrAdd(type, Find);
+
+        static XElement Find(Type type)
+        {
+            foreach (var name in type.Assembly.GetManifestResourceNames().Where(n => n.EndsWith(".xaml")))
+            {
+                using (var stream = type.Assembly.GetManifestResourceStream(name))
+                {
+                    var root = XDocument.Load(stream).Root;
+                    if ((string)root.Attribute(XName.Get("Class", XNs)) == type.FullName)
+                        return root;
+                }
+            }
+            throw new FileNotFoundException("No XAML holds x:Class " + type.FullName);
+        }
+    }
+}

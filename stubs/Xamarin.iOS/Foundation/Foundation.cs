@@ -1,0 +1,49 @@
+// Stand-in for Xamarin.iOS' Foundation and ObjCRuntime (the iOS host, not served here): plain objects.
+using System;
+
+namespace Foundation
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) => Name = name;
+
+        public string Name { get; }
+    }
+
+    public class NSObject
+    {
+        public void InvokeOnMainThread(Action action) => action();
+
+        public bool IsKindOfClass(ObjCRuntime.Class cls) => cls != null && cls.Type.IsInstanceOfType(this);
+    }
+
+    public class NSData : NSObject
+    {
+    }
+
+    public class NSDictionary : NSObject
+    {
+    }
+
+    public class NSError : NSObject
+    {
+    }
+
+    public class NSPredicate : NSObject
+    {
+        public string PredicateFormat { get; private set; }
+
+        public static NSPredicate FromFormat(string predicateFormat) => new NSPredicate { PredicateFormat = predicateFormat };
+    }
+}
+
+namespace ObjCRuntime
+{
+    public class Class
+    {
+        public Class(Type type) => Type = type;
+
+        internal Type Type { get; }
+    }
+}

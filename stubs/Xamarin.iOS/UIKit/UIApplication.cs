@@ -1,0 +1,96 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here). UIApplication.Main does the host's part:
+// it creates the class registered as the app delegate, calls FinishedLaunching and OnActivated, prints one
+// line naming the page that the app shows first, and returns.
+using System;
+using System.Linq;
+using System.Reflection;
+using Foundation;
+
+namespace UIKit
+{
+    public delegate void UIOperationHandler(bool success);
+
+    public enum UIApplicationState
+    {
+        Active,
+        Inactive,
+        Background
+    }
+
+    public enum UIBackgroundFetchResult
+    {
+        NewData,
+        NoData,
+        Failed
+    }
+
+    public class UIApplication : NSObject
+    {
+        public static UIApplication SharedApplication { get; } = new UIApplication();
+
+        public UIApplicationDelegate Delegate { get; set; }
+        public UIApplicationState ApplicationState { get; internal set; } = UIApplicationState.Active;
+        public UIWindow KeyWindow => Delegate?.Window;
+        public nint ApplicationIconBadgeNumber { get; set; }
+
+        public void RegisterForRemoteNotifications()
+        {
+        }
+
+        public static void Main(string[] args, string principalClassName, string delegateClassName)
+        {
+            var type = AppDomain.CurrentDomain.GetAssemblies()
+                .SelectMany(a => a.GetTypes())
+                .First(t => t.GetCustomAttribute<RegisterAttribute>()?.Name == delegateClassName);
+            var appDelegate = (UIApplicationDelegate)Activator.CreateInstance(type);
+            SharedApplication.Delegate = appDelegate;
+            appDelegate.FinishedLaunching(SharedApplication, null);
+            appDelegate.OnActivated(SharedApplication);
+
+            Xamarin.Forms.Element page = Xamarin.Forms.Application.Current?.MainPage;
+            while (page is Xamarin.Forms.NavigationPage navigation)
+                page = navigation.CurrentPage;
+            Console.WriteLine(page?.GetType().Name);
+        }
+    }
+
+    public abstract class UIApplicationDelegate : NSObject
+    {
+        public virtual UIWindow Window { get; set; }
+
+        public virtual bool FinishedLaunching(UIApplication application, NSDictionary launchOptions) => true;
+        public virtual void OnActivated(UIApplication application) { }
+        public virtual void WillEnterForeground(UIApplication application) { }
+        public virtual void RegisteredForRemoteNotifications(UIApplication application, NSData deviceToken) { }
+        public virtual void FailedToRegisterForRemoteNotifications(UIApplication application, NSError error) { }
+        public virtual void ReceivedRemoteNotification(UIApplication application, NSDictionary userInfo) { }
+        public virtual void DidReceiveRemoteNotification(UIApplication application, NSDictionary userInfo, Action<UIBackgroundFetchResult> completionHandler) { }
+        public virtual void PerformActionForShortcutItem(UIApplication application, UIApplicationShortcutItem shortcutItem, UIOperationHandler completionHandler) { }
+    }
+
+    public class UIApplicationShortcutItem : NSObject
+    {
+        public UIApplicationShortcutItem(string type) => Type = type;
+
+        public string Type { get; }
+    }
+
+    public class UIApplicationShortcutIcon : NSObject
+    {
+    }
+
+    public class UIWindow : NSObject
+    {
+        public UIViewController RootViewController { get; set; }
+    }
+
+    public class UIViewController : NSObject
+    {
+        public UINavigationController NavigationController { get; internal set; }
+    }
+
+    public class UINavigationController : UIViewController
+    {
+        public UIViewController VisibleViewController { get; internal set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using System.IO;
+using Jalvelix.iOS;
+using UIKit;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Jalvelix.Tests
+{
+    /// <summary>
+    /// Starts the app as the host does, through AppDelegate.FinishedLaunching, on a data folder of the test's own.
+    /// </summary>
+    public static class AppStart
+    {
+        public static string Launch()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "jalvelix-tests", Guid.NewGuid().ToString("N"));
+            Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_APPDATA", folder);
+            new AppDelegate().FinishedLaunching(UIApplication.SharedApplication, null);
+            return folder;
+        }
+    }
+}
