@@ -21,3 +21,10 @@ namespace Xamarin.Essentials
         }
     }
 }
+
+namespace Xamarin.Essentials
+{
+    public class FileResult
+    {
+    }
+}

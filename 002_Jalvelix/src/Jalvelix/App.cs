@@ -1,5 +1,8 @@
 using Jalvelix.EF;
+using Jalvelix.IContracts;
 using Jalvelix.Pages;
+using Jalvelix.Services;
+using Jalvelix.UoW;
 using Xamarin.Forms;
 
 namespace Jalvelix
@@ -9,6 +12,7 @@ namespace Jalvelix
         public App()
         {
             ServiceContainer.Register(() => new DatabaseContext());
+            ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Jalvelix
+namespace Jalvelix.Services
 {
     /// <summary>
     /// The app's composition: what App registers, the pages and view models resolve.

@@ -15,6 +15,9 @@ namespace Jalvelix.Models
         bool _IsCurrent;
         int _CloudKitTransactionType;
         string _LastUpdatedDate;
+        Color _BackgroundColor;
+        Color _ForegroundColor;
+        Color _CurrentThemeFillColor;
 
         #endregion
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Jalvelix.Contracts;
 using Jalvelix.EF.Models;
 using Jalvelix.Models;
 

@@ -270,7 +270,7 @@ namespace Jalvelix.Models
             Amount = 0;
             AmountText = "0";
             ExpenseName = string.Empty;
-            ExpenseType = (int)ExpenseTypes.Miscellaneous;
+            ExpenseType = (int)Enums.ExpenseType.Other;
             VehicleId = Guid.Empty;
             IsSystemGenerated = false;
 
@@ -283,17 +283,17 @@ namespace Jalvelix.Models
         {
             if (string.IsNullOrEmpty(ExpenseName))
             {
-                Errors.Add(Resx.AppResources.ValidationExpenseName);
+                Errors.Add(Resources.AppResources.ValidationExpenseName);
             }
 
             if (VehicleId == Guid.Empty && !IsSystemGenerated)
             {
-                Errors.Add(Resx.AppResources.ValidationVehicleRequired);
+                Errors.Add(Resources.AppResources.ValidationVehicleRequired);
             }
 
             if (string.IsNullOrEmpty(ExpenseType.ToString()))
             {
-                Errors.Add(Resx.AppResources.ValidationExpenseType);
+                Errors.Add(Resources.AppResources.ValidationExpenseType);
             }
         }
     }

@@ -183,12 +183,12 @@ namespace Jalvelix.Models
         {
             if (string.IsNullOrEmpty(Name))
             {
-                Errors.Add(Resx.AppResources.ValidationInsuranceCompanyName);
+                Errors.Add(Resources.AppResources.ValidationInsuranceCompanyName);
             }
 
             if (!string.IsNullOrEmpty(Name) && Name.Length > 200)
             {
-                Errors.Add(Resx.AppResources.ValidationInsuranceCompanyCharacterCount);
+                Errors.Add(Resources.AppResources.ValidationInsuranceCompanyCharacterCount);
             }
         }
     }

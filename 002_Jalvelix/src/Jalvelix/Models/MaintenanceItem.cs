@@ -413,12 +413,12 @@ namespace Jalvelix.Models
         {
             if (VehicleId == Guid.Empty)
             {
-                Errors.Add(Resx.AppResources.ValidationVehicleRequired);
+                Errors.Add(Resources.AppResources.ValidationVehicleRequired);
             }
 
             if (string.IsNullOrEmpty(Name))
             {
-                Errors.Add(Resx.AppResources.maintenanceName);
+                Errors.Add(Resources.AppResources.maintenanceName);
             }
         }
     }

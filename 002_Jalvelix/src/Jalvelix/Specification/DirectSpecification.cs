@@ -11,7 +11,14 @@ namespace Jalvelix.Specification
 
         public DirectSpecification(Expression<Func<T, bool>> Predicate)
         {
+            SpecificationValidator.Validate(Predicate, nameof(Predicate));
 
+            predicate = Predicate;
+        }
+
+        public override Expression<Func<T, bool>> Predicate()
+        {
+            return predicate;
         }
     }
 }

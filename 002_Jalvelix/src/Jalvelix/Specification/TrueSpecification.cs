@@ -6,5 +6,9 @@ namespace Jalvelix.Specification
 {
     public class TrueSpecification<T> : Specification<T> where T : class, new()
     {
+        public override System.Linq.Expressions.Expression<System.Func<T, bool>> Predicate()
+        {
+            return t => true;
+        }
     }
 }

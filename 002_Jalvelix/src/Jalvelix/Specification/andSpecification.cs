@@ -11,11 +11,19 @@ namespace Jalvelix.Specification
 
         public AndSpecification(ISpecification<T> leftChild, ISpecification<T> rightChild)
         {
+            SpecificationValidator.Validate(leftChild, rightChild);
 
+            _LeftSpecification = leftChild;
+            _RightSpecification = rightChild;
         }
 
         public override ISpecification<T> LeftSpecification => _LeftSpecification;
 
         public override ISpecification<T> RightSpecification => _RightSpecification;
+
+        public override System.Linq.Expressions.Expression<System.Func<T, bool>> Predicate()
+        {
+            return Extensions.ExpressionGraphBuilder.And(_LeftSpecification.Predicate(), _RightSpecification.Predicate());
+        }
     }
 }

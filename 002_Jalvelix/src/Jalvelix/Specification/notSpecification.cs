@@ -12,12 +12,21 @@ namespace Jalvelix.Specification
 
         public NotSpecification(ISpecification<T> originalSpecification): base()
         {
+            SpecificationValidator.Validate(originalSpecification);
 
+            originalCriteria = originalSpecification.Predicate();
         }
 
         public NotSpecification(Expression<Func<T, bool>> originalSpecification)
         {
-            
+            SpecificationValidator.Validate(originalSpecification, nameof(originalSpecification));
+
+            originalCriteria = originalSpecification;
+        }
+
+        public override Expression<Func<T, bool>> Predicate()
+        {
+            return Expression.Lambda<Func<T, bool>>(Expression.Not(originalCriteria.Body), originalCriteria.Parameters);
         }
     }
 }

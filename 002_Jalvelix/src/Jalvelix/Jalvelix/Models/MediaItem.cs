@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using Plugin.Media.Abstractions;
 using Jalvelix.Validation;
 using System.Runtime.CompilerServices;
 using Jalvelix.Services;
@@ -298,7 +297,7 @@ namespace Jalvelix.Models
             Sequence = 0;
             MediaIndex = 0;
             IsSubAlbumPlaceHolder = false;
-            CloudKitTransactionType = TransactionType.NoChange;
+            CloudKitTransactionType = (int)TransactionType.NoChange;
         }
 
         public override void Validate()

@@ -150,7 +150,7 @@ namespace Jalvelix.Models
             _VehicleId = Constants.GuidDefault;
             _Summary = string.Empty;
             _IsReimbursed = false;
-            CloudKitTransactionType = TransactionType.NoChange;
+            CloudKitTransactionType = (int)TransactionType.NoChange;
         }
 
         public override void Validate()

@@ -163,7 +163,7 @@ namespace Jalvelix.Models
             {
                 _EventAlarmType = value;
                 _AlarmType = _EventAlarmType < 0 ?
-                    AppLanguageResources.LocaleNone : _EventAlarmType == (int)ServiceAlarmType.AlarmAtTIme ?
+                    AppLanguageResources.LocaleNone : _EventAlarmType == (int)Enums.EventAlarmType.AtTimeOfEvent ?
                     AppLanguageResources.LocaleDaysBefore :
                     AppLanguageResources.LocaleMiles;
             }
@@ -227,13 +227,13 @@ namespace Jalvelix.Models
             _ServiceTime = new TimeSpan();
             _VehicleId = Constants.GuidDefault;
             _ShopId = Constants.GuidDefault;
-            _EventAlarmType = (int)ServiceAlarmType.AlarmAtTIme;
+            _EventAlarmType = (int)Enums.EventAlarmType.AtTimeOfEvent;
             _AlarmType = AppLanguageResources.LocaleDaysBefore;
             _ServiceSummary = string.Empty;
             _IsPastDue = false;
             _PastDueMessage = string.Empty;
             _IsCompleted = false;
-            CloudKitTransactionType = TransactionType.NoChange;
+            CloudKitTransactionType = (int)TransactionType.NoChange;
         }
 
         public override void Validate()

@@ -3832,5 +3832,131 @@ namespace Jalvelix.Resources {
                 return ResourceManager.GetString("Zoom", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to At time of service.
+        /// </summary>
+        internal static string LocaleAtTimeOfService {
+            get {
+                return ResourceManager.GetString("LocaleAtTimeOfService", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Days before.
+        /// </summary>
+        internal static string LocaleDaysBefore {
+            get {
+                return ResourceManager.GetString("LocaleDaysBefore", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Miles.
+        /// </summary>
+        internal static string LocaleMiles {
+            get {
+                return ResourceManager.GetString("LocaleMiles", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to None.
+        /// </summary>
+        internal static string LocaleNone {
+            get {
+                return ResourceManager.GetString("LocaleNone", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not taken.
+        /// </summary>
+        internal static string LocaleNotTaken {
+            get {
+                return ResourceManager.GetString("LocaleNotTaken", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Maintenance name is required.
+        /// </summary>
+        internal static string maintenanceName {
+            get {
+                return ResourceManager.GetString("maintenanceName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Description can't be longer than 250 characters.
+        /// </summary>
+        internal static string ValidationErrorScheduledServiceDescriptionTooBig {
+            get {
+                return ResourceManager.GetString("ValidationErrorScheduledServiceDescriptionTooBig", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title is required.
+        /// </summary>
+        internal static string ValidationErrorScheduledServiceTitleEmpty {
+            get {
+                return ResourceManager.GetString("ValidationErrorScheduledServiceTitleEmpty", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Title can't be longer than 20 characters.
+        /// </summary>
+        internal static string ValidationErrorScheduledServiceTitleTooBig {
+            get {
+                return ResourceManager.GetString("ValidationErrorScheduledServiceTitleTooBig", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expense name is required.
+        /// </summary>
+        internal static string ValidationExpenseName {
+            get {
+                return ResourceManager.GetString("ValidationExpenseName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Expense type is required.
+        /// </summary>
+        internal static string ValidationExpenseType {
+            get {
+                return ResourceManager.GetString("ValidationExpenseType", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Insurance company name can't be longer than 50 characters.
+        /// </summary>
+        internal static string ValidationInsuranceCompanyCharacterCount {
+            get {
+                return ResourceManager.GetString("ValidationInsuranceCompanyCharacterCount", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Insurance company name is required.
+        /// </summary>
+        internal static string ValidationInsuranceCompanyName {
+            get {
+                return ResourceManager.GetString("ValidationInsuranceCompanyName", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Vehicle is required.
+        /// </summary>
+        internal static string ValidationVehicleRequired {
+            get {
+                return ResourceManager.GetString("ValidationVehicleRequired", resourceCulture);
+            }
+        }
     }
 }

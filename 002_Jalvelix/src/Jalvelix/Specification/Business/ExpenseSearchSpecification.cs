@@ -16,7 +16,20 @@ namespace Jalvelix.Specification.Business
 
         public ExpenseSearchSpecification(Guid? veheicleId, string filter, bool isDeleted = false) :base()
         {
-           
+            _VehicleId = veheicleId;
+            _Filter = filter;
+            _IsDeleted = isDeleted;
+        }
+
+        /// <summary>
+        /// The expenses of the vehicle (of every vehicle when none is given) whose description holds the filter.
+        /// </summary>
+        public override Expression<Func<Expense, bool>> Predicate()
+        {
+            _Predicate = e => e.IsDeleted == _IsDeleted
+                              && (_VehicleId == null || e.VehicleId == _VehicleId)
+                              && (string.IsNullOrEmpty(_Filter) || e.Description.Contains(_Filter));
+            return _Predicate;
         }
     }
 }

@@ -15,7 +15,20 @@ namespace Jalvelix.Specification.Business
 
         public MaintenanceSearchSpecification(Guid? veheicleId, string filter, bool isDeleted = false) :base()
         {
+            _VehicleId = veheicleId;
+            _Filter = filter;
+            _IsDeleted = isDeleted;
+        }
 
+        /// <summary>
+        /// The maintenances of the vehicle (of every vehicle when none is given) whose name or description holds the filter.
+        /// </summary>
+        public override Expression<Func<Maintenance, bool>> Predicate()
+        {
+            _Predicate = m => m.IsDeleted == _IsDeleted
+                              && (_VehicleId == null || m.VehicleId == _VehicleId)
+                              && (string.IsNullOrEmpty(_Filter) || m.Name.Contains(_Filter) || m.Description.Contains(_Filter));
+            return _Predicate;
         }
     }
 }

@@ -15,7 +15,18 @@ namespace Jalvelix.Specification.Business
 
         public MediaYearSpecification(int year, int mediaType, Guid vehicleId) : base()
         {
+            _Year = year;
+            _MediaType = mediaType;
+            _VehicleId = vehicleId;
+        }
 
+        /// <summary>
+        /// The vehicle's media of the type taken in the year.
+        /// </summary>
+        public override Expression<Func<Media, bool>> Predicate()
+        {
+            _Predicate = m => m.VehicleId == _VehicleId && m.MediaFileType == _MediaType && m.DateTaken.Year == _Year;
+            return _Predicate;
         }
     }
 }

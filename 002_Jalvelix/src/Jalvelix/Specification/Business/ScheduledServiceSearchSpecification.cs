@@ -1,5 +1,6 @@
 using System;
 using Jalvelix.EF.Models;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
@@ -15,7 +16,28 @@ namespace Jalvelix.Specification.Business
 
         public ScheduledServiceSearchSpecification(Guid? veheicleId, int serviceFilterType, bool isDeleted = false) : base()
         {
+            _VehicleId = veheicleId;
+            _ServiceFilterType = serviceFilterType;
+            _IsDeleted = isDeleted;
+        }
 
+        /// <summary>
+        /// The scheduled services of the vehicle (of every vehicle when none is given) that the filter
+        /// (ServiceFilterType: all, past due, upcoming, completed, past due and upcoming) lets through.
+        /// </summary>
+        public override Expression<Func<ScheduledService, bool>> Predicate()
+        {
+            var today = DateTime.Today;
+            var filter = (ServiceFilterType)_ServiceFilterType;
+
+            _Predicate = s => s.IsDeleted == _IsDeleted
+                              && (_VehicleId == null || s.VehicleId == _VehicleId)
+                              && (filter == ServiceFilterType.All
+                                  || (filter == ServiceFilterType.Completed && s.IsCompleted)
+                                  || (filter == ServiceFilterType.PastDue && !s.IsCompleted && s.ServiceDueDate < today)
+                                  || (filter == ServiceFilterType.Upcoming && !s.IsCompleted && s.ServiceDueDate >= today)
+                                  || (filter == ServiceFilterType.PastDueAndUpcoming && !s.IsCompleted));
+            return _Predicate;
         }
     }
 }

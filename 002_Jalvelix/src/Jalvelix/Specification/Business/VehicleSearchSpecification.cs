@@ -14,7 +14,20 @@ namespace Jalvelix.Specification.Business
 
         public VehicleSearchSpecification(string filter, bool isDeleted = false) : base()
         {
+            _Filter = filter;
+            _IsDeleted = isDeleted;
+        }
 
+        /// <summary>
+        /// The vehicles whose name, make, model or licence plate holds the filter.
+        /// </summary>
+        public override Expression<Func<Vehicle, bool>> Predicate()
+        {
+            _Predicate = v => v.IsDeleted == _IsDeleted
+                              && (string.IsNullOrEmpty(_Filter)
+                                  || v.Name.Contains(_Filter) || v.Make.Contains(_Filter)
+                                  || v.Model.Contains(_Filter) || v.LicensePlate.Contains(_Filter));
+            return _Predicate;
         }
     }
 }
