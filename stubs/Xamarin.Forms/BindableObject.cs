@@ -1,4 +1,7 @@
-// Stand-in for Xamarin.Forms (not served here): objects that raise PropertyChanged.
+// Stand-in for Xamarin.Forms (not served here): objects that carry a binding context, raise PropertyChanged
+// and keep their bindings to it ({Binding Path}) up to date both ways.
+using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
@@ -6,7 +9,42 @@ namespace Xamarin.Forms
 {
     public abstract class BindableObject : INotifyPropertyChanged
     {
+        object _BindingContext;
+        internal bool HasOwnBindingContext;
+        readonly List<BindingExpression> _Bindings = new List<BindingExpression>();
+
         public event PropertyChangedEventHandler PropertyChanged;
+
+        public object BindingContext
+        {
+            get => _BindingContext;
+            set
+            {
+                HasOwnBindingContext = value != null;
+                SetInheritedBindingContext(value);
+            }
+        }
+
+        internal void SetInheritedBindingContext(object value)
+        {
+            if (ReferenceEquals(_BindingContext, value))
+                return;
+            _BindingContext = value;
+            foreach (var binding in _Bindings)
+                binding.Apply();
+            OnBindingContextChanged();
+        }
+
+        protected virtual void OnBindingContextChanged()
+        {
+        }
+
+        internal void SetBinding(string targetProperty, Binding binding)
+        {
+            var expression = new BindingExpression(this, GetType().GetProperty(targetProperty), binding);
+            _Bindings.Add(expression);
+            expression.Apply();
+        }
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.Forms (not served here): the element tree, with its names (x:Name).
+// Stand-in for Xamarin.Forms (not served here): the element tree. A child takes its parent's binding
+// context unless it has one of its own; names (x:Name) are found up the tree.
 using System.Collections.Generic;
 
 namespace Xamarin.Forms
@@ -6,8 +7,33 @@ namespace Xamarin.Forms
     public abstract class Element : BindableObject
     {
         internal readonly Dictionary<string, object> Names = new Dictionary<string, object>();
+        readonly List<Element> _Children = new List<Element>();
+        Element _Parent;
 
-        public Element Parent { get; set; }
+        public string ClassId { get; set; }
+
+        public Element Parent
+        {
+            get => _Parent;
+            set
+            {
+                _Parent?._Children.Remove(this);
+                _Parent = value;
+                if (value == null)
+                    return;
+                value._Children.Add(this);
+                if (!HasOwnBindingContext)
+                    SetInheritedBindingContext(value.BindingContext);
+            }
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            foreach (var child in _Children.ToArray())
+                if (!child.HasOwnBindingContext)
+                    child.SetInheritedBindingContext(BindingContext);
+        }
     }
 
     public abstract class VisualElement : Element
@@ -24,10 +50,7 @@ namespace Xamarin.Forms
             return default;
         }
     }
-}
 
-namespace Xamarin.Forms
-{
     [System.AttributeUsage(System.AttributeTargets.Class, Inherited = true)]
     public sealed class ContentPropertyAttribute : System.Attribute
     {

@@ -1,4 +1,6 @@
-// Stand-in for Xamarin.Forms (not served here): pages and their navigation stacks. Nothing is drawn.
+// Stand-in for Xamarin.Forms (not served here): pages and their navigation stacks. A page appears when it
+// is shown (pushed, popped back to, its tab chosen) and disappears when it is left. Nothing is drawn.
+// An alert is answered from what a person (a test) queued beforehand; with nothing queued, it is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,15 +9,93 @@ using System.Threading.Tasks;
 
 namespace Xamarin.Forms
 {
+    public interface INavigation
+    {
+        IReadOnlyList<Page> NavigationStack { get; }
+        Task PushAsync(Page page);
+        Task PushAsync(Page page, bool animated);
+        Task<Page> PopAsync();
+        Task<Page> PopAsync(bool animated);
+    }
+
     public class Page : VisualElement
     {
+        bool _IsBusy;
+
+        // What a person answers to the alerts, in order, and the alerts that were shown.
+        internal static readonly Queue<string> Answers = new Queue<string>();
+        internal static readonly List<string> Alerts = new List<string>();
+
+        public Page()
+        {
+            Navigation = new Internals.NavigationProxy(this);
+        }
+
         public string Title { get; set; }
+
+        public INavigation Navigation { get; }
+
+        public bool IsBusy
+        {
+            get => _IsBusy;
+            set { _IsBusy = value; OnPropertyChanged(); }
+        }
+
+        public event EventHandler Appearing;
+        public event EventHandler Disappearing;
+
+        protected virtual void OnAppearing()
+        {
+        }
+
+        protected virtual void OnDisappearing()
+        {
+        }
+
+        internal virtual void SendAppearing()
+        {
+            OnAppearing();
+            Appearing?.Invoke(this, EventArgs.Empty);
+        }
+
+        internal virtual void SendDisappearing()
+        {
+            OnDisappearing();
+            Disappearing?.Invoke(this, EventArgs.Empty);
+        }
+
+        public Task DisplayAlert(string title, string message, string cancel) => DisplayAlert(title, message, null, cancel);
+
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        {
+            Alerts.Add(message);
+            var answer = Answers.Count > 0 ? Answers.Dequeue() : cancel;
+            return Task.FromResult(accept != null && answer == accept);
+        }
+    }
+
+    [ContentProperty("Content")]
+    public class ContentPage : Page
+    {
+        View _Content;
+
+        public View Content
+        {
+            get => _Content;
+            set
+            {
+                _Content = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
     }
 
     [ContentProperty("Children")]
     public abstract class MultiPage<T> : Page where T : Page
     {
         T _CurrentPage;
+        bool _IsShown;
 
         protected MultiPage()
         {
@@ -37,9 +117,29 @@ namespace Xamarin.Forms
             get => _CurrentPage;
             set
             {
+                if (ReferenceEquals(_CurrentPage, value))
+                    return;
+                if (_IsShown)
+                    _CurrentPage?.SendDisappearing();
                 _CurrentPage = value;
+                if (_IsShown)
+                    _CurrentPage?.SendAppearing();
                 OnPropertyChanged();
             }
+        }
+
+        internal override void SendAppearing()
+        {
+            _IsShown = true;
+            base.SendAppearing();
+            _CurrentPage?.SendAppearing();
+        }
+
+        internal override void SendDisappearing()
+        {
+            _IsShown = false;
+            _CurrentPage?.SendDisappearing();
+            base.SendDisappearing();
         }
     }
 
@@ -50,6 +150,7 @@ namespace Xamarin.Forms
     public class NavigationPage : Page
     {
         internal readonly List<Page> Stack = new List<Page>();
+        bool _IsShown;
 
         public NavigationPage(Page root)
         {
@@ -59,10 +160,74 @@ namespace Xamarin.Forms
 
         public Page CurrentPage => Stack[Stack.Count - 1];
 
-        public Task PopToRootAsync()
+        public Task PushAsync(Page page)
         {
-            Stack.RemoveRange(1, Stack.Count - 1);
+            if (_IsShown)
+                CurrentPage.SendDisappearing();
+            page.Parent = this;
+            Stack.Add(page);
+            if (_IsShown)
+                page.SendAppearing();
             return Task.CompletedTask;
         }
+
+        public Task<Page> PopAsync()
+        {
+            if (Stack.Count == 1)
+                return Task.FromResult<Page>(null);
+            var page = CurrentPage;
+            Stack.Remove(page);
+            if (_IsShown)
+            {
+                page.SendDisappearing();
+                CurrentPage.SendAppearing();
+            }
+            return Task.FromResult(page);
+        }
+
+        public async Task PopToRootAsync()
+        {
+            while (Stack.Count > 1)
+                await PopAsync();
+        }
+
+        internal override void SendAppearing()
+        {
+            _IsShown = true;
+            base.SendAppearing();
+            CurrentPage.SendAppearing();
+        }
+
+        internal override void SendDisappearing()
+        {
+            _IsShown = false;
+            CurrentPage.SendDisappearing();
+            base.SendDisappearing();
+        }
+    }
+}
+
+namespace Xamarin.Forms.Internals
+{
+    // The navigation of a page: that of the navigation page it stands in.
+    class NavigationProxy : INavigation
+    {
+        readonly Page _Page;
+
+        public NavigationProxy(Page page) => _Page = page;
+
+        NavigationPage Host()
+        {
+            for (Element e = _Page; e != null; e = e.Parent)
+                if (e is NavigationPage n)
+                    return n;
+            throw new InvalidOperationException("PushAsync is not supported globally on iOS, please use a NavigationPage.");
+        }
+
+        public IReadOnlyList<Page> NavigationStack => Host().Stack;
+        public Task PushAsync(Page page) => Host().PushAsync(page);
+        public Task PushAsync(Page page, bool animated) => Host().PushAsync(page);
+        public Task<Page> PopAsync() => Host().PopAsync();
+        public Task<Page> PopAsync(bool animated) => Host().PopAsync();
     }
 }

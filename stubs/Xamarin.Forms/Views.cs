@@ -1,8 +1,122 @@
-// Stand-in for Xamarin.Forms (not served here): views, images and colours. Nothing is drawn.
+// Stand-in for Xamarin.Forms (not served here): views, layouts and controls. Properties keep their values
+// and raise PropertyChanged; nothing is drawn.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Input;
+
 namespace Xamarin.Forms
 {
     public class View : VisualElement
     {
+        public View()
+        {
+            var recognizers = new ObservableCollection<GestureRecognizer>();
+            recognizers.CollectionChanged += (s, e) =>
+            {
+                foreach (GestureRecognizer recognizer in e.NewItems ?? new GestureRecognizer[0])
+                    recognizer.Parent = this;
+            };
+            GestureRecognizers = recognizers;
+        }
+
+        public IList<GestureRecognizer> GestureRecognizers { get; }
+    }
+
+    [ContentProperty("Children")]
+    public abstract class Layout<T> : View where T : View
+    {
+        protected Layout()
+        {
+            var children = new ObservableCollection<T>();
+            children.CollectionChanged += (s, e) =>
+            {
+                foreach (T child in e.NewItems ?? new T[0])
+                    child.Parent = this;
+            };
+            Children = children;
+        }
+
+        public IList<T> Children { get; }
+    }
+
+    public class StackLayout : Layout<View>
+    {
+    }
+
+    [ContentProperty("Content")]
+    public class ContentView : View
+    {
+        View _Content;
+
+        public View Content
+        {
+            get => _Content;
+            set
+            {
+                _Content = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
+    }
+
+    public class Label : View
+    {
+        string _Text;
+
+        public string Text
+        {
+            get => _Text;
+            set { _Text = value; OnPropertyChanged(); }
+        }
+    }
+
+    public class Entry : View
+    {
+        string _Text;
+
+        [TwoWay]
+        public string Text
+        {
+            get => _Text;
+            set { _Text = value; OnPropertyChanged(); }
+        }
+
+        public string Placeholder { get; set; }
+    }
+
+    public class SearchBar : View
+    {
+        string _Text;
+
+        [TwoWay]
+        public string Text
+        {
+            get => _Text;
+            set { _Text = value; OnPropertyChanged(); }
+        }
+
+        public string Placeholder { get; set; }
+    }
+
+    public class Switch : View
+    {
+        bool _IsToggled;
+
+        [TwoWay]
+        public bool IsToggled
+        {
+            get => _IsToggled;
+            set { _IsToggled = value; OnPropertyChanged(); }
+        }
+    }
+
+    public class Button : View
+    {
+        public string Text { get; set; }
+
+        public ICommand Command { get; set; }
     }
 
     public class Image : View
@@ -15,5 +129,14 @@ namespace Xamarin.Forms
 
     public struct Color
     {
+    }
+
+    public abstract class GestureRecognizer : Element
+    {
+    }
+
+    public class TapGestureRecognizer : GestureRecognizer
+    {
+        public event EventHandler Tapped;
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading.Tasks;
 using Jalvelix.iOS;
 using UIKit;
 using Xunit;
@@ -19,6 +20,16 @@ namespace Jalvelix.Tests
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_APPDATA", folder);
             new AppDelegate().FinishedLaunching(UIApplication.SharedApplication, null);
             return folder;
+        }
+
+        /// <summary>
+        /// Waits for what a page shows after its view model's work, which runs in the background.
+        /// </summary>
+        public static async Task Until(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++)
+                await Task.Delay(25);
+            Assert.True(condition());
         }
     }
 }

@@ -1,3 +1,4 @@
+using Jalvelix.Agents;
 using Jalvelix.EF;
 using Jalvelix.IContracts;
 using Jalvelix.Pages;
@@ -13,6 +14,7 @@ namespace Jalvelix
         {
             ServiceContainer.Register(() => new DatabaseContext());
             ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
+            ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 using Xamarin.Forms;
 
@@ -236,6 +237,57 @@ namespace Jalvelix.Models
         public VehicleItem()
         {
         }
+
+        /// <summary>
+        /// The item of a vehicle as the database holds it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VehicleItem(Vehicle vehicle)
+        {
+            Id = vehicle.Id;
+            Name = vehicle.Name;
+            Make = vehicle.Make;
+            Model = vehicle.Model;
+            Year = vehicle.Year;
+            Mileage = vehicle.Mileage;
+            Color = vehicle.Color;
+            OilType = vehicle.OilType;
+            TirePressure = vehicle.TirePressure;
+            TireMakeSize = vehicle.TireMakeSize;
+            Engine = vehicle.Engine;
+            VIN = vehicle.VIN;
+            LicensePlate = vehicle.LicensePlate;
+            IsPrimaryVehicle = vehicle.IsPrimaryVehicle;
+            PurchaseDate = vehicle.PurchaseDate;
+            CoverPhotoId = vehicle.CoverPhotoId;
+            LastUpdatedDate = vehicle.LastUpdatedDate;
+            IsDeleted = vehicle.IsDeleted;
+        }
+
+        /// <summary>
+        /// The vehicle as the database holds it.
+        /// </summary>
+        public Vehicle Vehicle => new Vehicle
+        {
+            Id = Id,
+            Name = Name,
+            Make = Make,
+            Model = Model,
+            Year = Year ?? 0,
+            Mileage = Mileage ?? 0,
+            Color = Color,
+            OilType = OilType,
+            TirePressure = TirePressure,
+            TireMakeSize = TireMakeSize,
+            Engine = Engine,
+            VIN = VIN,
+            LicensePlate = LicensePlate,
+            IsPrimaryVehicle = IsPrimaryVehicle,
+            PurchaseDate = PurchaseDate,
+            CoverPhotoId = CoverPhotoId,
+            LastUpdatedDate = LastUpdatedDate,
+            IsDeleted = IsDeleted,
+        };
 
         public Guid Id
         {

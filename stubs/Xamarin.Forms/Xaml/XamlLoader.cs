@@ -24,6 +24,18 @@ namespace Xamarin.Forms.Xaml
         public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
     }
 
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class XamlResourceIdAttribute : Attribute
+    {
+        public XamlResourceIdAttribute(string resourceId, string path, Type type) { }
+    }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class XamlFilePathAttribute : Attribute
+    {
+        public XamlFilePathAttribute(string filePath) { }
+    }
+
     public static class Extensions
     {
         const string FormsNs = "http://xamarin.com/schemas/2014/forms";
@@ -65,8 +77,14 @@ namespace Xamarin.Forms.Xaml
 
         static object Create(XElement node, Element root, Assembly assembly)
         {
-            var instance = Activator.CreateInstance(Resolve(node.Name, assembly));
-            Apply(instance, node, root, assembly);
+            var type = Resolve(node.Name, assembly);
+            if (type == typeof(DataTemplate))
+            {
+                var content = node.Elements().Single();
+                return new DataTemplate(() => Create(content, null, assembly));
+            }
+            var instance = Activator.CreateInstance(type);
+            Apply(instance, node, root ?? instance as Element, assembly);
             return instance;
         }
 
@@ -98,6 +116,14 @@ namespace Xamarin.Forms.Xaml
                 return;
             }
             var property = type.GetProperty(name) ?? throw new MissingMemberException(type.Name, name);
+            if (value.StartsWith("{Binding"))
+            {
+                var arguments = value.Substring(8).TrimEnd('}').Split(',').Select(a => a.Trim()).ToList();
+                var path = arguments.FirstOrDefault(a => a.Length > 0 && !a.Contains("=")) ?? arguments.FirstOrDefault(a => a.StartsWith("Path="))?.Substring(5);
+                var mode = arguments.FirstOrDefault(a => a.StartsWith("Mode="))?.Substring(5);
+                ((BindableObject)target).SetBinding(name, new Binding(path, mode == null ? BindingMode.Default : (BindingMode)Enum.Parse(typeof(BindingMode), mode)));
+                return;
+            }
             property.SetValue(target, Convert(value, property.PropertyType));
         }
 

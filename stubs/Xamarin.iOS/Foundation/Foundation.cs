@@ -30,6 +30,24 @@ namespace Foundation
     {
     }
 
+    public class NSUrl : NSObject
+    {
+        public NSUrl(string path) => Path = path;
+
+        public string Path { get; }
+
+        public static NSUrl CreateFileUrl(string path, NSUrl relativeToUrl) => new NSUrl(path);
+    }
+
+    public class NSBundle : NSObject
+    {
+        public static NSBundle MainBundle { get; } = new NSBundle();
+
+        // The app's resources lie beside it.
+        public string PathForResource(string name, string ofType)
+            => System.IO.Path.Combine(AppContext.BaseDirectory, name + "." + ofType);
+    }
+
     public class NSPredicate : NSObject
     {
         public string PredicateFormat { get; private set; }

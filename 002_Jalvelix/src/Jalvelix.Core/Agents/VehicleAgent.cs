@@ -1,134 +1,184 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
 using Jalvelix.IContracts;
-using Jalvelix.RepositorySpecifications;
-using Jalvelix.DataTransform;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 using System.Threading.Tasks;
-using Jalvelix.Exceptions;
 using Jalvelix.Models;
-using Jalvelix.Helpers;
 
 namespace Jalvelix.Agents
 {
     public class VehicleAgent : AgentBase, IVehicleAgent
     {
-        public async Task<int> AddVehicle(Vehicle vehicle)
+        public async Task<int> AddVehicleAsync(Vehicle vehicle)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleRepository.Add(vehicle);
-                var affectedRows = await uow.CompleteAsync();
+                var affectedRows = await new VehicleService(uow).AddVehicleAsync(vehicle);
                 return affectedRows;
             }
         }
 
-        public async Task<int> UpdateVehicle(Vehicle vehicle)
+        public async Task<int> UpdateVehicleAsync(Vehicle vehicle)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleRepository.Update(vehicle);
-                return await uow.CompleteAsync();
+                return await new VehicleService(uow).UpdateVehicleAsync(vehicle);
             }
         }
 
-        public async Task<int> ToggleLike(Vehicle vehicle)
+        public async Task<int> DeleteVehicleAsync(Vehicle vehicle)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleRepository.ToggleLike(vehicle);
-                return await uow.CompleteAsync();
+                return await new VehicleService(uow).DeleteVehicleAsync(vehicle);
             }
         }
 
-        public async Task<int> DeleteVehicle(Guid id)
+        public async Task<int> DeleteAllVehiclesAsync()
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleRepository.Delete(id);
-                return await uow.CompleteAsync();
+                return await new VehicleService(uow).DeleteAllVehiclesAsync();
             }
         }
 
-        public async Task<Vehicle> FindVehicle(Guid id)
+        public async Task<int> PurgeVehicleAsync(Guid id)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleRepository.Find(id);
+                return await new VehicleService(uow).PurgeVehicleAsync(id);
+            }
+        }
+
+        public async Task SetPrimaryVehicleAsync(Guid id)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                await new VehicleService(uow).SetPrimaryVehicleAsync(id);
+            }
+        }
+
+        public async Task<Vehicle> GetVehicleByIdAsync(Guid id)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var result = await new VehicleService(uow).GetVehicleByIdAsync(id);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Vehicle>> GetAllVehicles(bool isDeleted = false)
+        public async Task<IEnumerable<Vehicle>> GetVehiclesAsync(bool isDeleted = false)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleRepository.GetAll(isDeleted);
+                var result = await new VehicleService(uow).GetVehiclesAsync(isDeleted);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Vehicle>> GetVehiclesBySpecification(ISpecification<Vehicle> specification)
+        public async Task<IEnumerable<Vehicle>> GetVehiclesAsync(ISpecification<Vehicle> specification)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleRepository.FilterAsync(specification);
+                var result = await new VehicleService(uow).GetVehiclesAsync(specification);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<MediaItem>> GetVehicleMedia(ISpecification<Media> specification)
+        public async Task<IEnumerable<MediaItem>> GetVehicleMediaAsync(ISpecification<Media> specification)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                return await uow.GetCustomReposity<IVehicleMediaRepository>().FilterAsync(specification);
+                var media = await new VehicleService(uow).GetVehicleMediaAsync(specification);
+                return media.Select(m => new MediaItem
+                {
+                    Id = m.Id,
+                    VehicleId = m.VehicleId,
+                    Name = m.Name,
+                    Description = m.Description,
+                    FileName = m.FileName,
+                    Extension = m.Extension,
+                    MediaFileType = (MediaFileType)m.MediaFileType,
+                    Duration = m.Duration,
+                    VideoFileName = m.VideoFileName,
+                    IsPinned = m.IsPinned,
+                    IsTagged = m.IsTagged,
+                    LastUpdatedDate = m.LastUpdatedDate,
+                    DateTaken = m.DateTaken,
+                    NeedsRefresh = m.NeedsRefresh,
+                    Sequence = m.Sequence,
+                }).ToList();
             }
         }
 
-        public async Task<IEnumerable<RelatedRecord>> GetRelatedRecords(Guid id)
+        public async Task<int> AddVehicleMediaAsync(IEnumerable<MediaItem> media, VehicleItem vehicle)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleRepository.GetRelatedRecords(id);
+                return await new VehicleService(uow).AddVehicleMediaAsync(media, vehicle);
+            }
+        }
+
+        public async Task<IEnumerable<RelatedRecord>> GetVehicleRelatedRecordsAsync(Guid id)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var result = await new VehicleService(uow).GetVehicleRelatedRecordsAsync(id);
                 return result;
             }
         }
 
-        public async Task<int> AddVehicleImage(VehicleImage vehicleImage)
+        public async Task<int> AddVehicleImageAsync(VehicleImage vehicleImage)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleImageRepository.Add(vehicleImage);
-                return await uow.CompleteAsync();
+                return await new VehicleService(uow).AddVehicleImageAsync(vehicleImage);
             }
         }
 
-        public async Task<int> DeleteVehicleImage(VehicleImage vehicleImage)
+        public async Task<int> DeleteVehicleImageAsync(Guid id)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleImageRepository.Delete(vehicleImage.Id);
-                return await uow.CompleteAsync();
+                return await new VehicleService(uow).DeleteVehicleImageAsync(id);
             }
         }
 
-        public async Task<IEnumerable<VehicleImage>> GetAllVehicleImages(Guid vehicleId, bool isDeleted = false)
+        public async Task UpdateVehicleImageAsync(VehicleImage vehicleImage)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleImageRepository.GetAllBy(vehicleId, isDeleted);
+                await new VehicleService(uow).UpdateVehicleImageAsync(vehicleImage);
+            }
+        }
+
+        public async Task<IEnumerable<VehicleImage>> GetVehicleImagesAsync(Guid vehicleId, bool isDeleted = false)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var result = await new VehicleService(uow).GetVehicleImagesAsync(vehicleId, isDeleted);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<int>> FindVehicleMediaCovers(Guid vehicleId, MediaFileType mediaType)
+        public async Task<IEnumerable<int>> GetMediaYearsAsync(Guid vehicleId, MediaFileType mediaType)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleMediaRepository.FindVehicleMediaCovers(vehicleId, mediaType);
+                var result = await new VehicleService(uow).GetMediaYearsAsync(vehicleId, mediaType);
                 return result;
+            }
+        }
+
+        public async Task<int> UpdateVehicleCoverPhotoAsync(Guid vehicleId, Guid VehicleCoverId)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new VehicleService(uow).UpdateVehicleCoverPhotoAsync(vehicleId, VehicleCoverId);
             }
         }
     }

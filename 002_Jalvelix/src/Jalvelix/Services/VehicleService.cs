@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix;
 using Jalvelix.IContracts;
-using Jalvelix.Repository;
+
 using Jalvelix.Models;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
@@ -24,28 +24,30 @@ namespace Jalvelix.Services
         #endregion
 
         #region management
-        public async Task<int> CreateVehicleAsync(Vehicle vehicle)
+        public async Task<int> AddVehicleAsync(Vehicle vehicle)
         {
             try
             {
-                 int result = await _UnitOfWork.VehicleRepository().InsertAsync(vehicle);
+                await _UnitOfWork.VehicleRepository.AddVehicleAsync(vehicle);
+                int result = await _UnitOfWork.SaveChangesAsync();
+
 
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<int> CreateVehicleAndMediaAsync(VehicleItem vehicle, IEnumerable<MediaItem> media)
+        public async Task<int> AddVehicleMediaAsync(IEnumerable<MediaItem> media, VehicleItem vehicle)
         {
             try
             {
                 var medias = new List<Media>();
 
-                var result = await CreateVehicleAsync(vehicle.Vehicle);
+                var result = await _UnitOfWork.VehicleRepository.GetVehicleByIdAsync(vehicle.Id) == null ? await AddVehicleAsync(vehicle.Vehicle) : 1;
                 if (result == 0)
                 {
                     return 0;
@@ -54,21 +56,19 @@ namespace Jalvelix.Services
                 {
                     foreach (var item in media)
                     {
-                        medias.Add(item.Media);
+                        var entity = item.Media;
+                        entity.VehicleId = vehicle.Id;
+                        medias.Add(entity);
                     }
                 }
 
-                await _UnitOfWork.MediaRepository().InsertRangeAsync(medias);
+                await _UnitOfWork.VehicleRepository.AddVehicleMediaAsync(medias);
 
-                await _UnitOfWork.VehicleRepository().SaveChangesAsync();
-
-                 _UnitOfWork.VehicleRepository().Reload(vehicle.Vehicle);
-
-                return result;
+                return await _UnitOfWork.SaveChangesAsync();
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
@@ -78,141 +78,56 @@ namespace Jalvelix.Services
         {
             try
             {
-                var result = await _UnitOfWork.VehicleRepository().UpdateAsync(vehicle);
+                await _UnitOfWork.VehicleRepository.UpdateVehicle(vehicle);
+                var result = await _UnitOfWork.SaveChangesAsync();
                 return result;
 
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task UpdateVehicleMediaPreference()
-        {
-            var vehicles = await _UnitOfWork.VehicleRepository().FindAllAsync(x => x.deletedAt == null);
-            var items = new List<VehiclePreference>();
-
-            foreach (var vehicle in vehicles)
-            {
-                var item = new VehiclePreference
-                {
-                    vehicleId = vehicle.vehicleId,
-                    vehicle = vehicle,
-                    userId = StaticDataHandler.UserCredential.UserProfile.userId.ToString(),
-                };
-
-                items.Add(item);
-            }
-
-            await _UnitOfWork.VehiclePreferenceRepository().InsertRangeAsync(items);
-        }
-
-        public async Task<int> UploadVehicleImagesAsync(System.Guid vehicleId,System.Guid vehicleCoverPhotoId)
+        public async Task<int> UpdateVehicleCoverPhotoAsync(System.Guid vehicleId,System.Guid vehicleCoverPhotoId)
         {
             try
             {
-                var vehiclImage = new VehicleImage()
-                {
-                    vehicleId = vehicleId,
-                    imageId = vehicleCoverPhotoId,
-                    isSelected = true,
-                    
-                };
-
-                
-                await CreateVehicleImageAsync(vehiclImage);
-
-                var veh = await _UnitOfWork.VehicleRepository().GetByIdAsync(vehicleId);
-                veh.coverImageId = vehicleCoverPhotoId;
-                var result = await UpdateVehicleAsync(veh);
+                await _UnitOfWork.VehicleRepository.UpdateVehicleCoverPhoto(vehicleId, vehicleCoverPhotoId);
+                var result = await _UnitOfWork.SaveChangesAsync();
 
                 return result;
 
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        private async Task CreateVehicleImageAsync(VehicleImage vehiclImage)
+        public async Task<int> AddVehicleImageAsync(VehicleImage vehiclImage)
         {
-
-            var vehicImages = await GetVehicleImagesByVehicleIdAsync(vehiclImage.vehicleId, false);
-
-            int isSelected = vehicImages.Count(x => x.isSelected);
-
-            if (isSelected > 0)
-            {
-
-                var oldImage = vehicImages.First(x => x.isSelected);
-                oldImage.isSelected = false;
-                await _UnitOfWork.VehicleImageRepository().UpdateAsync(oldImage);
-
-
-
-                vehiclImage.isSelected = true;
-            }
-            else
-            {
-
-                vehiclImage.isSelected = true;
-            }
-
-            await _UnitOfWork.VehicleImageRepository().InsertAsync(vehiclImage);
-
+            await _UnitOfWork.VehicleRepository.AddVehicleImageAsync(vehiclImage);
+            return await _UnitOfWork.SaveChangesAsync();
         }
 
-        public async Task<int> UpdateVehicleImageAsync(VehicleImage vehicleImage, bool isSelected = false)
+        public async Task<int> DeleteVehicleImageAsync(Guid id)
+        {
+            return await _UnitOfWork.VehicleRepository.DeleteVehicleImageAsync(id);
+        }
+
+        public async Task UpdateVehicleImageAsync(VehicleImage vehicleImage)
         {
             try
             {
-                if (isSelected)
-                {
-                    await SetVehicleImageSelectionAsync(vehicleImage.vehicleId, vehicleImage.vehicleImageId);
-                }
-
-                var result = await _UnitOfWork.VehicleImageRepository().UpdateAsync(vehicleImage);
-                return result;
+                await _UnitOfWork.VehicleRepository.UpdateVehicleImage(vehicleImage);
+                await _UnitOfWork.SaveChangesAsync();
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
-                throw;
-            }
-        }
-
-        private async Task SetVehicleImageSelectionAsync(System.Guid vehicleId, System.Guid itemId)
-        {
-            try
-            {
-                var vehicleImages = await GetVehicleImagesByVehicleIdAsync(vehicleId);
-                int result = 0;
-
-                if (vehicleImages.Count() > 0)
-                {
-                    var vehicleImage = vehicleImages.First(z => z.isSelected == true);
-                    vehicleImage.isSelected = false;
-                    result = await _UnitOfWork.VehicleImageRepository().UpdateAsync(vehicleImage);
-                }
-
-                var vi = vehicleImages.First(z => z.vehicleImageId == itemId);
-                vi.isSelected = true;
-                result += await _UnitOfWork.VehicleImageRepository().UpdateAsync(vi);
-                if (result == 2)
-                {
-                    var vehicle = await _UnitOfWork.VehicleRepository().GetByIdAsync(vehicleId);
-                    vehicle.coverImageId = vi.imageId;
-                    await GenerateVehicleMediaPreferenceAsync(vehicle, 1);
-                    Debug.Write("*************" + "Finished");
-                }
-            }
-            catch (Exception e)
-            {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
@@ -224,46 +139,60 @@ namespace Jalvelix.Services
         {
             try
             {
-                var result = await _UnitOfWork.VehicleRepository().GetAllAsync(isDeleted);
+                var result = await _UnitOfWork.VehicleRepository.GetVehiclesAsync(isDeleted);
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<int> DeleteVehicleAsync(Guid id)
+        public async Task<int> DeleteVehicleAsync(Vehicle vehicle)
         {
             try
             {
-                var result = await _UnitOfWork.VehicleRepository().DeleteAsync(id);
-                if (result == 1)
-                {
-                    await GenerateVehicleMediaPreferenceAsync(id, StaticDataHandler.TransactionTypeOnDelete);
-
-                }
+                var result = await _UnitOfWork.VehicleRepository.DeleteVehicleAsync(vehicle);
 
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<IEnumerable<Models.RelatedRecord>> GetVehicleRelatedRecordAsync(System.Guid id)
+        public async Task<int> DeleteAllVehiclesAsync()
+        {
+            return await _UnitOfWork.VehicleRepository.DeleteAllVehiclesAsync();
+        }
+
+        public async Task<int> PurgeVehicleAsync(Guid id)
+        {
+            return await _UnitOfWork.VehicleRepository.PurgeVehicleAsync(id);
+        }
+
+        /// <summary>
+        /// Makes the vehicle the primary one; the others stop being it.
+        /// </summary>
+        public async Task SetPrimaryVehicleAsync(Guid id)
+        {
+            await _UnitOfWork.VehicleRepository.SetPrimaryVehicleAsync(id);
+            await _UnitOfWork.SaveChangesAsync();
+        }
+
+        public async Task<IEnumerable<Models.RelatedRecord>> GetVehicleRelatedRecordsAsync(System.Guid id)
         {
             try
             {
-                var result = await _UnitOfWork.VehicleRepository().GetVehicleFilesAsync(id);
+                var result = await _UnitOfWork.VehicleRepository.GetVehicleRelatedRecordsAsync(id);
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
@@ -272,263 +201,64 @@ namespace Jalvelix.Services
         {
             try
             {
-                Vehicle result = await _UnitOfWork.VehicleRepository().GetByIdAsync(id);
+                Vehicle result = await _UnitOfWork.VehicleRepository.GetVehicleByIdAsync(id);
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<IEnumerable<Vehicle>> GetVehiclesBySpecificationAsync(ISpecification<Vehicle> specification)
+        public async Task<IEnumerable<Vehicle>> GetVehiclesAsync(ISpecification<Vehicle> specification)
         {
             try
             {
-                var result = await _UnitOfWork.VehicleRepository().FindAsync(specification);
+                var result = await _UnitOfWork.VehicleRepository.GetVehiclesAsync(specification);
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<IEnumerable<VehicleImage>> GetVehicleImagesByVehicleIdAsync(Guid vehicleId, bool isDeleted = false)
+        public async Task<IEnumerable<VehicleImage>> GetVehicleImagesAsync(Guid vehicleId, bool isDeleted = false)
         {
             try
             {
-                var result = await _UnitOfWork.VehicleImageRepository().FindImageAndVehicleIdAsync(vehicleId, isDeleted);
+                var result = await _UnitOfWork.VehicleRepository.GetVehicleImagesAsync(vehicleId, isDeleted);
                 return result;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<IEnumerable<int>> GetVehicleMediasAsync(System.Guid vehicleId, MediaFileType mediaType)
+        public async Task<IEnumerable<int>> GetMediaYearsAsync(System.Guid vehicleId, MediaFileType mediaType)
         {
             try
             {
-                var media = await _UnitOfWork.VehicleRepository().GetVehiclesMediaByMediaTYpeAsync(vehicleId, mediaType);
+                var media = await _UnitOfWork.VehicleRepository.GetMediaYearsAsync(vehicleId, mediaType);
                 return media;
             }
             catch (Exception e)
             {
-                 _UnitOfWork.LogRepository().CreateLog(e);
+                 Debug.WriteLine(e);
                 throw;
             }
         }
 
-        public async Task<IEnumerable<Media>> GetVehicleImagesAsync(Guid vehicleId, ISpecification<Media> specification)
+        public async Task<IEnumerable<Media>> GetVehicleMediaAsync(ISpecification<Media> specification)
         {
-            var medias = await _UnitOfWork.MediaRepository().FindAsync(specification);
+            var medias = await _UnitOfWork.VehicleRepository.GetVehicleMediaAsync(specification);
 
             return medias;
         }
-        #endregion
-
-        #region private method
-
-        private async Task GenerateVehicleMediaPreferenceAsync(Vehicle vehicle, int transactionType)
-        {
-            try
-            {
-                List<VehiclePreference> newVehiclePrefs = new List<VehiclePreference>();
-
-                int results = await EnsureVehicleExistsOnPreferenceTable
-                  ();
-
-
-
-                if (transactionType == StaticDataHandler.TransactionTypeOnCreate)
-                {
-
-
-                    var vehiclePref = await _UnitOfWork.VehiclePreferenceRepository().FindSingleWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == vehicle.vehicleId, y => y.vehicle);
-                    vehiclePref.vehicle = null;
-                    vehiclePref.vehicleId = vehicle.vehicleId;
-                    vehiclePref.isVisible = true;
-
-                    var vehiclPref = vehiclePref;
-
-                    newVehiclePrefs.Add(vehiclPref);
-
-                    var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId != vehicle.vehicleId && x.isVisible == true);
-                    foreach (var item in vehiclesPrefs)
-                    {
-                        var pref = item;
-                        pref.isVisible = false;
-                        newVehiclePrefs.Add(pref);
-                    }
-
-                    
-                }
-                else
-                {
-                    var vehiclePref = await _UnitOfWork.VehiclePreferenceRepository().FindSingleWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == vehicle.vehicleId, y => y.vehicle);
-                    vehiclePref.vehicle = null;
-                    vehiclePref.vehicleId = vehicle.vehicleId;
-                    vehiclePref.isVisible = false;
-
-                    var vehiclPref = vehiclePref;
-
-                    newVehiclePrefs.Add(vehiclPref);
-
-
-                    var filterdPreference = await _UnitOfWork.PreferenceRepository().GetFilterdPreferenceWithOutVehicle(vehicle.vehicleId);
-                    if (filterdPreference != null)
-                    {
-                        await  _UnitOfWork.PreferenceRepository().UpdateAsync(filterdPreference);
-
-                        var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == filterdPreference.vehicleId && x.vehicleId != vehicle.vehicleId);
-                        foreach (var item in vehiclesPrefs)
-                        {
-                            var pref = item;
-                            pref.isVisible = true;
-                            newVehiclePrefs.Add(pref);
-                        }
-                    }
-                    else
-                    {
-                        var pref = await _UnitOfWork.PreferenceRepository().GetVehicleTablePreferenceWithoutVehicle(vehicle.vehicleId);
-                        pref.isVisible = true;
-                        await _UnitOfWork.PreferenceRepository().UpdateAsync(pref);
-                        var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == pref.vehicleId);
-                        foreach (var item in vehiclesPrefs)
-                        {
-                            var pr = item;
-                            pr.isVisible = true;
-                            newVehiclePrefs.Add(pr);
-                        }
-
-                    }
-
-                    
-
-                    
-                }
-
-                var isUpdated = await _UnitOfWork.VehiclePreferenceRepository().UpdateRangeAsync(newVehiclePrefs);
-            }
-            catch (Exception e)
-            {
-                 _UnitOfWork.LogRepository().CreateLog(e);
-                throw;
-            }
-        }
-
-        private async Task GenerateVehicleMediaPreferenceAsync(Guid id, int transactionType)
-        {
-            try
-            {
-                var vehicle = await _UnitOfWork.VehicleRepository().GetByIdAsync(id);
-
-                List<VehiclePreference> newVehiclePrefs = new List<VehiclePreference>();
-
-                int results = await EnsureVehicleExistsOnPreferenceTable();
-
-                if (transactionType == StaticDataHandler.TransactionTypeOnDelete)
-                {
-
-                    var vehiclePref = await _UnitOfWork.VehiclePreferenceRepository().FindSingleWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == vehicle.vehicleId, y => y.vehicle);
-                    vehiclePref.vehicle = null;
-                    vehiclePref.vehicleId = vehicle.vehicleId;
-                    vehiclePref.isVisible = false;
-
-                    var vehiclPref = vehiclePref;
-
-                    newVehiclePrefs.Add(vehiclPref);
-
-                    
-                    var filterdPreference = await _UnitOfWork.PreferenceRepository().GetFilterdPreferenceWithOutVehicle(vehicle.vehicleId);
-
-                    if (filterdPreference != null)
-                    {
-                        await  _UnitOfWork.PreferenceRepository().UpdateAsync(filterdPreference);
-                        var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == filterdPreference.vehicleId && x.vehicleId != vehicle.vehicleId);
-                        foreach (var item in vehiclesPrefs)
-                        {
-                            var pref = item;
-                            pref.isVisible = true;
-                            newVehiclePrefs.Add(pref);
-                        }
-                    }
-                    else
-                    {
-                        var pref = await _UnitOfWork.PreferenceRepository().GetVehicleTablePreferenceWithoutVehicle(vehicle.vehicleId);
-                        pref.isVisible = true;
-                        await  _UnitOfWork.PreferenceRepository().UpdateAsync(pref);
-                        var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == pref.vehicleId);
-                        foreach (var item in vehiclesPrefs)
-                        {
-                            var pr = item;
-                            pr.isVisible = true;
-                            newVehiclePrefs.Add(pr);
-                        }
-
-                    }
-
-
-                   
-                }
-                else
-                {
-                    var filterdPreference = await _UnitOfWork.PreferenceRepository().GetFilterdPreference(vehicle);
-
-                    if (filterdPreference != null)
-                    {
-                        var vehiclePref = await _UnitOfWork.VehiclePreferenceRepository().FindSingleWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId == vehicle.vehicleId, y => y.vehicle);
-                        vehiclePref.vehicle = null;
-                        vehiclePref.vehicleId = vehicle.vehicleId;
-                        vehiclePref.isVisible = true;
-
-                        var vehiclPref = vehiclePref;
-
-                        newVehiclePrefs.Add(vehiclPref);
-
-                        var vehiclesPrefs = await _UnitOfWork.VehiclePreferenceRepository().FindEnumarableWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString() && x.vehicleId != vehicle.vehicleId && x.isVisible == true);
-                        foreach (var item in vehiclesPrefs)
-                        {
-                            var pref = item;
-                            pref.isVisible = false;
-                            newVehiclePrefs.Add(pref);
-                        }
-
-
-                       
-                    }
-                }
-
-                var isUpdated = await _UnitOfWork.VehiclePreferenceRepository().UpdateRangeAsync(newVehiclePrefs);
-            }
-            catch (Exception e)
-            {
-                _UnitOfWork.LogRepository().CreateLog(e);
-                throw;
-            }
-        }
-
-        private async Task<int> EnsureVehicleExistsOnPreferenceTable()
-        {
-            var results = 0;
-
-            var vehicle = await _UnitOfWork.VehiclePreferenceRepository().FindSingleWithIncludeAsync(x => x.userId == StaticDataHandler.UserCredential.UserProfile.userId.ToString(), y => y.vehicle);
-
-            if (vehicle == null)
-            {
-                await UpdateVehicleMediaPreference();
-                results = 1;
-
-            }
-
-            return results;
-        }
-
         #endregion
 
         #region private properties

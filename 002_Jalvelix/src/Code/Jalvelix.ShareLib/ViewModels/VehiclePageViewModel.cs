@@ -23,6 +23,7 @@ namespace Jalvelix.ViewModels
 
         public string Message
         {
+            get => _Message;
             set
             {
                 if (_Message != value)
@@ -36,6 +37,7 @@ namespace Jalvelix.ViewModels
 
         public bool NoRecordsFound
         {
+            get => _NoRecordsFound;
             set
             {
                 if (_NoRecordsFound != value)
@@ -49,7 +51,7 @@ namespace Jalvelix.ViewModels
 
         public ObservableRangeCollection<VehicleItem> VehicleBag
         {
-
+            get => _VehicleBag;
             set
             {
                 if (_VehicleBag != value)
@@ -64,6 +66,7 @@ namespace Jalvelix.ViewModels
 
         public string Filter
         {
+            get => _Filter;
             set
             {
                 if (_Filter != value)
@@ -80,44 +83,22 @@ namespace Jalvelix.ViewModels
             this._Navigation = Navigation;
 
             // Set VehicleBag
-            Task.Run(async () =>
-            {
+            Task.Run(LoadVehiclesAsync).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The vehicles in the garage; the page shows them again each time it appears.
+        /// </summary>
+        public async Task LoadVehiclesAsync()
+        {
                 try
                 {
-                    var data = await _VehicleAgent.GetVehicles();
+                    var data = await _VehicleAgent.GetVehiclesAsync();
                     var lstVehicleItem = new List<VehicleItem>();
 
                     foreach (var vehicle in data)
                     {
-                        List<Models.MediaItem> mediaItems = new List<Models.MediaItem>();
-
-                        vehicle.VehicleImage
-                            .ForEach(im =>
-                            {
-
-                                mediaItems.Add(new MediaItem
-                                {
-                                    Id = im.Id,
-                                    MediaUrl = AppSettings.AzureStorageImagesPath + im.OutPath150
-                                });
-                            });
-
-                        lstVehicleItem.Add(new VehicleItem
-                        {
-                            Id = vehicle.Id,
-                            Make = vehicle.Make,
-                            LibMake = vehicle.LibMake,
-                            Model = vehicle.Model,
-                            LibModel = vehicle.LibModel,
-                            Doors = vehicle.Doors,
-                            LibDoors = vehicle.LibDoors,
-                            Interior = vehicle.Interior,
-                            LibInterior = vehicle.LibInterior,
-                            Transmission = vehicle.Transmission,
-                            LibTransmission = vehicle.LibTransmission,
-                            Year = vehicle.Year,
-                            Media = mediaItems
-                        });
+                        lstVehicleItem.Add(new VehicleItem(vehicle));
                     }
 
                     Device.BeginInvokeOnMainThread(() =>
@@ -141,9 +122,23 @@ namespace Jalvelix.ViewModels
                     await Application.Current.MainPage.DisplayAlert(ResxLocalizationService.GetStringResource("ErrorWhileLoadingData"), ex.Message, ResxLocalizationService.GetStringResource("Ok"));
                 }
 
-            }).ConfigureAwait(false);
-
         }
 
+        /// <summary>
+        /// Opens the vehicle's page, to edit it.
+        /// </summary>
+        public async Task GoToVehicleAsync(VehicleItem vehicle)
+        {
+            await _Navigation.PushAsync(new AddVehiclePage(true, vehicle));
+        }
+
+        /// <summary>
+        /// Takes the vehicle out of the garage.
+        /// </summary>
+        public async Task DeleteVehicle(VehicleItem vehicle)
+        {
+            await _VehicleAgent.DeleteVehicleAsync(vehicle.Vehicle);
+            await LoadVehiclesAsync();
+        }
     }
 }

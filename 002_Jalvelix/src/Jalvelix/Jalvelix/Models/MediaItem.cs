@@ -300,6 +300,28 @@ namespace Jalvelix.Models
             CloudKitTransactionType = (int)TransactionType.NoChange;
         }
 
+        /// <summary>
+        /// The media as the database holds it.
+        /// </summary>
+        public EF.Models.Media Media => new EF.Models.Media
+        {
+            Id = _Id,
+            VehicleId = _VehicleId,
+            Name = _Name,
+            Description = _Description,
+            FileName = _FileName,
+            Extension = _Extension,
+            MediaFileType = (int)_MediaFileType,
+            Duration = _Duration,
+            VideoFileName = _VideoFileName,
+            IsPinned = _IsPinned,
+            IsTagged = _IsTagged,
+            LastUpdatedDate = _LastUpdatedDate,
+            DateTaken = _DateTaken,
+            NeedsRefresh = _NeedsRefresh,
+            Sequence = _Sequence,
+        };
+
         public override void Validate()
         {
         }

@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
@@ -16,17 +18,44 @@ namespace Jalvelix.ViewModels
 
         public ObservableRangeCollection<VehicleItem> VehicleBag
         {
-            set { _VehicleBag = value; }
+            get => _VehicleBag;
+            set { _VehicleBag = value; OnPropertyChanged(); }
         }
 
         public bool NoRecordsFound
         {
-            set { _NoRecordsFound = value; }
+            get => _NoRecordsFound;
+            set { _NoRecordsFound = value; OnPropertyChanged(); }
         }
 
         public SelectVehiclePageViewModel(INavigation navigation, IVehicleAgent vehicleAgent, ISelectableVehicleViewModel parentViewModel
         )
         {
+            _Navigation = navigation;
+            _VehicleAgent = vehicleAgent;
+            _ParentViewModel = parentViewModel;
+
+            Task.Run(LoadVehiclesAsync).ConfigureAwait(false);
+        }
+
+        /// <summary>
+        /// The vehicles to pick from.
+        /// </summary>
+        public async Task LoadVehiclesAsync()
+        {
+            var vehicles = (await _VehicleAgent.GetVehiclesAsync()).Select(v => new VehicleItem(v)).ToList();
+
+            VehicleBag = new ObservableRangeCollection<VehicleItem>(vehicles);
+            NoRecordsFound = vehicles.Count == 0;
+        }
+
+        /// <summary>
+        /// Hands the picked vehicle to the view model that asked for one, and goes back to it.
+        /// </summary>
+        public async Task SelectVehicleAsync(VehicleItem vehicle)
+        {
+            _ParentViewModel.Vehicle = vehicle;
+            await _Navigation.PopAsync();
         }
     }
 }

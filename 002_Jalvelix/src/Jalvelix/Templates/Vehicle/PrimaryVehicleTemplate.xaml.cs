@@ -8,15 +8,14 @@ using Xamarin.Forms.Xaml;
 namespace Jalvelix.Templates {
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Templates\\Vehicle\\PrimaryVehicleTemplate.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class PrimaryVehicleTemplate : global::Xamarin.Forms.ViewCell {
+    public partial class PrimaryVehicleTemplate : global::Jalvelix.Controls.VehiclesCustomListViewCell {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PrimaryVehicleTemplate() {
             this.InitializeComponent();
         }
         
-        [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent() {
+        void TapGestureRecognizer_Tapped(object sender, System.EventArgs e) {
+            OnCellTaped(e);
         }
     }
 }

@@ -9,14 +9,13 @@ using Xamarin.Forms.Xaml;
 namespace Jalvelix.Templates {
     [global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Templates\\Vehicle\\VehicleTemplate2.xaml")]
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class VehicleTemplate2 : global::Xamarin.Forms.ViewCell {
+    public partial class VehicleTemplate2 : global::Jalvelix.Controls.VehiclesCustomListViewCell {
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public VehicleTemplate2() {
             this.InitializeComponent();
         }
         
-        public delegate void CellTapedEvent(object source, EventArgs e);
-        public event CellTapedEvent CellTaped;
+
         public int NumberOfTapsRequired {
             [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             set {
@@ -25,11 +24,9 @@ namespace Jalvelix.Templates {
         
         [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         void TapGestureRecognizer_Tapped(object sender, System.EventArgs e) {
+            OnCellTaped(e);
         }
         
-        [global::System.Runtime.CompilerServices.MethodImplAttribute(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private void InitializeComponent() {
-        }
+
     }
 }

@@ -1,11 +1,11 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Jalvelix.DataBase;
+
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
 using Jalvelix.IContracts.iOS;
-using Jalvelix.IViews;
+
 using Jalvelix.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -29,14 +29,17 @@ namespace Jalvelix.ViewModels
         }
         public bool IsEditMode
         {
+            get => _IsEditMode;
             set { _IsEditMode = value; }
         }
         public VehicleItem Vehicle
         {
+            get => _Vehicle;
             set { _Vehicle = value; OnPropertyChanged("Vehicle"); }
         }
         public string PageHeaderInfo
         {
+            get => _PageHeaderInfo;
             set { _PageHeaderInfo = value; OnPropertyChanged("PageHeaderInfo"); }
         }
         #endregion
@@ -51,11 +54,7 @@ namespace Jalvelix.ViewModels
             {
                 Title = "Ändra uppgifter";
                 var prevVehicle = vehicle;
-                _Vehicle = new VehicleItem
-                {
-                    Brand = prevVehicle.Brand,
-                    Regnumber = prevVehicle.Regnumber
-                };
+                _Vehicle = new VehicleItem(prevVehicle.Vehicle);
             }
             else
             {
@@ -78,25 +77,32 @@ namespace Jalvelix.ViewModels
         #region PresentationModelLogic
         private async Task SaveVehicle()
         {
-            if (string.IsNullOrWhiteSpace(_Vehicle.Brand) || string.IsNullOrWhiteSpace(_Vehicle.Regnumber))
+            if (string.IsNullOrWhiteSpace(_Vehicle.Make) || string.IsNullOrWhiteSpace(_Vehicle.LicensePlate))
             {
                 await iOSDialogService.ShowAlert("Märke och registeringsnummer måste anges!");
                 return;
             }
 
-            await _SoundPlayer.PlaySuccessSoundAsync();
+            _SoundPlayer.PlayBagCompletionSound();
+
+            var vehicle = _Vehicle.Vehicle;
 
             if (_IsEditMode)
             {
                 iOSDialogService.ToggleActivity("Sparar ändring...", true);
-                await _VehicleAgent.SaveModifiedVehicle(_Vehicle);
+                await _VehicleAgent.UpdateVehicleAsync(vehicle);
                 iOSDialogService.ToggleActivity("Sparar ändring", false);
             }
             else
             {
                 iOSDialogService.ToggleActivity("Sparar fordon...", true);
-                await _VehicleAgent.InsertNewVehicle(_Vehicle);
+                await _VehicleAgent.AddVehicleAsync(vehicle);
                 iOSDialogService.ToggleActivity("Sparar fordon", false);
+            }
+
+            if (vehicle.IsPrimaryVehicle)
+            {
+                await _VehicleAgent.SetPrimaryVehicleAsync(vehicle.Id);
             }
 
             int numberOfPages = _IsEditMode ? 3 : 5;

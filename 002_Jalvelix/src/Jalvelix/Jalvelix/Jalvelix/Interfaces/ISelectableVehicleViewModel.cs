@@ -1,5 +1,4 @@
 using Jalvelix.Models;
-using Jalvelix.ViewModels.Base;
 
 namespace Jalvelix.IContracts
 {

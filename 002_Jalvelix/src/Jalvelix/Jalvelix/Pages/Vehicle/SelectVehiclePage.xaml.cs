@@ -1,11 +1,7 @@
-using Jalvelix.Contracts;
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
-using Jalvelix.Pages.Vehicle;
-using Jalvelix.Library.Contracts;
-using Jalvelix.Library.Bases;
-using Jalvelix.Library.Utilities;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
 using Xamarin.Forms;
 
 namespace Jalvelix.Pages
@@ -15,10 +11,13 @@ namespace Jalvelix.Pages
         public SelectVehiclePage(ISelectableVehicleViewModel parentViewModel)
         {
             InitializeComponent();
+
+            BindingContext = new SelectVehiclePageViewModel(Navigation, ServiceContainer.Resolve<IVehicleAgent>(), parentViewModel);
         }
 
-        private void VehiclesListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        private async void VehiclesListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
+            await ((SelectVehiclePageViewModel)BindingContext).SelectVehicleAsync((VehicleItem)e.Item);
         }
 
         protected override void OnAppearing()

@@ -1,0 +1,131 @@
+// Stand-in for Xamarin.Forms (not served here): a list makes a cell from its item template for each item
+// of its source, as the source changes, and hands each cell to SetupContent. Nothing is drawn.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+
+namespace Xamarin.Forms
+{
+    public class ItemTappedEventArgs : EventArgs
+    {
+        public ItemTappedEventArgs(object group, object item)
+        {
+            Group = group;
+            Item = item;
+        }
+
+        public object Group { get; }
+        public object Item { get; }
+    }
+
+    public abstract class Cell : Element
+    {
+    }
+
+    [ContentProperty("View")]
+    public class ViewCell : Cell
+    {
+        View _View;
+
+        public View View
+        {
+            get => _View;
+            set
+            {
+                _View = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
+    }
+
+    public class DataTemplate
+    {
+        readonly Func<object> _LoadTemplate;
+
+        public DataTemplate(Type type) : this(() => Activator.CreateInstance(type))
+        {
+        }
+
+        public DataTemplate(Func<object> loadTemplate) => _LoadTemplate = loadTemplate;
+
+        public object CreateContent() => _LoadTemplate();
+    }
+
+    public abstract class DataTemplateSelector : DataTemplate
+    {
+        protected DataTemplateSelector() : base(() => throw new NotSupportedException("Select a template first"))
+        {
+        }
+
+        public DataTemplate SelectTemplate(object item, BindableObject container) => OnSelectTemplate(item, container);
+
+        protected abstract DataTemplate OnSelectTemplate(object item, BindableObject container);
+    }
+
+    public class ListView : View
+    {
+        IEnumerable _ItemsSource;
+        DataTemplate _ItemTemplate;
+        readonly List<Cell> _Cells = new List<Cell>();
+
+        public event EventHandler<ItemTappedEventArgs> ItemTapped;
+
+        public bool HasUnevenRows { get; set; }
+
+        public IEnumerable ItemsSource
+        {
+            get => _ItemsSource;
+            set
+            {
+                if (_ItemsSource is INotifyCollectionChanged old)
+                    old.CollectionChanged -= SourceChanged;
+                _ItemsSource = value;
+                if (value is INotifyCollectionChanged changing)
+                    changing.CollectionChanged += SourceChanged;
+                MakeCells();
+                OnPropertyChanged();
+            }
+        }
+
+        public DataTemplate ItemTemplate
+        {
+            get => _ItemTemplate;
+            set { _ItemTemplate = value; MakeCells(); }
+        }
+
+        // A person's tap on the item's row.
+        internal void SendItemTapped(object item) => ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
+
+        void SourceChanged(object sender, NotifyCollectionChangedEventArgs e) => MakeCells();
+
+        void MakeCells()
+        {
+            foreach (var cell in _Cells)
+                UnhookContent(cell);
+            _Cells.Clear();
+            if (_ItemsSource == null || _ItemTemplate == null)
+                return;
+            int index = 0;
+            foreach (var item in _ItemsSource.Cast<object>().ToList())
+            {
+                var template = _ItemTemplate is DataTemplateSelector selector ? selector.SelectTemplate(item, this) : _ItemTemplate;
+                var cell = (Cell)template.CreateContent();
+                cell.BindingContext = item;
+                cell.Parent = this;
+                _Cells.Add(cell);
+                SetupContent(cell, index++);
+            }
+        }
+
+        protected virtual void SetupContent(Cell content, int index)
+        {
+        }
+
+        protected virtual void UnhookContent(Cell content)
+        {
+        }
+    }
+}
