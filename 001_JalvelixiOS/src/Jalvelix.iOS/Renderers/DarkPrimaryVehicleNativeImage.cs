@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.DarkPrimaryVehicleNativeImage), typeof(DarkPrimaryVehicleNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.DarkPrimaryVehicleImage), typeof(DarkPrimaryVehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class DarkPrimaryVehicleNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.PrimaryVehicleNativeImage), typeof(PrimaryVehicleNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.PrimaryVehicleImage), typeof(PrimaryVehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class PrimaryVehicleNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleLargeNativeImage), typeof(VehicleLargeNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleImageLarge), typeof(VehicleLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class VehicleLargeNativeImage : FormsUIImageView

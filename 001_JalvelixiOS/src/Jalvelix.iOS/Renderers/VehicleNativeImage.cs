@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleNativeImage), typeof(VehicleNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleImage), typeof(VehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class VehicleNativeImage : FormsUIImageView
