@@ -10,13 +10,8 @@ namespace Xamarin.Forms
 {
     public class ItemTappedEventArgs : EventArgs
     {
-        public ItemTappedEventArgs(object group, object item)
-        {
-            Group = group;
-            Item = item;
-        }
+        public ItemTappedEventArgs(object item) => Item = item;
 
-        public object Group { get; }
         public object Item { get; }
     }
 
@@ -73,8 +68,6 @@ namespace Xamarin.Forms
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
 
-        public bool HasUnevenRows { get; set; }
-
         public IEnumerable ItemsSource
         {
             get => _ItemsSource;
@@ -97,7 +90,7 @@ namespace Xamarin.Forms
         }
 
         // A person's tap on the item's row.
-        internal void SendItemTapped(object item) => ItemTapped?.Invoke(this, new ItemTappedEventArgs(null, item));
+        internal void SendItemTapped(object item) => ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
 
         void SourceChanged(object sender, NotifyCollectionChangedEventArgs e) => MakeCells();
 

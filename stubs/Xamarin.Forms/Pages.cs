@@ -1,6 +1,5 @@
 // Stand-in for Xamarin.Forms (not served here): pages and their navigation stacks. A page appears when it
 // is shown (pushed, popped back to, its tab chosen) and disappears when it is left. Nothing is drawn.
-// An alert is answered from what a person (a test) queued beforehand; with nothing queued, it is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,7 +12,6 @@ namespace Xamarin.Forms
     {
         IReadOnlyList<Page> NavigationStack { get; }
         Task PushAsync(Page page);
-        Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
     }
@@ -22,8 +20,7 @@ namespace Xamarin.Forms
     {
         bool _IsBusy;
 
-        // What a person answers to the alerts, in order, and the alerts that were shown.
-        internal static readonly Queue<string> Answers = new Queue<string>();
+        // The alerts that were shown, which a person read.
         internal static readonly List<string> Alerts = new List<string>();
 
         public Page()
@@ -41,36 +38,24 @@ namespace Xamarin.Forms
             set { _IsBusy = value; OnPropertyChanged(); }
         }
 
-        public event EventHandler Appearing;
-        public event EventHandler Disappearing;
-
         protected virtual void OnAppearing()
-        {
-        }
-
-        protected virtual void OnDisappearing()
         {
         }
 
         internal virtual void SendAppearing()
         {
             OnAppearing();
-            Appearing?.Invoke(this, EventArgs.Empty);
         }
 
         internal virtual void SendDisappearing()
         {
-            OnDisappearing();
-            Disappearing?.Invoke(this, EventArgs.Empty);
         }
 
-        public Task DisplayAlert(string title, string message, string cancel) => DisplayAlert(title, message, null, cancel);
-
-        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        // A one-button alert: the person's tap dismisses it.
+        public Task DisplayAlert(string title, string message, string cancel)
         {
             Alerts.Add(message);
-            var answer = Answers.Count > 0 ? Answers.Dequeue() : cancel;
-            return Task.FromResult(accept != null && answer == accept);
+            return Task.CompletedTask;
         }
     }
 
@@ -226,7 +211,6 @@ namespace Xamarin.Forms.Internals
 
         public IReadOnlyList<Page> NavigationStack => Host().Stack;
         public Task PushAsync(Page page) => Host().PushAsync(page);
-        public Task PushAsync(Page page, bool animated) => Host().PushAsync(page);
         public Task<Page> PopAsync() => Host().PopAsync();
         public Task<Page> PopAsync(bool animated) => Host().PopAsync();
     }

@@ -44,23 +44,6 @@ namespace Xamarin.Forms
     {
     }
 
-    [ContentProperty("Content")]
-    public class ContentView : View
-    {
-        View _Content;
-
-        public View Content
-        {
-            get => _Content;
-            set
-            {
-                _Content = value;
-                if (value != null)
-                    value.Parent = this;
-            }
-        }
-    }
-
     public class Label : View
     {
         string _Text;
