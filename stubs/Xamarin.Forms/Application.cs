@@ -1,5 +1,8 @@
-// Stand-in for Xamarin.Forms (not served here): the application and its main page.
+// Stand-in for Xamarin.Forms (not served here): the application, its main page, its resources and the
+// modal pages shown over the main page.
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 
 namespace Xamarin.Forms
 {
@@ -14,6 +17,32 @@ namespace Xamarin.Forms
 
         public static Application Current { get; set; }
 
+        public ResourceDictionary Resources { get; set; } = new ResourceDictionary();
+
+        internal readonly List<Page> ModalStack = new List<Page>();
+
+        Page TopPage => ModalStack.Count > 0 ? ModalStack[ModalStack.Count - 1] : MainPage;
+
+        internal Task PushModalAsync(Page page)
+        {
+            TopPage?.SendDisappearing();
+            page.Parent = this;
+            ModalStack.Add(page);
+            page.SendAppearing();
+            return Task.CompletedTask;
+        }
+
+        internal Task<Page> PopModalAsync()
+        {
+            if (ModalStack.Count == 0)
+                return Task.FromResult<Page>(null);
+            var page = ModalStack[ModalStack.Count - 1];
+            ModalStack.RemoveAt(ModalStack.Count - 1);
+            page.SendDisappearing();
+            TopPage?.SendAppearing();
+            return Task.FromResult(page);
+        }
+
         public Page MainPage
         {
             get => _MainPage;
@@ -24,6 +53,10 @@ namespace Xamarin.Forms
                     value.Parent = this;
             }
         }
+    }
+
+    public class ResourceDictionary : Dictionary<string, object>
+    {
     }
 
     public static class Device

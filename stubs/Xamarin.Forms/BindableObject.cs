@@ -15,6 +15,8 @@ namespace Xamarin.Forms
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public event EventHandler BindingContextChanged;
+
         public object BindingContext
         {
             get => _BindingContext;
@@ -37,6 +39,7 @@ namespace Xamarin.Forms
 
         protected virtual void OnBindingContextChanged()
         {
+            BindingContextChanged?.Invoke(this, EventArgs.Empty);
         }
 
         internal void SetBinding(string targetProperty, Binding binding)
@@ -48,5 +51,24 @@ namespace Xamarin.Forms
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+    public sealed class BindableProperty
+    {
+        internal BindableProperty(string propertyName) => PropertyName = propertyName;
+
+        public string PropertyName { get; }
+    }
+
+    public static class BindableObjectExtensions
+    {
+        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path)
+            => self.SetBinding(targetProperty.PropertyName, new Binding(path));
+    }
+
+    public interface IValueConverter
+    {
+        object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+        object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
     }
 }

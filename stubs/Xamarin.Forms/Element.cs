@@ -38,6 +38,41 @@ namespace Xamarin.Forms
 
     public abstract class VisualElement : Element
     {
+        bool _IsVisible = true;
+
+        protected VisualElement()
+        {
+            var behaviors = new System.Collections.ObjectModel.ObservableCollection<Behavior>();
+            behaviors.CollectionChanged += (s, e) =>
+            {
+                foreach (Behavior behavior in e.NewItems ?? new Behavior[0])
+                    behavior.AttachTo(this);
+            };
+            Behaviors = behaviors;
+        }
+
+        public IList<Behavior> Behaviors { get; }
+
+        public bool IsVisible
+        {
+            get => _IsVisible;
+            set { _IsVisible = value; OnPropertyChanged(); }
+        }
+
+        public double TranslationX { get; set; }
+
+        public double TranslationY { get; set; }
+    }
+
+    public static class ViewExtensions
+    {
+        // Animations complete at once.
+        public static System.Threading.Tasks.Task<bool> TranslateTo(this VisualElement view, double x, double y, uint length = 250)
+        {
+            view.TranslationX = x;
+            view.TranslationY = y;
+            return System.Threading.Tasks.Task.FromResult(true);
+        }
     }
 
     public static class NameScopeExtensions

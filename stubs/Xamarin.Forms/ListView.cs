@@ -15,6 +15,13 @@ namespace Xamarin.Forms
         public object Item { get; }
     }
 
+    public class SelectedItemChangedEventArgs : EventArgs
+    {
+        public SelectedItemChangedEventArgs(object selectedItem) => SelectedItem = selectedItem;
+
+        public object SelectedItem { get; }
+    }
+
     public abstract class Cell : Element
     {
     }
@@ -49,6 +56,24 @@ namespace Xamarin.Forms
         public object CreateContent() => _LoadTemplate();
     }
 
+    public class TextCell : Cell
+    {
+        string _Text;
+        string _Detail;
+
+        public string Text
+        {
+            get => _Text;
+            set { _Text = value; OnPropertyChanged(); }
+        }
+
+        public string Detail
+        {
+            get => _Detail;
+            set { _Detail = value; OnPropertyChanged(); }
+        }
+    }
+
     public abstract class DataTemplateSelector : DataTemplate
     {
         protected DataTemplateSelector() : base(() => throw new NotSupportedException("Select a template first"))
@@ -64,9 +89,27 @@ namespace Xamarin.Forms
     {
         IEnumerable _ItemsSource;
         DataTemplate _ItemTemplate;
+        object _SelectedItem;
         readonly List<Cell> _Cells = new List<Cell>();
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
+
+        public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
+
+        // What a person selects: the row's item.
+        [TwoWay]
+        public object SelectedItem
+        {
+            get => _SelectedItem;
+            set
+            {
+                if (Equals(_SelectedItem, value))
+                    return;
+                _SelectedItem = value;
+                OnPropertyChanged();
+                ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(value));
+            }
+        }
 
         public IEnumerable ItemsSource
         {
@@ -120,5 +163,60 @@ namespace Xamarin.Forms
         protected virtual void UnhookContent(Cell content)
         {
         }
+    }
+}
+
+namespace Xamarin.Forms
+{
+    // A table of cells in sections; nothing is drawn.
+    [ContentProperty("Root")]
+    public class TableView : View
+    {
+        TableRoot _Root;
+
+        public TableRoot Root
+        {
+            get => _Root;
+            set
+            {
+                _Root = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
+    }
+
+    [ContentProperty("Sections")]
+    public class TableRoot : Element
+    {
+        public TableRoot()
+        {
+            var sections = new System.Collections.ObjectModel.ObservableCollection<TableSection>();
+            sections.CollectionChanged += (s, e) =>
+            {
+                foreach (TableSection section in e.NewItems ?? new TableSection[0])
+                    section.Parent = this;
+            };
+            Sections = sections;
+        }
+
+        public IList<TableSection> Sections { get; }
+    }
+
+    [ContentProperty("Cells")]
+    public class TableSection : Element
+    {
+        public TableSection()
+        {
+            var cells = new System.Collections.ObjectModel.ObservableCollection<Cell>();
+            cells.CollectionChanged += (s, e) =>
+            {
+                foreach (Cell cell in e.NewItems ?? new Cell[0])
+                    cell.Parent = this;
+            };
+            Cells = cells;
+        }
+
+        public IList<Cell> Cells { get; }
     }
 }

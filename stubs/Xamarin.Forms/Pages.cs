@@ -11,9 +11,13 @@ namespace Xamarin.Forms
     public interface INavigation
     {
         IReadOnlyList<Page> NavigationStack { get; }
+        IReadOnlyList<Page> ModalStack { get; }
         Task PushAsync(Page page);
+        Task PushAsync(Page page, bool animated);
         Task<Page> PopAsync();
         Task<Page> PopAsync(bool animated);
+        Task PushModalAsync(Page page);
+        Task<Page> PopModalAsync();
     }
 
     public class Page : VisualElement
@@ -22,6 +26,8 @@ namespace Xamarin.Forms
 
         // The alerts that were shown, which a person read.
         internal static readonly List<string> Alerts = new List<string>();
+
+        public static readonly BindableProperty IsBusyProperty = new BindableProperty(nameof(IsBusy));
 
         public Page()
         {
@@ -210,8 +216,12 @@ namespace Xamarin.Forms.Internals
         }
 
         public IReadOnlyList<Page> NavigationStack => Host().Stack;
+        public IReadOnlyList<Page> ModalStack => Application.Current.ModalStack;
         public Task PushAsync(Page page) => Host().PushAsync(page);
+        public Task PushAsync(Page page, bool animated) => Host().PushAsync(page);
         public Task<Page> PopAsync() => Host().PopAsync();
         public Task<Page> PopAsync(bool animated) => Host().PopAsync();
+        public Task PushModalAsync(Page page) => Application.Current.PushModalAsync(page);
+        public Task<Page> PopModalAsync() => Application.Current.PopModalAsync();
     }
 }

@@ -100,14 +100,59 @@ namespace Xamarin.Forms
         public string Text { get; set; }
 
         public ICommand Command { get; set; }
+
+        public event EventHandler Clicked;
+
+        // A person's tap: the command runs, then the Clicked handlers.
+        internal void SendClicked()
+        {
+            Command?.Execute(null);
+            Clicked?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class Editor : View
+    {
+        string _Text;
+
+        [TwoWay]
+        public string Text
+        {
+            get => _Text;
+            set { _Text = value; OnPropertyChanged(); }
+        }
+    }
+
+    [ContentProperty("Content")]
+    public class ContentView : View
+    {
+        View _Content;
+
+        public View Content
+        {
+            get => _Content;
+            set
+            {
+                _Content = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
     }
 
     public class Image : View
     {
+        public ImageSource Source { get; set; }
     }
 
     public abstract class ImageSource : Element
     {
+        public static ImageSource FromFile(string file) => new FileImageSource { File = file };
+    }
+
+    public sealed class FileImageSource : ImageSource
+    {
+        public string File { get; set; }
     }
 
     public struct Color

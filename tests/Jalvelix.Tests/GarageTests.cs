@@ -13,7 +13,7 @@ namespace Jalvelix.Tests
 {
     public class GarageTests
     {
-        static GaragePage Garage() => (GaragePage)((JalvelixTabbedPage)((NavigationPage)Application.Current.MainPage).Stack[0]).Children.Single();
+        static GaragePage Garage() => ((JalvelixTabbedPage)((NavigationPage)Application.Current.MainPage).Stack[0]).Children.OfType<GaragePage>().Single();
 
         static VehiclePageViewModel GarageViewModel() => (VehiclePageViewModel)Garage().BindingContext;
 

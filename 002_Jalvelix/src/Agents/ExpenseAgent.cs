@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -18,7 +19,7 @@ namespace Jalvelix.Agents
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.Expenses.InsertAsync(expense);
+            rows = await new ExpenseService(tractor).AddExpenseAsync(expense);
             rows += await tractor.SaveAsync();
 
             return rows;
@@ -28,7 +29,7 @@ namespace Jalvelix.Agents
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.Expenses.UpdateAsync(expense);
+            rows = await new ExpenseService(tractor).UpdateExpenseAsync(expense);
             rows += await tractor.SaveAsync();
 
             return rows;
@@ -38,7 +39,7 @@ namespace Jalvelix.Agents
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.Expenses.DeleteAsync(id);
+            rows = await new ExpenseService(tractor).DeleteExpenseAsync(id);
             rows += await tractor.SaveAsync();
 
             return rows;
@@ -48,7 +49,7 @@ namespace Jalvelix.Agents
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.Expenses.DeleteAsync(expense);
+            rows = await new ExpenseService(tractor).DeleteExpenseAsync(expense);
             rows += await tractor.SaveAsync();
 
             return rows;
@@ -58,7 +59,7 @@ namespace Jalvelix.Agents
         {
             Expense expense;
             using EFRepositoryUnitOfWork tractor = new();
-            expense = await tractor.Expenses.GetAsync(id);
+            expense = await new ExpenseService(tractor).GetExpenseByIdAsync(id);
 
             return expense;
         }
@@ -67,7 +68,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(isDeleted);
+            expenses = await new ExpenseService(tractor).GetExpensesAsync(isDeleted);
 
             return expenses;
         }
@@ -76,7 +77,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(specification);
+            expenses = await new ExpenseService(tractor).GetExpensesAsync(specification);
 
             return expenses;
         }
@@ -85,7 +86,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(vehicleId, isDeleted);
+            expenses = await new ExpenseService(tractor).GetExpensesAsync(vehicleId, isDeleted);
 
             return expenses;
         }
@@ -94,7 +95,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(vehicleId, expenseType, isDeleted);
+            expenses = await new ExpenseService(tractor).GetExpensesByTypeAsync(expenseType, 0, vehicleId, isDeleted);
 
             return expenses;
         }
@@ -103,7 +104,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(vehicleId, expenseType, filterDate, isDeleted);
+            expenses = await new ExpenseService(tractor).GetExpensesAsync(vehicleId, expenseType, filterDate, isDeleted);
 
             return expenses;
         }
@@ -112,7 +113,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<Expense> expenses;
             using EFRepositoryUnitOfWork tractor = new();
-            expenses = await tractor.Expenses.GetAllAsync(expenseType, year, vehicleId, isDeleted);
+            expenses = await new ExpenseService(tractor).GetExpensesByTypeAsync(expenseType, year, vehicleId, isDeleted);
 
             return expenses;
         }

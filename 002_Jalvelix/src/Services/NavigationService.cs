@@ -49,5 +49,14 @@ namespace Jalvelix.Services
 
             navigating = false;
         }
+
+        /// <summary>
+        ///     Closing the popup that is shown
+        /// </summary>
+        /// <param name="navigation">Current INavigation interface</param>
+        public static async Task PopPopupAsync(this INavigation navigation)
+        {
+            await navigation.PopAsync();
+        }
     }
 }

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseLargeNativeImage), typeof(ExpenseLargeNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseImageLarge), typeof(ExpenseLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ExpenseLargeNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseNativeImage), typeof(ExpenseNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseImage), typeof(ExpenseNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ExpenseNativeImage : FormsUIImageView

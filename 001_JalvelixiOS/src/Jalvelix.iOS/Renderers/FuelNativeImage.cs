@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.FuelNativeImage), typeof(FuelNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.FuelImage), typeof(FuelNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class FuelNativeImage : FormsUIImageView

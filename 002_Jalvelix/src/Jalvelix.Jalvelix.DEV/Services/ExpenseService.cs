@@ -27,7 +27,7 @@ namespace Jalvelix.Services
         {
             if (expense != null)
             {
-                await _UnitOfWork.ExpenseRepository.InsertAsync(expense);
+                await _UnitOfWork.ExpenseRepository.AddExpenseAsync(expense);
 
                 await UpdateExpensesCloudAsync();
             }
@@ -44,7 +44,7 @@ namespace Jalvelix.Services
         {
             if (expense != null)
             {
-                await _UnitOfWork.ExpenseRepository.UpdateAsync(expense);
+                _UnitOfWork.ExpenseRepository.UpdateExpense(expense);
 
                 await UpdateExpensesCloudAsync();
             }
@@ -61,7 +61,7 @@ namespace Jalvelix.Services
         {
             if (id != Guid.Empty)
             {
-                await _UnitOfWork.ExpenseRepository.DeleteAsync(id);
+                await _UnitOfWork.ExpenseRepository.DeleteExpenseAsync(await GetExpenseByIdAsync(id));
                 await UpdateExpensesCloudAsync();
             }
 
@@ -74,7 +74,7 @@ namespace Jalvelix.Services
         /// <returns>List of all expenses</returns>
         public async Task<IEnumerable<Expense>> GetAllExpensesAsync()
         {
-            return await _UnitOfWork.ExpenseRepository.GetAllAsync();
+            return await _UnitOfWork.ExpenseRepository.GetExpensesAsync();
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Jalvelix.Services
         /// <returns>List of all expenses</returns>
         public async Task<IEnumerable<Expense>> GetExpenseAsync(ISpecification<Expense> specification)
         {
-            return await _UnitOfWork.ExpenseRepository.GetAsync(specification);
+            return await _UnitOfWork.ExpenseRepository.GetExpensesAsync(specification);
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Jalvelix.Services
         /// <param name="vehicleId">Vehicle to get expenses for</param>
         public async Task<IEnumerable<Expense>> GetExpenseByVehicleAsync(Guid vehicleId)
         {
-            return await _UnitOfWork.ExpenseRepository.GetExpensesByVehicleIdAsync(vehicleId);
+            return await _UnitOfWork.ExpenseRepository.GetExpensesAsync(vehicleId);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace Jalvelix.Services
         /// <param name="isDeleted">True to include deleted expenses, false to exclude deleted expenses</param>
         public async Task<IEnumerable<Expense>> GetExpenseByVehicleAsync(Guid vehicleId, bool isDeleted)
         {
-            return await _UnitOfWork.ExpenseRepository.GetExpensesByVehicleIdAsync(vehicleId, isDeleted);
+            return await _UnitOfWork.ExpenseRepository.GetExpensesAsync(vehicleId, isDeleted);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Jalvelix.Services
         /// <returns></returns>
         public async Task<IEnumerable<Expense>> GetExpenseByVehicleAndDateAsync(Guid vehicleId, bool isDeleted, DateTime filterDate, int expenseType)
         {
-            return await _UnitOfWork.ExpenseRepository.GetExpensesByVehicleAndDateAsync(vehicleId, isDeleted, filterDate, expenseType);
+            return await _UnitOfWork.ExpenseRepository.GetExpensesAsync(vehicleId, expenseType, filterDate, isDeleted);
         }
 
         /// <summary>
@@ -130,7 +130,7 @@ namespace Jalvelix.Services
         /// <returns></returns>
         public async Task<IEnumerable<Expense>> GetExpenseByVehicleAndYearAsync(Guid vehicleId, bool isDeleted, int expenseType, int year)
         {
-            return await _UnitOfWork.ExpenseRepository.GetExpensesByVehicleIdAndYearAsync(vehicleId, isDeleted, expenseType, year);
+            return await _UnitOfWork.ExpenseRepository.GetExpensesByTypeAsync(expenseType, year, vehicleId, isDeleted);
         }
     }
 }

@@ -8,9 +8,7 @@ using Xamarin.Forms;
 using Jalvelix.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Pages;
-using Jalvelix.Texts;
-using Jalvelix.Renderers;
-using Jalvelix.CustomControls;
+using Jalvelix.Services;
 using System.Windows.Input;
 using FormsToolkit;
 using Jalvelix.Enums;
@@ -27,8 +25,8 @@ namespace Jalvelix.ViewModels
 
         private INavigation _Navigation = null;
 
-        private ObservableRangeCollection<ExpenseItem> _FuelBag = null;
-        private ObservableRangeCollection<VehicleItem> _VehicleBag = null;
+        private ObservableRangeCollection<ExpenseItem> _FuelBag = new ObservableRangeCollection<ExpenseItem>();
+        private ObservableRangeCollection<VehicleItem> _VehicleBag = new ObservableRangeCollection<VehicleItem>();
 
         private VehicleItem _Vehicle = null;
 
@@ -40,7 +38,7 @@ namespace Jalvelix.ViewModels
 
         private string _TotalAmount = null;
 
-        private string _TotalAmountCaption = Resources.TotalAmountCaption;
+        private string _TotalAmountCaption = Resources.AppResources.TotalAmount;
 
         private ObservableCollection<SegmentItem> _ExpenseYearBag = null;
 
@@ -150,21 +148,23 @@ namespace Jalvelix.ViewModels
             _Navigation = navigation;
         }
 
-        public void GetPrimaryVehicleOnly()
+        public async Task GetPrimaryVehicleOnly()
         {
-            Task.Run(async () =>
+            await Task.Run(async () =>
             {
-                var Vehicles = await _VehicleAgent.GetVehicles();
-                var VehicleEntity = Vehicles.First(e => e.IsPrimary == true);
+                var Vehicles = await _VehicleAgent.GetVehiclesAsync();
+                VehicleBag.ReplaceRange(Vehicles.Select(v => new VehicleItem(v)));
+                var VehicleEntity = Vehicles.FirstOrDefault(e => e.IsPrimaryVehicle == true);
+                if (VehicleEntity == null)
+                    return;
                 Vehicle = new VehicleItem
                 {
-                    VehicleId = VehicleEntity.VehicleId,
-                    IsPrimary = VehicleEntity.IsPrimary,
+                    Id = VehicleEntity.Id,
+                    IsPrimaryVehicle = VehicleEntity.IsPrimaryVehicle,
                     Name = VehicleEntity.Name,
                     Make = VehicleEntity.Make,
                     Model = VehicleEntity.Model,
-                    BodyStyle = VehicleEntity.BodyStyle,
-                    YearOfManufacture = VehicleEntity.YearOfManufacture
+                    Year = VehicleEntity.Year
                 };
             });
         }
@@ -178,14 +178,14 @@ namespace Jalvelix.ViewModels
                    Func<ObservableCollection<ExpenseItem>, decimal> f = _ =>
                    {
                        return _
-                           .Where(e => e.ExpenseDate.Year == SelectedExpenseYear.Id)
-                           .Select(a => a.Expenses).Sum();
+                           .Where(e => e.Date.Year == SelectedExpenseYear.Value)
+                           .Select(a => a.Amount).Sum();
                    };
 
                    TotalAmount = FuelBag.Count == 0
                    ? "-"
-                   : (SelectedExpenseYear == null || SelectedExpenseYear.Text == Resources.ShowAllCaption)
-                        ? String.Format("Rp. {0:#,0.00}", Convert.ToDecimal(FuelBag.Select(a => a.Expenses).Sum()))
+                   : (SelectedExpenseYear == null || SelectedExpenseYear.Name == Resources.AppResources.All)
+                        ? String.Format("Rp. {0:#,0.00}", Convert.ToDecimal(FuelBag.Select(a => a.Amount).Sum()))
                         : String.Format("Rp. {0:#,0.00}", Convert.ToDecimal(f(FuelBag)));
                }
             );
@@ -211,24 +211,19 @@ namespace Jalvelix.ViewModels
         {
             var q = new Func<VehicleItem, Task<List<ExpenseItem>>>(async (_Vehicle) =>
             {
-                var Expenses = await _ExpenseAgent.GetExpenses(ExpenseKind.FUEL);
+                var Expenses = await _ExpenseAgent.GetAllAsync(_Vehicle.Id, (int)ExpenseType.Fuel);
                 var ExpensesList = new List<ExpenseItem>();
 
-                foreach (var ExpenseEntity in Expenses.Where(e => e.kExpenseId == ExpenseKind.FUEL &&
-                    e.VehicleId == _Vehicle.VehicleId))
+                foreach (var ExpenseEntity in Expenses.Where(e => e.ExpenseType == (int)ExpenseType.Fuel &&
+                    e.VehicleId == _Vehicle.Id))
                 {
-                    ExpensesList.Add(new ExpenseItem
+                    ExpensesList.Add(new ExpenseItem(ExpenseEntity)
                     {
-                        ExpenseDate = ExpenseEntity.ExpenseDate,
-                        Expenses = ExpenseEntity.Liters,
-                        Unit = ExpenseEntity.Unit,
-                        kExpenseId = ExpenseKind.FUEL,
-                        RunningKm = ExpenseEntity.RunningKm,
-                        ExpenseId = ExpenseEntity.ExpenseId,
                         VehicleId = ExpenseEntity.VehicleId,
-                        VehicleItem = ExpenseEntity.VehicleItem,
-                        LargeFormatDate = ExpenseEntity.ExpenseDate.ToLongDateString() ==
-                        DateTime.Now.ToLongDateString() ? Resources.TodayCaption : ExpenseEntity.ExpenseDate.ToLongDateString()
+                        Vehicle = _Vehicle,
+                        VehicleName = _Vehicle.Name,
+                        CreatedDateText = ExpenseEntity.CreatedDate.ToLongDateString() ==
+                        DateTime.Now.ToLongDateString() ? Resources.AppResources.Today : ExpenseEntity.CreatedDate.ToLongDateString()
                     });
                 }
 
@@ -252,7 +247,7 @@ namespace Jalvelix.ViewModels
             {
                 SelectedExpenseYear = new OptionItem
                 {
-                    Text = (DateTime.Now.Year - 1).ToString()
+                    Name = (DateTime.Now.Year - 1).ToString()
                 };
             }
         }
@@ -268,11 +263,11 @@ namespace Jalvelix.ViewModels
 
             await Task.Delay(interval);
 
-            await _Navigation.PushPopupAsync(new ConfirmToDeletePopupPage(r.VehicleItem.Name)
+            await _Navigation.PushPopupAsync(new ConfirmToDeletePopupPage(r.VehicleName)
             {
                 DeleteCommand = new Command(async (obj) =>
                 {
-                    await _ExpenseAgent.DeleteExpense(r.ExpenseId);
+                    await _ExpenseAgent.DeleteAsync(r.Id);
 
                     SelectedProviderChanged.Execute(1);
 

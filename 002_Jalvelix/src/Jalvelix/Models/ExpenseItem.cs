@@ -1,4 +1,5 @@
 using System;
+using Jalvelix.EF.Models;
 using Jalvelix.Enums;
 using Xamarin.Forms;
 using Jalvelix.Validation;
@@ -27,6 +28,128 @@ namespace Jalvelix.Models
         public string LastUpdatedDate { set { } }
         public bool IsDeleted { set { } }
         public ExpenseItem() { }
+
+        /// <summary>
+        /// The item of an expense as the database holds it.
+        /// </summary>
+        public ExpenseItem(Expense expense)
+        {
+            Id = expense.Id;
+            Amount = expense.Amount;
+            AmountText = expense.Amount.ToString();
+            Description = expense.Description;
+            CreatedDate = expense.CreatedDate;
+            CreatedDateText = expense.CreatedDate.ToString();
+            ExpenseType = expense.ExpenseType;
+            ExpenseName = ((Enums.ExpenseType)expense.ExpenseType).ToString();
+            VehicleId = expense.VehicleId;
+            IsSystemGenerated = expense.IsSystemGenerated;
+            _LastUpdatedDate = expense.LastUpdatedDate;
+            _IsDeleted = expense.IsDeleted;
+            StationName = expense.StationName;
+            VehicleMileage = expense.VehicleMileage;
+            FuellingDistanceUnit = expense.FuellingDistanceUnit;
+            FuelUnit = expense.FuelUnit;
+            FuelConsumptionFigure = expense.FuelConsumptionFigure;
+            FuelConsumptionUnit = expense.FuelConsumptionUnit;
+            IsTankCompletelyFilled = expense.IsTankCompletelyFilled;
+        }
+
+        /// <summary>
+        /// The expense as the database holds it.
+        /// </summary>
+        public Expense Expense => new Expense
+        {
+            Id = Id,
+            Amount = Amount,
+            Description = Description,
+            CreatedDate = CreatedDate,
+            ExpenseType = ExpenseType,
+            VehicleId = VehicleId,
+            IsSystemGenerated = IsSystemGenerated,
+            LastUpdatedDate = _LastUpdatedDate,
+            IsDeleted = _IsDeleted,
+            StationName = StationName,
+            VehicleMileage = VehicleMileage,
+            FuellingDistanceUnit = FuellingDistanceUnit,
+            FuelUnit = FuelUnit,
+            FuelConsumptionFigure = FuelConsumptionFigure,
+            FuelConsumptionUnit = FuelConsumptionUnit,
+            IsTankCompletelyFilled = IsTankCompletelyFilled,
+        };
+
+        #region Fuel
+
+        string _StationName;
+        double _VehicleMileage;
+        string _FuellingDistanceUnit;
+        string _FuelUnit;
+        double _FuelConsumptionFigure;
+        string _FuelConsumptionUnit;
+        bool _IsTankCompletelyFilled;
+        VehicleItem _Vehicle;
+
+        public string StationName
+        {
+            get => _StationName;
+            set => SetProperty(ref _StationName, value);
+        }
+
+        public double VehicleMileage
+        {
+            get => _VehicleMileage;
+            set => SetProperty(ref _VehicleMileage, value);
+        }
+
+        public string FuellingDistanceUnit
+        {
+            get => _FuellingDistanceUnit;
+            set => SetProperty(ref _FuellingDistanceUnit, value);
+        }
+
+        public string FuelUnit
+        {
+            get => _FuelUnit;
+            set => SetProperty(ref _FuelUnit, value);
+        }
+
+        public double FuelConsumptionFigure
+        {
+            get => _FuelConsumptionFigure;
+            set => SetProperty(ref _FuelConsumptionFigure, value);
+        }
+
+        public string FuelConsumptionUnit
+        {
+            get => _FuelConsumptionUnit;
+            set => SetProperty(ref _FuelConsumptionUnit, value);
+        }
+
+        public bool IsTankCompletelyFilled
+        {
+            get => _IsTankCompletelyFilled;
+            set => SetProperty(ref _IsTankCompletelyFilled, value);
+        }
+
+        /// <summary>
+        /// The vehicle the expense is for.
+        /// </summary>
+        public VehicleItem Vehicle
+        {
+            get => _Vehicle;
+            set => SetProperty(ref _Vehicle, value);
+        }
+
+        /// <summary>
+        /// The day of the expense: its CreatedDate.
+        /// </summary>
+        public DateTime Date
+        {
+            get => CreatedDate;
+            set => CreatedDate = value;
+        }
+
+        #endregion
 
         public Guid Id
         {

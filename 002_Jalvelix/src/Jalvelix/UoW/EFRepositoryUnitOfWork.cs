@@ -89,6 +89,14 @@ namespace Jalvelix.UoW
             return _Context.SaveChangesAsync();
         }
 
+        /// <summary>
+        /// Saves what the unit's repositories changed, as the agents call it.
+        /// </summary>
+        public Task<int> SaveAsync()
+        {
+            return SaveChangesAsync();
+        }
+
         public void ConfigureTrackingAndValidation(bool autoDetectChangesEnabled)
         {
             _Context.ChangeTracker.AutoDetectChangesEnabled = autoDetectChangesEnabled;

@@ -1,20 +1,14 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Jalvelix.Contracts;
-using Jalvelix.Contracts.SystemContracts;
+using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.PageModels;
-using Jalvelix.SystemContracts;
-using Jalvelix.SystemRepositoies;
-using Jalvelix.UIComponents;
-using Jalvelix.Views;
-using Jalvelix.Xamanimation;
-using Xamanimation;
+using Jalvelix.Pages;
 using Xamarin.Forms;
 
 namespace Jalvelix.ViewModels
@@ -222,6 +216,9 @@ namespace Jalvelix.ViewModels
             {
                 _SelectedExpenseType = value;
                 OnPropertyChanged(nameof(SelectedExpenseType));
+
+                if (value != null)
+                    _Navigation.PushModalAsync(new NavigationPage((Page)Activator.CreateInstance(value.PageName, false, null)));
             }
         }
 
@@ -233,18 +230,30 @@ namespace Jalvelix.ViewModels
             _VehicleAgent = vehicleAgent;
             _Navigation = navigation;
 
-
+            ConfigureExpenseType();
         }
 
         private void UpdateTotalAmount() {
-            _TotalAmount = ExpenseBag.Sum(expense => expense.Amount).ToString();
+            TotalAmount = ExpenseBag.Sum(expense => expense.Amount).ToString();
 
         }
 
         #region Private methods
 
-        public void GetPrimaryVehicleOnly()
+        /// <summary>
+        /// Shows the expenses of the primary vehicle with their total.
+        /// </summary>
+        public async Task<ObservableRangeCollection<ExpenseItem>> GetPrimaryVehicleOnly()
         {
+            var vehicle = (await _VehicleAgent.GetVehiclesAsync()).FirstOrDefault(v => v.IsPrimaryVehicle);
+            Vehicle = vehicle == null ? null : new VehicleItem(vehicle);
+
+            var expenses = vehicle == null ? new Expense[0] : await _ExpenseAgent.GetAllAsync(vehicle.Id);
+            ExpenseBag.ReplaceRange(expenses.Select(e => new ExpenseItem(e) { Vehicle = Vehicle, VehicleName = Vehicle.Name }));
+            NoRecordsFound = ExpenseBag.Count == 0;
+            UpdateTotalAmount();
+
+            return ExpenseBag;
         }
 
         public void ConfigureExpenseType()
@@ -253,25 +262,25 @@ namespace Jalvelix.ViewModels
             OptionItemType expenseType = new OptionItemType();
 
             //configure expense type
-            expenseType.Id = 1;
+            expenseType.Value = 1;
             expenseType.Name = "Extra Expense";
-            expenseType.PageName = typeof(AddExtraExpensePage);
+            expenseType.PageName = typeof(AddExpensePage2);
             expenseType.Image = Images.UtilityAll;
             expenseType.Price = "$200";
 
             ExpenseTypeBag.Add(expenseType);
 
             expenseType = new OptionItemType();
-            expenseType.Id = 2;
+            expenseType.Value = 2;
             expenseType.Name = "Service";
-            expenseType.PageName = typeof(AddServicePage);
+            expenseType.PageName = typeof(AddServicePage2);
             expenseType.Image = Images.UtilityServicing;
             expenseType.Price = "$200";
 
             ExpenseTypeBag.Add(expenseType);
 
             expenseType = new OptionItemType();
-            expenseType.Id = 3;
+            expenseType.Value = 3;
             expenseType.Name = "Fuel / Energy";
             expenseType.PageName = typeof(AddFuelPage);
             expenseType.Image = Images.UtilityFuelMethod;

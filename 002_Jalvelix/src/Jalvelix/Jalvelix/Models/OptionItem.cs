@@ -12,6 +12,7 @@ namespace Jalvelix.Models
 
         public string Name
         {
+            get => _Name;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Name = value; }
@@ -19,6 +20,7 @@ namespace Jalvelix.Models
 
         public int Value
         {
+            get => _Value;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Value = value; }
@@ -36,6 +38,7 @@ namespace Jalvelix.Models
 
         public string Name
         {
+            get => _Name;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Name = value; }
@@ -43,10 +46,20 @@ namespace Jalvelix.Models
 
         public int Value
         {
+            get => _Value;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Value = value; }
         }
+
+        /// <summary>
+        /// The page that adds an expense of this kind.
+        /// </summary>
+        public System.Type PageName { get; set; }
+
+        public string Image { get; set; }
+
+        public string Price { get; set; }
 
         #endregion
     }

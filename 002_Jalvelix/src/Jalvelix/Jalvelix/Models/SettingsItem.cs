@@ -61,7 +61,7 @@ namespace Jalvelix.Models
             {
                 _IsCloudKitSyncEnabled = value;
 
-                if (_SettingsType != SettingsType.CloudKitSync)
+                if (_SettingsType != SettingsType.CloudkitSync)
                 {
                     return;
                 }

@@ -3958,5 +3958,32 @@ namespace Jalvelix.Resources {
                 return ResourceManager.GetString("ValidationVehicleRequired", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Today.
+        /// </summary>
+        internal static string Today {
+            get {
+                return ResourceManager.GetString("Today", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Enabled.
+        /// </summary>
+        internal static string LocaleEnabled {
+            get {
+                return ResourceManager.GetString("LocaleEnabled", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Disabled.
+        /// </summary>
+        internal static string LocaleDisabled {
+            get {
+                return ResourceManager.GetString("LocaleDisabled", resourceCulture);
+            }
+        }
     }
 }

@@ -1,17 +1,15 @@
+using System.Linq;
 using System.Threading.Tasks;
-using Jalvelix.Contracts;
+using System.Windows.Input;
 using Jalvelix.Enums;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
-using Jalvelix.Interface;
 using Jalvelix.Models;
 using Xamarin.Forms;
-using Jalvelix.SystemContracts;
-using Jalvelix.SystemRepositoies;
 
 namespace Jalvelix.ViewModels
 {
-    public class AddFuelPageViewModel : ViewModelBase
+    public class AddFuelPageViewModel : ViewModelBase, ISelectableVehicleViewModel
     {
         #region constructor
 
@@ -20,16 +18,20 @@ namespace Jalvelix.ViewModels
             _Navigation = Navigation;
             _VehicleAgent = VehicleAgent;
             _ExpenseAgent = ExpenseAgent;
+            IsEditMode = isEditMode;
+            _ExpenseItem = new ExpenseItem();
 
             if (isEditMode == true)
             {
                 _ExpenseItem = new ExpenseItem();
                 ExpenseItem.Id = expense.Id;
+                ExpenseItem.ExpenseType = expense.ExpenseType;
+                ExpenseItem.ExpenseName = expense.ExpenseName;
                 ExpenseItem.VehicleId = expense.VehicleId;
                 ExpenseItem.StationName = expense.StationName;
                 ExpenseItem.Amount = expense.Amount;
                 ExpenseItem.Date = expense.Date;
-                ExpenseItem.Note = expense.Note;
+                ExpenseItem.Description = expense.Description;
                 ExpenseItem.VehicleMileage = expense.VehicleMileage;
                 ExpenseItem.FuellingDistanceUnit = expense.FuellingDistanceUnit;
                 ExpenseItem.FuelUnit = expense.FuelUnit;
@@ -135,8 +137,44 @@ namespace Jalvelix.ViewModels
 
         public async Task GetVehicles()
         {
-            
+            VehicleBag.ReplaceRange((await _VehicleAgent.GetVehiclesAsync()).Select(v => new VehicleItem(v)));
         }
+        #endregion
+
+        #region Commands
+
+        private ICommand _SaveCommand;
+
+        public ICommand SaveCommand => _SaveCommand ?? (_SaveCommand = new Command(async () => await SaveAsync()));
+
+        /// <summary>
+        /// Saves the expense for the vehicle picked: a new one is added, an edited one updated; then the form closes.
+        /// An expense that its own rules refuse is not saved, and the first of their messages shows.
+        /// </summary>
+        public async Task SaveAsync()
+        {
+            if (Vehicle != null)
+            {
+                ExpenseItem.VehicleId = Vehicle.Id;
+                ExpenseItem.VehicleName = Vehicle.Name;
+            }
+
+            ExpenseItem.Errors.Clear();
+            ExpenseItem.Validate();
+            if (ExpenseItem.Errors.Count > 0)
+            {
+                await iOSDialogService.ShowAlert(ExpenseItem.Errors[0]);
+                return;
+            }
+
+            if (IsEditMode)
+                await _ExpenseAgent.UpdateAsync(ExpenseItem.Expense);
+            else
+                await _ExpenseAgent.InsertAsync(ExpenseItem.Expense);
+
+            await _Navigation.PopModalAsync();
+        }
+
         #endregion
     }
 }

@@ -1,13 +1,11 @@
 using System;
-using Jalvelix.Abstractions;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Pages.AddServiceHistory;
 using Jalvelix.Resources.Texts;
+using Jalvelix.Services;
 using Jalvelix.Utilities;
-using Jalvelix.Utilities.FormsControl.Popup.Popups.TypeSelection;
 using Jalvelix.Utilities.Helper;
 using Jalvelix.ViewModels;
-using Jalvelix.Views.Popup;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,8 +18,13 @@ namespace Jalvelix.Pages
         public AddExpensePage2(bool isEditMode, ExpenseItem expense = null)
         {
             InitializeComponent();
-            BindingContext = new AddEXpenseViewModel(isEditMode, expense);
+            BindingContext = new AddFuelPageViewModel(Navigation, ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IExpenseAgent>(), isEditMode, expense);
         }
+
+        /// <summary>
+        /// The name of the vehicle that the expense is for.
+        /// </summary>
+        string selectedVehicle => ((AddFuelPageViewModel)BindingContext).Vehicle?.Name;
 
         protected override async void OnAppearing()
         {
@@ -31,17 +34,16 @@ namespace Jalvelix.Pages
 
             if (BindingContext != null)
             {
-                double tempOdometer = (double)(((AddEXpenseViewModel)BindingContext).Odometer.Odometer);
-                OdometerEntry.Number = tempOdometer;
+                double tempOdometer = (double)(((AddFuelPageViewModel)BindingContext).ExpenseItem.VehicleMileage);
+                OdometerEntry.Text = tempOdometer.ToString();
             }
             
         }
 
         async void VehicleButton_Clicked(object sender, EventArgs e)
         {
-            var typeBar = new TypeSelectionView(VehicleButton, selectedVehicle)
+            var typeBar = new SelectVehiclePage((AddFuelPageViewModel)BindingContext)
             {
-                BindingContext = new TypeSelectionViewModel(BindingContext),
                 Title = Labels.VehicleLabel
             };
             await Navigation.PushPopupAsync(typeBar);
@@ -49,7 +51,7 @@ namespace Jalvelix.Pages
 
         void DescriptionButton_Clicked(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new SelectExpenseTypePage());
+            Navigation.PushAsync(new SelectExpenseTypePage(((AddFuelPageViewModel)BindingContext).ExpenseItem));
         }
     }
 }

@@ -1,15 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Jalvelix.Abstractions;
+using System.Linq;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Resources.Images;
 using Jalvelix.Resources.Texts;
+using Jalvelix.Services;
 using Jalvelix.Utilities.Helper;
 using Jalvelix.Utilities.Validation;
 using Jalvelix.ViewModels;
-using Jalvelix.Views.PartHistory;
-using Jalvelix.Views.ServiceRecord;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -18,9 +18,18 @@ namespace Jalvelix.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ExpensePage : ContentPage
     {
+        ObservableCollection<ExpenseItem> expenseItemList;
+        ObservableCollection<ExpenseItem> settingItemList;
+        double TotalPartCost;
+        double maxNumber;
+        double maxPartCost;
+        int NumberOfParts;
+
         public ExpensePage()
         {
             InitializeComponent();
+
+            BindingContext = new ExpensePageViewModel(ServiceContainer.Resolve<IExpenseAgent>(), ServiceContainer.Resolve<IVehicleAgent>(), Navigation);
         }
 
         void FeedListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
@@ -52,7 +61,7 @@ namespace Jalvelix.Pages
         {
             base.OnAppearing();
 
-            BindingContext = null;
+            var viewModel = (ExpensePageViewModel)BindingContext;
 
             expenseItemList = new ObservableCollection<ExpenseItem>();
 
@@ -62,23 +71,19 @@ namespace Jalvelix.Pages
 
             List<myColor> reportItemList = new List<myColor>();
             
-            var fillupList = await App.Database.GetExpenseAsync();
+            var fillupList = await viewModel.GetPrimaryVehicleOnly();
             foreach (var item in fillupList)
             {
-                ExpenseItem expense = new ExpenseItem();
-                expense.Describe = item.FullDate;
+                ExpenseItem expense = item;
                 expense.Date = item.Date;
-                expense.Money = item.Money;
-                expense.MoneyString = item.MoneyString;
                 expense.VehicleName = item.VehicleName;
-                expense.Odometer = item.Odometer;
                 expenseItemList.Add(expense);
 
                 if (reportItemList.Exists(x => x.type == item.VehicleName))
                 {
                     int indexPosition = reportItemList.FindIndex(x => x.type == item.VehicleName);
 
-                    reportItemList[indexPosition].value += item.Money;
+                    reportItemList[indexPosition].value += (double)item.Amount;
                 }
                 else
                 {
@@ -86,16 +91,16 @@ namespace Jalvelix.Pages
 
                     tempMyColor.type = item.VehicleName;
 
-                    tempMyColor.value = item.Money;
+                    tempMyColor.value = (double)item.Amount;
 
                     reportItemList.Add(tempMyColor);
                 }
 
-                double currentMilage = StringToDecimalPlace1.Convert(item.Odometer.ToString());
+                double currentMilage = StringToDecimalPlace1.Convert(item.VehicleMileage.ToString());
                 if (currentMilage > maxNumber)
                     maxNumber = currentMilage;
 
-                double currentPartCost = item.Money;
+                double currentPartCost = (double)item.Amount;
 
                 if (currentPartCost > maxPartCost)
                     maxPartCost = currentPartCost;
@@ -116,7 +121,6 @@ namespace Jalvelix.Pages
             FeedListView.ItemsSource = expenseItemList;
 
             reportView.ItemsSource = reportItemList;
-            BindingContext = expenseItemList;
 
             settingItemList = expenseItemList;
 
@@ -125,7 +129,7 @@ namespace Jalvelix.Pages
             monthlyOutText.Text = Labels.monthlyOut + " - " + convertedString;
 
             var filterminyDate = DateFormating.MonthFilterString(DateTime.Now);
-            string thisMonthPartString = await PartCalculations.totalPartThisMonth(filterminyDate);
+            string thisMonthPartString = MileValidation.readableCurrency(expenseItemList.Where(x => DateFormating.MonthFilterString(x.Date) == filterminyDate).Sum(x => (double)x.Amount));
             serviceLabelP.Text = thisMonthPartString;
 
             int dayDifference = 0;
@@ -133,7 +137,7 @@ namespace Jalvelix.Pages
             {
                 var firstDate = expenseItemList[0].Date;
                 var secondDate = expenseItemList[expenseItemList.Count - 1].Date;
-                TimeSpan ts = secondDate - firstDate;
+                TimeSpan ts = firstDate - secondDate;
 
                 dayDifference = (int)ts.TotalDays;
             }

@@ -1,6 +1,6 @@
-using Jalvelix.Abstractions;
+using System;
+using Jalvelix.Enums;
 using Jalvelix.Models;
-using Jalvelix.Pages.AddServiceHistory;
 using Jalvelix.Resources.Texts;
 using Jalvelix.Utilities.Validation;
 using Jalvelix.ViewModels;
@@ -13,9 +13,23 @@ namespace Jalvelix.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SelectExpenseTypePage : ContentPage
     {
-        public SelectExpenseTypePage()
+        readonly ExpenseItem _Expense;
+
+        /// <summary>
+        /// Lists the types of expense; the one tapped becomes the type of the expense.
+        /// </summary>
+        public SelectExpenseTypePage(ExpenseItem expense)
         {
             InitializeComponent();
+            _Expense = expense;
+            ExpenseTypesListView.ItemsSource = Enum.GetValues(typeof(ExpenseType));
+        }
+
+        async void ExpenseTypesListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            _Expense.ExpenseType = (int)(ExpenseType)e.Item;
+            _Expense.ExpenseName = e.Item.ToString();
+            await Navigation.PopAsync();
         }
     }
 }

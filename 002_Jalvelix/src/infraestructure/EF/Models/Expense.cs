@@ -18,5 +18,16 @@ namespace Jalvelix.EF.Models
         public bool IsSystemGenerated { get; set; }
         public string LastUpdatedDate { get; set; }
         public bool IsDeleted { get; set; }
+        public double JULIANTIMESTAMP { get; set; }
+
+        #region Fuel
+        public string StationName { get; set; }
+        public double VehicleMileage { get; set; }
+        public string FuellingDistanceUnit { get; set; }
+        public string FuelUnit { get; set; }
+        public double FuelConsumptionFigure { get; set; }
+        public string FuelConsumptionUnit { get; set; }
+        public bool IsTankCompletelyFilled { get; set; }
+        #endregion
     }
 }

@@ -1,12 +1,12 @@
-using CarouselView.FormsPlugin.Abstractions;
-using Plugin.Media;
 using System;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Jalvelix.Enums;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Pages.Vehicles;
-using Jalvelix.Pages.PostPages;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -16,43 +16,51 @@ namespace Jalvelix.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AddFuelPage : ContentPage
     {
+        /// <summary>
+        /// The fuel stop that the form edits: its view model's expense.
+        /// </summary>
+        ExpenseItem FuelingExpense
+        {
+            get => ((AddFuelPageViewModel)BindingContext).ExpenseItem;
+            set => ((AddFuelPageViewModel)BindingContext).ExpenseItem = value;
+        }
+
         public AddFuelPage(bool isEditMode, ExpenseItem expense = null)
         {
             InitializeComponent();
-            FuelSite.ItemsSource = FuelSites;
+            BindingContext = new AddFuelPageViewModel(Navigation, ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IExpenseAgent>(), isEditMode, expense);
             if (expense == null)
                 Date.Date = DateTime.Today.Date;
             else
                 FuelingExpense = expense;
         }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+
+            await ((AddFuelPageViewModel)BindingContext).GetVehicles();
+        }
+
         async void OnButtonClicked(object sender, EventArgs e)
         {
-            var OBD2dataFilepath = ItemVM.OBD2dataFilepath;
-
-
-            FuelingExpense.Site = FuelSite.SelectedItem.ToString();
-            if(FuelingExpense != null && expenses.Count() > 0)
-            {
-                FuelingExpense = expenses[0];
-            }
-            
             if (FuelingExpense == null)
             {
 
-                FuelingExpense = NewExpense;
-                FuelingExpense.SiteType = ExpenseType.Fuel;
+                FuelingExpense = new ExpenseItem();
+                FuelingExpense.ExpenseType = (int)ExpenseType.Fuel;
               
             }
 
              
             if (Fuelling.IsToggled)
             {
-                FuelingLevel = 1;
+                FuelingExpense.IsTankCompletelyFilled = true;
 
             }
             else
             {
-                FuelingLevel = 0.9m;
+                FuelingExpense.IsTankCompletelyFilled = false;
             }
 
             if (Date.Date == null)
@@ -62,47 +70,35 @@ namespace Jalvelix.Pages
             }
             if (StationNameFull.Text != null)
             {
-                NewExpense.Site = StationNameFull.Text;
+                FuelingExpense.StationName = StationNameFull.Text;
             }
-            if (String.IsNullOrWhiteSpace(FuelingExpense.Site.ToString()))
+            if (String.IsNullOrWhiteSpace(FuelingExpense.StationName))
             {
                 await DisplayAlert("Missing input", "site type", "OK");
                 return;
             }
             FuelingExpense.Date = this.Date.Date;
-            FuelingExpense.ValuationSheet = this.ValuationSheetFull.Text;
-            FuelingExpense.Site = this.StationNameFull.Text;
+            FuelingExpense.Description = this.ValuationSheetFull.Text;
+            FuelingExpense.StationName = this.StationNameFull.Text;
 
 
             byte[] imageArray;
             string ext = "jpeg";
 
-            if (FuelingExpense.ExpensePicture != null)
-            {
-                imageArray = FuelingExpense.ExpensePicture;
-                int len = imageArray.Length;
+            FuelingExpense.Amount = decimal.Parse(Price.Text);
+            FuelingExpense.ExpenseType = (int)ExpenseType.Fuel;
+            FuelingExpense.ExpenseName = ExpenseType.Fuel.ToString();
 
-                string a = System.Convert.ToBase64String(imageArray, 0, len, Base64FormattingOptions.None);
-                useRideImage = true;
-            }
-
-            FuelingExpense.Cost = Price.Value;
-            FuelingExpense.SiteType = ExpenseType.Fuel;
-
-            Task t = AddFuelPageExt.AddFuelExpense(expensesUrl.AddParameter("value", "FuelingExpense"), FuelingExpense, Fuelling.IsToggled);
+            Task t = ((AddFuelPageViewModel)BindingContext).SaveAsync();
 
             await t;
 
-            isModeBuySell = false;
             async void AsyncTask(Task t)
             {
                 await t;
             }
 
             t.ContinueWith(AsyncTask);
-
-            var cp = ((((Application.Current.MainPage as NavigationPage).CurrentPage as NavigationPage).CurrentPage as NavigationPage).CurrentPage as CarouselViewPage);
-
 
             var nav = ((NavigationPage)Application.Current.MainPage);
         }

@@ -1,11 +1,10 @@
 using System;
 using Syncfusion.XForms.Buttons;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using Jalvelix.Helpers;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Syncfusion.SfChart.XForms;
-using Jalvelix.Pages.Vehicles;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -15,15 +14,31 @@ namespace Jalvelix.Pages
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FuelPage : ContentPage
     {
+        /// <summary>
+        /// The fuel stop whose details the page shows.
+        /// </summary>
+        ExpenseItem Report;
 
         public FuelPage()
         {
             InitializeComponent();
-            FuelSite.ItemsSource = FuelSites;
-            FuelSite.SelectedItem = "Murphy USA";
+            BindingContext = new FuelPageViewModel(ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IExpenseAgent>(), Navigation);
             this.SetBinding(IsBusyProperty, "IsBusy");
             
         }
+
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // The vehicle picker shows the log of the vehicle it is given: the primary one at first.
+            var viewModel = (FuelPageViewModel)BindingContext;
+            if (viewModel.Vehicle == null)
+                await viewModel.GetPrimaryVehicleOnly();
+            else
+                viewModel.SelectedProviderChanged.Execute(null);
+        }
+
         void FuelListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             var selectedItem = e.SelectedItem;
@@ -48,40 +63,24 @@ namespace Jalvelix.Pages
             this.Report = item;
             this.DateLabel.Text = Report.Date.ToShortDateString();
 
-            idlbl.Text = item.ExpenseId.ToString();
+            idlbl.Text = item.Id.ToString();
             string notesLabel;
 
-            FuelSite.SelectedItem = item.Site;
-            changeSiteDetails();
-            notesLabel = showNotesInfoOnSite(item.Site.ToString());
+            FuelSite.SelectedItem = item.StationName;
+            notesLabel = item.Description;
             machine.Detail = notesLabel;
 
-            Balance1.Text = item.Cost.ToString();
-            GallonWaterInt.Text = item.Fee.ToString();
-            this.StationNameFull.Text = item.ExpenseDetails;
-            this.ValuationSheetFull.Text = item.ValuationSheet;
+            Balance1.Text = item.Amount.ToString();
+            GallonWaterInt.Text = item.FuelConsumptionFigure.ToString();
+            this.StationNameFull.Text = item.StationName;
+            this.ValuationSheetFull.Text = item.Description;
 
 
-            byte[] imageArray = item.ExpensePicture;
-            if (imageArray != null && imageArray.Length > 0)
-            {
-                handleImage();
-            }
-            else
-            {
-                Default.IsVisible = true;
-            }
-
-            post.Editmode = true;
-
-            this.Post.Expenses.Clear();
-            expenses.Add(item);
+            Default.IsVisible = true;
         }
 
         async void Handle_SelectionChanged(object sender, Syncfusion.XForms.Buttons.SelectionChangedEventArgs e)
         {
-            changeSiteDetails();
-
             await MachineStack.TranslateTo(0, 0);
         }
     }

@@ -1,0 +1,41 @@
+// Stand-in for Xamarin.Forms (not served here): the pickers. What a person picks is the value set on them.
+using System;
+using System.Collections;
+
+namespace Xamarin.Forms
+{
+    public class Picker : View
+    {
+        object _SelectedItem;
+
+        public event EventHandler SelectedIndexChanged;
+
+        public IList ItemsSource { get; set; }
+
+        [TwoWay]
+        public object SelectedItem
+        {
+            get => _SelectedItem;
+            set
+            {
+                if (Equals(_SelectedItem, value))
+                    return;
+                _SelectedItem = value;
+                OnPropertyChanged();
+                SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+    }
+
+    public class DatePicker : View
+    {
+        DateTime _Date = DateTime.Today;
+
+        [TwoWay]
+        public DateTime Date
+        {
+            get => _Date;
+            set { _Date = value; OnPropertyChanged(); }
+        }
+    }
+}
