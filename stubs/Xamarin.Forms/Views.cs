@@ -108,6 +108,7 @@ namespace Xamarin.Forms
 
     public abstract class ImageSource : Element
     {
+        public static ImageSource FromFile(string file) => new FileImageSource { File = file };
     }
 
     public struct Color

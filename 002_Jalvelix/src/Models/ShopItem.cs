@@ -1,5 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
+using System.Windows.Input;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 using Xamarin.Forms;
 
@@ -25,6 +27,9 @@ namespace Jalvelix.Models
         bool _IsPrimaryShop;
         bool _IsSelected;
         ImageSource _Image;
+        ICommand _Command;
+        string _ImagesFolderName;
+        string _FirstImageFileName;
         string _Notes;
         int _CloudKitTransactionType;
         string _LastUpdatedDate;
@@ -298,6 +303,68 @@ namespace Jalvelix.Models
             get => _IsSelected;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _IsSelected, value);
+        }
+        #endregion
+
+        #region Command
+
+        /// <summary>
+        /// What a tap on the shop's row does.
+        /// </summary>
+        public ICommand Command
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Command;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set => SetProperty(ref _Command, value);
+        }
+        #endregion
+
+        #region Shop
+
+        /// <summary>
+        /// The shop as the database holds it.
+        /// </summary>
+        public Shop Shop
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => new Shop
+            {
+                Id = Id,
+                Name = Name,
+                Website = Website,
+                Address = Address,
+                City = City,
+                State = State,
+                ZipCode = ZipCode,
+                Country = Country,
+                Phone = Phone,
+                Fax = Fax,
+                IsPrimaryShop = IsPrimaryShop,
+                LastUpdatedDate = LastUpdatedDate,
+                IsDeleted = IsDeleted,
+                ImagesFolderName = _ImagesFolderName,
+                FirstImageFileName = _FirstImageFileName,
+            };
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                Id = value.Id;
+                Name = value.Name;
+                Website = value.Website;
+                Address = value.Address;
+                City = value.City;
+                State = value.State;
+                ZipCode = value.ZipCode;
+                Country = value.Country;
+                Phone = value.Phone;
+                Fax = value.Fax;
+                IsPrimaryShop = value.IsPrimaryShop;
+                LastUpdatedDate = value.LastUpdatedDate;
+                IsDeleted = value.IsDeleted;
+                _ImagesFolderName = value.ImagesFolderName;
+                _FirstImageFileName = value.FirstImageFileName;
+            }
         }
         #endregion
 

@@ -16,6 +16,8 @@ namespace Jalvelix.EF.Models
 		public string Phone { get; set; }
 		public string Fax { get; set; }
 		public bool IsPrimaryShop { get; set; }
+		public string ImagesFolderName { get; set; }
+		public string FirstImageFileName { get; set; }
 		public List<Maintenance> Maintenances { get; set; }
 		public string LastUpdatedDate { get; set; }
 		public bool IsDeleted { get; set; }

@@ -5,6 +5,8 @@ using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using Jalvelix.Utilities;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
+using Jalvelix.Specification.Business;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -15,7 +17,7 @@ namespace Jalvelix.Agents
         {
         }
 
-        public Task<IEnumerable<Shop>> GetAll(bool isDeleted)
+        public Task<IEnumerable<Shop>> GetShopsAsync(bool isDeleted = false)
         {
             return GetAll(new ShopSpec(), isDeleted);
         }
@@ -26,53 +28,85 @@ namespace Jalvelix.Agents
             {
                 specification = specification ?? new ShopSpec();
                 ApplySpecification(specification, isDeleted);
-                return await unitOfWork.Repository.GetAll(specification);
+                return await new ShopService(unitOfWork).GetShopsAsync(specification);
             }
         }
 
-        public async Task<Shop> Get(Guid id)
+        public async Task<Shop> GetShopByIdAsync(Guid id)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                return await unitOfWork.Repository.Get(id);
+                return await new ShopService(unitOfWork).GetShopByIdAsync(id);
             }
         }
 
-        public async Task<int> Add(Shop shop)
+        public async Task<int> AddShopAsync(Shop shop)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                int result = await unitOfWork.Repository.Add(shop);
+                int result = await new ShopService(unitOfWork).AddShopAsync(shop);
                 return result;
             }
         }
 
-        public async Task<int> Update(Shop shop)
+        public async Task<int> UpdateShopAsync(Shop shop)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                int result = await unitOfWork.Repository.Update(shop);
+                int result = await new ShopService(unitOfWork).UpdateShopAsync(shop);
                 return result;
             }
         }
 
-        public async Task<int> Delete(Guid id, bool isDeleted)
+        public async Task<int> DeleteShopAsync(Shop shop)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                Shop shop = await Get(id);
+                shop = await GetShopByIdAsync(shop.Id);
                 shop.IsDeleted = true;
-                int result = await unitOfWork.Repository.Update(shop);
+                int result = await new ShopService(unitOfWork).UpdateShopAsync(shop);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<RelatedRecord>> GetRelatedVehicles(Guid id)
+        public async Task<IEnumerable<RelatedRecord>> GetShopRelatedRecordsAsync(Guid id)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
                 string ItemType = "SHO";
-                return await unitOfWork.Repository.GetRelatedRecords(id, ItemType);
+                return await new ShopService(unitOfWork).GetShopRelatedRecordsAsync(id);
+            }
+        }
+
+        public async Task<int> DeleteAllShopsAsync()
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ShopService(unitOfWork).DeleteAllShopsAsync();
+            }
+        }
+
+        public async Task<int> PurgeShopAsync(Guid id)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ShopService(unitOfWork).PurgeShopAsync(id);
+            }
+        }
+
+        public async Task<int> GetShopsCountsByNameAsync(string name)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ShopService(unitOfWork).GetShopsCountsByNameAsync(name);
+            }
+        }
+
+        public async Task<IEnumerable<SupportingDocument>> GetAllSupportingDocumentsWithMatchingShopIdAsync(Guid id)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ShopService(unitOfWork).GetAllSupportingDocumentsWithMatchingShopIdAsync(id);
             }
         }
     }

@@ -6,6 +6,7 @@ using Jalvelix.Enums;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Jalvelix.Specification.Business;
 
 namespace Jalvelix.Services
 {
@@ -22,7 +23,7 @@ namespace Jalvelix.Services
         {
             try
             {
-                await _UnitOfWork.ShopRepository.DeleteAsync(shop);
+                await _UnitOfWork.ShopRepository.DeleteShopAsync(shop);
 
                 return await _UnitOfWork.Commit();
             }
@@ -41,9 +42,9 @@ namespace Jalvelix.Services
             }
         }
 
-        public async Task<Shop> GetShopAsync(Guid id)
+        public async Task<Shop> GetShopByIdAsync(Guid id)
         {
-            return await _UnitOfWork.ShopRepository.GetByIdAsync(id);
+            return await _UnitOfWork.ShopRepository.GetShopByIdAsync(id);
         }
 
         public async Task<IEnumerable<Shop>> GetShopsAsync(bool isDeleted)
@@ -57,25 +58,17 @@ namespace Jalvelix.Services
 
         }
 
-        public async Task<IEnumerable<RelatedRecord>> GetActiveToDoListAsync(Guid id)
+        public async Task<IEnumerable<Shop>> GetShopsAsync(ISpecification<Shop> specification)
         {
-            var specification = new ShopActiveToDoByIdSpecification
-                    (
-                        id,
-                        4, //.planning to do
-                        false //not deleted
-                    );
-
-            return await _UnitOfWork.RelatedRecordRepository.GetWithSpecificationAsync(specification);
-
+            return await _UnitOfWork.ShopRepository.GetWithSpecificationAsync(specification);
         }
 
-        public async Task<int> SaveShopAsync(Shop shop)
+        public async Task<int> AddShopAsync(Shop shop)
         {
 
             try
             {
-                await _UnitOfWork.ShopRepository.InsertAsync(shop);
+                await _UnitOfWork.ShopRepository.AddShopAsync(shop);
 
                 return await _UnitOfWork.Commit();
             }
@@ -99,7 +92,7 @@ namespace Jalvelix.Services
         {
             try
             {
-                await _UnitOfWork.ShopRepository.UpdateAsync(shop);
+                await _UnitOfWork.ShopRepository.UpdateShop(shop);
 
                 return await _UnitOfWork.Commit();
             }
@@ -120,86 +113,31 @@ namespace Jalvelix.Services
 
 
 
-        public async Task<JalvelixEvent> GetLastJalvelixEventForShop(Guid sourceId)
+        public async Task<int> DeleteAllShopsAsync()
         {
-            var lastEvent = await _UnitOfWork.JalvelixEventRepository
-                                          .SingleOrDefaultAsync(
-                                           new JalvelixEventByShopIdByTransactionType(sourceId,
-                                                                                              (int)TransactionTypeEnum.ShopCreated));
+            await _UnitOfWork.ShopRepository.DeleteAllShopsAsync();
 
-            return lastEvent;
+            return await _UnitOfWork.Commit();
         }
 
-        public async Task<int> InsertJalvelixEventForNewShopAsync(Shop newShop)
+        public async Task<int> PurgeShopAsync(Guid id)
         {
-
-            JalvelixEvent jalvelixEvent = new JalvelixEvent();
-
-            //Software Version
-            var currentSoftware = await _UnitOfWork.PreferenceRepository.GetByIdAsync(new Guid("77124c, eb - 9064 - 4ec1 - 86ea - 311de5de0d15"));
-            double version = 1.1;
-            double.TryParse(currentSoftware.Value, out version);
-
-            jalvelixEvent.SourceId = (Guid) newShop.Id;
-            jalvelixEvent.Id = Guid.NewGuid();
-            jalvelixEvent.RelatedId = newShop.RelatedId;
-            jalvelixEvent.SyncStatus = (int)SyncStatusEnum.Waiting;
-            jalvelixEvent.VersionNumber = version;
-            jalvelixEvent.Created = DateTime.UtcNow;
-            jalvelixEvent.Modified = DateTime.UtcNow;
-            jalvelixEvent.Message = "New Shop added for the Name, " + newShop.CompanyName + ", with Transaction Type: New Shop, Created Date: " + newShop.Created.ToPrintDate();
-            jalvelixEvent.EventDate = DateTime.UtcNow;
-            jalvelixEvent.Duration = TimeSpan.FromSeconds(0);
-            jalvelixEvent.EventLocation = "";
-            jalvelixEvent.TransactionType = (int)TransactionTypeEnum.ShopCreated;
-            jalvelixEvent.RecordOwner = 0;
-            jalvelixEvent.IsDeleted = false;
-
-            return await _UnitOfWork.JalvelixEventRepository.InsertAsync(jalvelixEvent);
+            return await _UnitOfWork.ShopRepository.PurgeShopAsync(id);
         }
 
-        public async Task<int> UpdateJalvelixEventForShopAsync(Shop shop, int transactionType)
+        public async Task<IEnumerable<RelatedRecord>> GetShopRelatedRecordsAsync(Guid id)
         {
-            var jalvelixEvent = await GetLastJalvelixEventForShop(shop.Id);
-
-            if (jalvelixEvent is null)
-            {
-                return await InsertJalvelixEventForNewShopAsync(shop);
-            }
-
-            // Get Software Version
-            var currentSoftware = await _UnitOfWork.PreferenceRepository.GetByIdAsync(new Guid("77124c, eb - 9064 - 4ec1 - 86ea - 311de5de0d15"));
-            double version = 1.1;
-            double.TryParse(currentSoftware.Value, out version);
-
-            //Get message
-            string message = "This Shop was modified ";
-
-            if (transactionType.Equals((int)TransactionTypeEnum.ShopCreated))
-            {
-                message = "This Shop was created on ";
-            }
-
-            jalvelixEvent.SyncStatus = (int)SyncStatusEnum.Current;
-            jalvelixEvent.VersionNumber = version;
-            jalvelixEvent.Modified = DateTime.UtcNow;
-            jalvelixEvent.Message = message + DateTime.UtcNow.ToPrintDate();
-
-            return await _UnitOfWork.JalvelixEventRepository.UpdateAsync(jalvelixEvent);
+            return await _UnitOfWork.ShopRepository.GetShopRelatedRecordsAsync(id);
         }
 
-        public async Task<IEnumerable<RelatedRecord>> GetAllTransactionsForShopAsync(Guid id)
+        public async Task<int> GetShopsCountsByNameAsync(string name)
         {
-            var specification = new ShopCompleteTransactionsById
-                    (
-                        id,
-                        (int)StatusEnum.Delivered, //order status
-                        (int)InvoiceStatusEnum.Invoiced, //invoice status
-                        (int)DebtStatusEnum.NotCompleted //debit status
-                    );
+            return await _UnitOfWork.ShopRepository.GetShopsCountsByNameAsync(name);
+        }
 
-            return await _UnitOfWork.RelatedRecordRepository.GetWithSpecificationAsync(specification);
-
+        public async Task<IEnumerable<SupportingDocument>> GetAllSupportingDocumentsWithMatchingShopIdAsync(Guid id)
+        {
+            return await _UnitOfWork.ShopRepository.GetAllSupportingDocumentsWithMatchingShopIdAsync(id);
         }
     }
 }

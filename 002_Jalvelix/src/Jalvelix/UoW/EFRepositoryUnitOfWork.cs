@@ -89,6 +89,25 @@ namespace Jalvelix.UoW
             return _Context.SaveChangesAsync();
         }
 
+        /// <summary>
+        /// Saves what the repositories changed.
+        /// </summary>
+        public Task<int> Commit()
+        {
+            return SaveChangesAsync();
+        }
+
+        /// <summary>
+        /// Leaves out what the repositories changed and has not been saved, and the open transaction.
+        /// </summary>
+        public async Task Rollback()
+        {
+            if (_Transaction != null)
+                await _Transaction.RollbackAsync();
+            _Transaction = null;
+            _Context.ChangeTracker.Clear();
+        }
+
         public void ConfigureTrackingAndValidation(bool autoDetectChangesEnabled)
         {
             _Context.ChangeTracker.AutoDetectChangesEnabled = autoDetectChangesEnabled;

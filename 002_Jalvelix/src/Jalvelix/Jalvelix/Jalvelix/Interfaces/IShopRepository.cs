@@ -25,5 +25,11 @@ namespace Jalvelix.IContracts
         Task<int> PurgeShopAsync(Guid id);
 
         Task<IEnumerable<RelatedRecord>> GetShopRelatedRecordsAsync(Guid id);
+
+        Task<IEnumerable<Shop>> GetWithSpecificationAsync(ISpecification<Shop> specification);
+
+        Task<int> GetShopsCountsByNameAsync(string name);
+
+        Task<IEnumerable<SupportingDocument>> GetAllSupportingDocumentsWithMatchingShopIdAsync(Guid id);
     }
 }

@@ -23,5 +23,9 @@ namespace Jalvelix.IContracts
         Task<int> PurgeShopAsync(Guid id);
 
         Task<IEnumerable<RelatedRecord>> GetShopRelatedRecordsAsync(Guid id);
+
+        Task<int> GetShopsCountsByNameAsync(string name);
+
+        Task<IEnumerable<SupportingDocument>> GetAllSupportingDocumentsWithMatchingShopIdAsync(Guid id);
     }
 }
