@@ -28,6 +28,11 @@ namespace Xamarin.Forms
 
     public static class Device
     {
+        public const string iOS = "iOS";
+
+        // The host is an iPhone.
+        public static string RuntimePlatform => iOS;
+
         // Plain host: there is one thread of interest, so the action runs at once.
         public static void BeginInvokeOnMainThread(Action action) => action();
     }

@@ -1,7 +1,9 @@
-// Stand-in for Xamarin.Forms (not served here): the dependency service hands out the class that an assembly registered ([assembly: Dependency]) for an interface.
+// Stand-in for Xamarin.Forms (not served here): the dependency service hands out the class that an assembly registered ([assembly: Dependency]) for an interface;
+// a command runs its action when it is executed.
 using System;
 using System.Collections.Concurrent;
 using System.Linq;
+using System.Windows.Input;
 
 namespace Xamarin.Forms
 {
@@ -24,5 +26,18 @@ namespace Xamarin.Forms
                 .Where(i => t.IsAssignableFrom(i))
                 .Select(Activator.CreateInstance)
                 .FirstOrDefault());
+    }
+
+    public class Command : ICommand
+    {
+        readonly Action _Execute;
+
+        public Command(Action execute) => _Execute = execute;
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter) => true;
+
+        public void Execute(object parameter) => _Execute();
     }
 }

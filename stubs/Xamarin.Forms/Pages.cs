@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms (not served here): pages and their navigation stacks. A page appears when it
 // is shown (pushed, popped back to, its tab chosen) and disappears when it is left. Nothing is drawn.
+// An alert or action sheet is answered from what a person (a test) queued beforehand; with nothing queued, it is cancelled.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -20,7 +21,8 @@ namespace Xamarin.Forms
     {
         bool _IsBusy;
 
-        // The alerts that were shown, which a person read.
+        // What a person answers to the alerts and action sheets, in order, and the alerts that were shown.
+        internal static readonly Queue<string> Answers = new Queue<string>();
         internal static readonly List<string> Alerts = new List<string>();
 
         public Page()
@@ -56,6 +58,20 @@ namespace Xamarin.Forms
         {
             Alerts.Add(message);
             return Task.CompletedTask;
+        }
+
+        // A two-button alert: the person's answer, else cancel.
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        {
+            Alerts.Add(message);
+            var answer = Answers.Count > 0 ? Answers.Dequeue() : cancel;
+            return Task.FromResult(answer == accept);
+        }
+
+        // An action sheet: the button the person taps, else cancel.
+        public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
+        {
+            return Task.FromResult(Answers.Count > 0 ? Answers.Dequeue() : cancel);
         }
     }
 

@@ -1,5 +1,4 @@
 using System;
-using Jalvelix.Abstractions;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using MvvmHelpers;
 
 namespace Jalvelix.ViewModels
@@ -14,6 +15,15 @@ namespace Jalvelix.ViewModels
         {
             get => _BagCount;
             set => SetProperty(ref _BagCount, value);
+        }
+
+        /// <summary>
+        /// Sets the field to the value and tells the page; whether the field then holds a value.
+        /// </summary>
+        protected bool SetPropertyAndReturnHasChangedValue<T>(ref T backingStore, T value, [CallerMemberName] string propertyName = "")
+        {
+            SetProperty(ref backingStore, value, propertyName);
+            return backingStore != null;
         }
     }
 }

@@ -5,7 +5,6 @@ using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using System.Windows.Input;
-using Jalvelix.SeedWork;
 using Xamarin.Essentials;
 
 namespace Jalvelix.ViewModels
@@ -21,7 +20,7 @@ namespace Jalvelix.ViewModels
         ICommand saveCommand;
         public IiOSSound SoundPlayer { set => _SoundPlayer = value; }
         public bool IsEditMode { set => _IsEditMode = value; }
-        public ShopItem Shop { set => _Shop = value; }
+        public ShopItem Shop { get => _Shop; set => _Shop = value; }
         public string PageHeaderInfo { set => _PageHeaderInfo = value; }
 
         public AddShopPageViewModel(INavigation Navigation, IShopAgent ShopAgent, bool isEditMode, ShopItem shop = null)
@@ -29,7 +28,7 @@ namespace Jalvelix.ViewModels
             this._Navigation = Navigation;
             this._ShopAgent = ShopAgent;
             this._IsEditMode = isEditMode;
-            this._Shop = shop;
+            this._Shop = shop ?? new ShopItem();
         }
 
         public ICommand SaveCommand => this.saveCommand ??
@@ -38,7 +37,7 @@ namespace Jalvelix.ViewModels
         async void ExecuteSave()
         {
             if (Device.RuntimePlatform.Equals(Device.iOS))
-                _SoundPlayer.UISaveSoundPlay();
+                _SoundPlayer.PlayBagCompletionSound();
             if (_IsEditMode)
             {
                 int count = await _ShopAgent.GetShopsCountsByNameAsync(_Shop.Name);
@@ -49,7 +48,7 @@ namespace Jalvelix.ViewModels
                     return;
                 }
                 
-                await _ShopAgent.UpdateShopAsync(_Shop);
+                await _ShopAgent.UpdateShopAsync(_Shop.Shop);
                 await _Navigation.PopAsync();
                 return;
             }
@@ -62,7 +61,7 @@ namespace Jalvelix.ViewModels
                 return;
             }
             
-            await _ShopAgent.AddShopAsync(_Shop);
+            await _ShopAgent.AddShopAsync(_Shop.Shop);
             await _Navigation.PopAsync();
         }
 

@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using FormsToolkit;
-using FormsToolkit.ViewModels;
 using Jalvelix.IContracts;
 using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Jalvelix.Helpers;
-using Jalvelix.Views;
 
 
 namespace Jalvelix.ViewModels
@@ -22,14 +20,14 @@ namespace Jalvelix.ViewModels
         bool _NoRecordsFound;
         string _Message;
 
-        ObservableRangeCollection<ShopItem> _ShopBag;
+        ObservableRangeCollection<ShopItem> _ShopBag = new ObservableRangeCollection<ShopItem>();
         
         ISelectableShopViewModel _ParentViewModel;
         #endregion
 
         #region Properties
         public string Message { set => SetProperty(ref _Message, value); }
-        public ObservableRangeCollection<ShopItem> ShopBag { set => SetProperty(ref _ShopBag, value); }
+        public ObservableRangeCollection<ShopItem> ShopBag { get => _ShopBag; set => SetProperty(ref _ShopBag, value); }
         public bool NoRecordsFound { set => SetProperty(ref _NoRecordsFound, value); }
         #endregion
         public SelectShopPageViewModel(INavigation navigation, IShopAgent shopAgent, ISelectableShopViewModel parentViewModel)
@@ -44,31 +42,31 @@ namespace Jalvelix.ViewModels
             IsBusy = true;
             try
             {
-                var Shops = (await _ShopAgent.GetAllShopsAsync()).ToList().Where(x=>x.IsActive == true);
+                var Shops = (await _ShopAgent.GetShopsAsync()).ToList().Where(x=>x.IsDeleted == false);
 
                 if (Shops.Count() > 0)
                 {
                     _ShopBag.ReplaceRange(Shops.Select(c => new ShopItem
                     {
-                        ShopId = c.ShopId,
+                        Shop = c,
 
                         Name = c.Name,
-                        Address1 = c.Address1,
-                        Address2 = c.Address2,
-                        AddressMap = c.AddressMap,
+                        Address = c.Address,
+                        City = c.City,
+                        FormattedAddress = $"{c.Address}, {c.City}",
 
-                        IsActive = c.IsActive,
+                        IsDeleted = c.IsDeleted,
                         
                         Command = new TapCommand(async (shop) =>
                         {
                             if (!SetPropertyAndReturnHasChangedValue(ref shop, shop)) return;
 
                             if (Device.RuntimePlatform.Equals(Device.iOS))
-                                ((AddSupportingDocumentPageViewModel)_ParentViewModel).SoundPlayer.UISaveSoundPlay();
+                                DependencyService.Get<IiOSSound>().PlayBagCompletionSound();
 
                             await _Navigation.PopAsync();
 
-                            ((AddSupportingDocumentPageViewModel)_ParentViewModel).SelectedShop = shop;
+                            _ParentViewModel.Shop = shop;
                         }),
                     }));
                 }

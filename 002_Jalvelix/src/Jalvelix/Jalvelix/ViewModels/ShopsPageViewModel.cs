@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using FormsToolkit;
-using FormsToolkit.ViewModels;
 using Jalvelix.IContracts;
 using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Jalvelix.Helpers;
-using Jalvelix.Views;
+using Jalvelix.Pages;
 
 namespace Jalvelix.ViewModels
 {
@@ -19,7 +18,7 @@ namespace Jalvelix.ViewModels
         IShopAgent _ShopAgent;
         INavigation _Navigation;
 
-        ObservableRangeCollection<ShopItem> _ShopBag;
+        ObservableRangeCollection<ShopItem> _ShopBag = new ObservableRangeCollection<ShopItem>();
 
         bool _NoRecordsFound;
         string _Message;
@@ -28,7 +27,7 @@ namespace Jalvelix.ViewModels
         #region Properties
         public string Message { set => SetProperty(ref _Message, value); }
         public bool NoRecordsFound { set => SetProperty(ref _NoRecordsFound, value); }
-        public ObservableRangeCollection<ShopItem> ShopBag { set => SetProperty(ref _ShopBag, value); }
+        public ObservableRangeCollection<ShopItem> ShopBag { get => _ShopBag; set => SetProperty(ref _ShopBag, value); }
         #endregion
 
         public ShopsPageViewModel(IShopAgent ShopAgent, INavigation navigation)
@@ -42,20 +41,20 @@ namespace Jalvelix.ViewModels
             
             try
             {
-                var Shops = await _ShopAgent.GetAllShopsAsync();
+                var Shops = await _ShopAgent.GetShopsAsync();
 
                 if (Shops.Count() > 0)
                 {
                     _ShopBag.ReplaceRange(Shops.Select(c => new ShopItem
                         {
-                            ShopId = c.ShopId,
+                            Shop = c,
 
                             Name = c.Name,
-                            Address1 = c.Address1,
-                            Address2 = c.Address2,
-                            AddressMap = c.AddressMap,
+                            Address = c.Address,
+                            City = c.City,
+                            FormattedAddress = $"{c.Address}, {c.City}",
 
-                            IsActive = c.IsActive,
+                            IsDeleted = c.IsDeleted,
 
                             Command = new TapCommand(async (shop) => 
                             {
@@ -97,17 +96,18 @@ namespace Jalvelix.ViewModels
                 AddShopPageViewModel AddShopVM = new AddShopPageViewModel(_Navigation, _ShopAgent, true, shop)
                 {
                     IsEditMode = true,
+                    SoundPlayer = DependencyService.Get<IiOSSound>(),
                     
                     Shop = shop,
 
                     PageHeaderInfo = $"{shop.Name} Shop",
                 };
-                var AddShopPage = new AddShopsPage()
+                var AddShopPage = new AddShopPage(true, shop)
                 {
                     BindingContext = AddShopVM
                 };
 
-                await _Navigation.PushModalAsync(AddShopPage);
+                await _Navigation.PushAsync(AddShopPage);
             });
         }
 
@@ -122,7 +122,7 @@ namespace Jalvelix.ViewModels
                         if (!SetPropertyAndReturnHasChangedValue(ref shop, shop)) return;
                         if (!answer) return;
 
-                        var shopChildren = await _ShopAgent.GetAllSupportingDocumentsWithMatchingShopIdAsync(shop.ShopId);
+                        var shopChildren = await _ShopAgent.GetAllSupportingDocumentsWithMatchingShopIdAsync(shop.Id);
                         
                         if(shopChildren.Count() > 0)
                         {
@@ -131,7 +131,7 @@ namespace Jalvelix.ViewModels
                             return;
                         }
 
-                        var countOfShops = await _ShopAgent.GetShopsCountsByNameAsync(shop.Name);
+                        var countOfShops = (await _ShopAgent.GetShopsAsync()).Count();
 
                         if (countOfShops <= 1)
                         {
@@ -139,7 +139,7 @@ namespace Jalvelix.ViewModels
                             return;
                         }
 
-                        await _ShopAgent.DeleteShopAsync(shop);
+                        await _ShopAgent.DeleteShopAsync(shop.Shop);
 
 
                         if (_ShopBag.Contains(shop))
@@ -147,13 +147,13 @@ namespace Jalvelix.ViewModels
                             _ShopBag.Remove(shop);
                         }
 
-                         if (shop.Name == App.Database.GetPreference().DefaultShop)
+                         if (shop.IsPrimaryShop)
                         {
-                            Preference _Preference = await App.Database.GetPreferenceAsync();
+                            Shop defaultShop = (await _ShopAgent.GetShopsAsync()).ToList()[0];
 
-                            _Preference.DefaultShop = (await App.Database.GetAllShopsAsync()).ToList()[0].Name;
+                            defaultShop.IsPrimaryShop = true;
 
-                            await App.Database.UpdatePreferenceAsync(_Preference);
+                            await _ShopAgent.UpdateShopAsync(defaultShop);
                         }
 
                         await DoRefresh();

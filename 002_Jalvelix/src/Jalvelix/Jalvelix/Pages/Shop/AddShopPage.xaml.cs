@@ -3,12 +3,13 @@ using Xamarin.Forms.Xaml;
 
 using FormsToolkit;
 
-using Ac = Jalvelix.Utilities.AppConfigurationKeys;
 using MessageKeys = Jalvelix.Utilities.MessageKeys;
 
 
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages
 {
@@ -19,7 +20,7 @@ namespace Jalvelix.Pages
         {
             InitializeComponent();
 
-            this.BindingContext = new AddShopViewModel(isEditMode, shop);
+            this.BindingContext = new AddShopPageViewModel(Navigation, ServiceContainer.Resolve<IShopAgent>(), isEditMode, shop) { SoundPlayer = DependencyService.Get<IiOSSound>() };
         }
     }
 }

@@ -3,17 +3,14 @@ using Xamarin.Forms.Xaml;
 
 using FormsToolkit;
 
-using Ac = Jalvelix.Utilities.AppConfigurationKeys;
 using MessageKeys = Jalvelix.Utilities.MessageKeys;
 
 
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
-using Jalvelix.Services.Contracts;
 using Jalvelix.IContracts;
-using Jalvelix.Services.Utilities;
+using Jalvelix.Services;
 using Jalvelix.Enums;
-using Jalvelix.Resx;
 
 namespace Jalvelix.Pages
 {
@@ -24,18 +21,18 @@ namespace Jalvelix.Pages
         {
             InitializeComponent();
 
-            this.BindingContext = new SelectShopViewModel(parentViewModel);
+            this.BindingContext = new SelectShopPageViewModel(Navigation, ServiceContainer.Resolve<IShopAgent>(), parentViewModel);
         }
 
         private void VehiclesListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            this.Navigation.PopAsync();
+            ((ShopItem)e.Item).Command.Execute(e.Item);
         }
 
         protected override void OnAppearing()
         {
-            var viewModel = (SelectShopViewModel)this.BindingContext;
-            viewModel.RefreshCommand.Execute(null);
+            var viewModel = (SelectShopPageViewModel)this.BindingContext;
+            viewModel.DoRefresh();
             base.OnAppearing();
         }
     }
