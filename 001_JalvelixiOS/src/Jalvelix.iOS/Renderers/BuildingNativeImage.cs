@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.BuildingNativeImage), typeof(BuildingNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.BuildingImage), typeof(BuildingNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class BuildingNativeImage : FormsUIImageView

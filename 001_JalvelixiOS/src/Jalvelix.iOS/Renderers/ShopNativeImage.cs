@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ShopNativeImage), typeof(ShopNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ShopImage), typeof(ShopNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ShopNativeImage : FormsUIImageView

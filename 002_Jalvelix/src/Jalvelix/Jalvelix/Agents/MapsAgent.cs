@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Jalvelix.CsvRecords;
 using Jalvelix.IContracts;
+using Jalvelix.Helpers;
 using Xamarin.Essentials;
 
 namespace Jalvelix.Agents
@@ -87,7 +87,7 @@ namespace Jalvelix.Agents
                 //No need to log
             }
 
-            await App.Window.Navigation.ShowPopup(new CustomAlert("No info", App.Window));
+            await iOSDialogService.ShowAlert("No info");
         }
 
 
