@@ -150,11 +150,6 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
     }
 
-    public sealed class FileImageSource : ImageSource
-    {
-        public string File { get; set; }
-    }
-
     public struct Color
     {
     }
