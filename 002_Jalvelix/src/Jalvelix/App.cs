@@ -16,6 +16,7 @@ namespace Jalvelix
             ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
+            ServiceContainer.Register<IEmergencyContactAgent>(() => new EmergencyContactAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

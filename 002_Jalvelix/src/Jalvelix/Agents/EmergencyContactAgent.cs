@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
 using Jalvelix.EF.Models;
 using Jalvelix.UoW;
 using Xamarin.Essentials;
@@ -15,30 +16,30 @@ namespace Jalvelix.Agents
 		{
 			using var uow = new EFRepositoryUnitOfWork();
 
-			return await uow.EmergencyContactRepo.GetAllActiveEmergencyContactsAsync();
+			return await new EmergencyContactService(uow).GetContactsAsync(isDeleted);
 		}
 
 		public async Task<int> AddEmergencyContact(EmergencyContact contact)
 		{
 			using var uow = new EFRepositoryUnitOfWork();
 
-			await uow.EmergencyContactRepo.AddAsync(contact);
+			int rows = await new EmergencyContactService(uow).AddContactAsync(contact);
 
-			return await uow.CompleteAsync();
+			return rows + await uow.SaveAsync();
 		}
 
 		public async Task<int> UpdateEmergencyContact(EmergencyContact contact)
 		{
 			using var uow = new EFRepositoryUnitOfWork();
 
-			return await uow.EmergencyContactRepo.UpdateAsync(contact);
+			return await new EmergencyContactService(uow).UpdateContactAsync(contact);
 		}
 
 		public async Task<int> DeleteEmergencyContact(Guid id)
 		{
 			using var uow = new EFRepositoryUnitOfWork();
 
-			return await uow.EmergencyContactRepo.DeleteAsync(id);
+			return await new EmergencyContactService(uow).DeleteContactAsync(id);
 		}
 	}
 }

@@ -34,6 +34,11 @@ namespace Jalvelix.Services
         {
             return await _UnitOfWork._EmergencyContactRepository.AddOrUpdateContact(contact);
         }
+
+        public async Task<int> DeleteContactAsync(Guid id)
+        {
+            return await _UnitOfWork._EmergencyContactRepository.DeleteAsync(await _UnitOfWork._EmergencyContactRepository.GetEmergencyContactByIdAsync(id));
+        }
 //--------------------Cloud Services----------------------
         public async Task<int> AddContactViaCloudAsync(EmergencyContact contact)
         {
@@ -42,12 +47,6 @@ namespace Jalvelix.Services
 
         public async Task UpdateContactViaCloudAsync(EmergencyContact contact, int transactionType)
         {
-            await _UnitOfWork._HistoryRepository.AddHistory(new History()
-            {
-                Description = contact.Description,
-                TransactionDate = DateTime.Now,
-                TransactionType = transactionType,
-            });
         }
 
         public async Task DeleteContactViaCloudAsync(Guid id)

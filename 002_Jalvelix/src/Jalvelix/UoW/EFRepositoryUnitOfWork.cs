@@ -61,6 +61,8 @@ namespace Jalvelix.UoW
 
         public IEmergencyContactRepository EmergencyContactRepository => Repository<IEmergencyContactRepository>();
 
+        public IEmergencyContactRepository _EmergencyContactRepository => EmergencyContactRepository;
+
         public IMediaRepository MediaRepository => Repository<IMediaRepository>();
 
         public ISupportingDocumentRepository SupportingDocumentRepository => Repository<ISupportingDocumentRepository>();

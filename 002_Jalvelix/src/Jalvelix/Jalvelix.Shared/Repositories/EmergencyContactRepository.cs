@@ -10,7 +10,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.Repositories
 {
-    public class EmergencyContactRepository : EntityRepositoryBase<Shop, DatabaseContext>, IEmergencyContactRepository
+    public class EmergencyContactRepository : EntityRepositoryBase<EmergencyContact, DatabaseContext>, IEmergencyContactRepository
     {
         public EmergencyContactRepository(object context) : base(context)
         {
@@ -18,7 +18,6 @@ namespace Jalvelix.Repositories
 
         public new async Task Add(EmergencyContact contact)
         {
-            _Context.Entry(contact.Shop).State = EntityState.Unchanged;
             await _Context.EmergencyContacts.AddAsync(contact);
             _Context.SaveChanges();
         }
@@ -26,31 +25,27 @@ namespace Jalvelix.Repositories
         public void UpdateEmergencyContact(EmergencyContact shop)
         {
             var entry = _Context.EmergencyContacts.First(c => c.Id == shop.Id);
-            _Context.Entry(entry.Shop).State = EntityState.Unchanged;
+            _Context.Entry(entry).CurrentValues.SetValues(shop);
             _Context.SaveChanges();
         }
 
         public new async Task<int> DeleteAsync(EmergencyContact contact)
         {
-            _Context.Entry(contact.Shop).State = EntityState.Unchanged;
             return await base.DeleteAsync(contact);
         }
 
         public async Task<IEnumerable<EmergencyContact>> GetAllAsync(bool isDeleted)
         {
             var contacts = await _Context.EmergencyContacts
-                .Include(ec => ec.Shop)
                 .Where(ec => ec.IsDeleted == isDeleted)
                 .Select(contact => new EmergencyContact
                 {
                     Id = contact.Id,
                     Name = contact.Name,
-                    Number = contact.Number,
-                    ShopId = contact.ShopId,
-                    Shop = contact.Shop,
+                    Phone = contact.Phone,
+                    Notes = contact.Notes,
                     IsDeleted = contact.IsDeleted,
-                    CreatedOn = contact.CreatedOn,
-                    ModifiedOn = contact.ModifiedOn
+                    LastUpdatedDate = contact.LastUpdatedDate
                 })
                 .OrderBy(contact => contact.Name)
                 .ToListAsync();
@@ -69,16 +64,10 @@ namespace Jalvelix.Repositories
                 {
                     Id = item.Id,
                     Name = item.Name,
-                    Number = item.Number,
-                    ShopId = item.ShopId,
-                    Shop = item.Shop,
-                    ShopName = item.Shop.Names
-                        .Where(n => cultures.Contains(n.Culture) && n.IsDeleted == false)
-                        .OrderBy(n => n.Name)
-                        .First().Name,
+                    Phone = item.Phone,
+                    Notes = item.Notes,
                     IsDeleted = item.IsDeleted,
-                    CreatedOn = item.CreatedOn,
-                    ModifiedOn = item.ModifiedOn
+                    LastUpdatedDate = item.LastUpdatedDate
                 };
                 items.Add(ec);
             }
@@ -86,13 +75,33 @@ namespace Jalvelix.Repositories
             return items;
         }
 
-        public async Task<EmergencyContact> GetEmergencyContactByIdAsync(int id)
+        public async Task<EmergencyContact> GetEmergencyContactByIdAsync(Guid id)
         {
             var db = _Context;
 
             return await db.EmergencyContacts
-                .Include(l => l.Shop)
                 .FirstOrDefaultAsync(c => c.Id == id);
+        }
+
+        /// <summary>
+        /// The contacts whose IsDeleted flag is the one asked for, by name.
+        /// </summary>
+        public Task<IEnumerable<EmergencyContact>> GetContacts(bool isDeleted = false)
+        {
+            return GetAllAsync(isDeleted);
+        }
+
+        /// <summary>
+        /// Adds the contact if it is new, else updates it, by Id; the count of contacts written.
+        /// </summary>
+        public async Task<int> AddOrUpdateContact(EmergencyContact contact)
+        {
+            if (await _Context.EmergencyContacts.AnyAsync(c => c.Id == contact.Id))
+                UpdateEmergencyContact(contact);
+            else
+                await Add(contact);
+
+            return 1;
         }
     }
 }

@@ -34,6 +34,8 @@ namespace Jalvelix.IContracts
 
         IEmergencyContactRepository EmergencyContactRepository { get; }
 
+        IEmergencyContactRepository _EmergencyContactRepository { get; }
+
         IMediaRepository MediaRepository { get; }
 
         ISupportingDocumentRepository SupportingDocumentRepository { get; }

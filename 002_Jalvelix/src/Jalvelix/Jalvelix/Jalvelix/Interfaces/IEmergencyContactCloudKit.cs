@@ -1,0 +1,6 @@
+namespace Jalvelix.IContracts
+{
+    public interface IEmergencyContactCloudKit
+    {
+    }
+}
