@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.EmergencyNativeImage), typeof(EmergencyNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.EmergencyImage), typeof(EmergencyNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class EmergencyNativeImage : FormsUIImageView

@@ -1,4 +1,5 @@
 using System;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 
 namespace Jalvelix.Models {
@@ -16,6 +17,32 @@ namespace Jalvelix.Models {
 		public EmergencyContactItem ()
 		{
 		}
+
+		/// <summary>
+		/// The item of an emergency contact as the database holds it.
+		/// </summary>
+		public EmergencyContactItem (EmergencyContact contact)
+		{
+			_Id = contact.Id;
+			_Name = contact.Name;
+			_Phone = contact.Phone;
+			_Notes = contact.Notes;
+			LastUpdatedDate = contact.LastUpdatedDate;
+			IsDeleted = contact.IsDeleted;
+		}
+
+		/// <summary>
+		/// The emergency contact as the database holds it.
+		/// </summary>
+		public EmergencyContact EmergencyContact => new EmergencyContact
+		{
+			Id = Id,
+			Name = Name,
+			Phone = Phone,
+			Notes = Notes,
+			LastUpdatedDate = LastUpdatedDate,
+			IsDeleted = IsDeleted,
+		};
 
 		public Guid Id {
 			get { return _Id; }

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using Jalvelix.EF.Models;
 using Jalvelix.Helpers;
-using Jalvelix.Interfaces;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.ViewModels;
@@ -17,23 +16,29 @@ namespace Jalvelix.ViewModels
         string _PageHeaderInfo;
 
         IiOSSound _SoundPlayer;
-        public IiOSSound SoundPlayer { set { } }
+        public IiOSSound SoundPlayer { get => _SoundPlayer; set { _SoundPlayer = value; } }
 
         bool isEditMode;
         public bool IsEditMode
             {
-                set{ }
+                get => isEditMode; set { isEditMode = value; }
         }
         public EmergencyContactItem Contact
             {
-            set{ }
+            get => _Contact; set { _Contact = value; OnPropertyChanged(); }
             }
         public string PageHeaderInfo
             {
-            set{ }
+            get => _PageHeaderInfo; set { _PageHeaderInfo = value; OnPropertyChanged(); }
             }
         public AddEmergencyViewModel(INavigation Navigation, IEmergencyContactAgent EmergencyContactAgent, bool isEditMode, EmergencyContactItem contact = null)
             {
+            _Navigation = Navigation;
+            _EmergencyContactAgent = EmergencyContactAgent;
+            IsEditMode = isEditMode;
+            Contact = isEditMode ? new EmergencyContactItem(contact.EmergencyContact) : new EmergencyContactItem();
+            PageHeaderInfo = isEditMode ? Resources.AppResources.EditContact : Resources.AppResources.AddContact;
+            SaveCommand = new Command(ExecuteSaveCommand);
             }
 
         ICommand saveCommand;
@@ -41,6 +46,14 @@ namespace Jalvelix.ViewModels
 
         async void ExecuteSaveCommand()
             {
+            var contact = _Contact.EmergencyContact;
+
+            if (isEditMode)
+                await _EmergencyContactAgent.UpdateEmergencyContact(contact);
+            else
+                await _EmergencyContactAgent.AddEmergencyContact(contact);
+
+            await _Navigation.PopAsync();
             }
     }
 }

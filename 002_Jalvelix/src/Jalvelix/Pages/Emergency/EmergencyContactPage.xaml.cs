@@ -1,12 +1,11 @@
 using System;
-using Jalvelix.Abstractions;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Resources.Texts;
+using Jalvelix.Services;
 using Jalvelix.Utilities;
 using Jalvelix.Utilities.Helper;
 using Jalvelix.ViewModels;
-using Jalvelix.ViewModels.Emergency;
-using Jalvelix.Views.Emergency;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -31,7 +30,7 @@ namespace Jalvelix.Pages
 
             if (e.SelectedItem != null)
             {
-                Navigation.PushAsync(new EditEmergencyContactsPage((EmergencyContact)e.SelectedItem));
+                Navigation.PushAsync(new EditEmergencyContactsPage((EmergencyContactItem)e.SelectedItem));
 
                 EmergencyContactListView.SelectedItem = null;
             }
@@ -39,8 +38,8 @@ namespace Jalvelix.Pages
 
         protected override async void OnAppearing()
         {
-            var EmergencyContact = await App.Database.GetEmergencyContactAsync();
-            BindingContext = new EmergencyContactViewModel(EmergencyContact);
+            var EmergencyContact = ServiceContainer.Resolve<IEmergencyContactAgent>();
+            BindingContext = new EmergencyViewModel(EmergencyContact);
         }
     }
 }
