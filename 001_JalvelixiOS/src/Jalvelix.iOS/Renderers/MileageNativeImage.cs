@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.MileageNativeImage), typeof(MileageNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.MileageImage), typeof(MileageNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class MileageNativeImage : FormsUIImageView
