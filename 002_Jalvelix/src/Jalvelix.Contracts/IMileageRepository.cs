@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System;
+using System.Linq.Expressions;
 
 namespace Jalvelix.IContracts
 {
@@ -44,5 +45,14 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<IEnumerable<Mileage>> GetMileageYears(Guid vehicleId, bool isDeleted = false);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Mileage>> GetAsync(Expression<Func<Mileage, bool>> predicate = null);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Mileage>> FindBySpecificationAsync(ISpecification<Mileage> specification);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> UpdateAsync(Mileage mileage);
     }
 }

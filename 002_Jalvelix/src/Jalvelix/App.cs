@@ -15,6 +15,7 @@ namespace Jalvelix
             ServiceContainer.Register(() => new DatabaseContext());
             ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
+            ServiceContainer.Register<IMileageAgent>(() => new MileageAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

@@ -5,6 +5,7 @@ using Jalvelix.EF.Models;
 using System.Collections.Generic;
 using Polly;
 using System.Text.RegularExpressions;
+using Jalvelix.Specification.Business;
 
 namespace Jalvelix.Services
 {
@@ -22,7 +23,7 @@ namespace Jalvelix.Services
         {
             await Policy.Handle<Exception>().RetryAsync(async (exception, retryCount) =>
             {
-            }).ExecuteAsync(async () => await _UnitOfWork.MileageRepository.AddAsync(mileage));
+            }).ExecuteAsync(async () => await _UnitOfWork.MileageRepository.AddMileageAsync(mileage));
 
             return await _UnitOfWork.Commit();
         }
@@ -57,36 +58,36 @@ namespace Jalvelix.Services
             await _UnitOfWork.Commit();
         }
 
-        public async Task<int> DeleteMileageAsync(Guid id)
+        public async Task<int> DeleteMileageAsync(Mileage mileage)
         {
             _ = await Policy.Handle<Exception>().RetryAsync(async (exception, retryCount) =>
             {
-            }).ExecuteAsync(async () => await _UnitOfWork.MileageRepository.DeleteAsync(id));
+            }).ExecuteAsync(async () => await _UnitOfWork.MileageRepository.DeleteMileageAsync(mileage));
 
             return await _UnitOfWork.Commit();
         }
 
-        public async Task<IEnumerable<Mileage>> GetMileageAsync(bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(bool isDeleted)
         {
             return await _UnitOfWork.MileageRepository.GetAsync(m => m.IsDeleted == isDeleted);
         }
 
-        public async Task<IEnumerable<Mileage>> GetMileageAsync(ISpecification<Mileage> specification)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(ISpecification<Mileage> specification)
         {
             return await _UnitOfWork.MileageRepository.FindBySpecificationAsync(specification);
         }
 
-        public async Task<IEnumerable<Mileage>> GetMileageAsync(Guid vehicleId, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, bool isDeleted)
         {
             return await _UnitOfWork.MileageRepository.GetAsync(m => m.VehicleId == vehicleId && m.IsDeleted == isDeleted);
         }
 
-        public async Task<IEnumerable<Mileage>> GetMileageAsync(Guid vehicleId, DateTime filterDate, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, DateTime filterDate, bool isDeleted)
         {
             return await _UnitOfWork.MileageRepository.GetAsync(m => m.VehicleId == vehicleId && m.CreatedDate > filterDate && m.IsDeleted == isDeleted);
         }
 
-        public async Task<IEnumerable<Mileage>> GetMileageAsync(Guid vehicleId, int year, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesByYearAsync(int year, Guid vehicleId, bool isDeleted)
         {
             return await _UnitOfWork.MileageRepository.FindBySpecificationAsync(MileageSpecifications.MileageByYear(year, vehicleId, isDeleted));
         }
@@ -95,7 +96,7 @@ namespace Jalvelix.Services
         {
             if (noTracking)
             {
-                return await _UnitOfWork.MileageRepository.FindBySpecificationNoTrackAsync(MileageSpecifications.MileageByIdNoTrack(id));
+                return await _UnitOfWork.MileageRepository.FindBySpecificationAsync(MileageSpecifications.MileageByIdNoTrack(id));
             }
             return await _UnitOfWork.MileageRepository.FindBySpecificationAsync(MileageSpecifications.MileageByIdTrack(id));
         }
@@ -108,7 +109,7 @@ namespace Jalvelix.Services
 
             if (mileage.IsDeleted == true && total == true && delete == true)
             {
-                await _UnitOfWork.MileageRepository.UpdateMileages(mileage, 2);
+                await _UnitOfWork.MileageRepository.UpdateAsync(mileage);
             }
             else if (mileage.IsDeleted == true && total == false)
             {
@@ -116,7 +117,7 @@ namespace Jalvelix.Services
             }
             else if (mileage.IsDeleted == false && total == false && edit == true)
             {
-                await _UnitOfWork.MileageRepository.UpdateMileages(mileage, 1);
+                await _UnitOfWork.MileageRepository.UpdateAsync(mileage);
             }
             else if (mileage.IsDeleted == false && total == false)
             {
@@ -124,6 +125,21 @@ namespace Jalvelix.Services
             }
 
             return await _UnitOfWork.Commit();
+        }
+
+        public async Task<int> DeleteAllMileagesAsync()
+        {
+            return await _UnitOfWork.MileageRepository.DeleteAllMileagesAsync();
+        }
+
+        public async Task<int> PurgeMileageAsync(Guid id)
+        {
+            return await _UnitOfWork.MileageRepository.PurgeMileageAsync(id);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesYears(Guid vehicleId, bool isDeleted)
+        {
+            return await _UnitOfWork.MileageRepository.GetMileageYears(vehicleId, isDeleted);
         }
     }
 }

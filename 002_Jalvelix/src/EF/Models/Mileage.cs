@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Globalization;
 
 namespace Jalvelix.EF.Models
 {
@@ -15,5 +17,27 @@ namespace Jalvelix.EF.Models
 		public virtual Vehicle Vehicle { get; set; }
 		public string LastUpdatedDate { get; set; }
 		public bool IsDeleted { get; set; }
+
+		/// <summary>
+		/// The date of the trip, as the lines of another version name it.
+		/// </summary>
+		[NotMapped]
+		public DateTime Timestamp { get => CreatedDate; set => CreatedDate = value; }
+
+		/// <summary>
+		/// The distance of the trip, as the lines of another version name it.
+		/// </summary>
+		[NotMapped]
+		public decimal Value { get => RouteValue; set => RouteValue = value; }
+
+		/// <summary>
+		/// The date of the trip as text.
+		/// </summary>
+		[NotMapped]
+		public string CreatedDateString
+		{
+			get => CreatedDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
+			set => CreatedDate = DateTime.Parse(value, CultureInfo.InvariantCulture);
+		}
 	}
 }

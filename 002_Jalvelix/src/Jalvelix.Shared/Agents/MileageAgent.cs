@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Jalvelix.DomainObjects;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -14,89 +14,107 @@ namespace Jalvelix.Agents
 
         public async Task<int> AddExpense(Mileage expense)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                expense.CreatorUserLocalId = user.Id;
-                expense.CreatorUserRemoteId = user.RemoteId;
-                var id = await uow._mileages.Add(expense);
+                var id = await new MileageService(uow).AddMileageAsync(expense);
                 return id;
             }
         }
 
-        public async Task<int> AddMileage(Mileage mileage)
+        public async Task<int> AddMileageAsync(Mileage mileage)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                mileage.OdometerIdentificator = mileage.OdometerIdentificator.GetValueOrDefault();
-                mileage.CreatorUserLocalId = user.Id;
-                mileage.CreatorUserRemoteId = user.RemoteId;
-
-                var id = await uow._mileages.Add(mileage);
+                var id = await new MileageService(uow).AddMileageAsync(mileage);
                 return id;
             }
         }
 
-        public async Task<IEnumerable<Mileage>> Get(ISpecification<Mileage> specification)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(ISpecification<Mileage> specification)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._mileages.Get(specification);
+                var result = await new MileageService(uow).GetMileagesAsync(specification);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Mileage>> GetAllMileage(bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(bool isDeleted = false)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._mileages.Get<Mileage>(i => i.JourneyId == null, isDeleted);
+                var result = await new MileageService(uow).GetMileagesAsync(isDeleted);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Mileage>> GetAllMileages(Guid vehicleId, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, bool isDeleted = false)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._mileages.Get<Mileage>(i => i.JourneyId == null && i.VehicleId == vehicleId, isDeleted);
+                var result = await new MileageService(uow).GetMileagesAsync(vehicleId, isDeleted);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Mileage>> GetAllMileages(Guid vehicleId, DateTime filterDate, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, DateTime filterDate, bool isDeleted = false)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._mileages.Get<Mileage>(i => i.JourneyId == null && i.VehicleId == vehicleId && i.CreationDate.Date <= filterDate, isDeleted);
+                var result = await new MileageService(uow).GetMileagesAsync(vehicleId, filterDate, isDeleted);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<Mileage>> GetAllMileages(Guid vehicleId, int year, bool isDeleted)
+        public async Task<IEnumerable<Mileage>> GetMileagesByYearAsync(int year, Guid vehicleId, bool isDeleted = false)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._mileages.Get<Mileage>(i => i.JourneyId == null && i.VehicleId == vehicleId && i.CreationDate.Year == year, isDeleted);
+                var result = await new MileageService(uow).GetMileagesByYearAsync(year, vehicleId, isDeleted);
                 return result;
             }
         }
 
-        public async Task<int> Update(Mileage expense)
+        public async Task<int> UpdateMileageAsync(Mileage expense)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var id = await uow._mileages.Update(expense);
+                var id = await new MileageService(uow).UpdateMileageAsync(expense);
                 return id;
             }
         }
 
-        public async Task<int> SoftDelete(Guid id)
+        public async Task<int> DeleteMileageAsync(Mileage mileage)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var oldExpense = await uow._mileages.GetOne<Mileage>(i => i.Id == id);
-                var number = await uow._mileages.SoftDelete(oldExpense);
+                var number = await new MileageService(uow).DeleteMileageAsync(mileage);
                 return number;
+            }
+        }
+
+        public async Task<int> DeleteAllMileagesAsync()
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new MileageService(uow).DeleteAllMileagesAsync();
+            }
+        }
+
+        public async Task<int> PurgeMileageAsync(Guid id)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new MileageService(uow).PurgeMileageAsync(id);
+            }
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesYears(Guid vehicleId, bool isDeleted = false)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var result = await new MileageService(uow).GetMileagesYears(vehicleId, isDeleted);
+                return result;
             }
         }
     }

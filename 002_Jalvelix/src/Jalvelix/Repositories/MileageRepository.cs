@@ -6,14 +6,27 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using static System.String;
 
 namespace Jalvelix.Repositories
 {
-    public class MileageRepository : EntityRepositoryBase<Expense, DatabaseContext>, IMileageRepository
+    public class MileageRepository : EntityRepositoryBase<Mileage, DatabaseContext>, IMileageRepository
     {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public MileageRepository(DatabaseContext context) : base(context)
+        {
+        }
+
+        /// <summary>
+        /// The context and the trips, as the lines of another version name them.
+        /// </summary>
+        DatabaseContext Context => _Context;
+
+        DbSet<Mileage> Entities => GetSet();
+
         public async Task<List<MileageItem>> GetByVehicleId(Guid vehicleId)
         {
             var mileages = (await Get(vehicleId, false))
@@ -23,11 +36,11 @@ namespace Jalvelix.Repositories
             var mileageItems = new List<MileageItem>();
             var mileagesList = mileages.ToList();
             var vehicles = await Context.Vehicles.ToListAsync();
-            var startMileages = Context.VehicleMilages.Where(x => x.VehicleId == vehicleId).ToList();
+            var startMileages = Context.Mileages.Where(x => x.VehicleId == vehicleId).ToList();
 
-            var fuelStops = Context.FuelStops.Where(x => x.VehicleId == vehicleId).ToList();
+            var fuelStops = Context.Expenses.Where(x => x.VehicleId == vehicleId && x.ExpenseType == (int)ExpenseType.Fuel).ToList();
 
-            var expenses = Context.Expenses.Where(x => x.VehicleId == vehicleId && x.Value == 0 && x.IsDeleted == false).ToList();
+            var expenses = Context.Expenses.Where(x => x.VehicleId == vehicleId && x.Amount == 0 && x.IsDeleted == false).ToList();
 
             foreach (var startMileage in startMileages)
                 mileagesList.Add(new Mileage()
@@ -43,8 +56,8 @@ namespace Jalvelix.Repositories
             {
                 mileagesList.Add(new Mileage
                 {
-                    Timestamp = fuelStop.Timestamp,
-                    Value = fuelStop.Value,
+                    Timestamp = fuelStop.CreatedDate,
+                    Value = fuelStop.Amount,
                     VehicleId = fuelStop.VehicleId
                 });
             }
@@ -55,8 +68,8 @@ namespace Jalvelix.Repositories
             {
                 mileagesList.Add(new Mileage
                 {
-                    Timestamp = expense.Timestamp,
-                    Value = expense.Value,
+                    Timestamp = expense.CreatedDate,
+                    Value = expense.Amount,
                     VehicleId = expense.VehicleId
                 });
             }
@@ -76,10 +89,10 @@ namespace Jalvelix.Repositories
 
                 var mileageItem = new MileageItem
                 {
-                    Date = item.Timestamp.ToString("d"),
-                    Number = number,
-                    From = vehicles.FirstOrDefault(x => x.VehicleId == previousItem.VehicleId)?.Name,
-                    To = vehicles.FirstOrDefault(x => x.VehicleId == item.VehicleId)?.Name
+                    CreatedDateText = item.Timestamp.ToString("d"),
+                    RouteValue = number,
+                    From = vehicles.FirstOrDefault(x => x.Id == previousItem.VehicleId)?.Name,
+                    To = vehicles.FirstOrDefault(x => x.Id == item.VehicleId)?.Name
                 };
 
                 mileageItems.Add(mileageItem);
@@ -95,7 +108,7 @@ namespace Jalvelix.Repositories
 
         public async Task<IEnumerable<Mileage>> Get(Guid vehicleId, int year, bool isDeleted)
         {
-            return await Entities.Where(x => x.VehicleId == vehicleId && x.Timestamp.Year == year && x.IsDeleted == isDeleted).ToListAsync();
+            return await Entities.Where(x => x.VehicleId == vehicleId && x.CreatedDate.Year == year && x.IsDeleted == isDeleted).ToListAsync();
         }
 
         public async Task<IEnumerable<Mileage>> Get(Guid vehicleId, bool isDeleted)
@@ -105,12 +118,12 @@ namespace Jalvelix.Repositories
 
         public async Task<IEnumerable<Mileage>> Get(Guid vehicleId, DateTime filterDate, bool isDeleted)
         {
-            return await Entities.Where(x => x.VehicleId == vehicleId && x.IsDeleted == isDeleted && x.Timestamp >= filterDate).ToListAsync();
+            return await Entities.Where(x => x.VehicleId == vehicleId && x.IsDeleted == isDeleted && x.CreatedDate >= filterDate).ToListAsync();
         }
 
         public async Task<IEnumerable<Mileage>> Get(ISpecification<Mileage> specification)
         {
-            return await Entities.Where(specification.Expression).ToListAsync();
+            return await Entities.Where(specification.Predicate()).ToListAsync();
         }
 
         public async Task<IEnumerable<Mileage>> Get(bool isDeleted)
@@ -121,17 +134,133 @@ namespace Jalvelix.Repositories
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void UpdateMileage(Mileage mileage)
         {
-            Update(mileage);
+            _Context.Mileages.Update(mileage);
         }
 
         public async Task<int> Add(Mileage mileage)
         {
-            return await base.Add(mileage);
+            await AddMileageAsync(mileage);
+            return await _Context.SaveChangesAsync();
         }
 
         public async Task<int> DeleteSoft(Guid id)
         {
             return await base.DeleteSoft(id);
         }
+
+        #region Trips
+
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(bool isDeleted = false)
+        {
+            return await Get(isDeleted);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, bool isDeleted = false)
+        {
+            return await Get(vehicleId, isDeleted);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(Guid vehicleId, DateTime filterDate, bool isDeleted = false)
+        {
+            return await Get(vehicleId, filterDate, isDeleted);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesByYearAsync(int year, Guid vehicleId, bool isDeleted = false)
+        {
+            return await Get(vehicleId, year, isDeleted);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetMileagesAsync(ISpecification<Mileage> specification)
+        {
+            return await Get(specification);
+        }
+
+        public async Task<IEnumerable<Mileage>> FindBySpecificationAsync(ISpecification<Mileage> specification)
+        {
+            return await Get(specification);
+        }
+
+        public async Task<IEnumerable<Mileage>> GetAsync(Expression<Func<Mileage, bool>> predicate = null)
+        {
+            return await Get(predicate ?? (m => true));
+        }
+
+        /// <summary>
+        /// The first trip of each year of the vehicle, the latest year first.
+        /// </summary>
+        public async Task<IEnumerable<Mileage>> GetMileageYears(Guid vehicleId, bool isDeleted = false)
+        {
+            return (await Get(vehicleId, isDeleted))
+                .GroupBy(m => m.CreatedDate.Year)
+                .Select(g => g.OrderBy(m => m.CreatedDate).First())
+                .OrderByDescending(m => m.CreatedDate)
+                .ToList();
+        }
+
+        public async Task AddMileageAsync(Mileage mileage)
+        {
+            if (mileage.Id == Guid.Empty)
+                mileage.Id = Guid.NewGuid();
+
+            mileage.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            await _Context.Mileages.AddAsync(mileage);
+        }
+
+        public Task<int> UpdateAsync(Mileage mileage)
+        {
+            mileage.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            UpdateMileage(mileage);
+            return Task.FromResult(1);
+        }
+
+        /// <summary>
+        /// Marks the trip deleted: it leaves the log, its row stays until it is purged.
+        /// </summary>
+        public async Task<int> DeleteMileageAsync(Mileage mileage)
+        {
+            var tracked = await GetSingle(m => m.Id == mileage.Id);
+            if (tracked == null)
+                return 0;
+
+            tracked.IsDeleted = true;
+            return 1;
+        }
+
+        public async Task<int> DeleteAllMileagesAsync()
+        {
+            foreach (var mileage in await Entities.Where(m => !m.IsDeleted).ToListAsync())
+                mileage.IsDeleted = true;
+
+            return await _Context.SaveChangesAsync();
+        }
+
+        public async Task<int> PurgeMileageAsync(Guid id)
+        {
+            var mileage = await GetSingle(m => m.Id == id);
+            if (mileage == null)
+                return 0;
+
+            return await DeleteAsync(mileage);
+        }
+
+        /// <summary>
+        /// Adds the trips that are new and updates the others, by Id (as iCloud hands them over).
+        /// </summary>
+        public async Task<List<MileageItem>> AddOrUpdateMileageAsync(List<Mileage> mileages)
+        {
+            foreach (var mileage in mileages)
+            {
+                if (await Entities.AnyAsync(m => m.Id == mileage.Id))
+                    UpdateMileage(mileage);
+                else
+                    await AddMileageAsync(mileage);
+            }
+
+            await _Context.SaveChangesAsync();
+
+            return mileages.Select(m => new MileageItem(m)).ToList();
+        }
+
+        #endregion
     }
 }

@@ -89,6 +89,14 @@ namespace Jalvelix.UoW
             return _Context.SaveChangesAsync();
         }
 
+        /// <summary>
+        /// Saves what the repositories changed.
+        /// </summary>
+        public Task<int> Commit()
+        {
+            return SaveChangesAsync();
+        }
+
         public void ConfigureTrackingAndValidation(bool autoDetectChangesEnabled)
         {
             _Context.ChangeTracker.AutoDetectChangesEnabled = autoDetectChangesEnabled;

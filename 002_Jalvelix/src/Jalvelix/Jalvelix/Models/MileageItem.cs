@@ -1,4 +1,5 @@
 using System;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 using Jalvelix.Services;
 using Jalvelix.Enums;
@@ -23,6 +24,8 @@ namespace Jalvelix.Models
         private int _CloudKitTransactionType;
         private string _LastUpdatedDate;
         private bool _IsDeleted;
+        private string _From;
+        private string _To;
 
         #region Properties
 
@@ -47,12 +50,16 @@ namespace Jalvelix.Models
         public Guid Id
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Id;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Id = value; }
         }
 
         public decimal RouteValue
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _RouteValue;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _RouteValue = value; }
@@ -61,6 +68,8 @@ namespace Jalvelix.Models
         public string Description
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Description;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Description = value; }
         }
@@ -68,12 +77,16 @@ namespace Jalvelix.Models
         public decimal CostPerMile
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CostPerMile;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _CostPerMile = value; }
         }
 
         public decimal TripCost
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _TripCost;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _TripCost = value; }
@@ -96,6 +109,8 @@ namespace Jalvelix.Models
         public DateTime CreatedDate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CreatedDate;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _CreatedDate = value; }
         }
@@ -109,6 +124,8 @@ namespace Jalvelix.Models
 
         public Guid VehicleId
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VehicleId;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VehicleId = value; }
@@ -128,6 +145,28 @@ namespace Jalvelix.Models
             { _IsReimbursed = value; }
         }
 
+        /// <summary>
+        /// Where the trip started and where it ended.
+        /// </summary>
+        public string From
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _From = value; }
+        }
+
+        public string To
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            { _To = value; }
+        }
+
+        /// <summary>
+        /// The month of the trip.
+        /// </summary>
+        public DateTime Stamp => new DateTime(_CreatedDate.Year, _CreatedDate.Month, 1);
+
         #endregion
 
         #region Public Methods
@@ -135,6 +174,46 @@ namespace Jalvelix.Models
         public MileageItem()
         {
             Clear();
+        }
+
+        /// <summary>
+        /// The item of a trip as the database holds it.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public MileageItem(Mileage mileage)
+        {
+            Clear();
+            Id = mileage.Id;
+            RouteValue = mileage.RouteValue;
+            Description = mileage.Description;
+            CostPerMile = mileage.CostPerMile;
+            TripCost = mileage.TripCost;
+            CreatedDate = mileage.CreatedDate;
+            VehicleId = mileage.VehicleId;
+            VehicleName = mileage.Vehicle?.Name ?? string.Empty;
+            IsReimbursed = mileage.IsReimbursed;
+            LastUpdatedDate = mileage.LastUpdatedDate;
+            IsDeleted = mileage.IsDeleted;
+        }
+
+        /// <summary>
+        /// The trip as the database holds it.
+        /// </summary>
+        public Mileage ToEF()
+        {
+            return new Mileage
+            {
+                Id = _Id,
+                RouteValue = _RouteValue,
+                Description = _Description,
+                CostPerMile = _CostPerMile,
+                TripCost = _TripCost,
+                IsReimbursed = _IsReimbursed,
+                CreatedDate = _CreatedDate,
+                VehicleId = _VehicleId,
+                LastUpdatedDate = _LastUpdatedDate,
+                IsDeleted = _IsDeleted,
+            };
         }
 
         public void Clear()

@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Jalvelix.EF;
 
 namespace Jalvelix.IContracts
@@ -37,5 +38,7 @@ namespace Jalvelix.IContracts
         IMediaRepository MediaRepository { get; }
 
         ISupportingDocumentRepository SupportingDocumentRepository { get; }
+
+        Task<int> Commit();
     }
 }
