@@ -38,6 +38,13 @@ namespace Xamarin.Forms
 
     public abstract class VisualElement : Element
     {
+        bool _IsVisible = true;
+
+        public bool IsVisible
+        {
+            get => _IsVisible;
+            set { _IsVisible = value; OnPropertyChanged(); }
+        }
     }
 
     public static class NameScopeExtensions

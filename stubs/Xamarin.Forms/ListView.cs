@@ -15,6 +15,13 @@ namespace Xamarin.Forms
         public object Item { get; }
     }
 
+    public class SelectedItemChangedEventArgs : EventArgs
+    {
+        public SelectedItemChangedEventArgs(object selectedItem) => SelectedItem = selectedItem;
+
+        public object SelectedItem { get; }
+    }
+
     public abstract class Cell : Element
     {
     }
@@ -64,9 +71,27 @@ namespace Xamarin.Forms
     {
         IEnumerable _ItemsSource;
         DataTemplate _ItemTemplate;
+        object _SelectedItem;
         readonly List<Cell> _Cells = new List<Cell>();
 
         public event EventHandler<ItemTappedEventArgs> ItemTapped;
+
+        public event EventHandler<SelectedItemChangedEventArgs> ItemSelected;
+
+        // What a person selects: the row's item.
+        [TwoWay]
+        public object SelectedItem
+        {
+            get => _SelectedItem;
+            set
+            {
+                if (Equals(_SelectedItem, value))
+                    return;
+                _SelectedItem = value;
+                OnPropertyChanged();
+                ItemSelected?.Invoke(this, new SelectedItemChangedEventArgs(value));
+            }
+        }
 
         public IEnumerable ItemsSource
         {

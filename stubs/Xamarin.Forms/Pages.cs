@@ -57,6 +57,13 @@ namespace Xamarin.Forms
             Alerts.Add(message);
             return Task.CompletedTask;
         }
+
+        // A two-button alert: with no answer given, the person taps cancel.
+        public Task<bool> DisplayAlert(string title, string message, string accept, string cancel)
+        {
+            Alerts.Add(message);
+            return Task.FromResult(false);
+        }
     }
 
     [ContentProperty("Content")]

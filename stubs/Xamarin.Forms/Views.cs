@@ -48,6 +48,8 @@ namespace Xamarin.Forms
     {
         string _Text;
 
+        public double FontSize { get; set; }
+
         public string Text
         {
             get => _Text;
@@ -100,6 +102,23 @@ namespace Xamarin.Forms
         public string Text { get; set; }
 
         public ICommand Command { get; set; }
+    }
+
+    [ContentProperty("Content")]
+    public class ContentView : View
+    {
+        View _Content;
+
+        public View Content
+        {
+            get => _Content;
+            set
+            {
+                _Content = value;
+                if (value != null)
+                    value.Parent = this;
+            }
+        }
     }
 
     public class Image : View
