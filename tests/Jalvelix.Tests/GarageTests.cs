@@ -13,7 +13,12 @@ namespace Jalvelix.Tests
 {
     public class GarageTests
     {
-        static GaragePage Garage() => (GaragePage)((JalvelixTabbedPage)((NavigationPage)Application.Current.MainPage).Stack[0]).Children.Single();
+        /// <summary>The garage tab, which the person opens.</summary>
+        static GaragePage Garage()
+        {
+            var root = (JalvelixTabbedPage)((NavigationPage)Application.Current.MainPage).Stack[0];
+            return (GaragePage)(root.CurrentPage = root.Children.OfType<GaragePage>().Single());
+        }
 
         static VehiclePageViewModel GarageViewModel() => (VehiclePageViewModel)Garage().BindingContext;
 

@@ -47,26 +47,31 @@ namespace Jalvelix.ViewModels
 
         public MileageItem MileageItem
         {
+            get => _MileageItem;
             set => SetProperty(ref _MileageItem, value);
         }
 
         public VehicleItem Vehicle
         {
+            get => _Vehicle;
             set => SetProperty(ref _Vehicle, value);
         }
 
         public string PageHeaderInfo
         {
+            get => _PageHeaderInfo;
             set => SetProperty(ref _PageHeaderInfo, value);
         }
 
         public ObservableRangeCollection<VehicleItem> VehicleBag
         {
+            get => _VehicleBag;
             set { SetProperty(ref _VehicleBag, value); }
         }
 
         public string StatusMessage
         {
+            get => _StatusMessage;
             set { SetProperty(ref _StatusMessage, value); }
         }
 
@@ -130,7 +135,7 @@ namespace Jalvelix.ViewModels
             #region save
 
             await Task.Run(() =>
-            _MileageAgent.UpdateMileageView(_MileageItem));
+            _isEditMode ? _MileageAgent.UpdateMileageAsync(_MileageItem.ToEF()) : _MileageAgent.AddMileageAsync(_MileageItem.ToEF()));
             StatusMessage = "Data saved ...";
 
             int counter = 5;
@@ -141,7 +146,7 @@ namespace Jalvelix.ViewModels
                 if (counter == 0)
                 {
                     IsBusy = false;
-                    await _Navigation.PopModalAsync();
+                    await _Navigation.PopAsync();
                     break;
                 }
 

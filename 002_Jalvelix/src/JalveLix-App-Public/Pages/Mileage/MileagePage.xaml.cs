@@ -9,17 +9,26 @@ using Jalvelix.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FormsToolkit;
-using Plugin.Media;
 using Syncfusion.XForms.Buttons;
+using Jalvelix.Enums;
+using Jalvelix.IContracts;
+using MileageCarrecord = Jalvelix.Models.MileageItem;
 
 namespace Jalvelix.Pages
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MileagePage : ContentPage
     {
+        /// <summary>
+        /// The page's view model, which its lines reach as VM.Pages.Milage (another version's global view models).
+        /// </summary>
+        MileagePageViewModel VM => (MileagePageViewModel)BindingContext;
+
         public MileagePage()
         {
             InitializeComponent();
+
+            BindingContext = new MileagePageViewModel(ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IMileageAgent>(), Navigation);
 
             Device.StartTimer(new TimeSpan(0, 0, 0, 0, 0), () =>
             {
@@ -57,7 +66,7 @@ namespace Jalvelix.Pages
         {
             if (VM.Pages.Milage.SelectedMileageType == 0)
             {
-                if (Settings.HasCars == false)
+                if (VM.HasVehicle == false)
                 {
                     if (Device.RuntimePlatform == Device.iOS)
                     {
@@ -73,7 +82,7 @@ namespace Jalvelix.Pages
             }
             else
             {
-                if (Settings.HasCars == false || VM.Pages.Milage.CarItemSource.Count < 2)
+                if (VM.HasVehicle == false || VM.Pages.Milage.VehicleBag.Count < 2)
                 {
                     try
                     {
@@ -82,7 +91,7 @@ namespace Jalvelix.Pages
                     }
                     catch (System.Exception ex)
                     {
-                        ex.Track();
+                        System.Diagnostics.Debug.WriteLine(ex);
                     }
                 }
             }
@@ -131,7 +140,7 @@ namespace Jalvelix.Pages
         {
             try
             {
-                if (VM.Pages.Milage.MileageOverviewView != null && Settings.HasCars == true)
+                if (VM.Pages.Milage.MileageOverviewView != null && VM.HasVehicle == true)
                 {
                     await VM.Pages.Milage.MileageOverviewView.RefreshView();
                 }
@@ -142,7 +151,7 @@ namespace Jalvelix.Pages
             }
             catch (System.Exception ex)
             {
-                ex.Track();
+                System.Diagnostics.Debug.WriteLine(ex);
             }
         }
     }

@@ -1,0 +1,7 @@
+namespace Jalvelix.Enums
+{
+    public enum FontSizeType
+    {
+        NormalText = 0
+    }
+}
