@@ -25,6 +25,13 @@ namespace Xamarin.Forms
                 SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
             }
         }
+
+        // The place of the selected item in the list; a place outside it selects nothing.
+        public int SelectedIndex
+        {
+            get => ItemsSource?.IndexOf(_SelectedItem) ?? -1;
+            set => SelectedItem = value >= 0 && value < (ItemsSource?.Count ?? 0) ? ItemsSource[value] : null;
+        }
     }
 
     public class DatePicker : View

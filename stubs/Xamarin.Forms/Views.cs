@@ -48,6 +48,8 @@ namespace Xamarin.Forms
     {
         string _Text;
 
+        public double FontSize { get; set; }
+
         public string Text
         {
             get => _Text;
