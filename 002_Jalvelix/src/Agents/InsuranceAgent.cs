@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -14,50 +16,50 @@ namespace Jalvelix.Agents
         {
         }
 
-        public async Task<int> InsertAsync(InsuranceCompany vehicle)
+        public async Task<int> AddInsuranceCompanyAsync(InsuranceCompany vehicle)
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.InsuranceCompanies.InsertAsync(vehicle);
+            rows = await new InsuranceCompanyService(tractor).AddInsuranceCompanyAsync(vehicle);
             rows += await tractor.SaveAsync();
 
             return rows;
         }
 
-        public async Task<int> UpdateAsync(InsuranceCompany insuranceCompany)
+        public async Task<int> UpdateInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.InsuranceCompanies.UpdateAsync(insuranceCompany);
+            rows = await new InsuranceCompanyService(tractor).UpdateInsuranceCompanyAsync(insuranceCompany);
             rows += await tractor.SaveAsync();
 
             return rows;
         }
 
-        public async Task<int> DeleteAsync(InsuranceCompany insuranceCompany)
+        public async Task<int> DeleteInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.InsuranceCompanies.DeleteAsync(insuranceCompany);
+            rows = await new InsuranceCompanyService(tractor).DeleteInsuranceCompanyAsync(insuranceCompany);
             rows += await tractor.SaveAsync();
 
             return rows;
         }
 
-        public async Task<IEnumerable<InsuranceCompany>> GetAllAsync(bool isDeleted = false)
+        public async Task<IEnumerable<InsuranceCompany>> GetInsuranceCompaniesAsync(bool isDeleted = false)
         {
             IEnumerable<InsuranceCompany> companies;
             using EFRepositoryUnitOfWork tractor = new();
-            companies = await tractor.InsuranceCompanies.GetAllAsync(isDeleted);
+            companies = await new InsuranceCompanyService(tractor).GetInsuranceCompaniesAsync(isDeleted);
 
             return companies;
         }
 
-        public async Task<InsuranceCompany> GetAsync(Guid id)
+        public async Task<InsuranceCompany> GetInsuranceCompanyByIdAsync(Guid id)
         {
             InsuranceCompany insuranceCompany;
             using EFRepositoryUnitOfWork tractor = new();
-            insuranceCompany = await tractor.InsuranceCompanies.GetAsync(id);
+            insuranceCompany = await new InsuranceCompanyService(tractor).GetInsuranceCompanyByIdAsync(id);
 
             return insuranceCompany;
         }
@@ -66,7 +68,7 @@ namespace Jalvelix.Agents
         {
             IEnumerable<RelatedRecord> relatedRecords;
             using EFRepositoryUnitOfWork tractor = new();
-            relatedRecords = await tractor.InsuranceCompanies.GetRelatedRecords(id);
+            relatedRecords = await new InsuranceCompanyService(tractor).GetInsuranceCompanyRelatedRecordsAsync(id);
 
             return relatedRecords;
         }
@@ -75,10 +77,72 @@ namespace Jalvelix.Agents
         {
             int rows;
             using EFRepositoryUnitOfWork tractor = new();
-            rows = await tractor.InsuranceCompanies.DeactivateAsync(id);
+            rows = await new InsuranceCompanyService(tractor).DeleteAsync(id);
             rows += await tractor.SaveAsync();
 
             return rows;
+        }
+
+        public async Task<int> DeleteAllInsuranceCompaniesAsync()
+        {
+            int rows;
+            using EFRepositoryUnitOfWork tractor = new();
+            rows = await new InsuranceCompanyService(tractor).DeleteAllInsuranceCompaniesAsync();
+            rows += await tractor.SaveAsync();
+
+            return rows;
+        }
+
+        public async Task<int> PurgeInsuranceCompanyAsync(Guid id)
+        {
+            int rows;
+            using EFRepositoryUnitOfWork tractor = new();
+            rows = await new InsuranceCompanyService(tractor).PurgeInsuranceCompanyAsync(id);
+            rows += await tractor.SaveAsync();
+
+            return rows;
+        }
+
+        public Task<IEnumerable<RelatedRecord>> GetInsuranceCompanyRelatedRecordsAsync(Guid id)
+        {
+            return GetRelatedRecords(id);
+        }
+
+        /// <summary>
+        /// The company that takes over the policies of the one deleted: the first other company of the list,
+        /// or none (Guid.Empty) where there is no other.
+        /// </summary>
+        public async Task<Guid> chooseForwardingTo(Guid id)
+        {
+            IEnumerable<InsuranceCompany> companies = await GetInsuranceCompaniesAsync();
+
+            return companies.FirstOrDefault(c => c.Id != id)?.Id ?? Guid.Empty;
+        }
+
+        /// <summary>
+        /// Points the vehicle insurances of one company at another.
+        /// </summary>
+        public async Task<int> UpdateInsuranceCompanyIds(Guid forwardingTo, Guid id)
+        {
+            int rows = 0;
+            using EFRepositoryUnitOfWork tractor = new();
+            var vehicleInsuranceService = new VehicleInsuranceService(tractor);
+            foreach (var insurance in (await vehicleInsuranceService.GetVehicleInsurancesAsync(true)).Where(i => i.InsuranceCompanyId == id))
+            {
+                insurance.InsuranceCompanyId = forwardingTo;
+                rows += await vehicleInsuranceService.UpdateVehicleInsuranceAsync(insurance);
+            }
+            rows += await tractor.SaveAsync();
+
+            return rows;
+        }
+
+        /// <summary>
+        /// Deletes the company of the item; true when it was deleted.
+        /// </summary>
+        public async Task<bool> DeleteInsuranceCompanyInfo(InsuranceCompanyItem insuranceCompany)
+        {
+            return await DeleteInsuranceCompanyAsync(insuranceCompany.InsuranceCompany) > 0;
         }
     }
 }

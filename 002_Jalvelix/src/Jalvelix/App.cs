@@ -16,6 +16,8 @@ namespace Jalvelix
             ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
+            ServiceContainer.Register<IInsuranceCompanyAgent>(() => new InsuranceCompanyAgent());
+            ServiceContainer.Register<IVehicleInsuranceAgent>(() => new VehicleInsuranceAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

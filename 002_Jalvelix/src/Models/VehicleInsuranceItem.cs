@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 
 
@@ -20,6 +21,7 @@ namespace Jalvelix.Models
         string _VehicleName;
         string _InsuranceCompanyName;
         string _PolicyNumber;
+        string _CustomerNumber;
         int _CloudKitTransactionType;
         string _LastUpdatedDate;
         bool _IsDeleted;
@@ -97,6 +99,47 @@ namespace Jalvelix.Models
         [MethodImpl(MethodImplOptions.NoInlining)]
         public VehicleInsuranceItem()
         {
+        }
+        #endregion
+
+        #region VehicleInsurance
+
+        /// <summary>
+        /// The vehicle insurance as the database holds it; setting it fills the item, with the names of
+        /// its vehicle and company where they come with it.
+        /// </summary>
+        public VehicleInsurance VehicleInsurance
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => new VehicleInsurance
+            {
+                Id = Id,
+                EffectiveDate = EffectiveDate,
+                ExpirationDate = ExpirationDate,
+                InsuranceCompanyId = InsuranceCompanyId,
+                VehicleId = VehicleId,
+                PolicyNumber = PolicyNumber,
+                CustomerNumber = CustomerNumber,
+                Notes = Notes,
+                LastUpdatedDate = LastUpdatedDate,
+                IsDeleted = IsDeleted,
+            };
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set
+            {
+                Id = value.Id;
+                EffectiveDate = value.EffectiveDate;
+                ExpirationDate = value.ExpirationDate;
+                InsuranceCompanyId = value.InsuranceCompanyId;
+                VehicleId = value.VehicleId;
+                PolicyNumber = value.PolicyNumber;
+                CustomerNumber = value.CustomerNumber;
+                Notes = value.Notes;
+                VehicleName = value.Vehicle?.Name;
+                InsuranceCompanyName = value.InsuranceCompany?.Name;
+                LastUpdatedDate = value.LastUpdatedDate;
+                IsDeleted = value.IsDeleted;
+            }
         }
         #endregion
 
@@ -222,6 +265,17 @@ namespace Jalvelix.Models
         }
         #endregion
 
+        #region CustomerNumber
+
+        public string CustomerNumber
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CustomerNumber;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set => SetProperty(ref _CustomerNumber, value);
+        }
+        #endregion
+
         #region Clear
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -240,6 +294,7 @@ namespace Jalvelix.Models
             _VehicleName = null;
             _InsuranceCompanyName = null;
             _PolicyNumber = null;
+            _CustomerNumber = null;
 
             #endregion
 

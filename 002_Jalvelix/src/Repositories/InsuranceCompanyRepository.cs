@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -8,20 +11,25 @@ using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Utilities.Resources;
 using Xamarin.Forms;
 
 namespace Jalvelix.Repositories
 {
     public class InsuranceCompanyRepository : EntityRepositoryBase<InsuranceCompany, DatabaseContext>, IInsuranceCompanyRepository
     {
-        public async Task InsertInsuranceCompany(InsuranceCompany insuranceCompany)
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public InsuranceCompanyRepository(DatabaseContext context) : base(context)
         {
-            await Insert(insuranceCompany);
-            await Context.SaveChangesAsync();
         }
 
-        public async Task<IEnumerable<InsuranceCompany>> ListInsuranceCompanies(bool isDeleted)
+        DatabaseContext Context => _Context;
+
+        public async Task AddInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
+        {
+            await Insert(insuranceCompany);
+        }
+
+        public async Task<IEnumerable<InsuranceCompany>> GetInsuranceCompaniesAsync(bool isDeleted = false)
         {
             List<InsuranceCompany> result = await List(i => i.IsDeleted == isDeleted);
 
@@ -36,13 +44,7 @@ namespace Jalvelix.Repositories
                 var item = new InsuranceCompanyItem
                 {
                     InsuranceCompany = company,
-                    Heading = $"{company.Name}",
-                    SubHeading = string.IsNullOrWhiteSpace(company.PhoneNumber) 
-                        ? company.Email 
-                        : $"{company.PhoneNumber} ; {company.Email}",
-                    ImageChar = Char.ConvertFromUtf32(Int32.Parse(FontAwesomeIcons.BalanceScale, NumberStyles.HexNumber))
                 };
-                item.ImageColor = Color.FromRgb(127 / 255.0, 140 / 255.0, 141 / 255.0);
 
                 items.Add(item);
             }
@@ -50,7 +52,7 @@ namespace Jalvelix.Repositories
             return items;
         }
         
-        public async Task<InsuranceCompany> RetrieveInsuranceCompany(Guid id)
+        public async Task<InsuranceCompany> GetInsuranceCompanyByIdAsync(Guid id)
         {
             return await Retrieve(id);
         }
@@ -64,12 +66,6 @@ namespace Jalvelix.Repositories
         public void UpdateInsuranceCompany(InsuranceCompany insuranceCompany)
         {
             Update(insuranceCompany);
-            
-            foreach(Vehicle vehicle in insuranceCompany.Vehicles)
-            {
-                vehicle.InsuranceCompany = insuranceCompany;
-                Context.Update(vehicle);
-            }
         }
 
         public async Task<int> UpdateInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
@@ -77,12 +73,109 @@ namespace Jalvelix.Repositories
             Context.Attach(insuranceCompany);
             
             EntityEntry<InsuranceCompany> entry = Context.Update(insuranceCompany);
-            entry.Property(e => e.CreatedBy).IsModified = false;
-            entry.Property(e => e.CreatedDate).IsModified = false;
 
             int result = await Context.SaveChangesAsync();
             
             return result;
         }
+
+        #region IInsuranceCompanyRepository
+
+        /// <summary>
+        /// Marks the company deleted: the list leaves it out.
+        /// </summary>
+        public Task<int> DeleteInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
+        {
+            return DeleteInsuranceCompany(insuranceCompany.Id);
+        }
+
+        public async Task<int> DeleteAllInsuranceCompaniesAsync()
+        {
+            foreach (var insuranceCompany in await List(i => !i.IsDeleted))
+                insuranceCompany.IsDeleted = true;
+
+            return await Context.SaveChangesAsync();
+        }
+
+        /// <summary>
+        /// Adds the companies that are new and updates the others, by Id (as iCloud hands them over).
+        /// </summary>
+        public async Task<List<InsuranceCompanyItem>> AddOrUpdateInsuranceCompanyAsync(List<InsuranceCompany> insuranceCompanies)
+        {
+            foreach (var insuranceCompany in insuranceCompanies)
+            {
+                if (await Context.InsuranceCompanies.AnyAsync(i => i.Id == insuranceCompany.Id))
+                    UpdateInsuranceCompany(insuranceCompany);
+                else
+                    await AddInsuranceCompanyAsync(insuranceCompany);
+            }
+
+            await Context.SaveChangesAsync();
+
+            return await ListInsuranceCompanyListViewItems(insuranceCompanies);
+        }
+
+        public async Task<int> PurgeInsuranceCompanyAsync(Guid id)
+        {
+            var insuranceCompany = await Retrieve(id);
+            if (insuranceCompany == null)
+                return 0;
+
+            return await DeleteAsync(insuranceCompany);
+        }
+
+        /// <summary>
+        /// The vehicle insurances that name the company, one record each.
+        /// </summary>
+        public async Task<IEnumerable<RelatedRecord>> GetInsuranceCompanyRelatedRecordsAsync(Guid id)
+        {
+            var vehicleInsurances = await Context.VehicleInsurances.Where(v => v.InsuranceCompanyId == id).ToListAsync();
+
+            return vehicleInsurances.Select(v => new RelatedRecord { Name = nameof(VehicleInsurance), Count = 1 }).ToList();
+        }
+
+        /// <summary>
+        /// Takes the company's values over onto the one the context holds; the unit of work saves them.
+        /// </summary>
+        public override void Update(InsuranceCompany item)
+        {
+            item.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            Context.Entry(Context.InsuranceCompanies.Find(item.Id)).CurrentValues.SetValues(item);
+        }
+
+        #endregion
+
+        #region Queries
+
+        async Task Insert(InsuranceCompany insuranceCompany)
+        {
+            if (insuranceCompany.Id == Guid.Empty)
+                insuranceCompany.Id = Guid.NewGuid();
+
+            insuranceCompany.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            await Context.InsuranceCompanies.AddAsync(insuranceCompany);
+        }
+
+        Task<List<InsuranceCompany>> List(Expression<Func<InsuranceCompany, bool>> predicate)
+        {
+            return Context.InsuranceCompanies.Where(predicate).OrderBy(i => i.Name).ToListAsync();
+        }
+
+        Task<InsuranceCompany> Retrieve(Guid id)
+        {
+            return GetSingle(i => i.Id == id);
+        }
+
+        /// <summary>
+        /// Marks the company deleted; the unit of work saves it.
+        /// </summary>
+        async Task Delete(Guid id)
+        {
+            var insuranceCompany = await Retrieve(id);
+            if (insuranceCompany != null)
+                insuranceCompany.IsDeleted = true;
+        }
+
+        #endregion
     }
 }

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
-using Jalvelix.Databinding.CloudKit.Contracts;
-using Jalvelix.Databinding.Exceptions;
 using Jalvelix.EF.Models;
-using Jalvelix.Extensions;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 
@@ -44,9 +43,9 @@ namespace Jalvelix.Services
 		/// company in the system.</param>
 		/// <returns>The number of insurance company records that were permanently deleted as a result of the operation. Returns 0
 		/// if no matching records were found.</returns>
-		public async Task<int> HardDeleteAsync(Guid id)
+		public async Task<int> PurgeInsuranceCompanyAsync(Guid id)
 		{
-			var count = await _UnitOfWork.InsuranceCompany.HardDeleteAsync(id);
+			var count = await _UnitOfWork.InsuranceCompanyRepository.PurgeInsuranceCompanyAsync(id);
 			if (_InsuranceCompanyCloudKit != null && count > 0)
 				await _UnitOfWork.SaveChangesAsync();
 			return count;
@@ -59,9 +58,9 @@ namespace Jalvelix.Services
 		/// <param name="isDeleted">Specifies whether deleted insurance company records are included in the search. Set to <see
 		/// langword="true"/> to include deleted records; otherwise, <see langword="false"/> to exclude them.</param>
 		/// <returns>The insurance company with the specified identifier if found; otherwise, <see langword="null"/>.</returns>
-		public async Task<InsuranceCompany> RetrieveAsync(Guid id, bool isDeleted = false)
+		public async Task<InsuranceCompany> GetInsuranceCompanyByIdAsync(Guid id)
 		{
-			var result = await _UnitOfWork.InsuranceCompany.RetrieveAsync(id, isDeleted);
+			var result = await _UnitOfWork.InsuranceCompanyRepository.GetInsuranceCompanyByIdAsync(id);
 			return result;
 		}
 		/// <summary>
@@ -72,9 +71,9 @@ namespace Jalvelix.Services
 		/// records.</param>
 		/// <returns>A task that represents the asynchronous operation. The task result contains an enumerable collection of
 		/// insurance company records matching the specified criteria. The collection will be empty if no records are found.</returns>
-		public async Task<IEnumerable<InsuranceCompany>> RetrieveAllAsync(bool isDeleted = false)
+		public async Task<IEnumerable<InsuranceCompany>> GetInsuranceCompaniesAsync(bool isDeleted = false)
 		{
-			return await _UnitOfWork.InsuranceCompany.RetrieveAllAsync(isDeleted);
+			return await _UnitOfWork.InsuranceCompanyRepository.GetInsuranceCompaniesAsync(isDeleted);
 		}
 
 		/// <summary>
@@ -83,10 +82,11 @@ namespace Jalvelix.Services
 		/// <param name="insuranceCompany">The insurance company entity to create. Cannot be null or contain invalid data.</param>
 		/// <returns>The number of records created. Returns 1 if the insurance company was successfully created; otherwise, 0.
 		/// </returns>
-		public async Task<int> CreateAsync(InsuranceCompany insuranceCompany)
+		public async Task<int> AddInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
 		{
-			int count = await _UnitOfWork.InsuranceCompany.CreateAsync(insuranceCompany);
-			await SyncWithCloudAsync(insuranceCompany, TransactionType.Create);
+			await _UnitOfWork.InsuranceCompanyRepository.AddInsuranceCompanyAsync(insuranceCompany);
+			int count = await _UnitOfWork.SaveChangesAsync();
+			await SyncWithCloudAsync(insuranceCompany, TransactionType.Add);
 			return count;
 		}
 
@@ -99,9 +99,10 @@ namespace Jalvelix.Services
 		/// <param name="insuranceCompany">The <see cref="InsuranceCompany"/> entity containing updated values. Cannot be null and must have a valid
 		/// identifier corresponding to an existing record.</param>
 		/// <returns>The number of records updated. Returns 0 if no matching record is found; otherwise, returns 1.</returns>
-		public async Task<int> UpdateAsync(InsuranceCompany insuranceCompany)
+		public async Task<int> UpdateInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
 		{
-			int count = await _UnitOfWork.InsuranceCompany.UpdateAsync(insuranceCompany);
+			_UnitOfWork.InsuranceCompanyRepository.UpdateInsuranceCompany(insuranceCompany);
+			int count = await _UnitOfWork.SaveChangesAsync();
 			await SyncWithCloudAsync(insuranceCompany, TransactionType.Update);
 			return count;
 		}
@@ -118,8 +119,8 @@ namespace Jalvelix.Services
 		/// successfully deleted; otherwise, 0.</returns>
 		public async Task<int> DeleteAsync(Guid id)
 		{
-			int count = await _UnitOfWork.InsuranceCompany.DeleteAsync(id);
-			await SyncWithCloudAsync(_UnitOfWork.InsuranceCompany.RetrieveAsync(id, true).Result, TransactionType.Delete);
+			int count = await _UnitOfWork.InsuranceCompanyRepository.DeleteInsuranceCompanyAsync(new InsuranceCompany { Id = id });
+			await SyncWithCloudAsync(_UnitOfWork.InsuranceCompanyRepository.GetInsuranceCompanyByIdAsync(id).Result, TransactionType.Update);
 			return count;
 		}
 
@@ -134,7 +135,9 @@ namespace Jalvelix.Services
 		/// company could not be found.</returns>
 		public async Task<int> RestoreAsync(Guid id)
 		{
-			var count = await _UnitOfWork.InsuranceCompany.RestoreAsync(id);
+			var insuranceCompany = await GetInsuranceCompanyByIdAsync(id);
+			insuranceCompany.IsDeleted = false;
+			var count = await UpdateInsuranceCompanyAsync(insuranceCompany);
 			if (_InsuranceCompanyCloudKit != null && count > 0)
 				await _UnitOfWork.SaveChangesAsync();
 			return count;
@@ -152,18 +155,30 @@ namespace Jalvelix.Services
 		/// <returns>An asynchronous task that returns an enumerable collection of RelatedRecord objects representing the vehicles
 		/// and expenses linked to the specified insurance company. The collection is empty if no related records are
 		/// found.</returns>
-		public async Task<IEnumerable<RelatedRecord>> RetrieveReferencingRecordsAsync(Guid id)
+		public async Task<IEnumerable<RelatedRecord>> GetInsuranceCompanyRelatedRecordsAsync(Guid id)
 		{
 			var relatedRecords = new List<RelatedRecord>();
-			var vehicles = await _UnitOfWork.Vehicle.RetrieveWithInsuranceCompanyAsync(id);
+			var vehicles = await _UnitOfWork.InsuranceCompanyRepository.GetInsuranceCompanyRelatedRecordsAsync(id);
 			if (vehicles != null)
 				foreach (var v in vehicles)
-					relatedRecords.Add(new RelatedRecord(typeof(Vehicle), v.Id));
-			var expenses = await _UnitOfWork.Expense.RetrieveByInsuranceCompanyAsync(id);
-			if (expenses != null)
-				foreach (var e in expenses)
-					relatedRecords.Add(new RelatedRecord(typeof(Expense), e.Id));
+					relatedRecords.Add(v);
 			return relatedRecords;
+		}
+
+		/// <summary>
+		/// Marks the insurance company deleted.
+		/// </summary>
+		public Task<int> DeleteInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
+		{
+			return DeleteAsync(insuranceCompany.Id);
+		}
+
+		/// <summary>
+		/// Marks every insurance company deleted.
+		/// </summary>
+		public Task<int> DeleteAllInsuranceCompaniesAsync()
+		{
+			return _UnitOfWork.InsuranceCompanyRepository.DeleteAllInsuranceCompaniesAsync();
 		}
 		#region CloudKit
 
@@ -174,20 +189,11 @@ namespace Jalvelix.Services
 		/// <returns>The insurance company cloud kit.</returns>
 		private async Task RetrieveCloudAsync(Guid id)
 		{
-			_InsuranceCompanyCloudKit = _UnitOfWork.GetCloudKit<IInsuranceCompanyCloudKit>();
-
 			if (_InsuranceCompanyCloudKit != null)
 			{
-				var preference = await _UnitOfWork.Preference.RetrieveAsync();
-				preference.ValidateOrThrow<PreferenceNotConfiguredException>(nameof(InsuranceCompany));
-				if (preference != null && preference.AllowCloudSync && !string.IsNullOrEmpty(preference.ICloudUsername))
-				{
-					var insuranceCompany = await _UnitOfWork.InsuranceCompany.RetrieveAsync(id, true, true);
-					await _InsuranceCompanyCloudKit.RetrieveRecordAsync(insuranceCompany);
-					await _InsuranceCompanyCloudKit.SaveChangesAsync();
-					await _UnitOfWork.InsuranceCompany.UpdateCloudIdAsync(insuranceCompany);
-					await _UnitOfWork.SaveChangesAsync();
-				}
+				var insuranceCompany = (await _InsuranceCompanyCloudKit.GetInsuranceCompanyRecords()).Where(i => i.Id == id).ToList();
+				await _UnitOfWork.InsuranceCompanyRepository.AddOrUpdateInsuranceCompanyAsync(insuranceCompany);
+				await _UnitOfWork.SaveChangesAsync();
 
 			}
 		}
@@ -203,16 +209,10 @@ namespace Jalvelix.Services
 		/// value.</param>
 		private async Task SyncWithCloudAsync(InsuranceCompany insuranceCompany, TransactionType transactionType)
 		{
-			_InsuranceCompanyCloudKit = _UnitOfWork.GetCloudKit<IInsuranceCompanyCloudKit>();
 			if (_InsuranceCompanyCloudKit != null)
 			{
-				var preference = await _UnitOfWork.Preference.RetrieveAsync();
-				preference.ValidateOrThrow<PreferenceNotConfiguredException>(nameof(InsuranceCompany));
-				if (preference != null && preference.AllowCloudSync && !string.IsNullOrEmpty(preference.ICloudUsername))
-				{
-					await _InsuranceCompanyCloudKit.TransactionRecordAsync(insuranceCompany, transactionType);
-					await _UnitOfWork.SaveChangesAsync();
-				}
+				await _InsuranceCompanyCloudKit.SaveInsuranceCompany(new InsuranceCompanyItem { InsuranceCompany = insuranceCompany });
+				await _UnitOfWork.SaveChangesAsync();
 			}
 		}
 		#endregion // CloudKit

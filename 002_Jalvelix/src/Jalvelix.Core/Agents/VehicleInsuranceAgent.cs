@@ -3,67 +3,72 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
-using Jalvelix.RepositorySpecifications;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
 {
     public class VehicleInsuranceAgent : AgentBase, IVehicleInsuranceAgent
     {
-        public async Task<int> AddVehicleInsurance(VehicleInsurance insurance)
+        public async Task<int> AddVehicleInsuranceAsync(VehicleInsurance insurance)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleInsuranceRepository.Add(insurance);
-                var affectedRows = await uow.CompleteAsync();
+                var affectedRows = await new VehicleInsuranceService(uow).AddVehicleInsuranceAsync(insurance);
                 return affectedRows;
             }
         }
 
-        public async Task<int> UpdateVehicleInsurance(VehicleInsurance insurance)
+        public async Task<int> UpdateVehicleInsuranceAsync(VehicleInsurance insurance)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleInsuranceRepository.Update(insurance);
-                var affectedRows = await uow.CompleteAsync();
+                var affectedRows = await new VehicleInsuranceService(uow).UpdateVehicleInsuranceAsync(insurance);
                 return affectedRows;
             }
         }
 
-        public async Task<int> ToggleLikeVehicleInsurance(VehicleInsurance insurance)
+        public async Task<int> DeleteVehicleInsuranceAsync(VehicleInsurance insurance)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleInsuranceRepository.ToggleLike(insurance);
-                var affectedRows = await uow.CompleteAsync();
+                var affectedRows = await new VehicleInsuranceService(uow).DeleteVehicleInsuranceAsync(insurance);
                 return affectedRows;
             }
         }
 
-        public async Task<VehicleInsurance> FindVehicleInsurance(Guid id)
+        public async Task<VehicleInsurance> GetVehicleInsuranceByIdAsync(Guid id)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleInsuranceRepository.Find(id);
+                var result = await new VehicleInsuranceService(uow).GetVehicleInsuranceByIdAsync(id);
                 return result;
             }
         }
 
-        public async Task<IEnumerable<VehicleInsurance>> GetAllVehicleInsurances(bool isDeleted = false)
+        public async Task<IEnumerable<VehicleInsurance>> GetVehicleInsurancesAsync(bool isDeleted = false)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow.VehicleInsuranceRepository.GetAll(isDeleted);
+                var result = await new VehicleInsuranceService(uow).GetVehicleInsurancesAsync(isDeleted);
                 return result;
             }
         }
 
-        public async Task<int> DeleteVehilceInsurance(Guid id)
+        public async Task<int> PurgeVehicleInsuranceAsync(Guid id)
         {
             using (var uow = new EFRepositoryUnitOfWork())
             {
-                uow.VehicleInsuranceRepository.Delete(id);
-                var affectedRows = await uow.CompleteAsync();
+                var affectedRows = await new VehicleInsuranceService(uow).PurgeVehicleInsuranceAsync(id);
+                return affectedRows;
+            }
+        }
+
+        public async Task<int> DeleteAllVehicleInsurancesAsync()
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var affectedRows = await new VehicleInsuranceService(uow).DeleteAllVehicleInsurancesAsync();
                 return affectedRows;
             }
         }

@@ -19,6 +19,12 @@ namespace Jalvelix.EF.Models
 
         public Vehicle Vehicle { get; set; }
 
+        public string PolicyNumber { get; set; }
+
+        public string CustomerNumber { get; set; }
+
+        public string Notes { get; set; }
+
         public string LastUpdatedDate { get; set; }
 
         public bool IsDeleted { get; set; }

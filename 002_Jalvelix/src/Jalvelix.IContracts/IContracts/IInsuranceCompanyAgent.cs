@@ -24,5 +24,13 @@ namespace Jalvelix.IContracts
                 Task<int> PurgeInsuranceCompanyAsync(Guid id);
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
                 Task<IEnumerable<RelatedRecord>> GetInsuranceCompanyRelatedRecordsAsync(Guid id);
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                Task<IEnumerable<RelatedRecord>> GetRelatedRecords(Guid id);
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                Task<Guid> chooseForwardingTo(Guid id);
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                Task<int> UpdateInsuranceCompanyIds(Guid forwardingTo, Guid id);
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+                Task<bool> DeleteInsuranceCompanyInfo(InsuranceCompanyItem insuranceCompany);
     }
 }

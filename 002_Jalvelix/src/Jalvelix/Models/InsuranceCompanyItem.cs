@@ -1,4 +1,5 @@
 using System;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 using Xamarin.Forms;
 
@@ -14,6 +15,7 @@ namespace Jalvelix.Models
         string _Website = string.Empty;
         string _Address = string.Empty;
         string _Notes = string.Empty;
+        string _Email = string.Empty;
         int _CloudKitTransactionType;
         string _LastUpdatedDate;
         bool _IsDeleted;
@@ -22,6 +24,47 @@ namespace Jalvelix.Models
         public string LastUpdatedDate { set { } }
         public bool IsDeleted { set { } }
         public InsuranceCompanyItem() { }
+
+        /// <summary>
+        /// The insurance company as the database holds it; setting it fills the item.
+        /// </summary>
+        public InsuranceCompany InsuranceCompany
+        {
+            get => new InsuranceCompany
+            {
+                Id = Id,
+                Name = Name,
+                PolicyNumber = PolicyNumber,
+                Phone = Phone,
+                Website = Website,
+                Address = Address,
+                Notes = Notes,
+                Email = Email,
+                LastUpdatedDate = _LastUpdatedDate,
+                IsDeleted = _IsDeleted,
+            };
+            set
+            {
+                Id = value.Id;
+                Name = value.Name;
+                PolicyNumber = value.PolicyNumber;
+                Phone = value.Phone;
+                Website = value.Website;
+                Address = value.Address;
+                Notes = value.Notes;
+                Email = value.Email;
+                _LastUpdatedDate = value.LastUpdatedDate;
+                _IsDeleted = value.IsDeleted;
+            }
+        }
+
+        public Guid InsuranceCompanyId => Id;
+
+        public string InsuranceCompanyPhone => Phone;
+
+        public string Url => Website;
+
+        public string Note => Notes;
 
         public Guid Id
         {
@@ -167,6 +210,24 @@ namespace Jalvelix.Models
             }
         }
 
+        public string Email
+        {
+            get
+            {
+                return _Email;
+            }
+            set
+            {
+                if (_Email == value)
+                {
+                    return;
+                }
+
+                _Email = value;
+                OnPropertyChanged();
+            }
+        }
+
         public void Clear()
         {
             Id = Guid.Empty;
@@ -177,6 +238,7 @@ namespace Jalvelix.Models
             Website = string.Empty;
             Address = string.Empty;
             Notes = string.Empty;
+            Email = string.Empty;
         }
 
         public override void Validate()

@@ -18,97 +18,55 @@ namespace Jalvelix.Services
             _UnitOfWork = unitOfWork;
         }
 
-        public async Task<int> AddAsync(VehicleInsurance insurance)
+        public async Task<int> AddVehicleInsuranceAsync(VehicleInsurance insurance)
         {
-            await _UnitOfWork.VehicleInsurances.AddAsync(insurance);
-
-            await _UnitOfWork.CarInsurancePolicyTransactions.AddAsync(new CarInsurancePolicyTransaction()
-            {
-                PaymentReference = insurance.PaymentReference,
-                PolicyStartDate = insurance.PolicyStartDate,
-                PolicyEndDate = insurance.PolicyEndDate,
-                VehicleInsuranceId = insurance.Id,
-                TransactionType = (int)CarInsuranceTransactionType.PolicyTransactions,
-                UpdatedBy = Settings.UserLogin,
-                UpdatedDate = DateTime.Now
-            });
+            await _UnitOfWork.VehicleInsuranceRepository.AddVehicleInsuranceAsync(insurance);
 
             return await _UnitOfWork.SaveChangesAsync();
-        }
-
-        public async Task AddAsync(VehicleInsurance insurance, int transactionType)
-        {
-            await _UnitOfWork.VehicleInsurances.AddAsync(insurance);
-            await _UnitOfWork.CarInsurancePolicyTransactions.AddAsync(new CarInsurancePolicyTransaction()
-            {
-                PaymentReference = insurance.PaymentReference,
-                PolicyStartDate = insurance.PolicyStartDate,
-                PolicyEndDate = insurance.PolicyEndDate,
-                VehicleInsuranceId = insurance.Id,
-                TransactionType = transactionType,
-                UpdatedBy = Settings.UserLogin,
-                UpdatedDate = DateTime.Now
-            });
-            await _UnitOfWork.SaveChangesAsync();
         }
 
         public async Task<int> AddExAsync(VehicleInsurance insurance)
         {
-            await _UnitOfWork.VehicleInsurances.AddAsync(insurance);
+            await _UnitOfWork.VehicleInsuranceRepository.AddVehicleInsuranceAsync(insurance);
             return await _UnitOfWork.SaveChangesAsync();
         }
 
-        public async Task<VehicleInsurance> GetAsync(Guid id)
+        public async Task<VehicleInsurance> GetVehicleInsuranceByIdAsync(Guid id)
         {
-            return await _UnitOfWork.VehicleInsurances.GetByIdAsync(id);
+            return await _UnitOfWork.VehicleInsuranceRepository.GetVehicleInsuranceByIdAsync(id);
         }
 
-        public async Task<IEnumerable<VehicleInsurance>> GetAllAsync(bool isDeleted)
+        public async Task<IEnumerable<VehicleInsurance>> GetVehicleInsurancesAsync(bool isDeleted = false)
         {
-            return await _UnitOfWork.VehicleInsurances.GetAllAsync(isDeleted);
+            return await _UnitOfWork.VehicleInsuranceRepository.GetVehicleInsurancesAsync(isDeleted);
         }
 
-        public async Task<int> UpdateAsync(VehicleInsurance insurance)
+        public async Task<int> UpdateVehicleInsuranceAsync(VehicleInsurance insurance)
         {
-            var res = await _UnitOfWork.VehicleInsurances.GetByIdAsync(insurance.Id);
-            await _UnitOfWork.VehicleInsurances.UpdateAsync(insurance);
+            var res = await _UnitOfWork.VehicleInsuranceRepository.GetVehicleInsuranceByIdAsync(insurance.Id);
+            _UnitOfWork.VehicleInsuranceRepository.UpdateVehicleInsurance(insurance);
             return await _UnitOfWork.SaveChangesAsync();
         }
 
-        public async Task<int> DeleteAsync(Guid id)
+        public async Task<int> PurgeVehicleInsuranceAsync(Guid id)
         {
-            await _UnitOfWork.VehicleInsurances.DeleteAsync(id);
-            return await _UnitOfWork.SaveChangesAsync();
-        }
-        public async Task<int> DeleteAsync(Guid id, int transactionType)
-        {
-            if (transactionType == (int)CarInsuranceTransactionType.PolicyHistory)
-                _UnitOfWork.CarInsurancePolicyTransactions.Delete(id);
-            else
-               await _UnitOfWork.VehicleInsurances.DeleteAsync(id);
-            return await _UnitOfWork.SaveChangesAsync();
+            return await _UnitOfWork.VehicleInsuranceRepository.PurgeVehicleInsuranceAsync(id);
         }
 
-        public async Task<int> ArchiveTransactions(VehicleInsurance vehicle)
+        /// <summary>
+        /// Marks the vehicle insurance deleted.
+        /// </summary>
+        public async Task<int> DeleteVehicleInsuranceAsync(VehicleInsurance insurance)
         {
-            await _UnitOfWork.CarInsurancePolicyTransactions.AddAsync(new CarInsurancePolicyTransaction()
-            {
-                PaymentReference = vehicle.PaymentReference,
-                PolicyStartDate = vehicle.PolicyStartDate,
-                PolicyEndDate = vehicle.PolicyEndDate,
-                VehicleInsuranceId = vehicle.Id,
-                TransactionType = (int)CarInsuranceTransactionType.PolicyTransactions,
-                UpdatedBy = Settings.UserLogin,
-                UpdatedDate = DateTime.Now
-            });
+            return await _UnitOfWork.VehicleInsuranceRepository.DeleteVehicleInsuranceAsync(insurance);
+        }
 
-            var insurance = await _UnitOfWork.VehicleInsurances.GetByIdAsync(vehicle.Id);
-            insurance.TransactionType = (int)CarInsuranceTransactionType.PolicyHistory;
-            insurance.PaymentReference = vehicle.PaymentReference;
-            insurance.PolicyStartDate = vehicle.PolicyStartDate;
-            insurance.PolicyEndDate = vehicle.PolicyEndDate;
-            _UnitOfWork.VehicleInsurances.Update(insurance);
-            return await _UnitOfWork.SaveChangesAsync();
+        /// <summary>
+        /// Marks every vehicle insurance deleted.
+        /// </summary>
+        public async Task<int> DeleteAllVehicleInsurancesAsync()
+        {
+            return await _UnitOfWork.VehicleInsuranceRepository.DeleteAllVehicleInsurancesAsync();
         }
 
     }

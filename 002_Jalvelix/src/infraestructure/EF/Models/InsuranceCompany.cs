@@ -11,6 +11,7 @@ namespace Jalvelix.EF.Models
         public string Website { get; set; } 
         public string Address { get; set; } 
         public string Notes { get; set; } 
+        public string Email { get; set; }
         public string LastUpdatedDate { get; set; }
         public bool IsDeleted { get; set; }
     }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Jalvelix.EF;
@@ -13,10 +15,17 @@ namespace Jalvelix.Repositories
 {
     public class VehicleInsuranceRepository : EntityRepositoryBase<VehicleInsurance, DatabaseContext>, IVehicleInsuranceRepository
     {
-        public async Task<IEnumerable<VehicleInsurance>> GetAll(bool isDeleted = false)
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public VehicleInsuranceRepository(DatabaseContext context) : base(context)
+        {
+        }
+
+        DatabaseContext EntityContext => _Context;
+
+        public async Task<IEnumerable<VehicleInsurance>> GetVehicleInsurancesAsync(bool isDeleted = false)
         {
             // Don't track the returned instances/records.
-            var all = await EntityContext.VehicleInsurance.AsNoTracking().Where(x => isDeleted || x.EntityStatus != EntityStatus.Deleted).ToListAsync();
+            var all = await EntityContext.VehicleInsurances.AsNoTracking().Include(x => x.Vehicle).Include(x => x.InsuranceCompany).Where(x => isDeleted || !x.IsDeleted).ToListAsync();
 
             return all;
         }
@@ -30,35 +39,18 @@ namespace Jalvelix.Repositories
             {
                 VehicleInsuranceItem item = new VehicleInsuranceItem();
                 item.Id = vehicleInsurance.Id;
-                item.Name = vehicleInsurance.Name;
-                item.Created = vehicleInsurance.Created.LocalizedDateTime();
-                item.Phone = vehicleInsurance.Phone;
-                item.Email = vehicleInsurance.Email;
-                item.AgentName = vehicleInsurance.AgentName;
-                item.ZipCode = vehicleInsurance.ZipCode;
-                item.Premium = string.Format(CultureInfo.CurrentCulture, "{0:C2}", vehicleInsurance.Premium);
-                item.State = vehicleInsurance.State;
                 item.VehicleId = vehicleInsurance.VehicleId;
                 item.PolicyNumber = vehicleInsurance.PolicyNumber;
                 item.Notes = vehicleInsurance.Notes;
-                foreach (VehicleInsuranceCoverageType coverageType in vehicleInsurance.CoverageType)
-                {
-                    if (coverageType.EntityStatus == EntityStatus.Deleted)
-                    {
-                        continue;
-                    }
-                    item.CoverageType.Add(coverageType.CoverageType);
-                }
                 allItems.Add(item);
             }
 
             return allItems;
         }
 
-        public async Task AddVehicleInsurance(VehicleInsurance vehicleInsurance)
+        public async Task AddVehicleInsuranceAsync(VehicleInsurance vehicleInsurance)
         {
-            await this.EntityContext.VehicleInsurance.AddAsync(vehicleInsurance);
-            await this.EntityContext.SaveChangesAsync();
+            await this.EntityContext.VehicleInsurances.AddAsync(vehicleInsurance);
         }
 
         public async Task<int> DeleteVehicleInsurance(Guid id)
@@ -66,14 +58,13 @@ namespace Jalvelix.Repositories
             var vehicleInsurance = await GetByVehicleInsuranceId(id);
             if (vehicleInsurance == null)
                 return 0;
-            this.EntityContext.RemoveRange(vehicleInsurance.CoverageType);
             this.EntityContext.Remove(vehicleInsurance);
             return await EntityContext.SaveChangesAsync();
         }
 
         public async Task<List<VehicleInsurance>> GetAllAsNoTrackingEntities()
         {
-            var all = await EntityContext.VehicleInsurance.AsNoTracking().Where(x => x.EntityStatus != EntityStatus.Deleted).ToListAsync();
+            var all = await EntityContext.VehicleInsurances.AsNoTracking().Where(x => !x.IsDeleted).ToListAsync();
 
             return all;
         }
@@ -102,6 +93,84 @@ namespace Jalvelix.Repositories
         {
             Update(insuranceCompany);
         }
+        #endregion
+
+        #region IVehicleInsuranceRepository
+
+        public Task<VehicleInsurance> GetVehicleInsuranceByIdAsync(Guid id)
+        {
+            return GetByVehicleInsuranceId(id);
+        }
+
+        /// <summary>
+        /// Marks the vehicle insurance deleted: the list leaves it out.
+        /// </summary>
+        public Task<int> DeleteVehicleInsuranceAsync(VehicleInsurance vehicleInsurance)
+        {
+            return DeleteSoft(vehicleInsurance.Id);
+        }
+
+        public async Task<int> DeleteAllVehicleInsurancesAsync()
+        {
+            foreach (var vehicleInsurance in await EntityContext.VehicleInsurances.Where(x => !x.IsDeleted).ToListAsync())
+                vehicleInsurance.IsDeleted = true;
+
+            return await EntityContext.SaveChangesAsync();
+        }
+
+        /// <summary>
+        /// Adds the vehicle insurances that are new and updates the others, by Id (as iCloud hands them over).
+        /// </summary>
+        public async Task<List<VehicleInsuranceItem>> AddOrUpdateVehicleInsuranceAsync(List<VehicleInsurance> vehicleInsurances)
+        {
+            foreach (var vehicleInsurance in vehicleInsurances)
+            {
+                if (await EntityContext.VehicleInsurances.AnyAsync(x => x.Id == vehicleInsurance.Id))
+                    UpdateVehicleInsurance(vehicleInsurance);
+                else
+                    await AddVehicleInsuranceAsync(vehicleInsurance);
+            }
+
+            await EntityContext.SaveChangesAsync();
+
+            return vehicleInsurances.Select(x => new VehicleInsuranceItem { VehicleInsurance = x }).ToList();
+        }
+
+        public Task<int> PurgeVehicleInsuranceAsync(Guid id)
+        {
+            return DeleteVehicleInsurance(id);
+        }
+
+        /// <summary>
+        /// Takes the vehicle insurance's values over onto the one the context holds; the unit of work saves them.
+        /// </summary>
+        public override void Update(VehicleInsurance item)
+        {
+            item.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            EntityContext.Entry(EntityContext.VehicleInsurances.Find(item.Id)).CurrentValues.SetValues(item);
+        }
+
+        #endregion
+
+        #region Queries
+
+        Task<VehicleInsurance> FirstOrDefault(Expression<Func<VehicleInsurance, bool>> predicate)
+        {
+            return GetSingle(predicate);
+        }
+
+        /// <summary>
+        /// Removes the vehicle insurance, where there is one; the caller saves.
+        /// </summary>
+        bool Delete(VehicleInsurance vehicleInsurance)
+        {
+            if (vehicleInsurance == null)
+                return false;
+
+            EntityContext.Remove(vehicleInsurance);
+            return true;
+        }
+
         #endregion
     }
 }
