@@ -18,9 +18,10 @@ namespace Xamarin.Forms
         Task<Page> PopAsync(bool animated);
         Task PushModalAsync(Page page);
         Task<Page> PopModalAsync();
+        void InsertPageBefore(Page page, Page before);
     }
 
-    public class Page : VisualElement
+    public partial class Page : VisualElement
     {
         bool _IsBusy;
 
@@ -176,6 +177,12 @@ namespace Xamarin.Forms
             return Task.FromResult(page);
         }
 
+        internal void InsertPageBefore(Page page, Page before)
+        {
+            page.Parent = this;
+            Stack.Insert(Stack.IndexOf(before), page);
+        }
+
         public async Task PopToRootAsync()
         {
             while (Stack.Count > 1)
@@ -223,5 +230,6 @@ namespace Xamarin.Forms.Internals
         public Task<Page> PopAsync(bool animated) => Host().PopAsync();
         public Task PushModalAsync(Page page) => Application.Current.PushModalAsync(page);
         public Task<Page> PopModalAsync() => Application.Current.PopModalAsync();
+        public void InsertPageBefore(Page page, Page before) => Host().InsertPageBefore(page, before);
     }
 }

@@ -67,6 +67,8 @@ namespace Xamarin.Forms
         }
 
         public string Placeholder { get; set; }
+
+        public bool IsReadOnly { get; set; }
     }
 
     public class SearchBar : View

@@ -4,7 +4,8 @@ using Xamarin.Forms;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Helpers;
-using JalvelixTexts = Jalvelix.Texts.Texts;
+using Jalvelix.Pages;
+using JalvelixTexts = Jalvelix.Resources.Texts.Texts;
 using System.Threading.Tasks;
 
 namespace Jalvelix.ViewModels
@@ -38,6 +39,7 @@ namespace Jalvelix.ViewModels
 
         public InsuranceCompanyItem Company
         {
+            get => _Company;
             set
             {
 
@@ -47,6 +49,7 @@ namespace Jalvelix.ViewModels
 
         public string PageHeaderInfo
         {
+            get => _PageHeaderInfo;
             set
             {
                 _PageHeaderInfo = value;
@@ -57,6 +60,7 @@ namespace Jalvelix.ViewModels
         {
             _Navigation = Navigation;
             _InsuranceCompanyAgent = InsuranceCompanyAgent;
+            _IsEditMode = isEditMode;
             if (insuranceCompany != null)
             {
                 _PageHeaderInfo = insuranceCompany.Name;

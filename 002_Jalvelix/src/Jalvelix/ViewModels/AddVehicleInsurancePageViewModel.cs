@@ -1,15 +1,14 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Jalvelix.DLL;
 using Jalvelix.EF.Models;
 using Xamarin.Forms;
 using Device = Xamarin.Forms.Device;
 using Jalvelix.Models;
-using JalvelixTexts = Jalvelix.Texts.Texts;
+using JalvelixTexts = Jalvelix.Resources.Texts.Texts;
 using Jalvelix.Helpers;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
+using Jalvelix.Pages;
 using Jalvelix.IContracts;
 
 namespace Jalvelix.ViewModels
@@ -25,8 +24,8 @@ namespace Jalvelix.ViewModels
         private VehicleItem _Vehicle;
         private bool _IsShowForm;
         private InsuranceCompanyItem _InsuranceCompany;
-        private ObservableRangeCollection<VehicleItem> _VehicleBag;
-        private ObservableRangeCollection<InsuranceCompanyItem> _InsuranceCompanyBag;
+        private ObservableRangeCollection<VehicleItem> _VehicleBag = new ObservableRangeCollection<VehicleItem>();
+        private ObservableRangeCollection<InsuranceCompanyItem> _InsuranceCompanyBag = new ObservableRangeCollection<InsuranceCompanyItem>();
 
         private IiOSSound _SoundPlayer;
         public IiOSSound SoundPlayer
@@ -58,6 +57,7 @@ namespace Jalvelix.ViewModels
 
         public VehicleItem Vehicle
         {
+            get => _Vehicle;
             set
             {
 
@@ -67,6 +67,7 @@ namespace Jalvelix.ViewModels
 
         public InsuranceCompanyItem InsuranceCompany
         {
+            get => _InsuranceCompany;
             set
             {
 
@@ -75,6 +76,7 @@ namespace Jalvelix.ViewModels
         }
         public ObservableRangeCollection<VehicleItem> VehicleBag
         {
+            get => _VehicleBag;
             set
             {
                 _VehicleBag = value;
@@ -82,6 +84,7 @@ namespace Jalvelix.ViewModels
         }
         public ObservableRangeCollection<InsuranceCompanyItem> InsuranceCompanyBag
         {
+            get => _InsuranceCompanyBag;
             set
             {
                 _InsuranceCompanyBag = value;
@@ -90,6 +93,7 @@ namespace Jalvelix.ViewModels
 
         public VehicleInsuranceItem Insurance
         {
+            get => _Insurance;
             set
             {
 
@@ -99,6 +103,7 @@ namespace Jalvelix.ViewModels
 
         public string PageHeaderInfo
         {
+            get => _PageHeaderInfo;
             set
             {
                 _PageHeaderInfo = value;
@@ -112,14 +117,27 @@ namespace Jalvelix.ViewModels
             _VehicleInsuranceAgent = VehicleInsuranceAgent;
             _VehicleAgent = VehicleAgent;
             _InsuranceCompanyAgent = InsuranceCompanyAgent;
+            _IsEditMode = isEditMode;
             if (insurance != null)
             {
-                _PageHeaderInfo = insurance.Vehicle.Name;
+                _PageHeaderInfo = insurance.VehicleName;
                 _Insurance = insurance;
             }
             SaveCommand = new Command(() => Save());
 
 
+        }
+
+        /// <summary>
+        /// The vehicles and the insurance companies to choose from; an insurance that is edited keeps its own.
+        /// </summary>
+        public async Task LoadVehiclesAndInsuranceCompaniesAsync()
+        {
+            VehicleBag.ReplaceRange((await _VehicleAgent.GetVehiclesAsync()).Select(v => new VehicleItem(v)));
+            InsuranceCompanyBag.ReplaceRange((await _InsuranceCompanyAgent.GetInsuranceCompaniesAsync()).Select(c => new InsuranceCompanyItem { InsuranceCompany = c }));
+
+            _Vehicle ??= VehicleBag.FirstOrDefault(v => v.Id == _Insurance.VehicleId);
+            _InsuranceCompany ??= InsuranceCompanyBag.FirstOrDefault(c => c.Id == _Insurance.InsuranceCompanyId);
         }
 
         private ICommand saveCommand;

@@ -4,6 +4,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Jalvelix.Helpers;
+using Jalvelix.Services;
 using Jalvelix.Models;
 using FormsToolkit;
 using Jalvelix.EF.Models;
@@ -20,6 +21,7 @@ namespace Jalvelix.ViewModels
         private string _Message;
         public string Message
         {
+            get => _Message;
             set
             {
                 if (_Message != value)
@@ -29,9 +31,10 @@ namespace Jalvelix.ViewModels
                 }
             }
         }
-        public bool NoRecordsFound { set { if (_NoRecordsFound != value) { _NoRecordsFound = value; OnPropertyChanged(); } } }
+        public bool NoRecordsFound { get => _NoRecordsFound; set { if (_NoRecordsFound != value) { _NoRecordsFound = value; OnPropertyChanged(); } } }
         public ObservableRangeCollection<InsuranceCompanyItem> CompanyBag
         {
+            get => _CompanyBag;
             set
             {
                 _CompanyBag = value;
@@ -42,6 +45,21 @@ namespace Jalvelix.ViewModels
         public InsuranceCompaniesPageViewModel(IInsuranceCompanyAgent InsuranceCompanyAgent)
         {
             _InsuranceCompanyAgent = InsuranceCompanyAgent;
+
+            MessagingCenter.Subscribe<InsuranceCompaniesPageViewModel>(this, MessagingServiceMessages.RefreshInsuranceCompaniesList, async (sender) => await LoadInsuranceCompaniesAsync());
+        }
+
+        /// <summary>
+        /// The insurance companies that are not deleted; the page shows them again each time it appears.
+        /// </summary>
+        public async Task LoadInsuranceCompaniesAsync()
+        {
+            var companies = await _InsuranceCompanyAgent.GetInsuranceCompaniesAsync();
+
+            CompanyBag = new ObservableRangeCollection<InsuranceCompanyItem>(companies.Select(c => new InsuranceCompanyItem { InsuranceCompany = c }));
+            BagCount = _CompanyBag.Count;
+            NoRecordsFound = BagCount == 0;
+            Message = _NoRecordsFound ? ResxLocalizationService.GetStringResource("NoRecordsFound") : string.Empty;
         }
         private ICommand deleteInsuranceCompanyCommand;
         public ICommand DeleteCompanyCommand => deleteInsuranceCompanyCommand ?? (deleteInsuranceCompanyCommand = new Command(async (r) => await Execute((InsuranceCompanyItem)r)));
@@ -61,7 +79,7 @@ namespace Jalvelix.ViewModels
                         IsBusy = true;
                         var company = new InsuranceCompany();
                         company.Id = r.InsuranceCompanyId;
-                        var Message = await _InsuranceCompanyAgent.DeleteInfo(company);
+                        var Message = await GetRelatedData(r);
                         if (Message)
                         {
                             MessagingCenter.Send(this, MessagingServiceMessages.RefreshInsuranceCompaniesList);
@@ -98,7 +116,7 @@ namespace Jalvelix.ViewModels
                 {
                     var forwardingTo = await _InsuranceCompanyAgent.chooseForwardingTo(insuranceCompany.InsuranceCompanyId).ConfigureAwait(false);
 
-                    if (forwardingTo > 0)
+                    if (forwardingTo != Guid.Empty)
                     {
                         var attachment = await _InsuranceCompanyAgent.UpdateInsuranceCompanyIds(forwardingTo, insuranceCompany.InsuranceCompanyId);
                         if (attachment >= 0)
@@ -120,7 +138,7 @@ namespace Jalvelix.ViewModels
                             return false;
                         }
                     }
-                    else if (forwardingTo == 0)
+                    else if (forwardingTo == Guid.Empty)
                     {
                         var answer = await _InsuranceCompanyAgent.DeleteInsuranceCompanyInfo(insuranceCompany).ConfigureAwait(false);
                         if (answer == true)

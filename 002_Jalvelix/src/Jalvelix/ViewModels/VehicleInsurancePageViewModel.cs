@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Jalvelix.Helpers;
+using Jalvelix.Services;
 using Jalvelix.Models;
 using FormsToolkit;
 using Jalvelix.EF.Models;
@@ -18,6 +20,7 @@ namespace Jalvelix.ViewModels
         private string _Message;
         public string Message
         {
+            get => _Message;
             set
             {
                 if (_Message != value)
@@ -27,9 +30,10 @@ namespace Jalvelix.ViewModels
                 }
             }
         }
-        public bool NoRecordsFound { set { if (_NoRecordsFound != value) { _NoRecordsFound = value; OnPropertyChanged(); } } }
+        public bool NoRecordsFound { get => _NoRecordsFound; set { if (_NoRecordsFound != value) { _NoRecordsFound = value; OnPropertyChanged(); } } }
         public ObservableRangeCollection<VehicleInsuranceItem> InsuranceBag
         {
+            get => _InsuranceBag;
             set
             {
                 _InsuranceBag = value;
@@ -40,6 +44,22 @@ namespace Jalvelix.ViewModels
         public VehicleInsurancePageViewModel(IVehicleInsuranceAgent VehicleInsuranceAgent)
         {
             _VehicleInsuranceAgent = VehicleInsuranceAgent;
+
+            MessagingCenter.Subscribe<VehicleInsurancePageViewModel>(this, MessagingServiceMessages.RefreshVehicleInsurancesList, async (sender) => await LoadVehicleInsurancesAsync());
+        }
+
+        /// <summary>
+        /// The vehicle insurances that are not deleted, with their vehicles' and companies' names; the page
+        /// shows them again each time it appears.
+        /// </summary>
+        public async Task LoadVehicleInsurancesAsync()
+        {
+            var insurances = await _VehicleInsuranceAgent.GetVehicleInsurancesAsync();
+
+            InsuranceBag = new ObservableRangeCollection<VehicleInsuranceItem>(insurances.Select(i => new VehicleInsuranceItem { VehicleInsurance = i }));
+            BagCount = _InsuranceBag.Count;
+            NoRecordsFound = BagCount == 0;
+            Message = _NoRecordsFound ? ResxLocalizationService.GetStringResource("NoRecordsFound") : string.Empty;
         }
         private ICommand deleteCommand;
         public ICommand DeleteCommand => deleteCommand ?? (deleteCommand = new Command(async (r) => await Execute((VehicleInsuranceItem)r)));
@@ -55,7 +75,7 @@ namespace Jalvelix.ViewModels
                         IsBusy = true;
                         var request = new VehicleInsurance();
                         request.Id = r.Id;
-                        var Message = await _VehicleInsuranceAgent.DeleteInfo(request);
+                        var Message = await _VehicleInsuranceAgent.DeleteVehicleInsuranceAsync(request) > 0;
                         if (Message)
                         {
                             MessagingCenter.Send(this, MessagingServiceMessages.RefreshVehicleInsurancesList);

@@ -1,5 +1,8 @@
-using Jalvelix.DataModels;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Jalvelix.Resources;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -14,14 +17,15 @@ namespace Jalvelix.Pages
         public AddInsuranceCompanyPage(bool isEditMode, InsuranceCompanyItem insuranceCompany = null)
         {
             InitializeComponent();
+            BindingContext = new AddInsuranceCompanyPageViewModel(Navigation, ServiceContainer.Resolve<IInsuranceCompanyAgent>(), isEditMode, insuranceCompany);
 
             _isEditMode = isEditMode;
 
             if (insuranceCompany != null)
             {
-                Title.Text = AppResources.EditCompany;
+                Title.Text = AppResources.EditInsuranceCompany;
                 AddButton.Text = AppResources.Edit;
-                CompanyEntry.Text = insuranceCompany.CompanyName;
+                CompanyEntry.Text = insuranceCompany.Name;
                 PhoneEntry.Text = insuranceCompany.Phone;
                 EmailEntry.Text = insuranceCompany.Email;
                 UrlEntry.Text = insuranceCompany.Url;
@@ -29,8 +33,8 @@ namespace Jalvelix.Pages
             }
             else
             {
-                Title.Text = AppResources.AddNewCompany;
-                AddButton.Text = AppResources.Add;
+                Title.Text = AppResources.AddInsuranceCompany;
+                AddButton.Text = AppResources.Save;
             }
         }
     }

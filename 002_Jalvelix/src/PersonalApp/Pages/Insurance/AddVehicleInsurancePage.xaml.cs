@@ -1,6 +1,9 @@
 using System;
-using Jalvelix.DataModels;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Jalvelix.Resources;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -15,6 +18,10 @@ namespace Jalvelix.Pages
         public AddVehicleInsurancePage(bool isEditMode, VehicleInsuranceItem vehicle = null)
         {
             InitializeComponent();
+            BindingContext = new AddVehicleInsurancePageViewModel(Navigation, ServiceContainer.Resolve<IVehicleInsuranceAgent>(), ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IInsuranceCompanyAgent>(), isEditMode, vehicle)
+            {
+                SoundPlayer = DependencyService.Get<IiOSSound>()
+            };
 
             _isEditMode = isEditMode;
 
@@ -23,15 +30,15 @@ namespace Jalvelix.Pages
                 var selectedVehicle = VehicleListPicker.SelectedItem as VehicleItem;
                 if (selectedVehicle != null)
                 {
-                    UniqueIdNumber.Text = selectedVehicle.RegistrationNumberPlate;
+                    UniqueIdNumber.Text = selectedVehicle.LicensePlate;
 
-                    YearOfModel.Text = $"{AppResources.YearOfModel}{Environment.NewLine}{selectedVehicle.YearOfManufacture}";
+                    YearOfModel.Text = $"{AppResources.Year}{Environment.NewLine}{selectedVehicle.Year}";
                 }
                 else
                 {
                     UniqueIdNumber.Text = "";
 
-                    YearOfModel.Text = $"{AppResources.YearOfModel}{Environment.NewLine}";
+                    YearOfModel.Text = $"{AppResources.Year}{Environment.NewLine}";
                 }
             };
 
@@ -57,15 +64,17 @@ namespace Jalvelix.Pages
 
             if (vehicle != null)
             {
-                CompanyEntry.Text = vehicle.CompanyName;
+                CompanyEntry.Text = vehicle.InsuranceCompanyName;
                 CustomerNumberEntry.Text = vehicle.CustomerNumber;
-                ContractNumberEntry.Text = vehicle.ContractNumber;
-                NoteEntry.Text = vehicle.Note;
+                ContractNumberEntry.Text = vehicle.PolicyNumber;
+                NoteEntry.Text = vehicle.Notes;
             }
         }
 
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
+            await ((AddVehicleInsurancePageViewModel)BindingContext).LoadVehiclesAndInsuranceCompaniesAsync();
+
             if (_isEditMode)
             {
                 VehicleListPicker.IsEnabled = false;

@@ -1,15 +1,12 @@
-using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.Buttons;
 using System;
 using Jalvelix.Services;
-using Jalvelix.Views;
 using Jalvelix.ViewModels;
 using Microsoft.EntityFrameworkCore;
-using Jalvelix.DataModels;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Jalvelix.Utility;
 
 namespace Jalvelix.Pages
 {
@@ -20,6 +17,8 @@ namespace Jalvelix.Pages
         public VehicleInsurancePage()
         {
             InitializeComponent();
+
+            BindingContext = new VehicleInsurancePageViewModel(ServiceContainer.Resolve<IVehicleInsuranceAgent>());
         }
 
         void FeedListView_ItemSelected(System.Object sender, Xamarin.Forms.SelectedItemChangedEventArgs e)
@@ -35,14 +34,16 @@ namespace Jalvelix.Pages
                 return;
             }
 
-            await Navigation.PushModalAsync(new AddVehicleInsurancePage(true, vehicle));
+            await Navigation.PushModalAsync(new NavigationPage(new AddVehicleInsurancePage(true, vehicle)));
 
             VehicleList.SelectedItem = null;
         }
 
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             VehicleList.SelectedItem = null;
+
+            await ((VehicleInsurancePageViewModel)BindingContext).LoadVehicleInsurancesAsync();
         }
     }
 }

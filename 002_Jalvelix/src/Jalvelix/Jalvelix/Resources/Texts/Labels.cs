@@ -13,6 +13,7 @@ namespace Jalvelix.Resources.Texts
     public static class Texts
     {
         public static string filter => AppResources.Filter + ": ";
+        public static string ThisFieldIsRequired => "This field is required";
     }
 
     public static class Phrases
