@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.InsuranceNativeImage), typeof(InsuranceNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.InsuranceImage), typeof(InsuranceNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class InsuranceNativeImage : FormsUIImageView
