@@ -69,6 +69,8 @@ namespace Xamarin.Forms
         }
 
         public string Placeholder { get; set; }
+
+        public bool IsReadOnly { get; set; }
     }
 
     public class SearchBar : View

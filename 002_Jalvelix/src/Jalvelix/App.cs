@@ -19,6 +19,8 @@ namespace Jalvelix
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
             ServiceContainer.Register<IEmergencyContactAgent>(() => new EmergencyContactAgent());
             ServiceContainer.Register<IMileageAgent>(() => new MileageAgent());
+            ServiceContainer.Register<IInsuranceCompanyAgent>(() => new InsuranceCompanyAgent());
+            ServiceContainer.Register<IVehicleInsuranceAgent>(() => new VehicleInsuranceAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {
