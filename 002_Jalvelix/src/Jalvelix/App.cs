@@ -18,6 +18,7 @@ namespace Jalvelix
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
             ServiceContainer.Register<IEmergencyContactAgent>(() => new EmergencyContactAgent());
+            ServiceContainer.Register<IPurchaseAgent>(() => new PurchaseAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

@@ -24,12 +24,12 @@ namespace Jalvelix.Services
 
         public async Task<IEnumerable<Purchase>> GetPurchasesAsync()
         {
-            return await _UnitOfWork.PurchaseRepository.GetAsync();
+            return await _UnitOfWork.PurchaseRepository.GetPurchasesAsync();
         }
 
-        public async Task<int> UpdateUpgradeDate(Purchase purchase)
+        public async Task<int> AddPurchaseAsync(Purchase purchase)
         {
-            await _UnitOfWork.PurchaseRepository.UpdateAsync(purchase);
+            await _UnitOfWork.PurchaseRepository.AddPurchaseAsync(purchase);
             return await _UnitOfWork.Commit();
         }
     }

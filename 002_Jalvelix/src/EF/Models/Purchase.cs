@@ -18,5 +18,9 @@ namespace Jalvelix.EF.Models
 		public DateTime LastPurchasedDate { get; set; }
 		public DateTime? ExpiryDate { get; set; }
 		public decimal Amount { get; set; }
+		public int Quantity { get; set; }
+		public DateTime DateOccurred { get; set; }
+		public DateTime DateAdded { get; set; }
+		public bool IsSyncd { get; set; }
 	}
 }

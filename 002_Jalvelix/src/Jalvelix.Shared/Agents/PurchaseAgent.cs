@@ -1,7 +1,8 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
-using Jalvelix.DomainObjects;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -10,24 +11,29 @@ namespace Jalvelix.Agents
     {
         public PurchaseAgent() { }
 
-        public async Task<Purchase> Get(int purchaseType)
+        public async Task<Purchase> GetPurchaseAsync(int purchaseType)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await uow._purchases.GetOne<Purchase>(i => i.PurchaseType == purchaseType);
+                var result = await new PurchaseService(uow).GetPurchaseAsync(purchaseType);
                 return result;
             }
         }
 
-        public async Task<int> UpdatePurchase(Purchase purchase)
+        public async Task<int> AddPurchaseAsync(Purchase purchase)
         {
-            using (var uow = new EFRepositoryUnitOfWork(db, user))
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                purchase.CreatorUserLocalId = user.Id;
-                purchase.CreatorUserRemoteId = user.RemoteId;
-
-                var result = await uow._purchases.Update(purchase);
+                var result = await new PurchaseService(uow).AddPurchaseAsync(purchase);
                 return result;
+            }
+        }
+
+        public async Task<IEnumerable<Purchase>> GetPurchasesAsync()
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new PurchaseService(uow).GetPurchasesAsync();
             }
         }
     }

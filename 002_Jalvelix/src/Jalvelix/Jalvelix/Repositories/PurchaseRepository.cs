@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;
@@ -12,6 +13,12 @@ namespace Jalvelix.Repositories
 {
     public class PurchaseRepository : EntityRepositoryBase<Purchase, DatabaseContext>, IPurchaseRepository
     {        
+        public PurchaseRepository(DatabaseContext context) : base(context)
+        {
+        }
+
+        DatabaseContext EntityDB => _Context;
+
         public async Task<IEnumerable<Purchase>> GetPurchases()
         {
             var list = await GetList(item => item.IsSyncd != true, item => item.DateOccurred, null);
@@ -55,10 +62,37 @@ namespace Jalvelix.Repositories
             return list;
         }
 
-        public async Task<IEnumerable<Purchase>> GetIncome()
+        #region IPurchaseRepository
+
+        public async Task AddPurchaseAsync(Purchase purchase)
         {
-            var list = await GetList(item => item.PurchaseType == (int)EF.Models.PurchaseType.Income && item.IsSyncd != true, item => item.DateOccurred, null);
-            return list;
+            await SaveNewPurchase(purchase);
+        }
+
+        public async Task<Purchase> GetPurchaseAsync(int purchaseType)
+        {
+            return (await GetPurchasesByType(purchaseType)).FirstOrDefault();
+        }
+
+        public async Task<IEnumerable<Purchase>> GetPurchasesAsync()
+        {
+            return await GetPurchases();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The purchases that match the predicate (all, where it is null), in the order of the key; at most take of them, where it is given.
+        /// </summary>
+        async Task<IEnumerable<Purchase>> GetList<TKey>(Expression<Func<Purchase, bool>> predicate, Expression<Func<Purchase, TKey>> orderBy, int? take)
+        {
+            IQueryable<Purchase> query = EntityDB.Purchases;
+            if (predicate != null)
+                query = query.Where(predicate);
+            query = query.OrderBy(orderBy);
+            if (take != null)
+                query = query.Take(take.Value);
+            return await query.ToListAsync();
         }
     }
 }
