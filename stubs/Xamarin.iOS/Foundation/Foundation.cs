@@ -37,6 +37,8 @@ namespace Foundation
         public string Path { get; }
 
         public static NSUrl CreateFileUrl(string path, NSUrl relativeToUrl) => new NSUrl(path);
+
+        public static NSUrl FromString(string url) => new NSUrl(url);
     }
 
     public class NSBundle : NSObject

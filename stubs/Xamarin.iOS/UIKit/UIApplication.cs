@@ -1,7 +1,8 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here). UIApplication.Main does the host's part:
 // it creates the class registered as the app delegate, calls FinishedLaunching and OnActivated, prints one
-// line naming the page that the app shows first, and returns.
+// line naming the page that the app shows first, and returns. OpenUrl opens nothing: it keeps the address it is given.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Foundation;
@@ -32,6 +33,14 @@ namespace UIKit
         public UIApplicationState ApplicationState { get; internal set; } = UIApplicationState.Active;
         public UIWindow KeyWindow => Delegate?.Window;
         public nint ApplicationIconBadgeNumber { get; set; }
+
+        // The addresses that the app asked the host to open, in order.
+        internal readonly List<string> OpenedUrls = new List<string>();
+
+        public void OpenUrl(NSUrl url)
+        {
+            OpenedUrls.Add(url.Path);
+        }
 
         public void RegisterForRemoteNotifications()
         {

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.IAPNativeImage), typeof(IAPNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.IAPImage), typeof(IAPNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class IAPNativeImage : FormsUIImageView
