@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Plugin.InAppBilling;
 using Jalvelix.Enums;
 using Jalvelix.Helpers;
@@ -47,6 +48,8 @@ namespace Jalvelix.ViewModels
             _PurchaseAgent = PurchaseAgent;
 
             _Navigation = Navigation;
+
+            IAPItemBag = new ObservableRangeCollection<InAppProduct>(Enum.GetValues<IAPProductType>().Select(productType => new InAppProduct(productType)));
         }
 
         public ICommand DescriptionCommand

@@ -1,5 +1,5 @@
 using Jalvelix.Enums;
-using Jalvelix.Texts;
+using Jalvelix.Models;
 
 namespace Jalvelix.ViewModels
 {
@@ -15,7 +15,7 @@ namespace Jalvelix.ViewModels
 
         public ReadyToPurchasePageViewModel(IAPProductType iAPProductType)
         {
-
+            Description = new InAppProduct(iAPProductType).Description;
         }
     }
 }

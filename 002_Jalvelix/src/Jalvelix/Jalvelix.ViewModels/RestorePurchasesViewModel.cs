@@ -3,6 +3,8 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Plugin.InAppBilling;
+using Jalvelix.EF.Models;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 
 namespace Jalvelix.ViewModels
@@ -24,7 +26,7 @@ namespace Jalvelix.ViewModels
             _PurchaseAgent = PurchaseAgent;
         }
 
-        private async Task<bool> DeleteItems()
+        public async Task<bool> RestorePreviousPurchases()
         {
             var billing = CrossInAppBilling.Current;
 
@@ -32,8 +34,8 @@ namespace Jalvelix.ViewModels
             {
                 if (await billing.ConnectAsync())
                 {
-                    List<String> products = new List<String> { StoreConstants.
-                        AdultMannequinGuest, StoreConstants.ChildrenMannequinGuest};
+                    List<String> products = new List<String> { IAPProductType.ThemePack.ToString(),
+                        IAPProductType.PremiumPack.ToString()};
 
                     foreach (String item in products)
                     {
@@ -41,7 +43,7 @@ namespace Jalvelix.ViewModels
 
                         foreach (var purchase in purchases.Where(p => p.ProductId == item))
                         {
-                            await _PurchaseAgent.DeletePurchase(purchase);
+                            await _PurchaseAgent.AddPurchaseAsync(new Purchase { PurchaseId = purchase.Id, Name = purchase.ProductId, PurchaseType = (int)Enum.Parse<IAPProductType>(item) });
                         };
                     }
                 }

@@ -1,3 +1,5 @@
+using Jalvelix.Enums;
+using Jalvelix.Resources;
 using Xamarin.Forms;
 
 namespace Jalvelix.Models
@@ -16,8 +18,8 @@ namespace Jalvelix.Models
         Color _TextColor;
         Color _SymbolForeground;
 
-        public string Name { set { } }
-        public string Description { set { } }
+        public string Name { get => _Name; set { _Name = value; } }
+        public string Description { get => _Description; set { _Description = value; } }
         public long Price { set { } }
         public string FormattedPrice { set { } }
         public string SKU { set { } }
@@ -29,5 +31,14 @@ namespace Jalvelix.Models
         public bool NeedsPreview { set { } }
 
         public InAppProduct() { }
+
+        /// <summary>
+        /// The product of this app that the type names, with its description.
+        /// </summary>
+        public InAppProduct(IAPProductType productType)
+        {
+            _Name = productType.ToString();
+            _Description = productType == IAPProductType.ThemePack ? AppResources.ThemePackNeedsPurchase : AppResources.IAPDetailDescription;
+        }
     }
 }

@@ -1,15 +1,11 @@
-using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.Buttons;
 using System;
 using Jalvelix.Services;
-using Jalvelix.Views;
 using Jalvelix.ViewModels;
 using Microsoft.EntityFrameworkCore;
-using Jalvelix.DataModels;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Jalvelix.Utility;
 using Jalvelix.Enums;
 
 namespace Jalvelix.Pages
@@ -26,6 +22,7 @@ namespace Jalvelix.Pages
             InitializeComponent();
 
             _iAPProductType = iAPProductType;
+            BindingContext = new ReadyToPurchasePageViewModel(iAPProductType);
 
             NoButton.Clicked += OnButtonClicked;
         }

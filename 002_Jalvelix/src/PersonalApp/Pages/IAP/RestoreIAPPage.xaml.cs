@@ -1,15 +1,12 @@
-using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.Buttons;
 using System;
 using Jalvelix.Services;
-using Jalvelix.Views;
 using Jalvelix.ViewModels;
 using Microsoft.EntityFrameworkCore;
-using Jalvelix.DataModels;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Jalvelix.Utility;
+using Jalvelix.IContracts;
 using Plugin.InAppBilling;
 
 namespace Jalvelix.Pages
@@ -20,23 +17,24 @@ namespace Jalvelix.Pages
         public RestoreIAPPage()
         {
             InitializeComponent();
+            BindingContext = new RestorePurchasesViewModel(ServiceContainer.Resolve<IPurchaseAgent>());
 
             NoButton.Clicked += OnButtonClicked;
 
             YesButton.Clicked += async (sender, args) =>
             {
-                Device.BeginInvokeOnMainThread(() => { ViewModelPage.PageIsBusy(true); });
+                Device.BeginInvokeOnMainThread(() => { IsBusy = true; });
 
                 if (CrossInAppBilling.IsSupported)
                 {
-                    await AppSession.RestorePreviousPurchases();
+                    await ((RestorePurchasesViewModel)BindingContext).RestorePreviousPurchases();
                 }
                 else
                 {
                     //InAppBilling is not available on this device
                 }
 
-                Device.BeginInvokeOnMainThread(() => { ViewModelPage.PageIsBusy(false); });
+                Device.BeginInvokeOnMainThread(() => { IsBusy = false; });
 
                 await Navigation.PopModalAsync();
             };

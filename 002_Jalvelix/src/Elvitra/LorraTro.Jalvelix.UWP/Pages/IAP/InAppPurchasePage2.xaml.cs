@@ -3,10 +3,11 @@ using System.Linq;
 using System.Net.Http;
 using Plugin.InAppBilling;
 using Jalvelix.Controls;
-using Jalvelix.Data;
 using Jalvelix.Helpers;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 
 namespace Jalvelix.Pages
@@ -17,7 +18,7 @@ namespace Jalvelix.Pages
         public InAppPurchasePage2()
         {
             InitializeComponent();
-
+            BindingContext = new InAppPurchaseViewModel(ServiceContainer.Resolve<IPurchaseAgent>(), Navigation);
         }
         void IAPListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
@@ -26,43 +27,7 @@ namespace Jalvelix.Pages
             if (selectedItem is null)
                 return;
 
-            EarlyBirdSpecial = "Closed until further notice!!!";
-
-            Listelement = selectedItem as InAppBillingProduct;
-
-                switch (Listelement.IndexNumber)
-            {
-                case 0:
-                      Promo12.IsVisible = true;
-                    EarlyBird.Text = "12% OFF + 3 months of Coconut Piña Colada for ";
-
-                    Promo25.IsVisible = false;
-                    Promo25PlusGasCard.IsVisible = false;
-
-
-                    break;
-
-                case 1:
-                    Promo12.IsVisible = false;
-
-                    EarlyBird.Text = "Save at least $25 off + 3 months of Coconut Piña Colada for ";
-                    if (_search)
-                    { EarlyBird.Text = EarlyBird.Text + "the price of your least expensive first subscription payment"; }
-                    else
-                    {EarlyBird.Text = EarlyBird.Text + "the price of your most expensive first month payment";
-                    }
-                    Promo25.IsVisible = true;
-                    Promo25PlusGasCard.IsVisible = false;
-                    break;
-
-                default:
-                    Promo12.IsVisible = false;
-                    EarlyBird.Text = "Save at least $25 off +10% off your first 5 gas purchases for the first month ";
-
-                    Promo25.IsVisible = false;
-                    Promo25PlusGasCard.IsVisible = true;
-                    break;
-            }
+            ((InAppPurchaseViewModel)BindingContext).DescriptionCommand.Execute(selectedItem);
 
             nativeListView.SelectedItem = null;
         }
@@ -71,105 +36,6 @@ namespace Jalvelix.Pages
         {
             if (e.Item == null)
                 return;
-
-            Teaspoon.Source = "fingerPrint.png";
-
-            if (sender is null || !(((EntryListView)sender).BindingContext is AppServiceItems))
-
-            { return; }
-
-            var item = (AppServiceItems)((EntryListView)sender).BindingContext;
-
-            if (item != null)
-            {
-
-                int index = item.IndexNumber;
-
-                var Entries = Mode.SelectMode("IAP-PageData");
-
-                ((EntryListView)sender).SelectedItem = null;
-                InAppBillingProduct appBillingProduct;
-                if (index < 0 || index == 3)
-                {
-                    appBillingProduct = Items.Where(t => t.InAppService == AppServiceItems.AppSip).First();
-
-                }
-                else
-                {
-                    appBillingProduct = Items.Where(t => t.InAppService == item).First();
-                }
-
-
-
-                Listelement = appBillingProduct;
-
-                if (Listelement != null )        
-                    {
-
-                    EarlyBirdSpecial = "Closed until further notice!!!";
-
-                    switch (Listelement.IndexNumber)
-                {
-                    case 0:
-                            Promo12.IsVisible = true;
-                            EarlyBird.Text = "12% OFF + 3 months of Coconut Piña Colada for ";
-
-                            Promo25.IsVisible = false;
-                        Promo25PlusGasCard.IsVisible = false;
-
-
-                        break;
-
-                    case 1:
-                        Promo12.IsVisible = false;
-
-                            EarlyBird.Text = "Save at least $25 off + 3 months of Coconut Piña Colada for ";
-                            if (_search)
-                            { EarlyBird.Text = EarlyBird.Text + "the price of your least expensive first subscription payment"; }
-                            else
-                            {
-                                EarlyBird.Text = EarlyBird.Text + "the price of your first month payment";
-                            }
-                            Promo25.IsVisible = true;
-                        Promo25PlusGasCard.IsVisible = false;
-                        break;
-
-                    default:
-                            Promo12.IsVisible = false;
-                         EarlyBird.Text = "Save at least $25 off +10% off your first 5 gas purchases for the first month ";
-
-                            Promo25.IsVisible = false;
-                        Promo25PlusGasCard.IsVisible = true;
-                            break;
-                }
-                    }
-            
-
-            if (_search)
-                    if (_newItem){
-
-                    Subscribe();
-
-                } else
-                {
-
-                    bool answer = await DisplayAlert("Who's fingerprint?", "Your fingerprint will be used to store your receipt", "It's mine", "Nonsense");
-                    if (!answer) {
-                        FallForMe.Text = "This may become uncomfortable!?";
-                        return; }
-                    NotLinkedPage NLPage = new NotLinkedPage();
-
-                    NLPage.Click2Connect.IsVisible = true;
-                    NLPage.GoBack.IsVisible = true;
-
-
-                    Subscribe();
-                }
-
-            else Subscribe();
-
-            }
-
         }
     }
 }
