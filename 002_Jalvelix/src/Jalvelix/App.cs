@@ -21,6 +21,7 @@ namespace Jalvelix
             ServiceContainer.Register<IMileageAgent>(() => new MileageAgent());
             ServiceContainer.Register<IInsuranceCompanyAgent>(() => new InsuranceCompanyAgent());
             ServiceContainer.Register<IVehicleInsuranceAgent>(() => new VehicleInsuranceAgent());
+            ServiceContainer.Register<IPurchaseAgent>(() => new PurchaseAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {
