@@ -43,14 +43,23 @@ namespace Xamarin.Forms
             return Task.FromResult(page);
         }
 
+        // Whether the app has been launched: from then on, a new main page appears in place of the old one.
+        internal bool IsLaunched;
+
         public Page MainPage
         {
             get => _MainPage;
             set
             {
+                var old = _MainPage;
                 _MainPage = value;
                 if (value != null)
                     value.Parent = this;
+                if (IsLaunched)
+                {
+                    old?.SendDisappearing();
+                    value?.SendAppearing();
+                }
             }
         }
     }

@@ -150,8 +150,14 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
     }
 
+    // A colour keeps the text it was made from.
     public struct Color
     {
+        string _Hex;
+
+        public static Color FromHex(string hex) => new Color { _Hex = hex };
+
+        public string ToHex() => _Hex;
     }
 
     public abstract class GestureRecognizer : Element

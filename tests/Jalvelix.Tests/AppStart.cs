@@ -1,8 +1,14 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
+using Jalvelix.EF;
+using Jalvelix.Enums;
 using Jalvelix.iOS;
+using Jalvelix.Pages;
 using UIKit;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,12 +20,46 @@ namespace Jalvelix.Tests
     /// </summary>
     public static class AppStart
     {
-        public static string Launch()
+        /// <summary>
+        /// Starts the app on a new data folder; a first start shows the intro, which a person finishes
+        /// (Get Started) unless the test is about the intro.
+        /// </summary>
+        public static string Launch(bool finishIntro = true)
         {
             var folder = Path.Combine(Path.GetTempPath(), "jalvelix-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_APPDATA", folder);
-            new AppDelegate().FinishedLaunching(UIApplication.SharedApplication, null);
+            Restart();
+            if (finishIntro && Xamarin.Forms.Application.Current.MainPage is AppWalkThru intro)
+                FinishIntro(intro);
             return folder;
+        }
+
+        /// <summary>
+        /// Starts the app again on the data folder it has.
+        /// </summary>
+        public static void Restart()
+        {
+            new AppDelegate().FinishedLaunching(UIApplication.SharedApplication, null);
+        }
+
+        /// <summary>
+        /// Taps the intro's Get Started and waits until the app has recorded that the intro was shown.
+        /// </summary>
+        public static void FinishIntro(AppWalkThru intro)
+        {
+            intro.FindByName<Button>("GetStartedButton").SendClicked();
+            for (int i = 0; i < 200 && ShowsIntro(); i++)
+                Thread.Sleep(25);
+            Assert.False(ShowsIntro());
+        }
+
+        /// <summary>
+        /// Whether the preference that the intro records is still on.
+        /// </summary>
+        public static bool ShowsIntro()
+        {
+            using var db = new DatabaseContext();
+            return db.Preferences.Single(p => p.PreferenceType == (int)PreferenceType.ShowNewUserWalkthru).Value == 1;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Jalvelix.EF;
+using Jalvelix.Enums;
 using Jalvelix.Pages;
 using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
@@ -30,6 +31,31 @@ namespace Jalvelix.Tests
             foreach (var entity in context.Model.GetEntityTypes())
                 Assert.Contains(entity.GetTableName(), tables);
             Assert.Contains("Vehicles", tables);
+        }
+
+        [Fact]
+        public void FreshStart_SeedsThePreferencesAndThemesOnce_AndShowsTheIntro()
+        {
+            AppStart.Launch(finishIntro: false);
+
+            Assert.IsType<AppWalkThru>(Application.Current.MainPage);
+            using (var db = new DatabaseContext())
+            {
+                Assert.Equal(32, db.Preferences.Count());
+                Assert.Equal(9, db.AppThemes.Count());
+                Assert.Equal("DARK", db.AppThemes.Single(t => t.IsCurrent).Name);
+                Assert.Equal(0, db.Preferences.Single(p => p.PreferenceType == (int)PreferenceType.CloudKitSync).Value);
+                Assert.Equal(1, db.Preferences.Single(p => p.PreferenceType == (int)PreferenceType.ShowNewUserWalkthru).Value);
+            }
+
+            AppStart.Restart();
+
+            Assert.IsType<AppWalkThru>(Application.Current.MainPage);
+            using (var db = new DatabaseContext())
+            {
+                Assert.Equal(32, db.Preferences.Count());
+                Assert.Equal(9, db.AppThemes.Count());
+            }
         }
     }
 }

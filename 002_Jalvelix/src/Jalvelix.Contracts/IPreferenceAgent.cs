@@ -1,4 +1,5 @@
 using Jalvelix.EF.Models;
+using Jalvelix.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
@@ -18,5 +19,13 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<int> UpdatePreferenceAsync(Preference preference);
+
+        Task<Preference> GetAllPreferencesAsync();
+
+        Task<int> SaveShowNewUserWalkthru(bool show);
+
+        Task<int> EnableUseCloudKit();
+
+        Task<IList<Walkthru>> GetWalkthrusBydeviceIdIncludingRelatedLinks(string deviceId);
     }
 }

@@ -1,5 +1,6 @@
 using Jalvelix.Agents;
 using Jalvelix.EF;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 using Jalvelix.Pages;
 using Jalvelix.Services;
@@ -14,17 +15,32 @@ namespace Jalvelix
         {
             ServiceContainer.Register(() => new DatabaseContext());
             ServiceContainer.Register<IRepositoryUnitOfWork>(() => new EFRepositoryUnitOfWork(ServiceContainer.Resolve<DatabaseContext>()));
+            ServiceContainer.Register<IPreferenceAgent>(() => new PreferenceAgent());
+            ServiceContainer.Register<IThemeAgent>(() => new ThemeAgent());
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
             ServiceContainer.Register<IEmergencyContactAgent>(() => new EmergencyContactAgent());
 
+            bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {
-                context.Database.EnsureCreated();
+                isNewDatabase = context.Database.EnsureCreated();
             }
 
-            MainPage = new NavigationPage(new JalvelixTabbedPage());
+            // A new database gets the default preferences and themes, once
+            if (isNewDatabase)
+            {
+                using (var unitOfWork = ServiceContainer.Resolve<IRepositoryUnitOfWork>())
+                {
+                    new SeedDataService(unitOfWork).SeedData().GetAwaiter().GetResult();
+                }
+            }
+
+            // The intro shows until it is finished
+            var showWalkthru = ServiceContainer.Resolve<IPreferenceAgent>().GetPreferenceByTypeAsync((int)PreferenceType.ShowNewUserWalkthru).GetAwaiter().GetResult();
+
+            MainPage = showWalkthru?.Value == 1 ? new AppWalkThru(true) : new NavigationPage(new JalvelixTabbedPage());
         }
     }
 }

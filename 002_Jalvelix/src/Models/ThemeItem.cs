@@ -97,6 +97,7 @@ namespace Jalvelix.Models
 
         public Color BackgroundColor
         {
+            get => _BackgroundColor;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _BackgroundColor, value);
         }
@@ -107,6 +108,7 @@ namespace Jalvelix.Models
 
         public Color ForegroundColor
         {
+            get => _ForegroundColor;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _ForegroundColor, value);
         }
@@ -117,6 +119,7 @@ namespace Jalvelix.Models
 
         public Color CurrentThemeFillColor
         {
+            get => _CurrentThemeFillColor;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _CurrentThemeFillColor, value);
         }
@@ -131,6 +134,31 @@ namespace Jalvelix.Models
             get => _IsCurrent;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _IsCurrent, value);
+        }
+
+        #endregion
+
+        #region ThemeId
+
+        /// <summary>
+        /// The Id of the theme in the database: the item's Id.
+        /// </summary>
+        public Guid ThemeId
+        {
+            get => Id;
+            set => Id = value;
+        }
+
+        #endregion
+
+        #region IsPremium
+
+        bool _IsPremium;
+
+        public bool IsPremium
+        {
+            get => _IsPremium;
+            set => SetProperty(ref _IsPremium, value);
         }
 
         #endregion

@@ -32,6 +32,7 @@ namespace Jalvelix.Models
 
         public int Id
         {
+            get => _Id;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _Id, value);
         }
@@ -42,6 +43,7 @@ namespace Jalvelix.Models
 
         public string Title
         {
+            get => _Title;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _Title, value);
         }
@@ -52,6 +54,7 @@ namespace Jalvelix.Models
 
         public string Description
         {
+            get => _Description;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _Description, value);
         }
@@ -62,6 +65,7 @@ namespace Jalvelix.Models
 
         public Image PageImage
         {
+            get => _PageImage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _PageImage, value);
         }
@@ -72,6 +76,7 @@ namespace Jalvelix.Models
 
         public string FeatureAction
         {
+            get => _FeatureAction;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _FeatureAction, value);
         }
@@ -82,6 +87,7 @@ namespace Jalvelix.Models
 
         public bool CanShowStatusControl
         {
+            get => _CanShowStatusControl;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _CanShowStatusControl, value);
         }
@@ -92,6 +98,7 @@ namespace Jalvelix.Models
 
         public bool CanShowCloudKitButton
         {
+            get => _CanShowCloudKitButton;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _CanShowCloudKitButton, value);
         }
@@ -102,6 +109,7 @@ namespace Jalvelix.Models
 
         public bool CanShowGetStartedButton
         {
+            get => _CanShowGetStartedButton;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _CanShowGetStartedButton, value);
         }
@@ -112,6 +120,7 @@ namespace Jalvelix.Models
 
         public string SuccessImage
         {
+            get => _SuccessImage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _SuccessImage, value);
         }
@@ -122,6 +131,7 @@ namespace Jalvelix.Models
 
         public string Message
         {
+            get => _Message;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _Message, value);
         }
@@ -132,6 +142,7 @@ namespace Jalvelix.Models
 
         public string GetStarted
         {
+            get => _GetStarted;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _GetStarted, value);
         }
@@ -142,6 +153,7 @@ namespace Jalvelix.Models
 
         public string EnableCloudKitSync
         {
+            get => _EnableCloudKitSync;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _EnableCloudKitSync, value);
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
@@ -15,15 +16,30 @@ namespace Jalvelix.Services
             _UnitOfWork = unitOfWork;
         }
 
+        public async Task<IEnumerable<Preference>> GetPreferencesAsync()
+        {
+            return await _UnitOfWork.PreferenceRepository.GetPreferencesAsync();
+        }
+
+        public async Task<int> AddPreferenceAsync(Preference preference)
+        {
+            return await _UnitOfWork.PreferenceRepository.AddPreferenceAsync(preference);
+        }
+
+        public async Task<int> UpdatePreferenceAsync(Preference preference)
+        {
+            return await _UnitOfWork.PreferenceRepository.UpdatePreferenceAsync(preference);
+        }
+
         public async Task<int> AddUpdatePreferenceAsync(Preference preference)
         {
-            await _UnitOfWork.PreferenceRepository.UpdateAsync(preference);
+            await _UnitOfWork.PreferenceRepository.UpdatePreferenceAsync(preference);
             return await _UnitOfWork.Commit();
         }
 
-        public async Task<Preference> GetPreferenceAsync(int type)
+        public async Task<Preference> GetPreferenceByTypeAsync(int type)
         {
-            return await _UnitOfWork.PreferenceRepository.GetPreferenceAsync(type);
+            return await _UnitOfWork.PreferenceRepository.GetPreferenceByTypeAsync(type);
         }
 
         public async Task<int> SetPreferenceAsync(Preference preference, int transactionType)
@@ -34,10 +50,10 @@ namespace Jalvelix.Services
 
         public async Task<int> CreateUpdatePreference()
         {
-            var preferences = await _UnitOfWork.PreferenceRepository.GetAsync();
+            var preferences = await _UnitOfWork.PreferenceRepository.GetPreferencesAsync();
             foreach (var preference in preferences)
             {
-                await _UnitOfWork.PreferenceRepository.UpdateAsync(preference);
+                await _UnitOfWork.PreferenceRepository.UpdatePreferenceAsync(preference);
             }
 
             return await _UnitOfWork.Commit();

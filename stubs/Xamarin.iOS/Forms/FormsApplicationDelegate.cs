@@ -32,6 +32,7 @@ namespace Xamarin.Forms.Platform.iOS
             if (_Application == null)
                 throw new InvalidOperationException("You MUST invoke LoadApplication () before calling base.FinishedLaunching ()");
             Window = new UIWindow();
+            _Application.IsLaunched = true;
             _Application.MainPage?.SendAppearing();
             return true;
         }

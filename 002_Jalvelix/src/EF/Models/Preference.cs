@@ -9,7 +9,16 @@ namespace Jalvelix.EF.Models
 		public int Value { get; set; }
 		public DateTime? LastUpdatedDate { get; set; }
 		public bool IsDeleted { get; set; }
-		public PreferenceCategories PreferenceName { get; set; }
+		public string PreferenceName { get; set; }
 		public DateTime? DateCreated { get; set; }
+		public string Name { get; set; }
+		public string Name1 { get; set; }
+		public bool IsSelected { get; set; }
+		public DateTime? DateAdded { get; set; }
+
+		/// <summary>
+		/// Whether this is the iCloud sync preference, turned on.
+		/// </summary>
+		public bool IsCloudKitSync => PreferenceType == (int)Enums.PreferenceType.CloudKitSync && Value == 1;
 	}
 }

@@ -6,6 +6,9 @@ using Jalvelix.IContracts;
 using System.Linq;
 using System.Collections.Generic;
 using Jalvelix.EF.Models;
+using System.Collections.ObjectModel;
+using Jalvelix.Services;
+using Xamarin.Forms;
 
 namespace Jalvelix.Agents
 {
@@ -15,87 +18,146 @@ namespace Jalvelix.Agents
         {
         }
 
-        public Task Initialize()
+        public async Task Initialize()
         {
-            return Task(async user =>
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var defaultTheme= await Connection.Themes.GetAsync(Guid.Parse("c8a46d68-9a96-40e2-adc2-3f7d3c4f4ebe"));
-                if(defaultTheme == null)
-                {
-                    await Connection.Themes.InsertAsync(new EF.Models.AppTheme
-                    {
-                        ItemId=Guid.Parse("c8a46d68-9a96-40e2-adc2-3f7d3c4f4ebe"),
-                        Id= Guid.Parse("c8a46d68-9a96-40e2-adc2-3f7d3c4f4ebe"),
-                        Name="Default",
-                        Description="",
-                        ItemType=99,
-                        Color1="#0ea0ff",
-                        Color2="#005d5d",
-                        Color3="#fa8c16",
-                        Color4="#262626",
-                        Color5="#f0f0f0",
-                        LastModified=DateTimeOffset.Now,
-                        BackgroundImage= "images/jalvelix.pro.jpg"
-                    }
-                    );
-                }
-                await Connection.Themes.AuditTheme(theme: defaultTheme ?? new AppTheme { Id= Guid.Parse("c8a46d68-9a96-40e2-adc2-3f7d3c4f4ebe") });
-
-             }, AcceptableExceptions.All);
+                await new ThemeService(uow).InitializeThemes();
+            }
         }
 
         public async Task<AppTheme> SwitchTheme(AppTheme theme)
         {
-            return await Task<AppTheme>(async user =>
-            {
-                var appTheme=  await Connection.Themes.GetAsync(theme.Id);
-
-                if(appTheme!=null)
-                {
-                    var themeService = (IThemeService)Container.PlatformContainer.Resolve(typeof(IThemeService));
-
-                    await themeService.SwitchTheme(appTheme);
-                }
-
-                return appTheme;
-            });
+            return await SwitchTheme(theme.Id);
         }
         public async Task<AppTheme> SwitchTheme(Guid id)
         {
-            return await Task<AppTheme>(async user =>
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var appTheme = await Connection.Themes.GetAsync(Guid.Parse("c8a46d68-9a96-40e2-adc2-3f7d3c4f4ebe"));
+                var themeService = new ThemeService(uow);
+
+                var appTheme = await themeService.GetAsync(id);
 
                 if (appTheme != null)
                 {
-                    var themeService = (IThemeService)Container.PlatformContainer.Resolve(typeof(IThemeService));
-
-                    await themeService.SwitchTheme(appTheme);
+                    await themeService.UpdateCurrentAppThemeAsync(appTheme.Id);
                 }
 
                 return appTheme;
-            });
+            }
         }
-        public Task<IEnumerable<AppTheme>> GetThemes()
+        public async Task<IEnumerable<AppTheme>> GetThemes()
         {
-            return Task<IEnumerable<AppTheme>>(async user =>
-            { 
-                return await Connection.Themes.GetAll();
-            });
-        }
-
-        public Task Save(AppTheme theme)
-        {
-            return Task(async user =>
+            using (var uow = new EFRepositoryUnitOfWork())
             {
-                var result = await Connection.Themes.UpdateStyleAsync(theme);
-                
-             }, AcceptableExceptions.None);
+                return await new ThemeService(uow).GetThemesAsync();
+            }
         }
 
-        public async Task<int> SaveBarIcon(Guid id,byte[] image)
+        public async Task Save(AppTheme theme)
         {
-            return await Connection.Themes.SaveBarIconAsync(id,image);
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                var result = await new ThemeService(uow).UpdateAsync(theme);
+            }
         }
+
+        #region IThemeAgent
+
+        public async Task<AppTheme> GetCurrentAppThemeAsync()
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new ThemeService(uow).GetCurrentAppThemeAsync();
+            }
+        }
+
+        public Task<IEnumerable<AppTheme>> GetThemesAsync()
+        {
+            return GetThemes();
+        }
+
+        public async Task<int> AddThemeAsync(AppTheme theme)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new ThemeService(uow).AddThemeAsync(theme);
+            }
+        }
+
+        public async Task<int> UpdateCurrentAppThemeAsync(Guid id)
+        {
+            using (var uow = new EFRepositoryUnitOfWork())
+            {
+                return await new ThemeService(uow).UpdateCurrentAppThemeAsync(id);
+            }
+        }
+
+        /// <summary>
+        /// Puts the current theme's colours into the application's resources.
+        /// </summary>
+        public async Task ConfigureGlobalApplicationTheme()
+        {
+            var theme = await GetCurrentAppThemeAsync();
+            if (theme == null)
+                return;
+
+            Application.Current.Resources["BackgroundColor"] = Color.FromHex(theme.BackgroundColor);
+            Application.Current.Resources["ForegroundColor"] = Color.FromHex(theme.ForegroundColor);
+            Application.Current.Resources["FillColor"] = Color.FromHex(theme.FillColor);
+        }
+
+        #endregion
+
+        #region Theme page
+
+        /// <summary>
+        /// The themes other than the current one, as the theme page lists them.
+        /// </summary>
+        public ObservableCollection<ThemeItem> CreateNewThemeCollection()
+        {
+            var themes = GetThemes().GetAwaiter().GetResult();
+
+            return new ObservableCollection<ThemeItem>(themes.Where(t => !t.IsCurrent).Select(ToThemeItem));
+        }
+
+        /// <summary>
+        /// The current theme.
+        /// </summary>
+        public ThemeItem CurrentTheme
+        {
+            get
+            {
+                var theme = GetCurrentAppThemeAsync().GetAwaiter().GetResult();
+                return theme == null ? null : ToThemeItem(theme);
+            }
+        }
+
+        /// <summary>
+        /// Makes the theme the current one; what the theme page tells the user.
+        /// </summary>
+        public async Task<string> SaveThemeAsync(ThemeItem theme)
+        {
+            var appTheme = await SwitchTheme(theme.ThemeId);
+
+            return appTheme == null ? null : $"{appTheme.Name} - {Resources.AppResources.AppTheme}";
+        }
+
+        static ThemeItem ToThemeItem(AppTheme theme)
+        {
+            return new ThemeItem
+            {
+                ThemeId = theme.Id,
+                Name = theme.Name,
+                IsCurrent = theme.IsCurrent,
+                IsPremium = theme.IsPremium,
+                BackgroundColor = Color.FromHex(theme.BackgroundColor),
+                ForegroundColor = Color.FromHex(theme.ForegroundColor),
+                CurrentThemeFillColor = Color.FromHex(theme.FillColor),
+                LastUpdatedDate = theme.LastUpdatedDate,
+            };
+        }
+
+        #endregion
     }
 }

@@ -3,6 +3,8 @@ using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using System.Collections.Generic;
 using System;
+using System.Collections.ObjectModel;
+using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
@@ -18,5 +20,11 @@ namespace Jalvelix.IContracts
         Task<int> UpdateCurrentAppThemeAsync(Guid id);
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task ConfigureGlobalApplicationTheme();
+
+        ObservableCollection<ThemeItem> CreateNewThemeCollection();
+
+        ThemeItem CurrentTheme { get; }
+
+        Task<string> SaveThemeAsync(ThemeItem theme);
     }
 }

@@ -22,5 +22,15 @@ namespace Jalvelix.IContracts
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<List<ThemeItem>> AddOrUpdateThemeAsync(List<AppTheme> themes);
 
+        Task AddAsync(AppTheme theme);
+
+        Task<AppTheme> GetByIdAsync(Guid id);
+
+        Task<IEnumerable<AppTheme>> GetAllAsync(bool isDeleted);
+
+        Task UpdateAsync(AppTheme theme);
+
+        Task DeleteAsync(Guid id);
+
     }
 }

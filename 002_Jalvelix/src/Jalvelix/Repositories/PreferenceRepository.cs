@@ -6,12 +6,17 @@ using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
+using Microsoft.EntityFrameworkCore;
 using static System.String;
 
 namespace Jalvelix.Repositories
 {
     public class PreferenceRepository : EntityRepositoryBase<Preference, DatabaseContext>, IPreferenceRepository
     {
+        public PreferenceRepository(DatabaseContext context) : base(context)
+        {
+        }
+
         public async Task<List<PreferenceItem>> GetAll()
         {
             var preferences = await GetAll(false);
@@ -19,7 +24,7 @@ namespace Jalvelix.Repositories
 
             foreach (var item in preferences.ToList())
             {
-                var preference = Enum.GetName(typeof(InformationPreference), item.Type);
+                var preference = Enum.GetName(typeof(InformationPreference), item.PreferenceType);
                 if(IsNullOrEmpty(preference)) continue;
 
                 var result = preference.Substring(0, preference.IndexOf("Preference", StringComparison.Ordinal))
@@ -30,7 +35,7 @@ namespace Jalvelix.Repositories
                 preferenceItems.Add(new PreferenceItem
                 {
                     Id = item.Id,
-                    Type = item.Type,
+                    PreferenceType = item.PreferenceType,
                     Value = item.Value,
                     Display = valueToDisplay
                 });
@@ -46,7 +51,7 @@ namespace Jalvelix.Repositories
 
         public async Task<Preference> GetByType(int type)
         {
-            var preferenceList = (await base.Get(false)).Where(x => x.Type == type).ToList();
+            var preferenceList = (await base.Get(false)).Where(x => x.PreferenceType == type).ToList();
             return preferenceList.Count > 0 ? preferenceList[0] : null;
         }
 
@@ -58,7 +63,57 @@ namespace Jalvelix.Repositories
 
         public async Task<int> Add(Preference preference)
         {
-            return await base.Add(preference);
+            base.Add(preference);
+            return 1;
         }
+
+        /// <summary>
+        /// Saves the preference as it is given, which may come from another context; the rows written.
+        /// </summary>
+        public new async Task<int> Update(Preference preference)
+        {
+            _Context.Preferences.Update(preference);
+            return await _Context.SaveChangesAsync();
+        }
+
+        #region IPreferenceRepository
+
+        public async Task<IEnumerable<Preference>> GetPreferencesAsync()
+        {
+            return await GetAll(false);
+        }
+
+        public async Task<Preference> GetPreferenceByTypeAsync(int type)
+        {
+            return await GetByType(type);
+        }
+
+        public async Task<int> AddPreferenceAsync(Preference preference)
+        {
+            return await Add(preference);
+        }
+
+        public async Task<int> UpdatePreferenceAsync(Preference preference)
+        {
+            return await UpdatePreference(preference);
+        }
+
+        /// <summary>
+        /// Adds the preferences that are new and updates the others, by Id; the preferences shown as information.
+        /// </summary>
+        public async Task<List<PreferenceItem>> AddOrUpdatePreferenceAsync(List<Preference> preferences)
+        {
+            foreach (var preference in preferences)
+            {
+                if (await _Context.Preferences.AsNoTracking().AnyAsync(p => p.Id == preference.Id))
+                    await Update(preference);
+                else
+                    await Add(preference);
+            }
+
+            return await GetAll();
+        }
+
+        #endregion
     }
 }

@@ -19,25 +19,14 @@ namespace Jalvelix.Services
            
         }
 
-        public async Task<int> SeedNonUserDataAsync()
+        public async Task<int> SeedData()
         {
             try
             {
                 /*In addition to API preference defaults */
-                var baseSoftwareVersionPreference = new EF.Models.Preference()
-                {
-                    Id = new Guid("77124c, eb - 9064 - 4ec1 - 86ea - 311de5de0d15"), //Hardcheck required
-                    SourceId = new Guid("their source ID c477e0ab-39a2-4b8b-aff9-2424847a2279"),
-                    Created = DateTime.UtcNow,
-                    Modified = DateTime.UtcNow,
-                    IsDeleted = 0,
-                    VersionNumber = 1.0,
-                    RelatedId = new Guid("477e0ab-39a2-4b8b-aff9-2424847a2279"), //We'll be seeding this value using DataSeedCreatorApp,
-                    Value = "1.1.0",
-                    Description = "This is the version of the Software in use on the user's device"
-                };
+                await _UnitOfWork.ThemeRepository.InitializeThemes();
 
-                await _UnitOfWork.PreferenceRepository.InsertAsync(baseSoftwareVersionPreference);
+                await _UnitOfWork.SeedDataRepository.InitializeData();
 
                 return await _UnitOfWork.Commit();
             }

@@ -45,5 +45,30 @@ namespace Jalvelix.Services
             await _UnitOfWork.Themes.DeleteAsync(id);
             return await _UnitOfWork.SaveChangesAsync();
         }
+
+        public async Task<AppTheme> GetCurrentAppThemeAsync()
+        {
+            return await _UnitOfWork.ThemeRepository.GetCurrentAppThemeAsync();
+        }
+
+        public async Task<IEnumerable<AppTheme>> GetThemesAsync()
+        {
+            return await _UnitOfWork.ThemeRepository.GetThemesAsync();
+        }
+
+        public async Task<int> AddThemeAsync(AppTheme theme)
+        {
+            return await AddAsync(theme);
+        }
+
+        public async Task<int> UpdateCurrentAppThemeAsync(Guid id)
+        {
+            return await _UnitOfWork.ThemeRepository.UpdateCurrentAppThemeAsync(id);
+        }
+
+        public async Task<int> InitializeThemes()
+        {
+            return await _UnitOfWork.ThemeRepository.InitializeThemes();
+        }
     }
 }

@@ -51,6 +51,8 @@ namespace Jalvelix.UoW
 
         public IThemeRepository ThemeRepository => Repository<IThemeRepository>();
 
+        public IThemeRepository Themes => ThemeRepository;
+
         public ISeedDataRepository SeedDataRepository => Repository<ISeedDataRepository>();
 
         public IServiceRepository ServiceRepository => Repository<IServiceRepository>();

@@ -41,16 +41,19 @@ namespace Jalvelix.ViewModels
 
         public string GetStarted
         {
+            get => _GetStarted;
             set { SetProperty(ref _GetStarted, value); }
         }
 
         public string Message
         {
+            get => _Message;
             set { SetProperty(ref _Message, value); }
         }
 
         public bool IsSetMainPage
         {
+            get => _IsSetMainPage;
             set { SetProperty(ref _IsSetMainPage, value); }
         }
 
@@ -61,6 +64,7 @@ namespace Jalvelix.ViewModels
 
         public ObservableRangeCollection<Walkthru> WalkThruBag
         {
+            get => _WalkThruBag;
             set { SetProperty(ref _WalkThruBag, value); }
         }
 
@@ -107,12 +111,10 @@ namespace Jalvelix.ViewModels
         private async void SetUpFirstDefaultPage()
         {
             MessagingCenter.Send(this, "menuDidChange", 0);
-            LibraryPage libraryPage = new LibraryPage();
-            LibraryViewModel libraryPageViewModel = new LibraryViewModel(_PreferenceAgent, libraryPage, _Navigation);
-            libraryPage.ViewModel = libraryPageViewModel;
+            JalvelixTabbedPage libraryPage = new JalvelixTabbedPage();
 
-            await _Navigation.PushAsync(new HomeTabbedPage(new NavigationPage(libraryPage)));
-            await AppShell.Current.Navigation.PopModalAsync();
+            Application.Current.MainPage = new NavigationPage(libraryPage);
+            await _Navigation.PopModalAsync();
         }
         private async void LoadWalkthru()
         {
@@ -153,7 +155,7 @@ namespace Jalvelix.ViewModels
         {
             try
             {
-                _SoundPlayer.PlayAlertSound();
+                _SoundPlayer.PlaySound();
 
                 if (_IsSetMainPage)
                 {
@@ -163,7 +165,7 @@ namespace Jalvelix.ViewModels
                 }
                 else
                 {
-                    await AppShell.Current.Navigation.PopModalAsync();
+                    await _Navigation.PopModalAsync();
                 }
 
             }

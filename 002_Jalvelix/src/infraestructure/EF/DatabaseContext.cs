@@ -135,8 +135,8 @@ namespace Jalvelix.EF
                         {
                             entity.Property(e => e.PreferenceName)
                                   .HasConversion(
-                                                 v => (int)v,
-                                                 v => (PreferenceCategories)v);
+                                                 v => v,
+                                                 v => v);
 
                             entity.Property(e => e.LastUpdatedDate)
                                   .HasConversion(

@@ -53,6 +53,11 @@ namespace Jalvelix.Models
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _IsDeleted = value; }
         }
+
+        /// <summary>
+        /// The name the preference is shown under.
+        /// </summary>
+        public string Display { get; set; }
         #endregion
     }
 }

@@ -8,11 +8,33 @@ using Jalvelix.EF.Models;
 using Jalvelix.EF;
 using System.Resources;
 using Jalvelix.IContracts;
+using Jalvelix.Enums;
 
 namespace Jalvelix.Repositories
 {
     public class SeedDataRepository : EntityRepositoryBase<Preference, DatabaseContext>, ISeedDataRepository
     {
+        public SeedDataRepository(DatabaseContext context) : base(context)
+        {
+        }
+
+        #region ISeedDataRepository
+
+        /// <summary>
+        /// Seeds the app's default preferences.
+        /// </summary>
+        public async Task<int> InitializeData()
+        {
+            return await SavePreferencesFromFile();
+        }
+
+        public async Task<List<Preference>> GetPreferencesAsync()
+        {
+            return await GetPreferencesList();
+        }
+
+        #endregion
+
         #region Preferences
 
         public async Task<int> SavePreferencesFromFile()
@@ -353,6 +375,22 @@ namespace Jalvelix.Repositories
             await SaveNewPreference(weight1);
             await SaveNewPreference(weight2);
 
+            // iCloud sync is off until it is turned on; the intro shows until it is finished
+            await SaveNewPreference(new Preference
+            {
+                Id = Guid.NewGuid(),
+                PreferenceType = (int)PreferenceType.CloudKitSync,
+                PreferenceName = "cloudKitSync",
+                Value = 0
+            });
+            await SaveNewPreference(new Preference
+            {
+                Id = Guid.NewGuid(),
+                PreferenceType = (int)PreferenceType.ShowNewUserWalkthru,
+                PreferenceName = "showNewUserWalkthru",
+                Value = 1
+            });
+
             return 1;
 
         }
@@ -391,5 +429,34 @@ namespace Jalvelix.Repositories
 
         #endregion
 
+        #region Helpers
+
+        DatabaseContext EntityDB => _Context;
+
+        /// <summary>
+        /// The preferences that the filter takes (all, without one), in the order given.
+        /// </summary>
+        async Task<IEnumerable<Preference>> GetList(Expression<Func<Preference, bool>> filter, Expression<Func<Preference, DateTime?>> orderBy, string include)
+        {
+            IQueryable<Preference> query = EntityDB.Preferences;
+            if (filter != null)
+                query = query.Where(filter);
+
+            return await query.OrderBy(orderBy).ToListAsync();
+        }
+
+        /// <summary>
+        /// Removes the preference, where there is one.
+        /// </summary>
+        async Task DeletePreference(Preference preference)
+        {
+            if (preference == null)
+                return;
+
+            EntityDB.Preferences.Remove(preference);
+            await EntityDB.SaveChangesAsync();
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Jalvelix.EF.Models
 {
@@ -12,5 +13,15 @@ namespace Jalvelix.EF.Models
         public bool IsPremium { get; set; }
         public bool IsCurrent { get; set; }
         public string LastUpdatedDate { get; set; }
+
+        /// <summary>
+        /// The theme's fill colour: CurrentThemeFillColor.
+        /// </summary>
+        [NotMapped]
+        public string FillColor
+        {
+            get => CurrentThemeFillColor;
+            set => CurrentThemeFillColor = value;
+        }
     }
 }

@@ -25,6 +25,8 @@ namespace Jalvelix.IContracts
 
         IThemeRepository ThemeRepository { get; }
 
+        IThemeRepository Themes { get; }
+
         ISeedDataRepository SeedDataRepository { get; }
 
         IServiceRepository ServiceRepository { get; }

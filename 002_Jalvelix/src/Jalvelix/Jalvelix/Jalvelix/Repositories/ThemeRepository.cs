@@ -7,6 +7,8 @@ using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
+using System.Linq.Expressions;
+using Xamarin.Forms;
 
 namespace Jalvelix.Repositories
 {
@@ -51,6 +53,10 @@ namespace Jalvelix.Repositories
         const string SkyeThemeColor = "#7093DB";
 
         #endregion
+
+        public ThemeRepository(DatabaseContext context) : base(context)
+        {
+        }
 
         public async Task SetDefaultThemes()
         {
@@ -120,9 +126,9 @@ namespace Jalvelix.Repositories
                 themeItem.IsCurrent = theme.IsCurrent;
                 themeItem.ThemeId = theme.Id;
                 themeItem.Name = theme.Name;
-                themeItem.ForegroundColor = theme.ForegroundColor;
-                themeItem.BackgroundColor = theme.BackgroundColor;
-                themeItem.FillColor = theme.FillColor;
+                themeItem.ForegroundColor = Color.FromHex(theme.ForegroundColor);
+                themeItem.BackgroundColor = Color.FromHex(theme.BackgroundColor);
+                themeItem.CurrentThemeFillColor = Color.FromHex(theme.FillColor);
                 themeItem.IsPremium = theme.IsPremium;
 
                 themeItems.Add(themeItem);
@@ -137,7 +143,7 @@ namespace Jalvelix.Repositories
 
             foreach (ThemeItem themeItem in themeItems)
             {
-                updated += await UpdateThemeItem(themeItem.ThemeId, themeItem.Name, themeItem.IsCurrent, themeItem.BackgroundColor, themeItem.ForegroundColor, themeItem.FillColor, themeItem.IsPremium);
+                updated += await UpdateThemeItem(themeItem.ThemeId, themeItem.Name, themeItem.IsCurrent, themeItem.BackgroundColor.ToHex(), themeItem.ForegroundColor.ToHex(), themeItem.CurrentThemeFillColor.ToHex(), themeItem.IsPremium);
             }
 
             return updated;
@@ -159,7 +165,102 @@ namespace Jalvelix.Repositories
             return defaultThemes;
         }
 
+        #region IThemeRepository
+
+        public async Task<AppTheme> GetCurrentAppThemeAsync()
+        {
+            return await FirstOrDefault(x => x.IsCurrent);
+        }
+
+        public async Task<IEnumerable<AppTheme>> GetThemesAsync()
+        {
+            return await GetAllAsNoTrackingEntities();
+        }
+
+        public async Task AddThemeAsync(AppTheme theme)
+        {
+            await EntityContext.AppThemes.AddAsync(theme);
+            await EntityContext.SaveChangesAsync();
+        }
+
+        /// <summary>
+        /// Makes the theme of the Id the current one, and the others not; the rows written.
+        /// </summary>
+        public async Task<int> UpdateCurrentAppThemeAsync(Guid id)
+        {
+            foreach (AppTheme theme in await EntityContext.AppThemes.ToListAsync())
+                theme.IsCurrent = theme.Id == id;
+
+            return await EntityContext.SaveChangesAsync();
+        }
+
+        /// <summary>
+        /// Adds the default themes that are missing; the count of themes.
+        /// </summary>
+        public async Task<int> InitializeThemes()
+        {
+            await SetDefaultThemes();
+            return await EntityContext.AppThemes.CountAsync();
+        }
+
+        /// <summary>
+        /// Adds the themes that are new and updates the others, by Id; the themes as items.
+        /// </summary>
+        public async Task<List<ThemeItem>> AddOrUpdateThemeAsync(List<AppTheme> themes)
+        {
+            foreach (AppTheme theme in themes)
+            {
+                if (await GetByThemeId(theme.Id) == null)
+                    await AddThemeAsync(theme);
+                else
+                    await UpdateAsync(theme);
+            }
+
+            return await GetAll();
+        }
+
+        #endregion
+
+        #region Themes
+
+        public async Task AddAsync(AppTheme theme)
+        {
+            await AddThemeAsync(theme);
+        }
+
+        public async Task<AppTheme> GetByIdAsync(Guid id)
+        {
+            return await GetByThemeId(id);
+        }
+
+        /// <summary>
+        /// The themes; a theme is never marked deleted, so all of them.
+        /// </summary>
+        public async Task<IEnumerable<AppTheme>> GetAllAsync(bool isDeleted)
+        {
+            return await GetAllAsNoTrackingEntities();
+        }
+
+        public async Task UpdateAsync(AppTheme theme)
+        {
+            await UpdateThemeItem(theme.Id, theme.Name, theme.IsCurrent, theme.BackgroundColor, theme.ForegroundColor, theme.FillColor, theme.IsPremium);
+        }
+
+        public async Task DeleteAsync(Guid id)
+        {
+            await DeleteAsync(await GetByThemeId(id));
+        }
+
+        #endregion
+
         #region Helpers
+        DatabaseContext EntityContext => _Context;
+
+        async Task<AppTheme> FirstOrDefault(Expression<Func<AppTheme, bool>> predicate)
+        {
+            return await GetSingle(predicate);
+        }
+
         async Task AddTheme(string name, bool isCurrent, string backgroundColor, string foregroundColor, string fillcolor, bool isPremium = false)
         {
             AppTheme theme = new AppTheme()

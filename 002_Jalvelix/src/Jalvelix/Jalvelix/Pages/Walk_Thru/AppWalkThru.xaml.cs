@@ -1,12 +1,11 @@
-using Jalvelix.Library;
-using Jalvelix.Library.Database;
-using Jalvelix.Library.Bases;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
-using Jalvelix.Library.InAppBilling;
 
 using Jalvelix.Utilities;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 
 namespace Jalvelix.Pages
 {
@@ -15,6 +14,11 @@ namespace Jalvelix.Pages
         public AppWalkThru(bool isSetMainPage)
         {
             InitializeComponent();
+
+            BindingContext = new WalkthruViewModel(ServiceContainer.Resolve<IPreferenceAgent>(), Navigation, isSetMainPage)
+            {
+                SoundPlayer = DependencyService.Get<IiOSSound>()
+            };
         }
 
         protected override void OnAppearing()

@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace Jalvelix.Models
+{
+    public partial class Walkthru
+    {
+        Image _PageImage;
+    }
+}
