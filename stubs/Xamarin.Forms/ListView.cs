@@ -19,6 +19,10 @@ namespace Xamarin.Forms
     {
         public SelectedItemChangedEventArgs(object selectedItem) => SelectedItem = selectedItem;
 
+        public SelectedItemChangedEventArgs(object selectedItem, int selectedItemIndex) : this(selectedItem)
+        {
+        }
+
         public object SelectedItem { get; }
     }
 

@@ -74,6 +74,13 @@ namespace Xamarin.Forms
             return Task.FromResult(answer == accept);
         }
 
+        // A prompt: the text the person enters, else cancel (null).
+        public Task<string> DisplayPromptAsync(string title, string message, string accept = "OK", string cancel = "Cancel", string placeholder = null, string initialValue = "")
+        {
+            Alerts.Add(message);
+            return Task.FromResult(Answers.Count > 0 ? Answers.Dequeue() : null);
+        }
+
         // An action sheet: the button the person taps, else cancel.
         public Task<string> DisplayActionSheet(string title, string cancel, string destruction, params string[] buttons)
         {

@@ -12,6 +12,8 @@ namespace Xamarin.Forms
 
         public IList ItemsSource { get; set; }
 
+        public System.Collections.Generic.IList<string> Items { get; } = new System.Collections.Generic.List<string>();
+
         [TwoWay]
         public object SelectedItem
         {

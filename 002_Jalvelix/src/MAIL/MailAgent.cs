@@ -1,5 +1,7 @@
 using System;
 using System.Threading.Tasks;
+using Jalvelix.IContracts;
+using Xamarin.Forms;
 
 namespace Jalvelix.Agents
 {
@@ -11,7 +13,7 @@ namespace Jalvelix.Agents
 
         public async Task SendAsync(string[] emails, string subject, string body)
         {
-            _ = await FormsToolkit.Email.SendAsync(emails, subject, body);
+            DependencyService.Get<ISendMailService>().ComposeMail(emails, subject, body);
         }
     }
 }

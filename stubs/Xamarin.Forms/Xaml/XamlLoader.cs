@@ -77,6 +77,8 @@ namespace Xamarin.Forms.Xaml
 
         static object Create(XElement node, Element root, Assembly assembly)
         {
+            if (node.Name == XName.Get("String", XNs))
+                return node.Value;
             var type = Resolve(node.Name, assembly);
             if (type == typeof(DataTemplate))
             {

@@ -20,6 +20,9 @@ namespace Foundation
 
     public class NSData : NSObject
     {
+        byte[] _Bytes;
+
+        public static NSData FromFile(string path) => System.IO.File.Exists(path) ? new NSData { _Bytes = System.IO.File.ReadAllBytes(path) } : null;
     }
 
     public class NSDictionary : NSObject

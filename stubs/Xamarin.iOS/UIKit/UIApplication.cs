@@ -37,6 +37,10 @@ namespace UIKit
         {
         }
 
+        public bool StatusBarHidden { get; private set; }
+
+        public void SetStatusBarHidden(bool hidden, UIStatusBarAnimation animation) => StatusBarHidden = hidden;
+
         public static void Main(string[] args, string principalClassName, string delegateClassName)
         {
             var type = AppDomain.CurrentDomain.GetAssemblies()
@@ -87,6 +91,35 @@ namespace UIKit
     public class UIViewController : NSObject
     {
         public UINavigationController NavigationController { get; internal set; }
+
+        public UIModalPresentationStyle ModalPresentationStyle { get; set; }
+
+        public virtual void ViewDidLoad()
+        {
+        }
+
+        // Nothing is drawn; an alert presented is answered at once, as a person would answer it.
+        public void PresentViewController(UIViewController viewControllerToPresent, bool animated, Action completionHandler)
+        {
+            (viewControllerToPresent as UIAlertController)?.Answer();
+            completionHandler?.Invoke();
+        }
+
+        public void DismissViewController(bool animated, Action completionHandler) => completionHandler?.Invoke();
+    }
+
+    public enum UIModalPresentationStyle
+    {
+        FullScreen,
+        PageSheet,
+        FormSheet
+    }
+
+    public enum UIStatusBarAnimation
+    {
+        None,
+        Fade,
+        Slide
     }
 
     public class UINavigationController : UIViewController

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.GearNativeImage), typeof(GearNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.GearImage), typeof(GearNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class GearNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ICloudNativeImage), typeof(ICloudNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ICloudImage), typeof(ICloudNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ICloudNativeImage : FormsUIImageView

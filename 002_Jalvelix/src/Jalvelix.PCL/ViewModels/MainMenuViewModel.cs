@@ -1,6 +1,7 @@
 using Jalvelix.IContracts;
 using FormsToolkit;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Jalvelix.Models;
 using Xamarin.Forms;
 
@@ -42,6 +43,20 @@ namespace Jalvelix.ViewModels
 
             MenuBag[3].IsNavigationNeeded = true;
             MenuBag[3].PageName = ViewModelLocator.SettingsPage;
+        }
+
+        /// <summary>
+        /// The vehicle chosen from the menu, whose form it opens.
+        /// </summary>
+        public VehicleItem SelectedCar { get; set; }
+
+        /// <summary>
+        /// Opens the page that the element leads to.
+        /// </summary>
+        public async Task GoToPageAsync(MenuElement element)
+        {
+            if (element.IsNavigationNeeded)
+                await _Navigation.PushAsync(element.PageName());
         }
     }
 }

@@ -6,7 +6,7 @@ using Jalvelix.Models;
 namespace Jalvelix.Helpers
 {
     /// <summary>
-    /// The command of a shop's row: it runs its action on the shop whose row is tapped.
+    /// The command of a row: it runs its action, on the shop whose row is tapped where it takes one.
     /// </summary>
     public class TapCommand : ICommand
     {
@@ -15,6 +15,10 @@ namespace Jalvelix.Helpers
         public TapCommand(Func<ShopItem, Task> action)
         {
             _Action = action;
+        }
+
+        public TapCommand(Func<Task> action) : this(shop => action())
+        {
         }
 
         public event EventHandler CanExecuteChanged;
@@ -26,7 +30,7 @@ namespace Jalvelix.Helpers
 
         public async void Execute(object parameter)
         {
-            await _Action((ShopItem)parameter);
+            await _Action(parameter as ShopItem);
         }
     }
 }

@@ -1,8 +1,7 @@
 using Xamarin.Forms;
-using Jalvelix.Interfaces;
 using System.Runtime.CompilerServices;
 
-namespace Jalvelix.Settings
+namespace Jalvelix.Helpers
 {
     public static class AppSettings
     {

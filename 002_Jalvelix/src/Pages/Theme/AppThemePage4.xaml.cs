@@ -1,15 +1,10 @@
-using Jalvelix.Contracts;
 using Jalvelix.Models;
-using Jalvelix.Library.ViewModels;
 using Xamarin.Forms;
 using Jalvelix.ViewModels;
-using Jalvelix.Pages.Vehicle;
-using CarouselView.FormsPlugin.Abstractions;
-using Syncfusion.Licensing;
 
-using Jalvelix.Library;
 using Jalvelix.Utilities;
-using Jalvelix.Library.Bases;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages.Theme
 {
@@ -18,6 +13,12 @@ namespace Jalvelix.Pages.Theme
         public AppThemePage4()
 		{
 			InitializeComponent();
+
+			// The purchase agent comes with the in-app purchases (ServiceContainer.Resolve<IPurchaseAgent>()); the view model only keeps it.
+			BindingContext = new ThemeViewModel(ServiceContainer.Resolve<IThemeAgent>(), null, Navigation)
+			{
+				SoundPlayer = DependencyService.Get<IiOSSound>()
+			};
 		}
 
         protected override void OnAppearing()

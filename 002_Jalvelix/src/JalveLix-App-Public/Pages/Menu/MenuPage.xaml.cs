@@ -1,13 +1,10 @@
+using AsyncAwaitBestPractices;
 using FormsToolkit;
-using Plugin.InAppBilling;
-using Plugin.Media;
-using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.Buttons;
 using Jalvelix.Models;
 using Jalvelix.Services;
 using Jalvelix.Utilities;
 using Jalvelix.ViewModels;
-using Jalvelix.Views;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -20,6 +17,8 @@ namespace Jalvelix.Pages
         public MenuPage()
         {
             InitializeComponent();
+
+            BindingContext = new MainMenuViewModel(Navigation);
         }
 
         void Vetlist_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -27,20 +26,20 @@ namespace Jalvelix.Pages
             if (sender is Xamarin.Forms.ListView sendor)
             {
                 if (sendor.SelectedItem != null)
-                    VM.Pages.SelectedCar = sendor.SelectedItem as CarItem;
+                    VM.SelectedCar = sendor.SelectedItem as VehicleItem;
 
-                if (VM.Pages.SelectedCar != null)
+                if (VM.SelectedCar != null)
                 {
-                    MainThread.InvokeOnMainThreadAsync(() => Navigation.PushAsync(new CarPage(false, VM.Pages.SelectedCar))).SafeFireAndForget(onException: (ex) => VM.Pages.SelectedCar = null);
+                    MainThread.InvokeOnMainThreadAsync(() => Navigation.PushAsync(new AddVehiclePage(true, VM.SelectedCar))).SafeFireAndForget(onException: (ex) => VM.SelectedCar = null);
                 }
+
+                if (sendor.SelectedItem is MenuElement element)
+                    MainThread.InvokeOnMainThreadAsync(() => VM.GoToPageAsync(element)).SafeFireAndForget(onException: (ex) => sendor.SelectedItem = null);
             }
         }
 
         protected override void OnAppearing()
         {
-            if (VM.Pages.Settings != null)
-                VM.Pages.Settings.AppearingCount = 0;
-
             base.OnAppearing();
             RenderPage();
         }

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
+using System;
 
 namespace Jalvelix.Models
 {
@@ -18,11 +19,30 @@ namespace Jalvelix.Models
 
         #endregion
 
+        #region Constructors
+
+        /// <summary>
+        /// An element of the menu: its tag and its parent's, its icon's file and its title.
+        /// </summary>
+        public MenuElement(uint tag, uint parent, string image, string title)
+        {
+            _Tag = tag;
+            _ParentTag = parent;
+            Image = new Image { Source = ImageSource.FromFile(image) };
+            Title = title;
+        }
+
+        #endregion
+
         #region Public Properties
+
+        private uint _Tag;
+        private uint _ParentTag;
 
         private string _Title;
         public string Title
         {
+            get => _Title;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Title = value; }
@@ -36,10 +56,12 @@ namespace Jalvelix.Models
             { _Description = value; }
         }
 
+        private Image _Image;
         public Image Image
         {
+            get => _Image;
             [MethodImpl(MethodImplOptions.NoInlining)]
-            set { }
+            set { _Image = value; }
         }
 
         private int _Size;
@@ -56,6 +78,16 @@ namespace Jalvelix.Models
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _ViewType = value; }
         }
+
+        /// <summary>
+        /// Whether a tap on the element opens its page.
+        /// </summary>
+        public bool IsNavigationNeeded { get; set; }
+
+        /// <summary>
+        /// The page the element leads to, as the ViewModelLocator gives it.
+        /// </summary>
+        public Func<Page> PageName { get; set; }
 
         #endregion
     }

@@ -2,6 +2,7 @@ using Jalvelix.Enums;
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
 using System.ComponentModel;
+using System.Windows.Input;
 
 namespace Jalvelix.Models
 {
@@ -24,6 +25,7 @@ namespace Jalvelix.Models
         private string _Name;
         public string Name
         {
+            get => _Name;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Name = value; }
@@ -111,6 +113,30 @@ namespace Jalvelix.Models
             set
             { _TextColor = value; }
         }
+
+        private string _ChoosenOption;
+        /// <summary>
+        /// What is chosen for the setting, shown on its row.
+        /// </summary>
+        public string ChoosenOption
+        {
+            get => _ChoosenOption;
+            set
+            {
+                _ChoosenOption = value;
+                OnPropertyChanged("ChoosenOption");
+            }
+        }
+
+        /// <summary>
+        /// What the row's option does when it is tapped.
+        /// </summary>
+        public ICommand Command { get; set; }
+
+        /// <summary>
+        /// The section of the settings the row is listed in.
+        /// </summary>
+        public string KeyName { get; set; }
         #endregion
     }
 }

@@ -4,15 +4,16 @@ using System.Threading.Tasks;
 using Jalvelix.Models;
 using Jalvelix.Helpers;
 using System.Collections.ObjectModel;
-using Jalvelix.Views;
 using Xamarin.Essentials;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Services;
+using Jalvelix.Pages;
+using Xamarin.Forms;
 
 namespace Jalvelix.ViewModels
 {
-    public class SettingsPageViewModel : ViewModelBase
+    public class SettingsPageViewModel : ViewModelBase, ISelectableShopViewModel
     {
         #region BackingFields
         private ObservableCollection<SettingsItem> _SettingsItemsBag;
@@ -20,27 +21,47 @@ namespace Jalvelix.ViewModels
         private ObservableCollection<SettingsItem> _IAPItemsBag;
         private IPreferenceAgent _PreferenceAgent;
         Boolean _IsCloudKitSync;
+        private IShopAgent _ShopAgent;
+        private INavigation _Navigation;
+        private ShopItem _Shop;
         #endregion
         #region Properties
 
         public ObservableCollection<SettingsItem> SettingsItemsBag
         {
+            get => _SettingsItemsBag;
             set => SetProperty(ref _SettingsItemsBag, value);
         }
 
         public ObservableCollection<SettingsItem> CloudKitItemsBag
         {
+            get => _CloudKitItemsBag;
             set => SetProperty(ref _CloudKitItemsBag, value);
         }
 
         public ObservableCollection<SettingsItem> IAPItemsBag
         {
+            get => _IAPItemsBag;
             set => SetProperty(ref _IAPItemsBag, value);
         }
 
         public Boolean IsCloudKitSync
         {
+            get => _IsCloudKitSync;
             set => SetProperty(ref _IsCloudKitSync, value);
+        }
+
+        /// <summary>
+        /// The default shop: the shop picked becomes it.
+        /// </summary>
+        public ShopItem Shop
+        {
+            get => _Shop;
+            set
+            {
+                _Shop = value;
+                _ = SetDefaultShopAsync(value);
+            }
         }
         #endregion
 
@@ -51,6 +72,13 @@ namespace Jalvelix.ViewModels
             ConfigureSettings();           
         }
 
+        public SettingsPageViewModel(IPreferenceAgent PreferenceAgent, IShopAgent ShopAgent, INavigation Navigation) : this(PreferenceAgent)
+        {
+            this._ShopAgent = ShopAgent;
+            this._Navigation = Navigation;
+            _ = ShowDefaultShopAsync();
+        }
+
         private void ConfigureSettings() 
         {
             
@@ -59,22 +87,26 @@ namespace Jalvelix.ViewModels
                 new SettingsItem() {
                     Name = "Default Shop",
                     ChoosenOption = "Default Shop",
+                    KeyName = "General",
                     Command = new TapCommand(Go_To_DefaultShopPage) 
                 },
                 new SettingsItem() {
                     Name = "Select Default Shop",
                     ChoosenOption = "Shop 1",
+                    KeyName = "General",
                     Command = new TapCommand(Go_To_Select_Shop) 
                 },
 
                 new SettingsItem() {
                     Name = "Default Document",
                     ChoosenOption = "Default Supporting Document",
+                    KeyName = "General",
                     Command = new TapCommand(Go_To_DefaultDocumentPage)
                 },
                 new SettingsItem() {
                     Name = "Select Default Supporting Document",
                     ChoosenOption = "Support Doc 1",
+                    KeyName = "General",
                     Command = new TapCommand(Go_To_Select_SD)
                 },
             };
@@ -96,9 +128,65 @@ namespace Jalvelix.ViewModels
         {
             Preference _Preferences = await _PreferenceAgent.GetAllPreferencesAsync();
 
-            _IsCloudKitSync = _Preferences.IsCloudKitSync;
+            IsCloudKitSync = _Preferences.IsCloudKitSync;
 
         }
+
+        #region Rows
+
+        /// <summary>
+        /// The shop picker; the shop picked becomes the default shop.
+        /// </summary>
+        private async Task Go_To_DefaultShopPage()
+        {
+            await _Navigation.PushAsync(new SelectShopPage(this));
+        }
+
+        private async Task Go_To_Select_Shop()
+        {
+            await _Navigation.PushAsync(new SelectShopPage(this));
+        }
+
+        /// <summary>
+        /// The document page: it comes with the supporting documents, which join these rows to it.
+        /// </summary>
+        private async Task Go_To_DefaultDocumentPage()
+        {
+        }
+
+        private async Task Go_To_Select_SD()
+        {
+        }
+
+        /// <summary>
+        /// Makes the shop the primary (default) one, and the others not, and shows it on its row.
+        /// </summary>
+        private async Task SetDefaultShopAsync(ShopItem shop)
+        {
+            foreach (var other in await _ShopAgent.GetShopsAsync())
+            {
+                if (other.IsPrimaryShop == (other.Id == shop.Shop.Id))
+                    continue;
+
+                other.IsPrimaryShop = other.Id == shop.Shop.Id;
+                await _ShopAgent.UpdateShopAsync(other);
+            }
+
+            await ShowDefaultShopAsync();
+        }
+
+        /// <summary>
+        /// The default shop's name on the row that picks it.
+        /// </summary>
+        private async Task ShowDefaultShopAsync()
+        {
+            var shop = (await _ShopAgent.GetShopsAsync()).FirstOrDefault(s => s.IsPrimaryShop);
+
+            if (shop != null)
+                _SettingsItemsBag[1].ChoosenOption = shop.Name;
+        }
+
+        #endregion
 
     }
 }

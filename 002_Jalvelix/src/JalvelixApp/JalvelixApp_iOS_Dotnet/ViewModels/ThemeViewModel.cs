@@ -6,10 +6,7 @@ using System.Threading.Tasks;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Jalvelix.Helpers;
-using Plugin.InAppBilling;
-using Jalvelix.IViews;
 using System.Windows.Input;
-using Jalvelix.DataBase;
 using System.Resources;
 using Jalvelix.IContracts;
 using Jalvelix.IContracts.iOS;
@@ -36,14 +33,17 @@ namespace Jalvelix.ViewModels
         }
         public string Message
         {
+            get => _Message;
             set { _Message = value; OnPropertyChanged("Message"); }
         }
         public ThemeItem SelectedTheme
         {
+            get => _SelectedTheme;
             set { _SelectedTheme = value; OnPropertyChanged("SelectedTheme"); }
         }
         public ObservableCollection<ThemeItem> ThemeBag
         {
+            get => _ThemeBag;
             set { _ThemeBag = value; OnPropertyChanged("ThemeBag"); }
         }
 
@@ -80,9 +80,9 @@ namespace Jalvelix.ViewModels
 
         private async Task SaveTheme()
         {
-            var fontBitMap = _ThemeBag.FirstOrDefault(t => t.Name.Equals(Settings.Instance.Theme));
+            var fontBitMap = _ThemeBag.FirstOrDefault(t => t.Name.Equals(_ThemeAgent.CurrentTheme.Name));
             if (fontBitMap != null)
-                await _SoundPlayer.PlaySuccessSoundAsync();
+                _SoundPlayer.PlayBagCompletionSound();
 
             Message = await _ThemeAgent.SaveThemeAsync(_SelectedTheme);
 

@@ -1,15 +1,11 @@
-using Syncfusion.SfChart.XForms;
 using Syncfusion.XForms.Buttons;
 using System.ComponentModel;
 using Jalvelix.Services;
-using Jalvelix.Views;
 using Jalvelix.ViewModels;
 using Microsoft.EntityFrameworkCore;
-using Jalvelix.DataModels;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Jalvelix.Utility;
 
 namespace Jalvelix.Pages
 {

@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using Jalvelix.IContracts;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -17,6 +19,7 @@ namespace Jalvelix.Pages
 
         private void PickerLanguages_SelectedIndexChanged(object sender, EventArgs e)
         {
+            DependencyService.Get<ILocalize>().SetLocale(new CultureInfo((string)PickerLanguages.SelectedItem));
             Navigation.PopAsync();
         }
     }

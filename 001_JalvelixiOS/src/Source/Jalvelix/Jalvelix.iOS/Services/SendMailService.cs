@@ -4,7 +4,6 @@ using UIKit;
 using Jalvelix.IContracts;
 using Jalvelix.iOS.Services;
 using MessageUI;
-using Jalvelix.Statics;
 using Xamarin.Essentials;
 
 [assembly: Xamarin.Forms.Dependency(typeof(SendMailService))]
@@ -17,7 +16,7 @@ namespace Jalvelix.iOS.Services
         {
             if (MFMailComposeViewController.CanSendMail)
             {
-                var vc = Platform.GetCurrentUIViewController();
+                var vc = UIApplication.SharedApplication.KeyWindow.RootViewController;
 
                 var mailController = new MFMailComposeViewController();
 
@@ -29,7 +28,6 @@ namespace Jalvelix.iOS.Services
 
                     if (e.Error != null)
                     {
-                        Analytics.SendMessage(AnalyticsEvents.EmailComposedError);
                     };
 
                     if (completed != null)
@@ -48,7 +46,7 @@ namespace Jalvelix.iOS.Services
 
         public void ShowDraft(string subject, string body, bool html, string[] to, string[] cc, string[] bcc, IEnumerable<string> attachments = null)
         {
-            var vc = Platform.GetCurrentUIViewController();
+            var vc = UIApplication.SharedApplication.KeyWindow.RootViewController;
             var email = new MFMailComposeViewController();
 
             email.SetMessageBody(body, html);

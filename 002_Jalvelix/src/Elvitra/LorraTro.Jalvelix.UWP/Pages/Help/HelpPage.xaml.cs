@@ -1,5 +1,4 @@
 using System;
-using Jalvelix.Data;
 using Jalvelix.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

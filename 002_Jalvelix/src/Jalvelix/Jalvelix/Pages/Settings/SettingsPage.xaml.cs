@@ -5,12 +5,13 @@ using Xamarin.Forms.Xaml;
 
 using FormsToolkit;
 
-using Ac = Jalvelix.Utilities.AppConfigurationKeys;
 using MessageKeys = Jalvelix.Utilities.MessageKeys;
 
 
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages
 {
@@ -26,12 +27,12 @@ namespace Jalvelix.Pages
         {
             base.OnAppearing();
 
-            this.BindingContext = new SettingsViewModel();
+            this.BindingContext = new SettingsPageViewModel(ServiceContainer.Resolve<IPreferenceAgent>(), ServiceContainer.Resolve<IShopAgent>(), Navigation);
         }
 
         private async void OverviewListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var itemTapped = (e.Item as InfoItem);
+            var itemTapped = (e.Item as SettingsItem);
             if (itemTapped != null)
             {
                 var page = new TermsOfUsePage();
@@ -44,7 +45,7 @@ namespace Jalvelix.Pages
 
         private async void VehiclesListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var itemTapped = (e.Item as InfoItem);
+            var itemTapped = (e.Item as SettingsItem);
             if (itemTapped != null)
             {
                 var page = new TermsOfUsePage();
@@ -57,7 +58,7 @@ namespace Jalvelix.Pages
 
         private async void SupportSectionListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var itemTapped = (e.Item as InfoItem);
+            var itemTapped = (e.Item as SettingsItem);
             if (itemTapped != null)
             {
                 var page = new TermsOfUsePage();

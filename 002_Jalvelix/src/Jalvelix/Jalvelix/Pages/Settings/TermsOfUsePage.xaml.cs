@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 using FormsToolkit;
 
-using Ac = Jalvelix.Utilities.AppConfigurationKeys;
 using MessageKeys = Jalvelix.Utilities.MessageKeys;
 
 

@@ -1,0 +1,29 @@
+using System;
+using Jalvelix.Resources;
+using Xamarin.Forms;
+
+namespace Jalvelix.ViewModels
+{
+    /// <summary>
+    /// The pages that the side menu's elements lead to.
+    /// </summary>
+    public static class ViewModelLocator
+    {
+        /// <summary>
+        /// The maintenance records: MaintenancePage comes with them and is joined here then.
+        /// </summary>
+        public static Func<Page> MaintenancePage => null;
+
+        /// <summary>
+        /// The garage.
+        /// </summary>
+        public static Func<Page> ManageVehiclePage => () => new Pages.GaragePage();
+
+        /// <summary>
+        /// The information about the app.
+        /// </summary>
+        public static Func<Page> InformationPage => () => new Pages.InformationPage(AppResources.Page1Description, false);
+
+        public static Func<Page> SettingsPage => () => new Pages.SettingsPage();
+    }
+}
