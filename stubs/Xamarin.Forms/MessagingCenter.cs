@@ -20,5 +20,10 @@ namespace Xamarin.Forms
             foreach (var subscription in _Subscriptions.Where(s => s.Message == message && s.Sender.IsInstanceOfType(sender)).ToList())
                 subscription.Callback(sender);
         }
+
+        // No file in the build subscribes to a message with an argument, so such a message reaches no one.
+        public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
+        {
+        }
     }
 }
