@@ -16,8 +16,15 @@ namespace Jalvelix.Tests
 {
     public class PurchaseTests
     {
-        /// <summary>The navigation of the root page, on which the settings rows open the purchase pages.</summary>
+        /// <summary>The navigation of the root page, whose tabs hold the purchase pages.</summary>
         static INavigation Navigation() => ((NavigationPage)Application.Current.MainPage).Stack[0].Navigation;
+
+        /// <summary>The tab of the root page that the person opens.</summary>
+        static T Tab<T>() where T : Page
+        {
+            var root = (JalvelixTabbedPage)((NavigationPage)Application.Current.MainPage).Stack[0];
+            return (T)(root.CurrentPage = root.Children.OfType<T>().Single());
+        }
 
         static DatabaseContext Database() => new DatabaseContext();
 
@@ -30,12 +37,11 @@ namespace Jalvelix.Tests
             CrossInAppBilling.Current.Purchases.Clear();
             CrossInAppBilling.Current.Purchases.AddRange(bought);
             AppStart.Launch();
-            var restore = new RestoreIAPPage();
-            await Navigation().PushModalAsync(restore);
+            var restore = Tab<RestoreIAPPage>();
 
             restore.FindByName<Button>("YesButton").SendClicked();
 
-            await AppStart.Until(() => !Navigation().ModalStack.Any());
+            await AppStart.Until(() => !restore.IsBusy);
             CrossInAppBilling.Current.Purchases.Clear();
         }
 
@@ -43,8 +49,7 @@ namespace Jalvelix.Tests
         public async Task ProductsPage_ListsTheAppsProducts_AndOpensOnesDescription()
         {
             AppStart.Launch();
-            var products = new InAppPurchasePage2();
-            await Navigation().PushAsync(products);
+            var products = Tab<InAppPurchasePage2>();
             var viewModel = (InAppPurchaseViewModel)products.BindingContext;
 
             Assert.Equal(new[] { "ThemePack", "PremiumPack" }, viewModel.IAPItemBag.Select(p => p.Name));

@@ -15,7 +15,7 @@ namespace Jalvelix.Pages.Theme
 			InitializeComponent();
 
 			// The purchase agent comes with the in-app purchases (ServiceContainer.Resolve<IPurchaseAgent>()); the view model only keeps it.
-			BindingContext = new ThemeViewModel(ServiceContainer.Resolve<IThemeAgent>(), null, Navigation)
+			BindingContext = new ThemeViewModel(ServiceContainer.Resolve<IThemeAgent>(), ServiceContainer.Resolve<IPurchaseAgent>(), Navigation)
 			{
 				SoundPlayer = DependencyService.Get<IiOSSound>()
 			};
