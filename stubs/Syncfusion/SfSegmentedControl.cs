@@ -17,5 +17,6 @@ namespace Syncfusion.XForms.Buttons
 
     public class SfSegmentItem
     {
+        public string Text { get; set; }
     }
 }

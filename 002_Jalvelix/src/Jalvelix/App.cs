@@ -17,6 +17,7 @@ namespace Jalvelix
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
+            ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
-using Jalvelix.Databinding.CloudKit.Contracts;
-using Jalvelix.Databinding.Exceptions;
 using Jalvelix.EF.Models;
-using Jalvelix.Extensions;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 
@@ -41,19 +40,33 @@ namespace Jalvelix.Services
 		/// may be empty if no supporting documents are required.</param>
 		/// <returns>The number of maintenance records created as a result of the operation. Returns 1 if the maintenance record is
 		/// successfully created; otherwise, returns 0.</returns>
-		public async Task<int> CreateAsync(Maintenance maintenance, List<Guid> supportingDocumentsIds)
+		public async Task<int> AddMaintenanceAsync(Maintenance maintenance, List<Guid> supportingDocumentsIds)
 		{
-			int count = await _UnitOfWork.Maintenance.CreateAsync(maintenance, supportingDocumentsIds);
-			await SyncWithCloudAsync(maintenance, TransactionType.Create);
+			maintenance.Expense = maintenance.Expense ?? new Expense
+			{
+				Id = Guid.NewGuid(),
+				Amount = maintenance.Amount,
+				Description = Resources.AppResources.MaintenanceExpenseSystemGenerated,
+				CreatedDate = maintenance.ServiceDate,
+				ExpenseType = (int)ExpenseType.Maintenance,
+				VehicleId = maintenance.VehicleId,
+				IsSystemGenerated = true,
+				LastUpdatedDate = DateTime.UtcNow.ToString("o"),
+			};
+			await _UnitOfWork.MaintenanceRepository.AddMaintenanceAsync(maintenance);
+			foreach (var supportingDocumentId in supportingDocumentsIds ?? new List<Guid>())
+				await _UnitOfWork.SupportingDocumentRepository.AssociateSupportingDocumentWithMaintenanceAsync(maintenance.Id, supportingDocumentId);
+			int count = await _UnitOfWork.Commit();
 			return count;
 		}
 
 		/// <summary>
 		/// Deletes all maintenance records from the database asynchronously.
 		/// </summary>
-		public async Task<int> DeleteAllAsync()
+		public async Task<int> DeleteAllMaintenancesAsync()
 		{
-			return await _UnitOfWork.Maintenance.DeleteAllAsync();
+			await _UnitOfWork.MaintenanceRepository.DeleteAllMaintenancesAsync();
+			return await _UnitOfWork.Commit();
 		}
 
 		/// <summary>
@@ -64,10 +77,13 @@ namespace Jalvelix.Services
 		/// associated documents not included in this list may be removed or replaced. Cannot be null; may be empty if no
 		/// supporting documents are to be linked.</param>
 		/// <returns>The number of records updated. Returns 1 if the operation is successful; otherwise, returns 0.</returns>
-		public async Task<int> UpdateAsync(Maintenance maintenance, List<Guid> supportingDocumentsIds)
+		public async Task<int> UpdateMaintenanceAsync(Maintenance maintenance)
 		{
-			int count = await _UnitOfWork.Maintenance.UpdateAsync(maintenance, supportingDocumentsIds);
-			await SyncWithCloudAsync(maintenance, TransactionType.Update);
+			var expense = await _UnitOfWork.ExpenseRepository.GetExpenseByIdAsync(maintenance.ExpenseId);
+			if (expense != null)
+				expense.Amount = maintenance.Amount;
+			_UnitOfWork.MaintenanceRepository.UpdateMaintenance(maintenance);
+			int count = await _UnitOfWork.Commit();
 			return count;
 		}
 
@@ -82,9 +98,9 @@ namespace Jalvelix.Services
 		/// operations.</param>
 		/// <returns>An asynchronous task that, when awaited, returns the maintenance record with the specified ID if found;
 		/// otherwise, returns null.</returns>
-		public async Task<Maintenance> RetrieveAsync(Guid id, bool isDeleted = false, bool forCloudKit = false)
+		public async Task<Maintenance> GetMaintenanceByIdAsync(Guid id)
 		{
-			var retVal = await _UnitOfWork.Maintenance.RetrieveAsync(id, isDeleted, forCloudKit);
+			var retVal = await _UnitOfWork.MaintenanceRepository.GetMaintenanceByIdAsync(id);
 			return retVal;
 		}
 
@@ -97,7 +113,7 @@ namespace Jalvelix.Services
 		/// collection will be empty if no maintenance records are found.</returns>
 		public async Task<IEnumerable<Maintenance>> RetrieveAsync(Guid vehicleId)
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAsync(vehicleId);
+			return (await GetMaintenancesAsync(vehicleId, false)).Concat(await GetMaintenancesAsync(vehicleId, true));
 		}
 
 		/// <summary>
@@ -106,9 +122,9 @@ namespace Jalvelix.Services
 		/// <param name="specification">The specification used to filter maintenance records. Cannot be null.</param>
 		/// <returns>A task that represents the asynchronous operation. The task result contains an enumerable collection of
 		/// maintenance records that match the specified criteria. The collection is empty if no records match.</returns>
-		public async Task<IEnumerable<Maintenance>> RetrieveAsync(ISpecification<Maintenance> specification)
+		public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(ISpecification<Maintenance> specification)
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAsync(specification);
+			return await _UnitOfWork.MaintenanceRepository.GetMaintenancesAsync(specification);
 		}
 
 		/// <summary>
@@ -120,9 +136,9 @@ namespace Jalvelix.Services
 		/// records.</param>
 		/// <returns>The task result contains an enumerable collection of maintenance records for the specified vehicle, filtered
 		/// by the deletion status. The collection will be empty if no records match the criteria.</returns>
-		public async Task<IEnumerable<Maintenance>> RetrieveAsync(Guid vehicleId, bool isDeleted)
+		public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(Guid vehicleId, bool isDeleted = false)
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAsync(vehicleId, isDeleted);
+			return await _UnitOfWork.MaintenanceRepository.GetMaintenancesAsync(vehicleId, isDeleted);
 		}
 
 
@@ -138,9 +154,9 @@ namespace Jalvelix.Services
 		/// <returns>A task that represents the asynchronous operation. The task result contains an enumerable collection of
 		/// maintenance records that match the specified criteria. The collection will be empty if no records match.
 		/// </returns>
-		public async Task<IEnumerable<Maintenance>> RetrieveAsync(Guid vehicleId, DateTime filterDate, bool isDeleted)
+		public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(Guid vehicleId, DateTime filterDate, bool isDeleted = false)
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAsync(vehicleId, filterDate, isDeleted);
+			return await _UnitOfWork.MaintenanceRepository.GetMaintenancesAsync(vehicleId, filterDate, isDeleted);
 		}
 
 		/// <summary>
@@ -151,9 +167,9 @@ namespace Jalvelix.Services
 		/// <returns>A task that represents the asynchronous operation. The task result contains an <see
 		/// cref="IEnumerable{Maintenance}"/> collection of maintenance records that match the specified deletion status. The
 		/// collection will be empty if no records are found.</returns>
-		public async Task<IEnumerable<Maintenance>> RetrieveAllAsync(bool isDeleted)
+		public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(bool isDeleted = false)
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAllAsync(isDeleted);
+			return await _UnitOfWork.MaintenanceRepository.GetMaintenancesAsync(isDeleted);
 		}
 
 		/// <summary>
@@ -161,7 +177,7 @@ namespace Jalvelix.Services
 		/// </summary>
 		public async Task<IEnumerable<Maintenance>> RetrieveAllAsync()
 		{
-			return await _UnitOfWork.Maintenance.RetrieveAllAsync();
+			return (await GetMaintenancesAsync(false)).Concat(await GetMaintenancesAsync(true));
 		}
 
 		/// <summary>
@@ -173,10 +189,9 @@ namespace Jalvelix.Services
 		/// entry.</param>
 		/// <returns>The number of records affected by the operation. Returns 1 if the record was successfully marked as deleted;
 		/// otherwise, returns 0 if no matching record was found or no changes were made.</returns>
-		public async Task<int> SoftDeleteAsync(Guid id)
+		public async Task<int> DeleteMaintenanceAsync(Maintenance maintenance)
 		{
-			var count = await _UnitOfWork.Maintenance.SoftDeleteAsync(id);
-			await SyncWithCloudAsync(_UnitOfWork.Maintenance.RetrieveAsync(id, true).Result, TransactionType.Delete);
+			var count = await _UnitOfWork.MaintenanceRepository.DeleteMaintenanceAsync(maintenance);
 			return count;
 		}
 
@@ -191,7 +206,11 @@ namespace Jalvelix.Services
 		/// record was successfully restored; otherwise, returns 0 if no matching record was found.</returns>
 		public async Task<int> RestoreAsync(Guid id)
 		{
-			return await _UnitOfWork.Maintenance.RestoreAsync(id);
+			var maintenance = await _UnitOfWork.MaintenanceRepository.GetMaintenanceByIdAsync(id);
+			if (maintenance == null)
+				return 0;
+			maintenance.IsDeleted = false;
+			return await _UnitOfWork.Commit();
 		}
 		/// <summary>
 		/// Permanently deletes the maintenance record with the specified unique identifier from the system.
@@ -202,9 +221,9 @@ namespace Jalvelix.Services
 		/// <param name="id">The unique identifier of the maintenance record to delete. Must correspond to an existing maintenance entry.</param>
 		/// <returns>The number of records deleted by the operation. Returns 1 if the maintenance record was successfully deleted;
 		/// otherwise, returns 0 if no matching record was found.</returns>
-		public async Task<int> HardDeleteAsync(Guid id)
+		public async Task<int> PurgeMaintenanceAsync(Guid id, Guid expenseId)
 		{
-			var count = await _UnitOfWork.Maintenance.HardDeleteAsync(id);
+			var count = await _UnitOfWork.MaintenanceRepository.PurgeMaintenanceAsync(id);
 			if (_MaintenanceCloudKit != null && count > 0)
 				await _UnitOfWork.SaveChangesAsync();
 			return count;
@@ -219,7 +238,9 @@ namespace Jalvelix.Services
 		/// <returns>The number of supporting documents successfully updated for the specified maintenance record.</returns>
 		public async Task<int> UpdateSupportingDocumentsAsync(Guid id, List<Guid> supportingDocumentsIds)
 		{
-			return await _UnitOfWork.Maintenance.UpdateSupportingDocumentsAsync(id, supportingDocumentsIds);
+			foreach (var supportingDocumentId in supportingDocumentsIds)
+				await _UnitOfWork.SupportingDocumentRepository.AssociateSupportingDocumentWithMaintenanceAsync(id, supportingDocumentId);
+			return await _UnitOfWork.Commit();
 		}
 
 		/// <summary>
@@ -234,59 +255,27 @@ namespace Jalvelix.Services
 		/// Returns 0 if no records were created.</returns>
 		public async Task<int> CreateRecurringMaintenanceAsync(Guid id, List<Guid> supportingDocumentsIds, DateTime date)
 		{
-			return await _UnitOfWork.Maintenance.CreateRecurringMaintenanceAsync(id, supportingDocumentsIds, date);
-		}
-
-		#region CloudKit
-		/// <summary>
-		/// Asynchronously retrieves the cloud record for the specified maintenance record.
-		/// </summary>
-		/// <param name="id">The unique identifier of the maintenance record.</param>
-		private async Task RetrieveCloudAsync(Guid id)
-		{
-			_MaintenanceCloudKit = _UnitOfWork.GetCloudKit<IMaintenanceCloudKit>();
-			_ExpenseCloudKit = _UnitOfWork.GetCloudKit<IExpenseCloudKit>();
-
-			if (_MaintenanceCloudKit != null)
+			var recurring = await _UnitOfWork.MaintenanceRepository.GetMaintenanceByIdAsync(id);
+			if (recurring == null)
+				return 0;
+			return await AddMaintenanceAsync(new Maintenance
 			{
-				var preference = await _UnitOfWork.Preference.RetrieveAsync();
-				preference.ValidateOrThrow<PreferenceNotConfiguredException>(nameof(Expense));
-				if (preference != null && preference.AllowCloudSync && !string.IsNullOrEmpty(preference.ICloudUsername))
-				{
-					var maintenance = await _UnitOfWork.Maintenance.RetrieveForCloudAsync(id, true);
-					await _MaintenanceCloudKit.RetrieveRecordAsync(maintenance);
-					await _ExpenseCloudKit.RetrieveRecordAsync(maintenance.Expense);
-					await _MaintenanceCloudKit.SaveChangesAsync();
-					await _UnitOfWork.Maintenance.UpdateCloudIdsAsync(maintenance);
-					await _UnitOfWork.SaveChangesAsync();
-				}
-			}
+				Name = recurring.Name,
+				Description = recurring.Description,
+				ServiceAdvisor = recurring.ServiceAdvisor,
+				ServiceDate = date,
+				VehicleId = recurring.VehicleId,
+				ShopId = recurring.ShopId,
+				Amount = recurring.Amount,
+			}, supportingDocumentsIds);
 		}
 
 		/// <summary>
-		/// Asynchronously synchronizes the specified maintenance record with the cloud service based on the given transaction
-		/// type.
+		/// One maintenance of each year that the vehicle has maintenances in, the latest year first.
 		/// </summary>
-		/// <param name="maintenance">The maintenance record to synchronize with the cloud. Must not be null.</param>
-		/// <param name="transactionType">The type of transaction to perform during synchronization. Must be a valid <see cref="TransactionType"/>
-		/// value.</param>
-		private async Task SyncWithCloudAsync(Maintenance maintenance, TransactionType transactionType)
+		public async Task<IEnumerable<Maintenance>> GetMaintenanceYearsAsync(Guid vehicleId)
 		{
-			_MaintenanceCloudKit = _UnitOfWork.GetCloudKit<IMaintenanceCloudKit>();
-			_ExpenseCloudKit = _UnitOfWork.GetCloudKit<IExpenseCloudKit>();
-
-			if (_MaintenanceCloudKit != null)
-			{
-				var preference = await _UnitOfWork.Preference.RetrieveAsync();
-				preference.ValidateOrThrow<PreferenceNotConfiguredException>(nameof(Expense));
-				if (preference != null && preference.AllowCloudSync && !string.IsNullOrEmpty(preference.ICloudUsername))
-				{
-					await _MaintenanceCloudKit.TransactionRecordAsync(maintenance, transactionType);
-					await _ExpenseCloudKit.TransactionRecordAsync(maintenance.Expense, transactionType);
-					await _UnitOfWork.SaveChangesAsync();
-				}
-			}
+			return await _UnitOfWork.MaintenanceRepository.GetMaintenanceYearsAsync(vehicleId);
 		}
-		#endregion // CloudKit
 	}
 }

@@ -87,6 +87,9 @@ namespace UIKit
     public class UIViewController : NSObject
     {
         public UINavigationController NavigationController { get; internal set; }
+
+        public virtual void ViewDidLoad() { }
+        public virtual void ViewWillAppear(bool animated) { }
     }
 
     public class UINavigationController : UIViewController

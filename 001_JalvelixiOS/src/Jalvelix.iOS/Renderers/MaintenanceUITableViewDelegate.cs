@@ -15,6 +15,7 @@ namespace Jalvelix.iOS
 
         public MaintenanceUITableViewDelegate(MaintenancePageViewModel viewModel)
         {
+            _ViewModel = viewModel;
         }
     }
 }

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.SealNativeImage), typeof(SealNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.SealImage), typeof(SealNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class SealNativeImage : FormsUIImageView

@@ -1,9 +1,11 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Timers;
 using FormsToolkit;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Util;
+using Jalvelix.Specification.Business;
 using Xamarin.Forms;
 
 namespace Jalvelix.ViewModels
@@ -13,10 +15,10 @@ namespace Jalvelix.ViewModels
         IMaintenanceAgent _MaintenanceAgent;
         INavigation _Navigation;
         IVehicleAgent _VehicleAgent;
-        Helpers.ObservableRangeCollection<MaintenanceItem> _MaintenanceBag;
+        Helpers.ObservableRangeCollection<MaintenanceItem> _MaintenanceBag = new Helpers.ObservableRangeCollection<MaintenanceItem>();
         Helpers.ObservableRangeCollection<SettingsItem> _VehicleItems;
         System.Collections.ObjectModel.ObservableCollection<SegmentItem> _MaintenanceYearBag;
-        Helpers.ObservableRangeCollection<VehicleItem> _VehicleBag;
+        Helpers.ObservableRangeCollection<VehicleItem> _VehicleBag = new Helpers.ObservableRangeCollection<VehicleItem>();
         bool _NoRecordsFound;
         string _Message;
         string _Filter;
@@ -46,20 +48,57 @@ namespace Jalvelix.ViewModels
 
         private void UpdateTotalAmount()
         {
-            decimal totalAmount = MaintenanceBag.Sum(m => m.Amount);
+            decimal totalAmount = MaintenanceBag.Sum(m => m.Cost);
             TotalAmount = (totalAmount > 0) ? totalAmount.ToString("c") : "0.00";
             TotalAmountCaption = "Total";
         }
 
-        public void GetPrimaryVehicleOnly()
+        public async Task GetPrimaryVehicleOnly()
         {
-            var primaryVehicle = VehicleItems.Where(vehicle => vehicle.PrimaryVehicle == true).FirstOrDefault();
+            var primaryVehicle = (await _VehicleAgent.GetVehiclesAsync()).Where(vehicle => vehicle.IsPrimaryVehicle == true).FirstOrDefault();
             VehicleBag.Clear();
             if (primaryVehicle == null) Vehicle = null;
             else
             {
                 VehicleBag.Add(new VehicleItem(primaryVehicle));
                 Vehicle = VehicleBag[0];
+            }
+        }
+
+        /// <summary>
+        /// Shows the maintenance records of the vehicle (the primary one at first) that hold the filter, of the year
+        /// chosen (of every year at first), with their total; what kept them from showing, if anything.
+        /// </summary>
+        public async Task<string> RefreshMaintenanceData()
+        {
+            try
+            {
+                if (Vehicle == null)
+                    await GetPrimaryVehicleOnly();
+
+                if (Vehicle == null)
+                    MaintenanceBag.Clear();
+                else
+                {
+                    var years = (await _MaintenanceAgent.GetMaintenanceYearsAsync(Vehicle.Id)).Select(m => m.ServiceDate.Year).ToList();
+                    MaintenanceYearBag = new System.Collections.ObjectModel.ObservableCollection<SegmentItem>(
+                        new[] { Resources.AppResources.All }.Concat(years.Select(y => y.ToString())).Select(t => new SegmentItem { Text = t }));
+                    int? year = SelectedDateFilterIndex > 0 && SelectedDateFilterIndex <= years.Count ? years[SelectedDateFilterIndex - 1] : (int?)null;
+
+                    var maintenances = await _MaintenanceAgent.GetMaintenancesAsync(new MaintenanceSearchSpecification(Vehicle.Id, Filter));
+                    MaintenanceBag.ReplaceRange(maintenances.Where(m => year == null || m.ServiceDate.Year == year)
+                                                            .OrderByDescending(m => m.ServiceDate)
+                                                            .Select(m => new MaintenanceItem(m)));
+                }
+
+                NoRecordsFound = MaintenanceBag.Count == 0;
+                Message = NoRecordsFound ? Resources.AppResources.NoRecordsOnFileGeneric : null;
+                UpdateTotalAmount();
+                return null;
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
             }
         }
     }

@@ -1,5 +1,8 @@
 using System;
+using System.Globalization;
 using Xamarin.Forms;
+using Jalvelix.EF;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 
 namespace Jalvelix.Models
@@ -35,6 +38,140 @@ namespace Jalvelix.Models
         public string ShopPhone { set { } }
         public bool IsDeleted { set { } }
         public MaintenanceItem() { }
+
+        /// <summary>
+        /// The item of a maintenance as the database holds it.
+        /// </summary>
+        public MaintenanceItem(Maintenance maintenance)
+        {
+            Maintenance = maintenance;
+        }
+
+        /// <summary>
+        /// The maintenance as the database holds it; set, the item takes its values (and its vehicle's and shop's names).
+        /// </summary>
+        public Maintenance Maintenance
+        {
+            get => new Maintenance
+            {
+                Id = Id,
+                Name = Name,
+                Description = Description,
+                ServiceAdvisor = ServiceAdvisor,
+                ServiceDate = ServiceDate,
+                WarrantyExpirationDate = WarrantyExpirationDate,
+                HasWarranty = HasWarranty,
+                VehicleId = VehicleId,
+                ShopId = ShopId,
+                ExpenseId = ExpenseId,
+                Amount = Cost,
+                OdometerReading = ((double?)Milage).ToNullableString(),
+                OdometerReadingToNotifyAt = ((double?)OilKm).ToNullableString(),
+                MaintenanceDate = ScheduledForServiceDate,
+                ReplacementReminderDate = OilDate,
+                LastUpdatedDate = _LastUpdatedDate,
+                IsDeleted = _IsDeleted,
+            };
+            set
+            {
+                Id = value.Id;
+                Name = value.Name;
+                Description = value.Description;
+                ServiceAdvisor = value.ServiceAdvisor;
+                ServiceDate = value.ServiceDate;
+                ServiceDateText = value.ServiceDate.ToString();
+                WarrantyExpirationDate = value.WarrantyExpirationDate;
+                HasWarranty = value.HasWarranty;
+                HasSealImage = value.HasWarranty;
+                VehicleId = value.VehicleId;
+                ShopId = value.ShopId;
+                ExpenseId = value.ExpenseId;
+                Cost = value.Amount;
+                CostText = value.Amount.ToString("N", CultureInfo.CurrentCulture);
+                Milage = value.OdometerReading.ToNullableDouble() ?? 0;
+                OilKm = value.OdometerReadingToNotifyAt.ToNullableDouble() ?? 0;
+                ScheduledForServiceDate = value.MaintenanceDate;
+                OilDate = value.ReplacementReminderDate;
+                VehicleName = value.Vehicle?.Name;
+                ShopName = value.Shop?.Name;
+                HasSupportingDocuments = value.SuppotingDocuments?.Count > 0;
+                _LastUpdatedDate = value.LastUpdatedDate;
+                _IsDeleted = value.IsDeleted;
+            }
+        }
+
+        #region The form's fields
+
+        VehicleItem _Vehicle;
+        double _Milage;
+        DateTime? _ScheduledForServiceDate;
+        double _OilKm;
+        DateTime? _OilDate;
+
+        /// <summary>
+        /// The vehicle the maintenance is for.
+        /// </summary>
+        public VehicleItem Vehicle
+        {
+            get => _Vehicle;
+            set => SetProperty(ref _Vehicle, value);
+        }
+
+        /// <summary>
+        /// The odometer reading at the service.
+        /// </summary>
+        public double Milage
+        {
+            get => _Milage;
+            set => SetProperty(ref _Milage, value);
+        }
+
+        /// <summary>
+        /// The day the service is due.
+        /// </summary>
+        public DateTime? ScheduledForServiceDate
+        {
+            get => _ScheduledForServiceDate;
+            set => SetProperty(ref _ScheduledForServiceDate, value);
+        }
+
+        /// <summary>
+        /// The service done: the maintenance's name.
+        /// </summary>
+        public string Service
+        {
+            get => Name;
+            set => Name = value;
+        }
+
+        /// <summary>
+        /// The odometer reading at which the oil is due.
+        /// </summary>
+        public double OilKm
+        {
+            get => _OilKm;
+            set => SetProperty(ref _OilKm, value);
+        }
+
+        /// <summary>
+        /// The day the oil is due.
+        /// </summary>
+        public DateTime? OilDate
+        {
+            get => _OilDate;
+            set => SetProperty(ref _OilDate, value);
+        }
+
+        /// <summary>
+        /// What the maintenance cost: its Cost.
+        /// </summary>
+        public decimal Price
+        {
+            get => Cost;
+            set => Cost = value;
+        }
+
+        #endregion
 
         public Guid Id
         {

@@ -1,93 +1,105 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Jalvelix.Controllers;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Specifications.Maintenance;
+using Jalvelix.Services;
+using Jalvelix.Specification.Business;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
 {
     public class MaintenanceAgent : AgentBase, IMaintenanceAgent
     {
-        public async Task<Maintenance> GetById(Guid id)
+        public async Task<Maintenance> GetMaintenanceByIdAsync(Guid id)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(GetById)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                return await _Db.MaintenanceRepository.GetByKey(id);
+                return await new MaintenanceService(context).GetMaintenanceByIdAsync(id);
             }
         }
 
         public async Task<IEnumerable<Maintenance>> GetMaintenanceByVehicleId(Guid vehicleId)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(GetMaintenanceByVehicleId)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
                 MaintenanceByVehicleIdSpecification specification = new MaintenanceByVehicleIdSpecification(vehicleId);
-                return await _Db.MaintenanceRepository.AllMatching(specification);
+                return await new MaintenanceService(context).GetMaintenancesAsync(specification);
             }
         }
 
-        public async Task<IEnumerable<Maintenance>> GetMaintenance(bool isDeleted)
+        public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(bool isDeleted = false)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(GetMaintenanceByVehicleId)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
                 MaintenanceSpecification specification = new MaintenanceSpecification();
-                return await _Db.MaintenanceRepository.AllMatching(specification);
+                ApplySpecification(specification, isDeleted);
+                return await new MaintenanceService(context).GetMaintenancesAsync(specification);
             }
         }
 
-        public async Task<IEnumerable<Maintenance>> GetMaintenance(ISpecification<Maintenance> specification)
+        public async Task<IEnumerable<Maintenance>> GetMaintenancesAsync(ISpecification<Maintenance> specification)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(GetMaintenanceByVehicleId)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                return await _Db.MaintenanceRepository.AllMatching(specification);
+                return await new MaintenanceService(context).GetMaintenancesAsync(specification);
             }
         }
 
-        public async Task<int> InsertUpdateMaintenance(Maintenance maintenance)
+        public async Task<int> UpdateMaintenanceAsync(Maintenance maintenance)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(InsertUpdateMaintenance)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                int result = await _Db.MaintenanceRepository.InsertOrUpdate(maintenance);
+                int result = await new MaintenanceService(context).UpdateMaintenanceAsync(maintenance);
 
                 return result;
             }
         }
 
-        public async Task<int> MarkDeleted(Jalvelix.EF.Models.Maintenance maintenance)
+        public async Task<int> DeleteMaintenanceAsync(Jalvelix.EF.Models.Maintenance maintenance)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(MarkDeleted)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                int result = await _Db.MaintenanceRepository.MarkAsDeleted(maintenance);
+                int result = await new MaintenanceService(context).DeleteMaintenanceAsync(maintenance);
 
                 return result;
             }
         }
 
-        public async Task<int> UpsertWithNewSupportingDocuments(Maintenance maintenance, List<Guid> supportingDocumentsIds)
+        public async Task<int> AddMaintenanceAsync(Maintenance maintenance, List<Guid> supportingDocumentsIds)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(UpsertWithNewSupportingDocuments)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                int result = await _Db.MaintenanceRepository.UpsertWithNewOneToManyRelations(maintenance, supportingDocumentsIds);
+                int result = await new MaintenanceService(context).AddMaintenanceAsync(maintenance, supportingDocumentsIds);
 
                 return result;
             }
         }
 
-        public async Task<int> InsertExpenseMaintenance(Guid id, Guid expenseId)
+        public async Task<int> PurgeMaintenanceAsync(Guid id, Guid expenseId)
         {
-            using (var context = new EFRepositoryUnitOfWork(nameof(InsertExpenseMaintenance)))
+            using (var context = new EFRepositoryUnitOfWork())
             {
-                int result = await _Db.ExpensesMaintenanceRepository.Insert(
-                    new EF.Models.ExpenseMaintenance
-                    {
-                        Maintenance_Id = id,
-                        Expense_Id = expenseId
-                    });
+                int result = await new MaintenanceService(context).PurgeMaintenanceAsync(id, expenseId);
 
                 return result;
+            }
+        }
+
+        public async Task<int> DeleteAllMaintenancesAsync()
+        {
+            using (var context = new EFRepositoryUnitOfWork())
+            {
+                return await new MaintenanceService(context).DeleteAllMaintenancesAsync();
+            }
+        }
+
+        public async Task<IEnumerable<Maintenance>> GetMaintenanceYearsAsync(Guid vehicleId)
+        {
+            using (var context = new EFRepositoryUnitOfWork())
+            {
+                return await new MaintenanceService(context).GetMaintenanceYearsAsync(vehicleId);
             }
         }
     }

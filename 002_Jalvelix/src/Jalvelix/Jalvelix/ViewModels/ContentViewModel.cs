@@ -2,7 +2,6 @@ using Jalvelix.IContracts;
 using Xamarin.Forms;
 using Jalvelix.ViewModels;
 using Jalvelix.Helpers;
-using Jalvelix.Menu;
 namespace Jalvelix.ViewModels
 {
     public class ContentViewModel : ViewModelBase
@@ -13,6 +12,9 @@ namespace Jalvelix.ViewModels
         public ISelectableContentViewModel Parent { get; }
         public ContentViewModel(ISelectableContentViewModel parent, INavigation navigation) 
             {
+                _Navigation = navigation;
+                _ParentViewModel = parent;
+                Parent = parent;
             }
   }
 

@@ -1,0 +1,15 @@
+// Stand-in for Xamarin.Forms.Platform.iOS (not served here): the renderer of a page. The plain host draws
+// nothing, so none is created.
+using UIKit;
+
+namespace Xamarin.Forms.Platform.iOS
+{
+    public class PageRenderer : UIViewController
+    {
+        public VisualElement Element { get; internal set; }
+
+        protected virtual void OnElementChanged(VisualElementChangedEventArgs e)
+        {
+        }
+    }
+}
