@@ -18,6 +18,7 @@ namespace Jalvelix
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
             ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
+            ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
 
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
             {

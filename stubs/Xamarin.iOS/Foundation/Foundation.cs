@@ -34,7 +34,14 @@ namespace Foundation
     {
         public NSUrl(string path) => Path = path;
 
+        public NSUrl(string path, bool isDir) => Path = path;
+
         public string Path { get; }
+
+        public static NSString IsExcludedFromBackupKey { get; } = new NSString("NSURLIsExcludedFromBackupKey");
+
+        // The host keeps no resource values.
+        public bool SetResource(NSString key, NSObject value) => true;
 
         public static NSUrl CreateFileUrl(string path, NSUrl relativeToUrl) => new NSUrl(path);
     }

@@ -11,6 +11,16 @@ namespace Jalvelix.iOS.Services
 {
 	public class FileService2:IFileService2
 	{
+        /// <summary>
+        /// Saves the picture in the folder given, in the app's data folder.
+        /// </summary>
+        public Task SavePicture(string name, System.IO.Stream data, string location = "Gallery")
+        {
+            var folder = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, location);
+            System.IO.Directory.CreateDirectory(folder);
+            return SaveFile(folder, name, data);
+        }
+
         public async Task SaveFile(string location, string name, System.IO.Stream data)
         {
             try

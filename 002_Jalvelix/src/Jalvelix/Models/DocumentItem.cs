@@ -1,6 +1,10 @@
 using System;
+using System.IO;
+using Jalvelix.EF.Models;
 using Jalvelix.Validation;
 using Jalvelix.Enums;
+using Xamarin.Essentials;
+using Xamarin.Forms;
 
 namespace Jalvelix.Models {
     public class DocumentItem : ValidatableBase
@@ -41,6 +45,95 @@ namespace Jalvelix.Models {
 		public DocumentItem ()
 		{
 		}
+
+		/// <summary>
+		/// The item of a document as the database holds it; its file is in the app's data folder.
+		/// </summary>
+		public DocumentItem (SupportingDocument document)
+		{
+			_Id = document.Id;
+			_Name = document.Name;
+			_FolderName = document.FolderName;
+			_FileName = document.FileName;
+			FileExtension = document.Extension;
+			MaintenanceId = document.MaintenanceId;
+			_CreatedDate = document.CreatedDate;
+			_LastUpdatedDate = document.LastUpdatedDate;
+			_Directory = FileSystem.AppDataDirectory;
+			FilePath = System.IO.Path.Combine(_Directory, LocalFileName);
+		}
+
+		/// <summary>
+		/// The document as the database holds it.
+		/// </summary>
+		public SupportingDocument SupportingDocument => new SupportingDocument
+		{
+			Id = Id,
+			Name = Name,
+			FolderName = FolderName,
+			FileName = FileName,
+			Extension = FileExtension,
+			MaintenanceId = MaintenanceId,
+			CreatedDate = CreatedDate,
+			LastUpdatedDate = LastUpdatedDate,
+		};
+
+		#region The documents page
+
+		/// <summary>
+		/// Whether a file that the record holds already may be attached again.
+		/// </summary>
+		public static bool AllowCacheHomonyms { get; set; }
+
+		/// <summary>
+		/// The kind of media the document holds: "image", "video", "audio" or "document".
+		/// </summary>
+		public string ContentType { get; set; }
+
+		/// <summary>
+		/// The file that the person picked, took or recorded for the document.
+		/// </summary>
+		public MediaFile File { get; set; }
+
+		/// <summary>
+		/// The record whose documents the document is among.
+		/// </summary>
+		public Guid SelectableSupportDocumentGuid { get; set; }
+
+		public ImageSource Thumbnail { get; set; }
+
+		public string Description { get; set; }
+
+		public StorageTypes StorageType { get; set; }
+
+		public string Status { get; set; }
+
+		public string DateCreated { get; set; }
+
+		public string DateDone { get; set; }
+
+		/// <summary>
+		/// Where the file is in the app's data folder.
+		/// </summary>
+		public string LocalFileName => System.IO.Path.Combine(FolderName ?? string.Empty, FileName ?? string.Empty);
+
+		public ImageSource PreparePicturePreview (MediaFile file)
+		{
+			return ImageSource.FromFile(file.Path);
+		}
+
+		public static DocumentItem CaptureFactory (MediaFile file, string contentType, Guid selectableSupportDocumentGuid, string description)
+		{
+			return new DocumentItem
+			{
+				File = file,
+				ContentType = contentType,
+				SelectableSupportDocumentGuid = selectableSupportDocumentGuid,
+				Description = description
+			};
+		}
+
+		#endregion
 
 		public Guid Id {
 			get { return _Id; }

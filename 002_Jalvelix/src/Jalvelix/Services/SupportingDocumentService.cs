@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
+using Jalvelix.IContracts.iOS;
 using Jalvelix.Models;
+using Xamarin.Essentials;
+using Xamarin.Forms;
 
 namespace Jalvelix.Services
 {
@@ -17,93 +21,66 @@ namespace Jalvelix.Services
             _UnitOfWork = unitOfWork;
         }
 
-        public async Task<int> AddAsync(DocumentItem document)
+        /// <summary>
+        /// Adds the document of a file that is in the app's data folder already.
+        /// </summary>
+        public async Task<int> AddSupportingDocumentReferenceAsync(DocumentItem document)
         {          
-            await _UnitOfWork.SupportingDocuments.AddAsync(new SupportingDocument()
+            await _UnitOfWork.SupportingDocumentRepository.AddSupportingDocumentAsync(new SupportingDocument()
             {
                 Id = document.Id,
                 MaintenanceId = document.MaintenanceId,
-                DateTaken = document.DateTaken,
-                DateReceived = document.DateReceived,
-                Description = document.Description,
-                OriginalFileName = document.FileName,
-                UpdatedBy = document.UpdatedBy,
-                UpdatedDate = document.UpdatedDate
+                Name = document.Name,
+                FolderName = document.FolderName,
+                FileName = document.FileName,
+                Extension = document.FileExtension,
             });
             
             return await _UnitOfWork.SaveChangesAsync();
         }
-        public async Task<int> AddExAsync(DocumentItem document)
+        /// <summary>
+        /// Puts the file that the document holds in the app's data folder, in the document's folder, and adds the document.
+        /// </summary>
+        public async Task<int> AddSupportingDocumentAsync(DocumentItem document)
         {
-            await _UnitOfWork.SupportingDocuments.AddAsync(document);
+            using (var data = File.OpenRead(document.FilePath))
+                await DependencyService.Get<IFileService>().SaveFile(document.FileName, data, FileSystem.AppDataDirectory, document.FolderName);
+            document.FilePath = Path.Combine(FileSystem.AppDataDirectory, document.FolderName, document.FileName);
+            await _UnitOfWork.SupportingDocumentRepository.AddSupportingDocumentAsync(document.SupportingDocument);
             return await _UnitOfWork.SaveChangesAsync();
         }
-        public async Task<SupportingDocument> GetAsync(Guid id)
+        public async Task<SupportingDocument> GetSupportingDocumentByIdAsync(Guid id)
         {
-            return await _UnitOfWork.SupportingDocuments.GetByIdAsync(id);
+            return await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentByIdAsync(id);
         }
-        public async Task SaveAsync(List<Guid> supportingDocumentsIds, Guid maintenanceId)
+        public async Task AssociateSupportingDocumentWithMaintenanceAsync(Guid maintenanceId, List<Guid> supportingDocumentsIds)
         {
 
             foreach (var document in supportingDocumentsIds)
             {
-                var changingDocument = await _UnitOfWork.SupportingDocuments.GetByIdAsync(document);
+                var changingDocument = await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentByIdAsync(document);
                 changingDocument.MaintenanceId = maintenanceId;
-                changingDocument.UpdatedBy = Settings.UserLogin;
-                changingDocument.UpdatedDate = DateTime.Now;
+                changingDocument.LastUpdatedDate = DateTime.Now;
                 await _UnitOfWork.SaveChangesAsync();
 
             }           
         }
-        public async Task<int> AddWithPreferencesAsync(DocumentItem document)
-        {
-           
-            var preference = await _UnitOfWork.Preferences.GetPreferencesAsync();
-            if (preference.StoreSupportivePaperworkIn == (int)FileStorage.Database)
-            {
-                await _UnitOfWork.SupportingDocuments.AddAsync(new SupportingDocument()
-                {
-                    Id = document.Id,
-                    MaintenanceId = document.MaintenanceId,
-                    DateTaken = document.DateTaken,
-                    DateReceived = document.DateReceived,
-                    Description = document.Description,
-                    OriginalFileName = document.FileName,
-                    UpdatedBy = document.UpdatedBy,
-                    UpdatedDate = document.UpdatedDate,
-                    DocumentData = document.DocumentData
-                });
-                return await _UnitOfWork.SaveChangesAsync();                
-            }
-
-            
-            document.DocumentFolder = preference.SharepointDocumentArchiveLocation[0];
-
-            
-            return 0;
-        }
-
         public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByFolderNameAsync(string folderName)
         {
-            return await _UnitOfWork.SupportingDocuments.GetSupportingDocumentsAsync(folderName);
+            return await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentsByFolderNameAsync(folderName);
         }
 
-        public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByFolderNameAndMaintenanceIdAsync(Guid maintenanceId)
+        public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByMaintenanceIdAsync(Guid maintenanceId)
         {
-            return await _UnitOfWork.SupportingDocuments.GetSupportingDocumentsAsync(maintenanceId);
+            return await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentsByMaintenanceIdAsync(maintenanceId);
         }
-        public async Task<int> UpdateAsync(DocumentItem document)
+        public async Task<int> UpdateSupportingDocumentAsync(DocumentItem document)
         {
-            var doc = await _UnitOfWork.SupportingDocuments.GetByIdAsync(document.Id);
+            var doc = await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentByIdAsync(document.Id);
             
-            doc.Description = document.Description;
+            doc.Name = document.Name;
             doc.MaintenanceId = document.MaintenanceId;
-            doc.OriginalFileName = document.FileName;
-            doc.DateTaken = document.DateTaken;
-            doc.DateReceived = document.DateReceived;
-            doc.DocumentData = (document.DocumentData == null && doc.DocumentData != null) ? doc.DocumentData : document.DocumentData;
-            doc.UpdatedBy = document.UpdatedBy;
-            doc.UpdatedDate = document.UpdatedDate;
+            doc.LastUpdatedDate = DateTime.UtcNow;
            
             return await _UnitOfWork.SaveChangesAsync();
         }
@@ -113,15 +90,12 @@ namespace Jalvelix.Services
             await _UnitOfWork.SaveChangesAsync();
         }
 
-        public async Task DeleteAsync(Guid id)
+        /// <summary>
+        /// Removes the document and the file it holds.
+        /// </summary>
+        public async Task<int> DeleteSupportDocumentAsync(DocumentItem document)
         {
-            var preference = await _UnitOfWork.Preferences.GetPreferencesAsync();
-            if (preference ==null || preference.StoreSupportivePaperworkIn == (int)FileStorage.Database)
-            {
-                _UnitOfWork.SupportingDocuments.Remove(await _UnitOfWork.SupportingDocuments.GetByIdAsync(id));
-            }
-            
-            await _UnitOfWork.SaveChangesAsync();
+            return await _UnitOfWork.SupportingDocumentRepository.DeleteSupportingDocumentAsync(document);
         }
 
     }

@@ -1,7 +1,9 @@
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
@@ -14,6 +16,18 @@ namespace Jalvelix.Repositories
 {
 	public class SupportingDocumentRepository : EntityRepositoryBase<SupportingDocument, DatabaseContext>, ISupportingDocumentRepository
 	{
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public SupportingDocumentRepository(DatabaseContext context) : base(context)
+		{
+		}
+
+		/// <summary>
+		/// The context, and its save, under the names that this repository's first members use.
+		/// </summary>
+		DatabaseContext _context => _Context;
+
+		Task<int> SaveChangesAsync() => _Context.SaveChangesAsync();
+
 		/// <summary>
 		/// Update the supporting document values.
 		/// </summary>
@@ -49,7 +63,7 @@ namespace Jalvelix.Repositories
         /// <returns>Task IEnumerable<SupportingDocument> - supporting documents we want</returns>
 		public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByOrderFolderName(string folderName)
 		{
-			return await _context.Set<SupportingDocument>().Where(s => s.OrderFolderName == folderName).ToListAsync();
+			return await _context.Set<SupportingDocument>().Where(s => s.FolderName == folderName).ToListAsync();
 		}
 
         /// <summary>
@@ -80,17 +94,17 @@ namespace Jalvelix.Repositories
 			foreach (var document in supportingDocuments)
 			{
 				// if file has been uploaded
-				if (document.IsUploaded)
+				if (document.FileName != null)
 				{
 					// get folder name
-					var orderFolderName = document.FillOrderMainFolderName();
+					var orderFolderName = document.FolderName;
 
 					// check if the file exists
-					var packagedFile = await fileSvc.GetFileAsync(orderFolderName, document.FileName, IFileService.TargetLocation.Documents);
+					var packagedFile = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, orderFolderName ?? string.Empty, document.FileName);
 
-					if (packagedFile != null)
+					if (File.Exists(packagedFile))
 					{
-						document.File = packagedFile.DataArray;
+						document.FilePath = packagedFile;
 
                         // add to working list
                         workingListOfSupportingDocuments.Add(document);
@@ -100,14 +114,14 @@ namespace Jalvelix.Repositories
 				}
 			}
 
-			var firstOrderFolderName = documentsToSave.FirstOrDefault()?.OrderFolderName;
+			var firstOrderFolderName = documentsToSave.FirstOrDefault()?.FolderName;
 
 			// must check that we haven't added the document
 			var foundDocuments = from document in documentsToSave
 								 join sqlData in await (from image in _context.Set<SupportingDocument>()
-                                                 where image.OrderFolderName == firstOrderFolderName
+                                                 where image.FolderName == firstOrderFolderName
                                                  select image).ToListAsync()
-								 on new { document.AttachmentId, document.Revision, document.TabName } equals new { sqlData.AttachmentId, sqlData.Revision, sqlData.TabName }
+								 on document.Id equals sqlData.Id
 								 select document;
 
 			documentsToSave = documentsToSave.Except(foundDocuments).ToList();
@@ -118,7 +132,7 @@ namespace Jalvelix.Repositories
 			{
 				try
 				{
-					var newDoc = Map.ToSupportingDocument(document);
+					var newDoc = document.SupportingDocument;
 
 					await Add(newDoc);
 					await SaveChangesAsync();
@@ -136,5 +150,85 @@ namespace Jalvelix.Repositories
 
             return uploadedDocuments;
 		}
+
+		#region ISupportingDocumentRepository
+
+		public async Task<SupportingDocument> GetSupportingDocumentByIdAsync(Guid id)
+		{
+			return await GetSupportingDocumentById(id);
+		}
+
+		public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByFolderNameAsync(string folderName)
+		{
+			return await GetSupportingDocumentsByOrderFolderName(folderName);
+		}
+
+		public async Task<IEnumerable<SupportingDocument>> GetSupportingDocumentsByMaintenanceIdAsync(Guid maintenanceId)
+		{
+			return await GetSupportingDocumentsByMaintenanceId(maintenanceId);
+		}
+
+		/// <summary>
+		/// Adds the document; the unit of work saves it.
+		/// </summary>
+		public async Task AddSupportingDocumentAsync(SupportingDocument supportingDocument)
+		{
+			if (supportingDocument.Id == Guid.Empty)
+				supportingDocument.Id = Guid.NewGuid();
+
+			supportingDocument.CreatedDate = supportingDocument.LastUpdatedDate = DateTime.UtcNow;
+			await Add(supportingDocument);
+		}
+
+		/// <summary>
+		/// Removes the document and the file it holds.
+		/// </summary>
+		public async Task<int> DeleteSupportingDocumentAsync(DocumentItem document)
+		{
+			var supportingDocument = await GetSupportingDocumentById(document.Id);
+			if (supportingDocument == null)
+				return 0;
+
+			var file = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, supportingDocument.FolderName ?? string.Empty, supportingDocument.FileName ?? string.Empty);
+			if (File.Exists(file))
+				File.Delete(file);
+
+			return await DeleteAsync(supportingDocument);
+		}
+
+		/// <summary>
+		/// Makes the document the maintenance's; the unit of work saves it.
+		/// </summary>
+		public async Task<SupportingDocument> AssociateSupportingDocumentWithMaintenanceAsync(Guid maintenanceId, Guid supportingDocumentId)
+		{
+			var supportingDocument = await GetSupportingDocumentById(supportingDocumentId);
+			if (supportingDocument != null)
+			{
+				supportingDocument.MaintenanceId = maintenanceId;
+				supportingDocument.LastUpdatedDate = DateTime.UtcNow;
+			}
+
+			return supportingDocument;
+		}
+
+		/// <summary>
+		/// Adds the documents that are new and updates the others, by Id (as iCloud hands them over).
+		/// </summary>
+		public async Task<List<DocumentItem>> AddOrUpdateSupportingDocumentsAsync(IEnumerable<DocumentItem> supportingDocuments)
+		{
+			foreach (var document in supportingDocuments)
+			{
+				if (await _context.SupportingDocuments.AnyAsync(d => d.Id == document.Id))
+					UpdateSupportingDocument(document.SupportingDocument);
+				else
+					await Add(document.SupportingDocument);
+			}
+
+			await SaveChangesAsync();
+
+			return supportingDocuments.ToList();
+		}
+
+		#endregion
     }
 }
