@@ -58,6 +58,9 @@ namespace Xamarin.Forms
         internal BindableProperty(string propertyName) => PropertyName = propertyName;
 
         public string PropertyName { get; }
+
+        public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null)
+            => new BindableProperty(propertyName);
     }
 
     public static class BindableObjectExtensions

@@ -26,5 +26,7 @@ namespace Xamarin.Forms
                 .Where(i => t.IsAssignableFrom(i))
                 .Select(Activator.CreateInstance)
                 .FirstOrDefault());
+
+        public static T Resolve<T>() where T : class => Get<T>();
     }
 }

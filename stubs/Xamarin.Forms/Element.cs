@@ -59,6 +59,12 @@ namespace Xamarin.Forms
             set { _IsVisible = value; OnPropertyChanged(); }
         }
 
+        public bool IsEnabled { get; set; } = true;
+
+        public double Opacity { get; set; } = 1;
+
+        public Color BackgroundColor { get; set; }
+
         public double TranslationX { get; set; }
 
         public double TranslationY { get; set; }

@@ -12,6 +12,17 @@ namespace Xamarin.Forms
 
         public IList ItemsSource { get; set; }
 
+        // The place of the item picked among the items; none, -1.
+        public int SelectedIndex
+        {
+            get => ItemsSource?.IndexOf(SelectedItem) ?? -1;
+            set
+            {
+                if (ItemsSource != null && value >= 0 && value < ItemsSource.Count)
+                    SelectedItem = ItemsSource[value];
+            }
+        }
+
         [TwoWay]
         public object SelectedItem
         {

@@ -152,6 +152,7 @@ namespace Xamarin.Forms
 
     public struct Color
     {
+        public static Color White => new Color();
     }
 
     public abstract class GestureRecognizer : Element
@@ -161,5 +162,8 @@ namespace Xamarin.Forms
     public class TapGestureRecognizer : GestureRecognizer
     {
         public event EventHandler Tapped;
+
+        // A person's tap on the view that the recognizer is on.
+        internal void SendTapped() => Tapped?.Invoke(Parent, EventArgs.Empty);
     }
 }

@@ -26,6 +26,7 @@ namespace Jalvelix.ViewModels
         string _TotalAmount;
         string _TotalAmountCaption;
         int _SelectedDateFilterIndex;
+        MaintenanceItem _SelectedMaintenance;
 
         public Helpers.ObservableRangeCollection<SettingsItem> VehicleItems { get { return _VehicleItems; } set { _VehicleItems = value; OnPropertyChanged("VehicleItems"); } }
         public System.Collections.ObjectModel.ObservableCollection<SegmentItem> MaintenanceYearBag { get { return _MaintenanceYearBag; } set { _MaintenanceYearBag = value; OnPropertyChanged("MaintenanceYearBag"); } }
@@ -38,6 +39,7 @@ namespace Jalvelix.ViewModels
         public string TotalAmount { get { return _TotalAmount; } set { _TotalAmount = value; OnPropertyChanged("TotalAmount"); } }
         public string TotalAmountCaption { get { return _TotalAmountCaption; } set { _TotalAmountCaption = value; OnPropertyChanged("TotalAmountCaption"); } }
         public int SelectedDateFilterIndex { get { return _SelectedDateFilterIndex; } set { _SelectedDateFilterIndex = value; OnPropertyChanged("SelectedDateFilterIndex"); } }
+        public MaintenanceItem SelectedMaintenance { get { return _SelectedMaintenance; } set { _SelectedMaintenance = value; OnPropertyChanged("SelectedMaintenance"); } }
 
         public MaintenancePageViewModel(IMaintenanceAgent MaintenanceAgent, IVehicleAgent  vehicleAgent, INavigation navigation)
         {

@@ -1,4 +1,3 @@
-using Jalvelix.Abstractions;
 using Jalvelix.Utilities;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -7,7 +6,7 @@ namespace Jalvelix.Controls
 {
 	public class SupportingDocumentsListView : ListView
 	{
-		public delegate void CellItemTapedEvent(object sender, SupportingDocumentsListViewCell cell);
+		public delegate void CellItemTapedEvent(object sender, SupportingDocumentsViewCell cell);
 		public new event CellItemTapedEvent CellItemTaped;
 
 		public SupportingDocumentsListView()
@@ -15,13 +14,13 @@ namespace Jalvelix.Controls
 		}
 		protected override void SetupContent(Cell content, int index)
 		{
-			((SupportingDocumentsListViewCell)content).CellTaped += Cell_CellTaped;
+			((SupportingDocumentsViewCell)content).CellTaped += Cell_CellTaped;
 			base.SetupContent(content, index);
 		}
 
 		void Cell_CellTaped(object source, System.EventArgs e)
 		{
-			if (source is SupportingDocumentsListViewCell cell)
+			if (source is SupportingDocumentsViewCell cell)
 			{
 				CellItemTaped(this, cell);
 			}
@@ -29,7 +28,7 @@ namespace Jalvelix.Controls
 
 		protected override void UnhookContent(Cell content)
 		{
-			((SupportingDocumentsListViewCell)content).CellTaped -= Cell_CellTaped;
+			((SupportingDocumentsViewCell)content).CellTaped -= Cell_CellTaped;
 			base.UnhookContent(content);
 		}
 	}

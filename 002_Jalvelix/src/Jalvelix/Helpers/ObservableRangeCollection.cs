@@ -14,5 +14,15 @@ namespace Jalvelix.Helpers
         public ObservableRangeCollection(IEnumerable<T> collection) : base(collection)
         {
         }
+
+        /// <summary>
+        /// Puts the items at the top of the collection, in their order.
+        /// </summary>
+        public void InsertRange(IEnumerable<T> collection)
+        {
+            int index = 0;
+            foreach (var item in collection)
+                Insert(index++, item);
+        }
     }
 }

@@ -17,5 +17,21 @@ namespace Jalvelix.Helpers
         {
             Application.Current.MainPage.IsBusy = show;
         }
+
+        /// <summary>
+        /// Whether the person answers yes to the question.
+        /// </summary>
+        public static async Task<bool> ShowQuestion(string question)
+        {
+            return await Application.Current.MainPage.DisplayAlert("Jalvelix", question, "Yes", "No");
+        }
+
+        /// <summary>
+        /// Lets the person see what changed before the page moves on: a quarter of a second a time.
+        /// </summary>
+        public static Task Snoozer(int times)
+        {
+            return Task.Delay(250 * times);
+        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using MvvmHelpers;
 
 namespace Jalvelix.ViewModels
@@ -24,6 +25,21 @@ namespace Jalvelix.ViewModels
         {
             SetProperty(ref backingStore, value, propertyName);
             return backingStore != null;
+        }
+
+        /// <summary>
+        /// Shows the page busy while the view model works.
+        /// </summary>
+        protected Task ShowProgress()
+        {
+            IsBusy = true;
+            return Task.CompletedTask;
+        }
+
+        protected Task HideProgress()
+        {
+            IsBusy = false;
+            return Task.CompletedTask;
         }
     }
 }

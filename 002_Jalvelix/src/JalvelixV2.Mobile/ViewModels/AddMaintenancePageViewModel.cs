@@ -4,14 +4,11 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Jalvelix.Contracts;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
-using Jalvelix.MenuFunction;
 using Jalvelix.Models;
 using Xamarin.Forms;
 using Jalvelix.UIHelpers;
-using Jalvelix.Views;
 
 namespace Jalvelix.ViewModels
 {
@@ -37,7 +34,7 @@ namespace Jalvelix.ViewModels
         bool _IsEditMode;
 
         readonly List<Guid> _SelectedSupportingDocumentsIds = new List<Guid>();
-        Guid _FolderName = Guid.Parse(FileHelper.PictureType);
+        Guid _FolderName = Guid.NewGuid();
         #endregion
         #region public property
 
@@ -203,14 +200,17 @@ namespace Jalvelix.ViewModels
             _ShopAgent = ShopAgent;
 
             IsEditMode = isEditMode;
-            Maintenance = maintenance;
+            Maintenance = maintenance ?? new MaintenanceItem { Id = _FolderName };
+            FolderName = Maintenance.Id;
+            Content = Maintenance.Description;
+            Selected = new SelectableSupportDocumentViewModel { Id = FolderName, ParentId = FolderName, DateDone = Maintenance.ServiceDate.ToString("yyyy-MM-dd") };
 
-            PageHeaderInfo = isEditMode ? $"Editing {maintenance.Title}" : $"Enter information for {Maintenance.MaintenanceType.ToDescriptionString()} service";
+            PageHeaderInfo = isEditMode ? $"Editing {maintenance.Name}" : $"Enter information for {Resources.AppResources.Maintenance.ToLower()} service";
 
             if (Device.RuntimePlatform == Device.iOS)
                 SoundPlayer = DependencyService.Resolve<IiOSSound>();
             
-            saveCommand = new RelayCommand(() => OnSaveCommand());
+            saveCommand = new Command(() => OnSaveCommand());
             
             LoadData();
         }
@@ -224,42 +224,43 @@ namespace Jalvelix.ViewModels
         }
         async Task LoadPickers()
         {
-            VehicleBag = new ObservableRangeCollection<VehicleItem>(await _VehicleAgent.FetchVehicleByPredicate(x => x.Id == ((int)AppShellViewModel.CurrentVehicleId)));
-            ShopBag = new ObservableRangeCollection<ShopItem>(await _ShopAgent.FetchShopByPredicate(x=>x.Id == Maintenance.ShopId));
+            VehicleBag = new ObservableRangeCollection<VehicleItem>((await _VehicleAgent.GetVehiclesAsync()).Select(x => new VehicleItem(x)));
+            ShopBag = new ObservableRangeCollection<ShopItem>((await _ShopAgent.GetShopsAsync()).Select(x => new ShopItem { Shop = x }));
 
-            Title = $"Maintenance items for {VehicleBag[0]}";
+            Title = $"Maintenance items for {VehicleBag.FirstOrDefault()?.Name}";
 
-            Vehicle = VehicleBag[0];
-            Shop = ShopBag[0];
+            Vehicle = VehicleBag.FirstOrDefault(x => x.Id == Maintenance.VehicleId) ?? VehicleBag.FirstOrDefault(x => x.IsPrimaryVehicle) ?? VehicleBag.FirstOrDefault();
+            Shop = ShopBag.FirstOrDefault(x => x.Id == Maintenance.ShopId) ?? ShopBag.FirstOrDefault(x => x.IsPrimaryShop) ?? ShopBag.FirstOrDefault();
 
         }
 
         async Task OnSaveCommand()
         {
-            App.IsOnline = await App.JalvelixService.InternetConnectionHelper.IsConnectionAvailable();
-            if (!App.IsOnline)
-            {
-                FormValidatorHelpers.ShowGenericPopup(_Navigation,
-                    TitleTextValidationHelpers.NoInternetAccessTitle,
-                    MessageTextValidationHelpers.NoInternetConnectivity);
-                return;
-            }
-
-            Guid CurrentVehicleId = (Guid)AppShellViewModel.CurrentVehicleModel.VehicleUUID;
+            Guid CurrentVehicleId = Vehicle?.Id ?? Guid.Empty;
             
             MaintenanceItem MIencapsulate = Maintenance;
+            MIencapsulate.VehicleId = CurrentVehicleId;
+            MIencapsulate.ShopId = Shop?.Id ?? Guid.Empty;
 
             if (Content == null)
             {
-                MIencapsulate.ImageName = null;
+                MIencapsulate.Description = string.Empty;
             }
             else
             {
-                MIencapsulate.ImageName = Maintenance.MaintenanceType + FileHelper.PictureType;
+                MIencapsulate.Description = Content;
             }
 
-            await _MaintenanceAgent.UpdateMaintenance(MIencapsulate);
-            ROUUpdateCloudSessionId();
+            MIencapsulate.Errors.Clear();
+            MIencapsulate.Validate();
+            if (MIencapsulate.Errors.Count > 0)
+            {
+                await iOSDialogService.ShowAlert(MIencapsulate.Errors[0]);
+                return;
+            }
+
+            var saved = IsEditMode ? await _MaintenanceAgent.UpdateMaintenanceAsync(MIencapsulate.Maintenance)
+                                   : await _MaintenanceAgent.AddMaintenanceAsync(MIencapsulate.Maintenance, SelectedSupportingDocumentsIds);
 
             string supportingdocumentsuuids = string.Empty;
             if (SelectedSupportingDocumentsIds != null && SelectedSupportingDocumentsIds.Count > 0)
@@ -276,32 +277,11 @@ namespace Jalvelix.ViewModels
                 }
             }
 
-            UploadClass uploadClass = new UploadClass()
-            {
-                VehicleId = CurrentVehicleId,
-                StorageFolderName = AppShellViewModel.CurrentVehicleId.ToString(),
-                ExtraId = Maintenance.Id.ToString(),
-                Record = MIencapsulate.MaintenanceType.ToString(),
-                CardId = MIencapsulate.MaintenanceType,
-                OrigFilePath = null,
-                Content = Content,
-                Context =$"{App.Context} {string.Join(Environment.NewLine, MIencapsulate.json)}, {supportingdocumentsuuids}"
-            };
-            
-            var response = await JalvelixSettingsAgent.SaveImage(uploadClass, Maintenance);
+            var response = saved > 0;
             
             if (response)
             {
-                UploadClass uploadClassSupportingDocuments = new UploadClass()
-                {
-                    VehicleId = CurrentVehicleId,
-                    CardId = MIencapsulate.MaintenanceType,
-                    Record = MIencapsulate.MaintenanceType.ToString(),
-                    Context = string.Empty,
-                    StorageFolderName = AppShellViewModel.CurrentVehicleId.ToString(),
-                    ExtraId = Maintenance.Id.ToString()
-                };
-                var result1 = await ROUAddSupportDocumentWithMaintenanceMedia(uploadClassSupportingDocuments, SelectedSupportingDocumentsIds);
+                var result1 = await ROUAddSupportDocumentWithMaintenanceMedia(SelectedSupportingDocumentsIds);
 
                 if (result1)
                 {

@@ -44,4 +44,7 @@ public interface IFileService
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     bool SaveiCloudSupportingDocumentFile(string cloudKitPath, string folderName, string fileName);
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    string GetOutputMediaFile(string fileName);
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Jalvelix.EF.Code;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -44,6 +43,7 @@ namespace Jalvelix.Controls
 
 		void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
+            _cellTaped?.Invoke(this, e);
         }
 	}
 }

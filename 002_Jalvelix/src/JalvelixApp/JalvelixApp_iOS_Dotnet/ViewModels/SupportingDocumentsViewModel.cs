@@ -3,11 +3,13 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Jalvelix.Browse;
+using Jalvelix.Enums;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
 using Jalvelix.IContracts.iOS;
@@ -32,6 +34,7 @@ namespace Jalvelix.ViewModels
         private string _Message;
         private bool _CanShowDocuments;
         private bool _IsMaintenanceEditMode;
+        private ICommand command;
 
         #region PROPS
         public Guid ParentId
@@ -60,6 +63,7 @@ namespace Jalvelix.ViewModels
 
         public Helpers.ObservableRangeCollection<DocumentItem> DocumentBag
         {
+            get { return _DocumentBag; }
             set { _DocumentBag = value; OnPropertyChanged("DocumentBag"); }
         }
 
@@ -75,15 +79,17 @@ namespace Jalvelix.ViewModels
 
         public FileData DocumentFile
         {
-            set { _DocumentFile = value; OnPropertyChanged("DocumentFile"); }
+            set { _DocumentFile = value; OnPropertyChanged("DocumentFile"); if (value != null) TaskHelper.RunAndForget(() => AttachAFile(value.FilePath, "document")); }
         }
         public string Message
         {
+            get { return _Message; }
             set { _Message = value; OnPropertyChanged("Message"); }
         }
 
         public bool CanShowDocuments
         {
+            get { return _CanShowDocuments; }
             set { _CanShowDocuments = value; OnPropertyChanged("CanShowDocuments"); }
         }
         #endregion
@@ -196,7 +202,7 @@ namespace Jalvelix.ViewModels
                     { return photoFile.GetStream(); }, photoFile.Dispose);
                     if (mediaFile != null && mediaFile.ContentLength > 0)
                     {
-                        ObservableRangeCollection<DocumentItem> pictures = await _SupportingDocumentAgent.GetMediaBySelectableSupportDoc(Settings.Instance.GetMediaBySelectableSupDocumentIdSnoozerInMin, selectableForm.Id);
+                        var pictures = await _SupportingDocumentAgent.GetSupportingDocumentsByFolderNameAsync(selectableForm.Id.ToString());
                         DocumentItem.AllowCacheHomonyms = false;
                         DocumentItem docItem = new DocumentItem
                         {
@@ -233,7 +239,7 @@ namespace Jalvelix.ViewModels
                             }
                         }
 
-                        Message = await _SupportingDocumentAgent.PostMediaAsync(newDocument);
+                        Message = newDocument.Name;
                     }
                 }
                 else
@@ -257,16 +263,16 @@ namespace Jalvelix.ViewModels
                     { return photoFile.GetStream(); }, photoFile.Dispose);
 
                     var movieLength = await DependencyService.Get<IiOSVideoLengthService>().GetVideoLongAsync(photoFile.Path);
-                    if (movieLength > Settings.Instance.Server.TimeSpanHoursStringlyType)
+                    if (movieLength > TimeSpan.FromSeconds(360))
                     {
-                        await iOSDialogService.ShowAlert($"Varje video får endast vara maximalt {Settings.Instance.Server.TimeSpanHoursStringlyType}!");
+                        await iOSDialogService.ShowAlert($"Varje video får endast vara maximalt {TimeSpan.FromSeconds(360)}!");
                     }
                     else
                     {
-                        mediaFile.Duration = movieLength;
+                        mediaFile.Duration = movieLength.ToString();
                         if (mediaFile != null)
                         {
-                            ObservableRangeCollection<DocumentItem> pictures = await _SupportingDocumentAgent.GetMediaBySelectableSupportDoc(Settings.Instance.GetMediaBySelectableSupDocumentIdSnoozerInMin, SelectableSupportDocumentViewModel.Selected.Id);
+                            var pictures = await _SupportingDocumentAgent.GetSupportingDocumentsByFolderNameAsync(SelectableSupportDocumentViewModel.Selected.Id.ToString());
                             DocumentItem.AllowCacheHomonyms = false;
                             DocumentItem docItem = DocumentItem.CaptureFactory(mediaFile,
                                 SelectableSupportDocumentViewModel.Selected.NeededMediaType,
@@ -295,7 +301,7 @@ namespace Jalvelix.ViewModels
                                 }
                             }
 
-                            Message = await _SupportingDocumentAgent.PostMediaAsync(newDocument);
+                            Message = newDocument.Name;
                         }
                     }
                 }
@@ -317,17 +323,17 @@ namespace Jalvelix.ViewModels
         // tasks to perform when documents are changing
         private async Task ResetCache()
         {
-            iOSDialogService.ToggleSpinner("Uppdaterar", true);
+            iOSDialogService.ToggleActivity("Uppdaterar", true);
 
             // Load all selectableSupportDocuments and their doumets
-            var allSelectableSupportDocuments = await _SupportingDocumentAgent.GetAllAsync(intervalMinutes: 30);
+            var allSelectableSupportDocuments = new[] { SelectableSupportDocumentViewModel };
             if (allSelectableSupportDocuments != null)
                 foreach (var selectableForm in allSelectableSupportDocuments)
                 {
                     if (selectableForm.NeededMediaType == null) continue;
                     if (selectableForm.ParentId == _ParentId || _IsMaintenanceEditMode)
                     {
-                        var pictures = await _SupportingDocumentAgent.GetMediaBySelectableSupportDoc(Settings.Instance.GetMediaBySelectableSupDocumentIdSnoozerInMin, selectableForm.Id);
+                        var pictures = await _SupportingDocumentAgent.GetSupportingDocumentsByFolderNameAsync(selectableForm.Id.ToString());
                         if (pictures != null && pictures.Any())
                         {
                             foreach (DocumentItem document in pictures)
@@ -363,7 +369,7 @@ namespace Jalvelix.ViewModels
                         }
                     }
                 }
-            iOSDialogService.ToggleSpinner("Uppdaterar", false);
+            iOSDialogService.ToggleActivity("Uppdaterar", false);
         }
 
         private SelectableSupportDocumentViewModel SelectableSupportDocumentViewModel
@@ -377,7 +383,7 @@ namespace Jalvelix.ViewModels
             try
             {
                 _DocumentBag.Clear();
-                var possibleDocuments = await _SupportingDocumentAgent.GetOrCreateSupportingDocumentModel(_ParentId);
+                var possibleDocuments = await _SupportingDocumentAgent.GetSupportingDocumentsByFolderNameAsync(_ParentId.ToString());
                 if (possibleDocuments != null)
                     _DocumentBag.AddRange(possibleDocuments);
                 CanShowDocuments =
@@ -387,7 +393,7 @@ namespace Jalvelix.ViewModels
                 await ResetCache();
             }
             catch (Exception) { }
-            finally { iOSDialogService.MarkIsbusy(false, "Hämtar dokument"); }
+            finally { iOSDialogService.ToggleActivity("Hämtar dokument", false); }
         }
 
         private bool IsNotReadyToShowMediaFiles()
@@ -415,6 +421,7 @@ namespace Jalvelix.ViewModels
                 return null;
             }
             SelectableSupportDocumentViewModel.CacheStore.AddRange(newDocument.FirstOrDefault()); // update local cache
+            await _SupportingDocumentAgent.AddSupportingDocumentAsync(newDocument.FirstOrDefault());
             _DocumentBag.InsertRange(newDocument);
 
             return newDocument.FirstOrDefault();
@@ -429,7 +436,9 @@ namespace Jalvelix.ViewModels
             memoModal.PlayButtonTitle = "Lyssna";
             memoModal.PauseButtonTitle = "Pausa";
             memoModal.StopButtonTitle = "Stopp";
-            await memoModal.Show();
+            var memo = await memoModal.Show();
+            if (memo != null)
+                await AttachAFile(memo, "audio");
         }
 
         #endregion
@@ -438,7 +447,7 @@ namespace Jalvelix.ViewModels
         {
             await ResetCache();
             _DocumentBag.Remove(document);
-            var response = await _SupportingDocumentAgent.DeleteRecordAsync(document);
+            var response = await _SupportingDocumentAgent.DeleteSupportingDocumentAsync(document);
 
             await ResetCache();
 
@@ -447,10 +456,10 @@ namespace Jalvelix.ViewModels
                 TaskHelper.SafeThrow(async () =>
                 {
                     // Update cached picture form image of the form
-                    var filesForCurrentForm = await _SupportingDocumentAgent.GetMediaBySelectableSupportDoc(UriType.Local, false, document.SelectableSupportDocumentGuid);
+                    var filesForCurrentForm = await _SupportingDocumentAgent.GetSupportingDocumentsByFolderNameAsync(document.SelectableSupportDocumentGuid.ToString());
                     if (filesForCurrentForm != null && filesForCurrentForm.Any())
                     {
-                        SelectableSupportDocumentViewModel.ThumbnailUri = (new Uri(Settings.Instance.UriLocalFileStore + "/"
+                        SelectableSupportDocumentViewModel.ThumbnailUri = (new Uri(Xamarin.Essentials.FileSystem.AppDataDirectory + "/"
                             + filesForCurrentForm.FirstOrDefault().LocalFileName));
                     }
                     else
@@ -462,6 +471,52 @@ namespace Jalvelix.ViewModels
                     OnPropertyChanged("DocumentRootThumbnail");
                 }, (exception) => { Debug.WriteLine(String.Format($"RemoveMediafile. The SelectableSupportDocumentGuid {document.SelectableSupportDocumentGuid} has no reference anymore", exception.Message)); });
             }
+        }
+        #endregion
+        #region Documents
+        /// <summary>
+        /// The documents of the record that the page shows.
+        /// </summary>
+        public Helpers.ObservableRangeCollection<DocumentItem> SupportingDocuments => _DocumentBag;
+
+        /// <summary>
+        /// Attaches the file that the document picker or the memo recorder handed over as a document of the record.
+        /// </summary>
+        private async Task AttachAFile(string path, string contentType)
+        {
+            if (IsNotReadyToShowMediaFiles())
+                return;
+
+            var mediaFile = new MediaFile(path);
+            _SelectableSupportDocumentViewModel.IsEditor = true;
+            var docItem = DocumentItem.CaptureFactory(mediaFile, contentType, SelectableSupportDocumentViewModel.Selected.Id, mediaFile.FileName);
+            Message = (await PrepareNewDocument(docItem))?.Name;
+        }
+
+        /// <summary>
+        /// Shows the document: a picture in the image preview, any other file in the document preview.
+        /// </summary>
+        public async Task DocumentSelected(DocumentItem document)
+        {
+            var extension = Path.GetExtension(document.FileName)?.ToLowerInvariant();
+            if (extension == ".jpg" || extension == ".jpeg" || extension == ".png" || extension == ".heic")
+                await DependencyService.Get<IFilePicker>().ViewMediaByPath(document.FileName, document.FilePath);
+            else
+                await DependencyService.Get<IFilePicker>().ViewDocument(Xamarin.Essentials.FileSystem.AppDataDirectory, document.FolderName, document.FileName);
+        }
+
+        /// <summary>
+        /// Offers the document's file to the other apps of the device.
+        /// </summary>
+        public Task DocumentShare(DocumentItem document)
+        {
+            DependencyService.Get<IFilePicker>().OpenFile(Xamarin.Essentials.FileSystem.AppDataDirectory, document.FolderName, document.FileName);
+            return Task.CompletedTask;
+        }
+
+        public void DocumentDelete(DocumentItem document, int row)
+        {
+            RemoveMediaFileCommand.Execute(document);
         }
         #endregion
     }

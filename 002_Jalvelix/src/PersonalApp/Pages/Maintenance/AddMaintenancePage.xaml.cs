@@ -1,8 +1,9 @@
 using System;
-using Jalvelix.DataModels;
 using Jalvelix.Enums;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Utility;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -38,7 +39,7 @@ namespace Jalvelix.Pages
                 VehiclePicker.SelectedItem = maintenance.Vehicle;
                 MilageEntry.Text = maintenance.Milage.ToString();
                 ScheduledForServiceDate.Date = maintenance.ScheduledForServiceDate ?? DateTime.Now;
-                ServiceDate.Date = maintenance.ServiceDate ?? DateTime.Now;
+                ServiceDate.Date = maintenance.ServiceDate;
                 ServiceEntry.Text = maintenance.Service;
                 OilKmEntry.Text = maintenance.OilKm.ToString();
                 OilDateEntry.Date = maintenance.OilDate ?? DateTime.Now;
@@ -54,6 +55,8 @@ namespace Jalvelix.Pages
                 ServiceDate.Date = DateTime.Now;
                 OilDateEntry.Date = DateTime.Now;
             }
+
+            BindingContext = new AddMaintenancePageViewModel(Navigation, ServiceContainer.Resolve<IMaintenanceAgent>(), ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IShopAgent>(), isEditMode, maintenance);
         }
 
         protected override void OnAppearing()
@@ -80,22 +83,22 @@ namespace Jalvelix.Pages
 
         private async void ShopButton_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushModalAsync(new AddShopPage(false));
+            await Navigation.PushAsync(new AddShopPage(false));
         }
 
         private async void VehicleButton_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushModalAsync(new AddVehiclePage(false));
+            await Navigation.PushAsync(new AddVehiclePage(false));
         }
 
         private async void DescriptionButton_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushModalAsync(new SymbolListPage(true, isInFrom: IAPProductType.ADD_FUEL_PAGE));
+            await Navigation.PushAsync(new DescriptionPage((AddMaintenancePageViewModel)BindingContext));
         }
 
         private async void DocumentsButton_Clicked(object sender, EventArgs e)
         {
-            await Navigation.PushModalAsync(new DocumentsPage(IsEditMode, ShopPicker.SelectedItem as ShopItem));
+            await Navigation.PushAsync(new DocumentsPage(IsEditMode, (AddMaintenancePageViewModel)BindingContext));
         }
     }
 }

@@ -1,0 +1,39 @@
+using System;
+using Jalvelix.Controls;
+using Jalvelix.IContracts;
+using Jalvelix.Models;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Jalvelix.Pages
+{
+    /// <summary>
+    /// The supporting documents of a record: attach photos, a camera shot, a voice memo or a file; a tap on one shows it.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class DocumentsPage : ContentPage
+    {
+        public DocumentsPage(bool isMaintenanceEditMode, ISelectableSupportDocumentViewModel parentViewModel)
+        {
+            InitializeComponent();
+
+            BindingContext = new SupportingDocumentsViewModel(isMaintenanceEditMode, parentViewModel, ServiceContainer.Resolve<ISupportingDocumentAgent>(), Navigation)
+            {
+                ParentId = parentViewModel.Selected.Id
+            };
+            DocumentsListView.CellItemTaped += DocumentsListView_CellItemTaped;
+        }
+
+        async void DocumentsListView_CellItemTaped(object sender, SupportingDocumentsViewCell cell)
+        {
+            await ((SupportingDocumentsViewModel)BindingContext).DocumentSelected((DocumentItem)cell.BindingContext);
+        }
+
+        async void FileButton_Clicked(object sender, EventArgs e)
+        {
+            ((SupportingDocumentsViewModel)BindingContext).DocumentFile = await DependencyService.Get<IFilePicker>().PickFile();
+        }
+    }
+}
