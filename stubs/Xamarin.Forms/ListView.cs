@@ -135,6 +135,9 @@ namespace Xamarin.Forms
         // A person's tap on the item's row.
         internal void SendItemTapped(object item) => ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
 
+        // The rows made for the items, for a person's taps on what they show.
+        internal IReadOnlyList<Cell> Cells => _Cells;
+
         void SourceChanged(object sender, NotifyCollectionChangedEventArgs e) => MakeCells();
 
         void MakeCells()

@@ -1,3 +1,4 @@
+using System;
 using Foundation;
 using QuickLook;
 
@@ -10,6 +11,16 @@ namespace Jalvelix.iOS
         public PreviewControllerDS (QLPreviewItem item)
         {
             _item = item;
+        }
+
+        public override nint PreviewItemCount(QLPreviewController controller)
+        {
+            return 1;
+        }
+
+        public override QLPreviewItem GetPreviewItem(QLPreviewController controller, nint index)
+        {
+            return _item;
         }
     }
 }

@@ -31,7 +31,8 @@ namespace Xamarin.Forms.Platform.iOS
         {
             if (_Application == null)
                 throw new InvalidOperationException("You MUST invoke LoadApplication () before calling base.FinishedLaunching ()");
-            Window = new UIWindow();
+            uiApplication.Delegate = this;
+            Window = new UIWindow { RootViewController = new UIViewController() };
             _Application.MainPage?.SendAppearing();
             return true;
         }

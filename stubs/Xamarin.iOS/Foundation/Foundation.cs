@@ -20,10 +20,16 @@ namespace Foundation
 
     public class NSData : NSObject
     {
+        internal byte[] Bytes { get; set; } = new byte[0];
+
+        public System.IO.Stream AsStream() => new System.IO.MemoryStream(Bytes, false);
     }
 
     public class NSDictionary : NSObject
     {
+        internal readonly System.Collections.Generic.Dictionary<string, NSObject> Values = new System.Collections.Generic.Dictionary<string, NSObject>();
+
+        public NSObject this[NSString key] => Values.TryGetValue(key.ToString(), out var value) ? value : null;
     }
 
     public class NSError : NSObject
@@ -37,6 +43,8 @@ namespace Foundation
         public NSUrl(string path, bool isDir) => Path = path;
 
         public string Path { get; }
+
+        public string PathExtension => System.IO.Path.GetExtension(Path)?.TrimStart('.');
 
         public static NSString IsExcludedFromBackupKey { get; } = new NSString("NSURLIsExcludedFromBackupKey");
 

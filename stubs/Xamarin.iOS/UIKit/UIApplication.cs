@@ -86,10 +86,50 @@ namespace UIKit
 
     public class UIViewController : NSObject
     {
+        UIView _View;
+
         public UINavigationController NavigationController { get; internal set; }
+
+        public UIView View => _View ?? (_View = new UIView());
+
+        public UIViewController PresentedViewController { get; private set; }
+
+        public UIViewController PresentingViewController { get; private set; }
+
+        public UIPresentationController PresentationController { get; } = new UIPresentationController();
 
         public virtual void ViewDidLoad() { }
         public virtual void ViewWillAppear(bool animated) { }
+
+        // The host shows the controller over this one at once: it loads its view, and a controller that a person
+        // answers (a picker) takes the answer that was queued.
+        public void PresentViewController(UIViewController viewControllerToPresent, bool animated, System.Action completionHandler)
+        {
+            PresentedViewController = viewControllerToPresent;
+            viewControllerToPresent.PresentingViewController = this;
+            viewControllerToPresent.ViewDidLoad();
+            viewControllerToPresent.ViewWillAppear(animated);
+            completionHandler?.Invoke();
+            viewControllerToPresent.WasPresented();
+        }
+
+        public void DismissViewController(bool animated, System.Action completionHandler)
+        {
+            var presenting = PresentingViewController ?? this;
+            var presented = presenting.PresentedViewController;
+            presenting.PresentedViewController = null;
+            if (presented != null)
+                presented.PresentingViewController = null;
+            completionHandler?.Invoke();
+        }
+
+        public void DismissModalViewController(bool animated) => DismissViewController(animated, null);
+
+        public void DidMoveToParentViewController(UIViewController parent) { }
+
+        public void RemoveFromParentViewController() { }
+
+        internal virtual void WasPresented() { }
     }
 
     public class UINavigationController : UIViewController

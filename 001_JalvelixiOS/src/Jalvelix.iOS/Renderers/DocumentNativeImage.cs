@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.DocumentNativeImage), typeof(DocumentNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.DocumentImage), typeof(DocumentNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class DocumentNativeImage : FormsUIImageView

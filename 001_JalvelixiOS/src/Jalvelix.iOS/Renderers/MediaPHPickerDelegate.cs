@@ -9,6 +9,7 @@ using Photos;
 using PhotosUI;
 using UIKit;
 using UniformTypeIdentifiers;
+using Jalvelix.Enums;
 using Jalvelix.Models;
 
 namespace Jalvelix.iOS
@@ -66,10 +67,6 @@ namespace Jalvelix.iOS
 			{
 				if (url == null)
 				{
-					var vn = LifeTimeManager.FindFieldDataResolver().GetVehicleNameValue();
-					if (! string.IsNullOrEmpty(vn))
-                        new NSNotificationManager().Post(vn);
-					
 					_tcs.TrySetResult(null);
 					return;
 				}
@@ -126,7 +123,6 @@ namespace Jalvelix.iOS
 					File.SetCreationTimeUtc(newFilePath, dateTimeRevised);
 
 				mediaResult.Add(new MediaFile(
-					  LifeTimeManager.LifeTimeId,
 					  avAsset.Url.Path,
 					  newFilePath,
 					  _PHAssetMediaType == PHAssetMediaType.Image ? MediaFileType.Image : MediaFileType.Video,

@@ -67,7 +67,7 @@ namespace Jalvelix.iOS.Delegates
 
                 async void DeleteFunc(UIAction shareAction)
                 {
-                    var yes = await Xamarin.Forms.DependencyService.Get<IDialogService>().Confirm("", "Do you really want to delete the imported document (" + _Document.FileName + ")?", true);
+                    var yes = await PageDialog.DisplayAlertAsync("", "Do you really want to delete the imported document (" + _Document.FileName + ")?", "Yes", "No");
                     if (yes)
                     {
                         _ViewModel.DocumentDelete(_Document, indexPath.Row);

@@ -1,7 +1,6 @@
 using Jalvelix.IContracts;
 using FormsToolkit;
 using Xamarin.Forms;
-using Jalvelix.Util;
 using Jalvelix.Models;
 
 namespace Jalvelix.ViewModels

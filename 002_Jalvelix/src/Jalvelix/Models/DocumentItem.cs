@@ -61,6 +61,7 @@ namespace Jalvelix.Models {
 			_LastUpdatedDate = document.LastUpdatedDate;
 			_Directory = FileSystem.AppDataDirectory;
 			FilePath = System.IO.Path.Combine(_Directory, LocalFileName);
+			SelectableSupportDocumentGuid = Guid.TryParse(document.FolderName, out var record) ? record : Guid.Empty;
 		}
 
 		/// <summary>
@@ -96,7 +97,7 @@ namespace Jalvelix.Models {
 		public MediaFile File { get; set; }
 
 		/// <summary>
-		/// The record whose documents the document is among.
+		/// The record whose documents the document is among: the folder its file is in.
 		/// </summary>
 		public Guid SelectableSupportDocumentGuid { get; set; }
 
@@ -120,6 +121,19 @@ namespace Jalvelix.Models {
 		public ImageSource PreparePicturePreview (MediaFile file)
 		{
 			return ImageSource.FromFile(file.Path);
+		}
+
+		/// <summary>
+		/// Two items of the same document are the same.
+		/// </summary>
+		public override bool Equals (object obj)
+		{
+			return obj is DocumentItem other && other.Id == Id;
+		}
+
+		public override int GetHashCode ()
+		{
+			return Id.GetHashCode();
 		}
 
 		public static DocumentItem CaptureFactory (MediaFile file, string contentType, Guid selectableSupportDocumentGuid, string description)

@@ -56,6 +56,16 @@ namespace Jalvelix.Models
         /// <summary>
         /// How many bytes the file holds.
         /// </summary>
+        /// <summary>
+        /// A photo or video picked from the library and kept at the path given.
+        /// </summary>
+        public MediaFile(string sourcePath, string path, MediaFileType type, Func<System.Threading.Tasks.Task<Stream>> getStream, string dateTaken) : this(path)
+        {
+            _Type = type;
+            _GetStream = () => getStream().Result;
+            DateTime.TryParseExact(dateTaken, "yyyy:MM:dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out _DateTaken);
+        }
+
         public long ContentLength => File.Exists(_Path) ? new FileInfo(_Path).Length : 0;
 
         public Stream GetStream() => _GetStream?.Invoke() ?? File.OpenRead(_Path);

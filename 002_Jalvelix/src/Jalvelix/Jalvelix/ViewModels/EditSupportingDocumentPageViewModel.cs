@@ -6,8 +6,6 @@ using Jalvelix.Models;
 using Jalvelix.EF.Models;
 using Xamarin.Forms;
 using System.Windows.Input;
-using Jalvelix.SeedWork;
-using Jalvelix.Views;
 
 namespace Jalvelix.ViewModels
 {
@@ -18,7 +16,7 @@ namespace Jalvelix.ViewModels
 
         DocumentItem _Document;
         ICommand saveCommand;
-        public DocumentItem Document { set => SetProperty(ref _Document, value); }
+        public DocumentItem Document { get => _Document; set => SetProperty(ref _Document, value); }
         public EditSupportingDocumentPageViewModel(ISupportingDocumentAgent supportingDocumentAgent, 
                                                    DocumentItem document, INavigation navigation)
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using CoreFoundation;
 using Foundation;
 using Photos;
 using PhotosUI;
@@ -41,6 +40,31 @@ namespace Jalvelix.iOS.Services
 
         public async Task<IList<MediaFile>> PickPhotosFavoriteAlbum(string directory, string folderName, int photoSelectionLimit)
             => await PickAsync(directory, folderName, photoSelectionLimit);
+
+        public async Task<IList<MediaFile>> PickPhotosAsync(string directory, string folderName, int photoSelectionLimit)
+            => await PickPhotosFavoriteAlbum(directory, folderName, photoSelectionLimit);
+
+        /// <summary>
+        /// The videos the person picks, kept in the folder given of the app's data folder.
+        /// </summary>
+        public async Task<IList<MediaFile>> PickVideosAsync(string directory, string folderName)
+        {
+            this.Root = (FileSystem.AppDataDirectory + "/" + directory + "/");
+            this.Dir = directory + "/";
+            this.FolderName = folderName;
+            this.PhotoSelectionLimit = 0;
+
+            mediaPickTcs = new TaskCompletionSource<IList<MediaFile>>(_CurrentPHPicker);
+
+            MainThread.BeginInvokeOnMainThread(() =>
+            {
+                _CurrentPHPicker = NewPHPickerViewController(PHPickerFilter.VideosFilter, this.photoSelectionLimit);
+                var viewController = Platform.GetCurrentUIViewController();
+                viewController.PresentViewController(_CurrentPHPicker, true, null);
+            });
+
+            return await mediaPickTcs.Task;
+        }
         #endregion
 
         #region Non-persistent Media Pickers
@@ -91,8 +115,8 @@ namespace Jalvelix.iOS.Services
         private PHPickerViewController NewPHPickerViewController(PHPickerFilter filter, int photoSelectionLimit)
         {
             var pickerConfiguration = new PHPickerConfiguration() { Filter  = filter, SelectionLimit = photoSelectionLimit };
-            var PHPicker = new PHPickerViewController(pickerConfiguration) { Delegate = new MediaPHPickerDelegate(mediaPickTcs, this) };
-            var PHPickerPresentationDelegate = new MediaPHPickerPresentationDelegate(mediaPickTcs, this, PHPicker);
+            var PHPicker = new PHPickerViewController(pickerConfiguration) { Delegate = new MediaPHPickerDelegate(mediaPickTcs, filter == PHPickerFilter.VideosFilter ? PHAssetMediaType.Video : PHAssetMediaType.Image, root, folderName) { _MediaResult = new List<MediaFile>() } };
+            var PHPickerPresentationDelegate = new MediaPHPickerPresentationDelegate(mediaPickTcs);
             PHPicker.PresentationController.Delegate = PHPickerPresentationDelegate;
 
             return PHPicker;

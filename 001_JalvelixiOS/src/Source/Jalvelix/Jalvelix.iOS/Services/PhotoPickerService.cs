@@ -16,6 +16,21 @@ namespace Jalvelix.iOS.Services
         TaskCompletionSource<Stream> taskCompletionSource;
         UIImagePickerController imagePicker;
 
+        /// <summary>
+        /// The picture the person picks from the library, as a stream; none when they cancel.
+        /// </summary>
+        public Task<Stream> GetImageStreamAsync()
+        {
+            this.imagePicker = new UIImagePickerController();
+            this.imagePicker.FinishedPickingMedia += this.OnImagePickerFinishedPickingMedia;
+            this.imagePicker.Canceled += this.OnImagePickerCancelled;
+
+            this.taskCompletionSource = new TaskCompletionSource<Stream>();
+            UIApplication.SharedApplication.KeyWindow.RootViewController.PresentViewController(this.imagePicker, true, null);
+
+            return this.taskCompletionSource.Task;
+        }
+
         void OnImagePickerFinishedPickingMedia(object sender, UIImagePickerMediaPickedEventArgs args)
         {
             this.imagePicker.DismissModalViewController(true);

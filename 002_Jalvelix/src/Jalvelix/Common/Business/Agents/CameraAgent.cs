@@ -4,7 +4,6 @@ using Plugin.Media.Abstractions;
 using Xamarin.Essentials;
 using Jalvelix.Models;
 using Jalvelix.EF.Models;
-using Jalvelix.EF.Code;
 
 namespace Jalvelix.Business.Agents
 {

@@ -19,10 +19,11 @@ namespace Jalvelix.Pages
         {
             InitializeComponent();
 
-            BindingContext = new SupportingDocumentsViewModel(isMaintenanceEditMode, parentViewModel, ServiceContainer.Resolve<ISupportingDocumentAgent>(), Navigation)
-            {
-                ParentId = parentViewModel.Selected.Id
-            };
+            // The view model shows a record's documents when it edits the record, else when it is told the record.
+            var viewModel = new SupportingDocumentsViewModel(isMaintenanceEditMode, parentViewModel, ServiceContainer.Resolve<ISupportingDocumentAgent>(), Navigation);
+            if (!isMaintenanceEditMode)
+                viewModel.ParentId = parentViewModel.Selected.Id;
+            BindingContext = viewModel;
             DocumentsListView.CellItemTaped += DocumentsListView_CellItemTaped;
         }
 

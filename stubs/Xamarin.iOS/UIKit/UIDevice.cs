@@ -1,0 +1,15 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): the device, an iPhone held upright with a
+// current iOS.
+using Foundation;
+
+namespace UIKit
+{
+    public class UIDevice : NSObject
+    {
+        public static UIDevice CurrentDevice { get; } = new UIDevice();
+
+        public UIDeviceOrientation Orientation => UIDeviceOrientation.Portrait;
+
+        public bool CheckSystemVersion(int major, int minor) => true;
+    }
+}

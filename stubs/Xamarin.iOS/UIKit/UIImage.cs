@@ -1,0 +1,19 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): an image, kept as the file it was read from.
+using System.IO;
+using Foundation;
+
+namespace UIKit
+{
+    public class UIImage : NSObject
+    {
+        internal string Path { get; private set; }
+
+        // None when the file is not there.
+        public static UIImage FromFile(string filename) => File.Exists(filename) ? new UIImage { Path = filename } : null;
+
+        // The app's bundle holds no images on this host.
+        public static UIImage FromBundle(string name) => null;
+
+        public NSData AsJPEG() => new NSData { Bytes = File.ReadAllBytes(Path) };
+    }
+}

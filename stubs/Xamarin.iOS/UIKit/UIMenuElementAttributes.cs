@@ -1,0 +1,11 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): how a menu element shows.
+namespace UIKit
+{
+    [System.Flags]
+    public enum UIMenuElementAttributes
+    {
+        Disabled = 1,
+        Destructive = 2,
+        Hidden = 4
+    }
+}
