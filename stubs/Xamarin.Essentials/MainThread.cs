@@ -8,5 +8,6 @@ namespace Xamarin.Essentials
     public static class MainThread
     {
         public static Task InvokeOnMainThreadAsync(Func<Task> funcTask) => funcTask();
+        public static void BeginInvokeOnMainThread(Action action) => action();
     }
 }

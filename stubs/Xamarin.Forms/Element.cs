@@ -63,6 +63,8 @@ namespace Xamarin.Forms
 
         public double Opacity { get; set; } = 1;
 
+        public Color BackgroundColor { get; set; }
+
         public double TranslationX { get; set; }
 
         public double TranslationY { get; set; }

@@ -162,6 +162,7 @@ namespace Xamarin.Forms
         public static Color FromHex(string hex) => new Color { _Hex = hex };
 
         public string ToHex() => _Hex;
+        public static Color White => new Color();
     }
 
     public abstract class GestureRecognizer : Element
@@ -171,5 +172,8 @@ namespace Xamarin.Forms
     public class TapGestureRecognizer : GestureRecognizer
     {
         public event EventHandler Tapped;
+
+        // A person's tap on the view that the recognizer is on.
+        internal void SendTapped() => Tapped?.Invoke(Parent, EventArgs.Empty);
     }
 }

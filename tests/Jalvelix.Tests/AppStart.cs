@@ -63,6 +63,25 @@ namespace Jalvelix.Tests
         }
 
         /// <summary>
+        /// A person's tap on the side menu's element of the title; the page that it opens.
+        /// </summary>
+        public static Page OpenFromMenu(string title)
+        {
+            var root = (NavigationPage)Xamarin.Forms.Application.Current.MainPage;
+            root.PopToRootAsync().Wait();
+            var tabs = (JalvelixTabbedPage)root.Stack[0];
+            var menu = (MenuPage)(tabs.CurrentPage = tabs.Children.OfType<MenuPage>().Single());
+            var element = ((Jalvelix.ViewModels.MainMenuViewModel)menu.BindingContext).MenuBag.Single(e => e.Title == title);
+            var list = menu.FindByName<ListView>("MenuListView");
+            list.SelectedItem = element;
+            list.SendItemTapped(element);
+            for (int i = 0; i < 200 && root.CurrentPage == tabs; i++)
+                Thread.Sleep(25);
+            Assert.NotSame(tabs, root.CurrentPage);
+            return root.CurrentPage;
+        }
+
+        /// <summary>
         /// Waits for what a page shows after its view model's work, which runs in the background.
         /// </summary>
         public static async Task Until(Func<bool> condition)

@@ -26,18 +26,7 @@ namespace Jalvelix.Tests
             return (T)(tabs.CurrentPage = tabs.Children.OfType<T>().Single());
         }
 
-        /// <summary>A person's tap on the menu's element of the title; the page it opens.</summary>
-        static async Task<Page> OpenFromMenu(string title)
-        {
-            await Root().PopToRootAsync();
-            var menu = Tab<MenuPage>();
-            var element = ((MainMenuViewModel)menu.BindingContext).MenuBag.Single(e => e.Title == title);
-            var list = menu.FindByName<ListView>("MenuListView");
-            list.SelectedItem = element;
-            list.SendItemTapped(element);
-            await AppStart.Until(() => Root().CurrentPage != Tabs());
-            return Root().CurrentPage;
-        }
+        static Task<Page> OpenFromMenu(string title) => Task.FromResult(AppStart.OpenFromMenu(title));
 
         static async Task<SettingsPageViewModel> OpenSettings()
         {
@@ -61,6 +50,7 @@ namespace Jalvelix.Tests
         {
             AppStart.Launch();
 
+            Assert.IsType<MaintenancePage>(await OpenFromMenu("MAINTENANCE RECORDS"));
             Assert.IsType<GaragePage>(await OpenFromMenu("VEHICLES"));
             var information = Assert.IsType<InformationPage>(await OpenFromMenu("INFO"));
             Assert.StartsWith("Welcome to Jalvelix", information.FindByName<Label>("Description").Text);

@@ -25,6 +25,8 @@ namespace Jalvelix
             ServiceContainer.Register<IInsuranceCompanyAgent>(() => new InsuranceCompanyAgent());
             ServiceContainer.Register<IVehicleInsuranceAgent>(() => new VehicleInsuranceAgent());
             ServiceContainer.Register<IPurchaseAgent>(() => new PurchaseAgent());
+            ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
+            ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())

@@ -6,5 +6,10 @@ namespace Xamarin.Forms.Platform.iOS
 {
     public class PageRenderer : UIViewController
     {
+        public VisualElement Element { get; internal set; }
+
+        protected virtual void OnElementChanged(VisualElementChangedEventArgs e)
+        {
+        }
     }
 }

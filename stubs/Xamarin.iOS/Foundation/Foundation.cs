@@ -20,13 +20,18 @@ namespace Foundation
 
     public class NSData : NSObject
     {
-        byte[] _Bytes;
+        internal byte[] Bytes { get; set; } = new byte[0];
 
-        public static NSData FromFile(string path) => System.IO.File.Exists(path) ? new NSData { _Bytes = System.IO.File.ReadAllBytes(path) } : null;
+        public System.IO.Stream AsStream() => new System.IO.MemoryStream(Bytes, false);
+
+        public static NSData FromFile(string path) => System.IO.File.Exists(path) ? new NSData { Bytes = System.IO.File.ReadAllBytes(path) } : null;
     }
 
     public class NSDictionary : NSObject
     {
+        internal readonly System.Collections.Generic.Dictionary<string, NSObject> Values = new System.Collections.Generic.Dictionary<string, NSObject>();
+
+        public NSObject this[NSString key] => Values.TryGetValue(key.ToString(), out var value) ? value : null;
     }
 
     public class NSError : NSObject
@@ -37,7 +42,16 @@ namespace Foundation
     {
         public NSUrl(string path) => Path = path;
 
+        public NSUrl(string path, bool isDir) => Path = path;
+
         public string Path { get; }
+
+        public string PathExtension => System.IO.Path.GetExtension(Path)?.TrimStart('.');
+
+        public static NSString IsExcludedFromBackupKey { get; } = new NSString("NSURLIsExcludedFromBackupKey");
+
+        // The host keeps no resource values.
+        public bool SetResource(NSString key, NSObject value) => true;
 
         public static NSUrl CreateFileUrl(string path, NSUrl relativeToUrl) => new NSUrl(path);
 

@@ -99,22 +99,53 @@ namespace UIKit
 
     public class UIViewController : NSObject
     {
+        UIView _View;
+
         public UINavigationController NavigationController { get; internal set; }
 
         public UIModalPresentationStyle ModalPresentationStyle { get; set; }
 
-        public virtual void ViewDidLoad()
-        {
-        }
+        public UIView View => _View ?? (_View = new UIView());
 
-        // Nothing is drawn; an alert presented is answered at once, as a person would answer it.
-        public void PresentViewController(UIViewController viewControllerToPresent, bool animated, Action completionHandler)
+        public UIViewController PresentedViewController { get; private set; }
+
+        public UIViewController PresentingViewController { get; private set; }
+
+        public UIPresentationController PresentationController { get; } = new UIPresentationController();
+
+        public virtual void ViewDidLoad() { }
+        public virtual void ViewWillAppear(bool animated) { }
+
+        // The host shows the controller over this one at once: it loads its view, and a controller that a person
+        // answers (an alert, a picker) takes the answer that was queued.
+        public void PresentViewController(UIViewController viewControllerToPresent, bool animated, System.Action completionHandler)
         {
             (viewControllerToPresent as UIAlertController)?.Answer();
+            PresentedViewController = viewControllerToPresent;
+            viewControllerToPresent.PresentingViewController = this;
+            viewControllerToPresent.ViewDidLoad();
+            viewControllerToPresent.ViewWillAppear(animated);
+            completionHandler?.Invoke();
+            viewControllerToPresent.WasPresented();
+        }
+
+        public void DismissViewController(bool animated, System.Action completionHandler)
+        {
+            var presenting = PresentingViewController ?? this;
+            var presented = presenting.PresentedViewController;
+            presenting.PresentedViewController = null;
+            if (presented != null)
+                presented.PresentingViewController = null;
             completionHandler?.Invoke();
         }
 
-        public void DismissViewController(bool animated, Action completionHandler) => completionHandler?.Invoke();
+        public void DismissModalViewController(bool animated) => DismissViewController(animated, null);
+
+        public void DidMoveToParentViewController(UIViewController parent) { }
+
+        public void RemoveFromParentViewController() { }
+
+        internal virtual void WasPresented() { }
     }
 
     public enum UIModalPresentationStyle

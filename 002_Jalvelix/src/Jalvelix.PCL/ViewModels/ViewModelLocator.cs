@@ -10,9 +10,9 @@ namespace Jalvelix.ViewModels
     public static class ViewModelLocator
     {
         /// <summary>
-        /// The maintenance records: MaintenancePage comes with them and is joined here then.
+        /// The maintenance records.
         /// </summary>
-        public static Func<Page> MaintenancePage => null;
+        public static Func<Page> MaintenancePage => () => new Pages.MaintenancePage();
 
         /// <summary>
         /// The garage.
