@@ -117,5 +117,18 @@ namespace Jalvelix.Agents
 
             return expenses;
         }
+
+        /// <summary>
+        /// The expenses of the primary vehicle that the report sums (0: all, 1: fuel, 2: maintenance), from the start
+        /// to the end of the period that the filter index or the preference chose.
+        /// </summary>
+        public async Task<IEnumerable<Expense>> GetExpensesByReportTypeAndFilterIndex(int reportType, int filterIndex, int? preferenceValue, DateTime startDateTime, DateTime endDateTime)
+        {
+            IEnumerable<Expense> expenses;
+            using EFRepositoryUnitOfWork tractor = new();
+            expenses = await new ExpenseService(tractor).GetExpensesByReportTypeAsync(reportType, startDateTime, endDateTime);
+
+            return expenses;
+        }
     }
 }

@@ -19,6 +19,7 @@ namespace Jalvelix
             ServiceContainer.Register<IThemeAgent>(() => new ThemeAgent());
             ServiceContainer.Register<IVehicleAgent>(() => new VehicleAgent());
             ServiceContainer.Register<IExpenseAgent>(() => new ExpenseAgent());
+            ServiceContainer.Register<IDashboardAgent>(() => new DashboardAgent());
             ServiceContainer.Register<IShopAgent>(() => new ShopAgent());
             ServiceContainer.Register<IEmergencyContactAgent>(() => new EmergencyContactAgent());
             ServiceContainer.Register<IMileageAgent>(() => new MileageAgent());

@@ -13,6 +13,17 @@ namespace Jalvelix.Business
 
         public MaintenanceYearSpecification(int year, Guid? vehicleId)
         {
+            _Year = year;
+            _VehicleId = vehicleId;
+            _Predicate = m => m.ServiceDate.Year == _Year && (_VehicleId == null || m.VehicleId == _VehicleId);
+        }
+
+        /// <summary>
+        /// The maintenances of the year, of the vehicle where one is given.
+        /// </summary>
+        public override Expression<Func<Maintenance, bool>> Predicate()
+        {
+            return _Predicate;
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace Jalvelix.EF.Models
 {
@@ -20,5 +21,33 @@ namespace Jalvelix.EF.Models
 		/// Whether this is the iCloud sync preference, turned on.
 		/// </summary>
 		public bool IsCloudKitSync => PreferenceType == (int)Enums.PreferenceType.CloudKitSync && Value == 1;
+
+		/// <summary>
+		/// The preference's value as text, as the report and the dashboard read and write it: its Value.
+		/// </summary>
+		[NotMapped]
+		public string PreferenceValue
+		{
+			get => Value.ToString();
+			set => Value = int.Parse(value);
+		}
+
+		/// <summary>
+		/// The preference's Id, as the dashboard reads it.
+		/// </summary>
+		public Guid ID => Id;
+
+		/// <summary>
+		/// The vehicle, the state and the dates of a dashboard filter, as the dashboard reads them; this app keeps
+		/// no dashboard filter.
+		/// </summary>
+		[NotMapped]
+		public Guid VehicleId { get; set; }
+		[NotMapped]
+		public bool IsActive { get; set; }
+		[NotMapped]
+		public DateTime DateFrom { get; set; }
+		[NotMapped]
+		public DateTime DateTo { get; set; }
 	}
 }

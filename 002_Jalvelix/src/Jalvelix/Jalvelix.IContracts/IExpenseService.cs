@@ -35,5 +35,7 @@ namespace Jalvelix.IContracts
         Task<IEnumerable<Expense>> GetExpenseYearsAsync();
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         Task<IEnumerable<Expense>> GetExpenseYearsByVehicleAsync(Guid vehicleId);
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Expense>> GetExpensesByReportTypeAsync(int reportType, DateTime startDateTime, DateTime endDateTime);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using Jalvelix.Validation;
 using Jalvelix.ViewModels;
+using Jalvelix.EF.Models;
 
 namespace Jalvelix.Models {
 	public class DashboardItem : TrackableObject 
@@ -61,5 +62,40 @@ namespace Jalvelix.Models {
 				}
 			}
 		}
+
+		#region Totals
+
+		/// <summary>
+		/// 1 where the dashboard's summary holds no expense, else 0.
+		/// </summary>
+		public int DashboardCode { get; set; }
+
+		/// <summary>
+		/// The totals of the dashboard's categories.
+		/// </summary>
+		public decimal Maintenance { get; set; }
+		public decimal Fuel { get; set; }
+		public decimal AutoPart { get; set; }
+		public decimal AutoWash { get; set; }
+		public decimal Rental { get; set; }
+		public decimal Parking { get; set; }
+		public decimal TollWay { get; set; }
+		public decimal Other { get; set; }
+		public decimal Installment { get; set; }
+
+		#endregion
+
+		#region Date
+
+		/// <summary>
+		/// The vehicle of a day's expenses, their amount, who added them and the job the vehicle did; this app
+		/// records neither a person nor a job.
+		/// </summary>
+		public Vehicle Vehicle { get; set; }
+		public string Amount { get; set; }
+		public string AddedBy { get; set; }
+		public string VehicleJobName { get; set; }
+
+		#endregion
     }
 }

@@ -21,5 +21,7 @@ namespace Jalvelix.IContracts
         Task<IEnumerable<Expense>> GetAllAsync(Guid vehicleId, bool isDeleted = false);
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<IEnumerable<Expense>> GetAllAsync(Guid vehicleId, int expenseType, bool isDeleted = false);
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Expense>> GetExpensesByReportTypeAndFilterIndex(int reportType, int filterIndex, int? preferenceValue, DateTime startDateTime, DateTime endDateTime);
     }
 }

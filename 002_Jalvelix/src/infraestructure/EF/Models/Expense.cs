@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using Jalvelix.Models;
 
 namespace Jalvelix.EF.Models
@@ -28,6 +29,31 @@ namespace Jalvelix.EF.Models
         public double FuelConsumptionFigure { get; set; }
         public string FuelConsumptionUnit { get; set; }
         public bool IsTankCompletelyFilled { get; set; }
+        #endregion
+
+        #region Report
+        /// <summary>
+        /// The day of the expense, as the report and the dashboard read it: its CreatedDate.
+        /// </summary>
+        public DateTime Date => CreatedDate;
+        public DateTime ExpenseDate => CreatedDate;
+        public DateTime DatePurchased => CreatedDate;
+
+        /// <summary>
+        /// What was paid, as the report reads it: the Amount.
+        /// </summary>
+        public decimal ActualCost => Amount;
+
+        /// <summary>
+        /// The fuel bought, and the tag and the driver of the expense, as the report reads them; this app's forms
+        /// record none of them.
+        /// </summary>
+        [NotMapped]
+        public decimal GasVolume { get; set; }
+        [NotMapped]
+        public string VehicleTag { get; set; }
+        [NotMapped]
+        public string VehicleDriver { get; set; }
         #endregion
     }
 }

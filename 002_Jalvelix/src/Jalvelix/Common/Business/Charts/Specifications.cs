@@ -13,6 +13,17 @@ namespace Jalvelix.Business
 
         public ExpenseYearSpecification(int year, Guid? vehicleId)
         {
+            _Year = year;
+            _VehicleId = vehicleId;
+            _Predicate = e => e.CreatedDate.Year == _Year && (_VehicleId == null || e.VehicleId == _VehicleId);
+        }
+
+        /// <summary>
+        /// The expenses of the year, of the vehicle where one is given.
+        /// </summary>
+        public override Expression<Func<Expense, bool>> Predicate()
+        {
+            return _Predicate;
         }
     }
 }
