@@ -1,6 +1,7 @@
 // Stand-in for Syncfusion's segmented control (Syncfusion.XForms.Buttons; paid, not used here): a view that
-// tells its handlers which segment a person chose. Nothing is drawn.
+// keeps its segments and tells its handlers which segment a person chose. Nothing is drawn.
 using System;
+using System.Collections;
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.Buttons
@@ -8,6 +9,11 @@ namespace Syncfusion.XForms.Buttons
     public class SfSegmentedControl : View
     {
         public event EventHandler<SelectionChangedEventArgs> SelectionChanged;
+
+        public IEnumerable ItemsSource { get; set; }
+
+        // A person's tap on a segment.
+        internal void SendSelectionChanged(int index) => SelectionChanged?.Invoke(this, new SelectionChangedEventArgs { Index = index });
     }
 
     public class SelectionChangedEventArgs : EventArgs

@@ -27,5 +27,19 @@ namespace Jalvelix.IContracts
         Task<int> EnableUseCloudKit();
 
         Task<IList<Walkthru>> GetWalkthrusBydeviceIdIncludingRelatedLinks(string deviceId);
+
+        bool DarkModeIsEnabled();
+
+        Task<Preference> GetSingleByUserPreferenceVehicleLogoAndVehicleUid(string vehicleUid);
+
+        Task SavePreference(Preference preference);
+
+        Task<Preference> GetSingleByUserPreferenceDistance();
+
+        Task<Preference> GetSingleByUserPreferenceActualUsedVolumeUnit();
+
+        Task<IEnumerable<Preference>> GetByUserPreferenceDistanceAndUserPreferenceVolumeAndUserPreferenceConsumption();
+
+        Task<Preference> GetSingleByUserPreferenceDefaultDateReportView();
     }
 }

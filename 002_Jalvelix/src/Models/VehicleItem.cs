@@ -578,5 +578,47 @@ namespace Jalvelix.Models
         }
 
         #endregion
+
+        #region Report
+
+        /// <summary>
+        /// The vehicle's Id, as the dashboard reads it, and as text, as the expense report names it.
+        /// </summary>
+        public Guid ID
+        {
+            get => Id;
+            set => Id = value;
+        }
+
+        public string VehicleUid
+        {
+            get => Id.ToString();
+            set => Id = Guid.Parse(value);
+        }
+
+        /// <summary>
+        /// The vehicle's profile colours (light|dark), as the expense report reads them: its colour for both.
+        /// </summary>
+        public string ProfileColorUidList => Color + "|" + Color;
+
+        /// <summary>
+        /// What the expense report shows of the vehicle: its button, badge, odometer, fuel, pictures, units, colour
+        /// and tags. This app records no fuel type, pictures as text or tags of a vehicle.
+        /// </summary>
+        public string ButtonWidth { get; set; }
+        public string NumberBadge { get; set; }
+        public string ButtonColor { get; set; }
+        public string Odometer { get; set; }
+        public string GasType { get; set; }
+        public string PhotoBase64String { get; set; }
+        public string LogoBase64String { get; set; }
+        public string DistanceUnit { get; set; }
+        public string VolumeUnit { get; set; }
+        public string ProfileColor { get; set; }
+        public string VehicleTagList { get; set; }
+        public List<string> TagBag { get; set; }
+        public bool TagVisible { get; set; }
+
+        #endregion
     }
 }

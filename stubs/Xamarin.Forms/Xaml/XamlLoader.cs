@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms' XAML loader (not served here): builds the element tree of an embedded .xaml
-// onto the object whose InitializeComponent() calls it: elements, attribute values, event handlers, names.
+// onto the object whose InitializeComponent() calls it: elements (with their x:Arguments), attribute values,
+// event handlers, names.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -60,7 +61,7 @@ namespace Xamarin.Forms.Xaml
                 }
                 SetMember(target, attribute.Name.LocalName, attribute.Value, root);
             }
-            foreach (var child in node.Elements())
+            foreach (var child in node.Elements().Where(c => c.Name.NamespaceName != XNs))
             {
                 var local = child.Name.LocalName;
                 var dot = local.IndexOf('.');
@@ -85,9 +86,16 @@ namespace Xamarin.Forms.Xaml
                 var content = node.Elements().Single();
                 return new DataTemplate(() => Create(content, null, assembly));
             }
-            var instance = Activator.CreateInstance(type);
+            var arguments = node.Element(XName.Get("Arguments", XNs))?.Elements().Select(Argument).ToArray();
+            var instance = Activator.CreateInstance(type, arguments);
             Apply(instance, node, root ?? instance as Element, assembly);
             return instance;
+        }
+
+        // A constructor argument (x:Arguments): x:String or x:Int32.
+        static object Argument(XElement node)
+        {
+            return node.Name == XName.Get("Int32", XNs) ? int.Parse(node.Value) : (object)node.Value;
         }
 
         static void AddOrSet(object target, PropertyInfo property, object value)

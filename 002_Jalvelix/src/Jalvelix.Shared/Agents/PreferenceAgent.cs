@@ -114,5 +114,87 @@ namespace Jalvelix.Agents
                 return await service.UpdatePreferenceAsync(preference);
             }
         }
+
+        #region Report
+
+        /// <summary>
+        /// Whether the dark theme is the one chosen.
+        /// </summary>
+        public bool DarkModeIsEnabled()
+        {
+            var preferences = GetPreferencesAsync().GetAwaiter().GetResult();
+            return preferences.Any(p => p.PreferenceType == (int)PreferenceType.Theme && p.PreferenceName == "Dark_Theme" && p.IsSelected);
+        }
+
+        /// <summary>
+        /// The preference of the logo of the vehicle shown (the app keeps one); none where it was never saved.
+        /// </summary>
+        public async Task<Preference> GetSingleByUserPreferenceVehicleLogoAndVehicleUid(string vehicleUid)
+        {
+            return await GetPreferenceByTypeAsync((int)UserPreference.VehicleLogo);
+        }
+
+        /// <summary>
+        /// Adds the preference, or updates it where one of its type is kept.
+        /// </summary>
+        public async Task SavePreference(Preference preference)
+        {
+            var kept = await GetPreferenceByTypeAsync(preference.PreferenceType);
+
+            if (kept == null)
+            {
+                preference.Id = Guid.NewGuid();
+                preference.DateAdded = DateTime.Now;
+                await AddPreferenceAsync(preference);
+                return;
+            }
+
+            kept.Value = preference.Value;
+            kept.LastUpdatedDate = DateTime.Now;
+            await UpdatePreferenceAsync(kept);
+        }
+
+        /// <summary>
+        /// The distance unit chosen.
+        /// </summary>
+        public async Task<Preference> GetSingleByUserPreferenceDistance()
+        {
+            return (await GetSelectedPreferencesAsync(UserPreference.DistanceUnit)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The fuel volume unit chosen.
+        /// </summary>
+        public async Task<Preference> GetSingleByUserPreferenceActualUsedVolumeUnit()
+        {
+            return (await GetSelectedPreferencesAsync(UserPreference.ActualUsedGasVolumeUnit)).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The distance, fuel volume and fuel consumption units chosen.
+        /// </summary>
+        public async Task<IEnumerable<Preference>> GetByUserPreferenceDistanceAndUserPreferenceVolumeAndUserPreferenceConsumption()
+        {
+            return await GetSelectedPreferencesAsync(UserPreference.DistanceUnit, UserPreference.ActualUsedGasVolumeUnit, UserPreference.FuelConsumptionUnit);
+        }
+
+        /// <summary>
+        /// The period the expense report opens on; none where it was never saved.
+        /// </summary>
+        public async Task<Preference> GetSingleByUserPreferenceDefaultDateReportView()
+        {
+            return await GetPreferenceByTypeAsync((int)UserPreference.DefaultDateReportView);
+        }
+
+        /// <summary>
+        /// The options chosen among the preferences of the kinds.
+        /// </summary>
+        async Task<IEnumerable<Preference>> GetSelectedPreferencesAsync(params UserPreference[] types)
+        {
+            var preferences = await GetPreferencesAsync();
+            return preferences.Where(p => p.IsSelected && types.Contains((UserPreference)p.PreferenceType)).ToList();
+        }
+
+        #endregion
     }
 }

@@ -151,6 +151,42 @@ namespace Jalvelix.Models
 
         #endregion
 
+        #region Report
+
+        string _Describe;
+        decimal _Money;
+        string _MoneyString;
+
+        /// <summary>
+        /// A row of the expense report: the day's label, its sum and the sum as text; the odometer is the
+        /// vehicle's mileage.
+        /// </summary>
+        public string Describe
+        {
+            get => _Describe;
+            set => SetProperty(ref _Describe, value);
+        }
+
+        public decimal Money
+        {
+            get => _Money;
+            set => SetProperty(ref _Money, value);
+        }
+
+        public string MoneyString
+        {
+            get => _MoneyString;
+            set => SetProperty(ref _MoneyString, value);
+        }
+
+        public double Odometer
+        {
+            get => VehicleMileage;
+            set => VehicleMileage = value;
+        }
+
+        #endregion
+
         public Guid Id
         {
             get

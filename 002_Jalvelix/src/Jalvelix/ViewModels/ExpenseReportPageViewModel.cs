@@ -5,10 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Jalvelix.EF;
-using Jalvelix.Extensions;
 using Jalvelix.IContracts;
 using Jalvelix.Helpers;
-using Jalvelix.IServices;
+using Jalvelix.Enums;
 using Jalvelix.Models;
 using Jalvelix.Utilities;
 using Xamarin.Forms;
@@ -302,7 +301,7 @@ namespace Jalvelix.ViewModels
 
         public async void GetPrimaryVehicleOnly()
         {
-            var vehicleBag = await _VehicleAgent.GetPrimaryVehicle();
+            var vehicleBag = (await _VehicleAgent.GetVehiclesAsync()).Where(v => v.IsPrimaryVehicle).Select(v => new VehicleItem(v));
 
             if (vehicleBag != null)
             {
@@ -438,8 +437,6 @@ namespace Jalvelix.ViewModels
 
         async Task SelectedOptionChanged()
         {
-            FilterFormPageViewModel filtervm = new FilterFormPageViewModel(Vehicle, _VehicleAgent, _ExpenseAgent, _DashboardAgent, this);
-            filtervm.ExecuteHydrateFilter(SelectedFilterType.EnumValue);
             await _Navigation.PopAsync();
 
         }
@@ -464,7 +461,7 @@ namespace Jalvelix.ViewModels
 
         }
 
-        async void LoadDateSegments()
+        async Task LoadDateSegments()
         {
             await Task.Run(() =>
             {
@@ -656,7 +653,7 @@ namespace Jalvelix.ViewModels
                 int x = 0;
                 foreach (var s in sortedList)
                 {
-                    if (x == 0)
+                    if (x == SelectedDateFilterIndex)
                     {
                         s.SegmentItem.Status = true;
                     }
@@ -723,7 +720,7 @@ namespace Jalvelix.ViewModels
 
         }
 
-        async void GetExpenses()
+        async Task GetExpenses()
         {
             _ExpenseData = new ObservableRangeCollection<ExpenseReportItem>();
 
@@ -743,13 +740,13 @@ namespace Jalvelix.ViewModels
                     preferenceValue = int.Parse(preference.PreferenceValue);
                 }
 
-                var multipler = 1.0;
+                var multipler = 1.0m;
 
                 if (asUsed != null)
                 {
                     if ((VolumeUnitType)Int16.Parse(asUsed.PreferenceValue) == VolumeUnitType.LitreUom)
                     {
-                        multipler = .264;
+                        multipler = .264m;
                     }
                     else
                     {
@@ -954,5 +951,35 @@ namespace Jalvelix.ViewModels
                 IsShowForm = true;
             });
         }
+
+        #region Report
+
+        /// <summary>
+        /// The report of the period chosen: its segments, then the rows of its expenses. The pages load it as they
+        /// appear and as the period changes.
+        /// </summary>
+        public async Task<ObservableRangeCollection<ExpenseReportItem>> GetReportAsync()
+        {
+            NoRecordsFound = false;
+            await LoadDateSegments();
+            await GetExpenses();
+            ExpenseData = _ExpenseData;
+            return ExpenseData;
+        }
+
+        /// <summary>
+        /// The first and the last day of the quarter of the date.
+        /// </summary>
+        DateTime BeginningOfQuarter(DateTime date)
+        {
+            return new DateTime(date.Year, (date.Month - 1) / 3 * 3 + 1, 1);
+        }
+
+        DateTime EndOfQuarter(DateTime date)
+        {
+            return BeginningOfQuarter(date).AddMonths(3).AddDays(-1);
+        }
+
+        #endregion
     }
 }

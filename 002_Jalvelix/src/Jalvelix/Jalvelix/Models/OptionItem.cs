@@ -61,6 +61,17 @@ namespace Jalvelix.Models
 
         public string Price { get; set; }
 
+        /// <summary>
+        /// Whether the option is the one chosen, and its number, as the expense report reads them: its Value.
+        /// </summary>
+        public bool Status { get; set; }
+
+        public int EnumValue
+        {
+            get => Value;
+            set => Value = value;
+        }
+
         #endregion
     }
 }

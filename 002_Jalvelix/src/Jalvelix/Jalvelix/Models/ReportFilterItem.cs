@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
+using Jalvelix.Enums;
 
 namespace Jalvelix.Models
 {
@@ -31,6 +32,24 @@ namespace Jalvelix.Models
             set
             { _Number = value; }
         }
+
+        /// <summary>
+        /// The segment that shows the period, its first and last day, what the report sums over it, the number that
+        /// a saved default period names it by, its place among the segments, and its description.
+        /// </summary>
+        public SegmentItem SegmentItem { get; set; }
+
+        public DateTime ParseStartDateTime { get; set; }
+
+        public DateTime ParseEndDateTime { get; set; }
+
+        public ExpenseReportFilterType ExpenseReportFilterType { get; set; }
+
+        public int Trigger { get; set; }
+
+        public int Sequence { get; set; }
+
+        public string Description { get; set; }
 
         #endregion
     }

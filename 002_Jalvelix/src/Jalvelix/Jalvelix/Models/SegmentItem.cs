@@ -19,6 +19,17 @@ namespace Jalvelix.Models
             }
         }
 
+        /// <summary>
+        /// The segment's text, as the expense report names it, and whether it is the one chosen.
+        /// </summary>
+        public string Name
+        {
+            get => Text;
+            set => Text = value;
+        }
+
+        public bool Status { get; set; }
+
         #endregion
 
     }

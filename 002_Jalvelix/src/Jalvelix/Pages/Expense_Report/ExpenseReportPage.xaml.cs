@@ -1,11 +1,8 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Behaviors.Controls;
 using Syncfusion.SfChart.XForms;
-using Jalvelix.Abstractions;
 using Jalvelix.Models;
-using Jalvelix.Resources.Fonts;
 using Jalvelix.Resources.Images;
 using Jalvelix.Resources.Texts;
 using Jalvelix.Utilities;
@@ -55,7 +52,7 @@ namespace Jalvelix.Pages
             Sum = 0;
             if (reportType == 0)
             {
-                var fillupList = await App.Database.GetCarFillsAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string vehicle = item.VehicleName;
@@ -94,7 +91,7 @@ namespace Jalvelix.Pages
             }
             else if (reportType == 1)
             {
-                var fillupList = await App.Database.GetPartHistoriesAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string categoryName = item.Category;
@@ -132,7 +129,7 @@ namespace Jalvelix.Pages
             }
             else if (reportType == 2)
             {
-                var fillupList = await App.Database.GetExpenseAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string categoryName = item.VehicleName;

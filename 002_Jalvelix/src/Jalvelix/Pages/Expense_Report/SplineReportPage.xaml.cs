@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Jalvelix.Abstractions;
 using Jalvelix.Models;
 using Jalvelix.Resources.Images;
 using Jalvelix.Utilities.Helper;
@@ -41,7 +40,7 @@ namespace Jalvelix.Pages
             expenseItemList = new ObservableCollection<ExpenseItem>();
             if (reportType == 0)
             {
-                var fillupList = await App.Database.GetCarFillsAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string vehicle = item.VehicleName;
@@ -64,7 +63,7 @@ namespace Jalvelix.Pages
             }
             else if (reportType == 1)
             {
-                var fillupList = await App.Database.GetPartHistoriesAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string categoryName = item.Category;
@@ -86,7 +85,7 @@ namespace Jalvelix.Pages
             }
             else if (reportType == 2)
             {
-                var fillupList = await App.Database.GetExpenseAsync();
+                var fillupList = await VM.GetReportAsync();
                 foreach (var item in fillupList)
                 {
                     string categoryName = item.VehicleName;

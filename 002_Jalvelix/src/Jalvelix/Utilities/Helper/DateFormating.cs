@@ -29,6 +29,14 @@ namespace Jalvelix.Utilities.Helper
         {
             return Math.Round(double.Parse(value), 1);
         }
+
+        /// <summary>
+        /// The number cut to one decimal place, as text.
+        /// </summary>
+        public static string TruncateToDecimalPlace(string value)
+        {
+            return (Math.Truncate(double.Parse(value) * 10) / 10).ToString();
+        }
     }
 
     public static class ImagePathHelper

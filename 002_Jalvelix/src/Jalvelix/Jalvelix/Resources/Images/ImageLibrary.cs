@@ -7,5 +7,7 @@ namespace Jalvelix.Resources.Images
     {
         public const string ANALYZE = "analyze.png";
         public const string GREY_EDIT = "grey_edit.png";
+        public const string SWITCH_BUTTON = "switch_button.png";
+        public const string CENTRAL_ADDING = "central_adding.png";
     }
 }
