@@ -1,5 +1,6 @@
 // Stand-in for Syncfusion's charts (Syncfusion.SfChart.XForms; paid, not used here): a chart, with the place
 // of the data point a person selected on it (-1: none) and its series. Nothing is drawn.
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
@@ -18,6 +19,8 @@ namespace Syncfusion.SfChart.XForms
             };
             Series = series;
         }
+
+        public event EventHandler<ChartSelectionEventArgs> SelectionChanged;
 
         public int SelectionIndex { get; set; } = -1;
 

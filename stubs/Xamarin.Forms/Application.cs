@@ -72,6 +72,8 @@ namespace Xamarin.Forms
     {
         public const string iOS = "iOS";
 
+        public const string Android = "Android";
+
         // The host is an iPhone.
         public static string RuntimePlatform => iOS;
 

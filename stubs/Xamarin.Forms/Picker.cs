@@ -40,11 +40,20 @@ namespace Xamarin.Forms
     {
         DateTime _Date = DateTime.Today;
 
+        public event EventHandler<DateChangedEventArgs> DateSelected;
+
         [TwoWay]
         public DateTime Date
         {
             get => _Date;
-            set { _Date = value; OnPropertyChanged(); }
+            set
+            {
+                var old = _Date;
+                _Date = value;
+                OnPropertyChanged();
+                if (old != value)
+                    DateSelected?.Invoke(this, new DateChangedEventArgs(old, value));
+            }
         }
     }
 }

@@ -171,5 +171,16 @@ namespace Xamarin.Forms
     public class TapGestureRecognizer : GestureRecognizer
     {
         public event EventHandler Tapped;
+
+        public ICommand Command { get; set; }
+
+        public object CommandParameter { get; set; }
+
+        // A person's tap: the command runs with its parameter, then the Tapped handlers.
+        internal void SendTapped()
+        {
+            Command?.Execute(CommandParameter);
+            Tapped?.Invoke(Parent, EventArgs.Empty);
+        }
     }
 }

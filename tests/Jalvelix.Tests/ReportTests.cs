@@ -9,6 +9,8 @@ using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.ViewModels;
+using Jalvelix.Views;
+using CarouselView.FormsPlugin.Abstractions;
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
 using Xunit;
@@ -111,7 +113,75 @@ namespace Jalvelix.Tests
             Assert.Equal(("Date", "Money"), (series.XBindingPath, series.YBindingPath));
 
             chart.FindByName<SfSegmentedControl>("viewControl").SendSelectionChanged(0);
-            Assert.IsType<ExpenseReportPage>(chart.Navigation.NavigationStack.Last());
+            var list = Assert.IsType<ExpenseReportPage>(chart.Navigation.NavigationStack.Last());
+            await AppStart.Until(() => list.BindingContext != null);
+        }
+
+        /// <summary>Shows the dashboard again, as a person comes back to its tab.</summary>
+        static DashboardPage ShowDashboard()
+        {
+            Tabs().CurrentPage = Tabs().Children.OfType<ShopsPage>().Single();
+            return (DashboardPage)(Tabs().CurrentPage = Tabs().Children.OfType<DashboardPage>().Single());
+        }
+
+        static decimal Total(Element view, string name) => decimal.Parse(view.FindByName<Label>(name).Text);
+
+        [Fact]
+        public async Task Dashboard_ShowsTheVehicleAndEachCategorysTotal()
+        {
+            AppStart.Launch();
+            await AddThreeExpensesOnTwoDays();
+
+            var dashboard = ShowDashboard();
+
+            await AppStart.Until(() => dashboard.FindByName<Label>("TotalExpenses").Text == "152");
+            var fuel = dashboard.FindByName<CarouselViewControl>("CarouselViewControl").ItemsSource.OfType<FuelExpenseReportView>().Single();
+            Assert.Equal((40m, 12m, 100m), (Total(fuel, "FuelTotal"), Total(dashboard, "ParkingTotal"), Total(dashboard, "MaintenanceTotal")));
+            Assert.All(new[] { "VehiclePaymentTotal", "VehiclePartsTotal", "VehicleWashTotal", "RentalTotal", "TollsTotal", "OtherTotal" },
+                name => Assert.Equal(0m, Total(dashboard, name)));
+            Assert.Equal("Daily", dashboard.FindByName<Label>("VehicleName").Text);
+            using var db = Database();
+            Assert.Equal(new[] { (int)ExpenseType.Parking, (int)ExpenseType.Fuel, (int)ExpenseType.Maintenance }.OrderBy(t => t),
+                db.Expenses.Select(e => e.ExpenseType).OrderBy(t => t));
+        }
+
+        [Fact]
+        public async Task Dashboard_ShowsTheVehicleAndTheCostOfAPickedDay()
+        {
+            AppStart.Launch();
+            await AddThreeExpensesOnTwoDays();
+            var dashboard = ShowDashboard();
+            var card = dashboard.FindByName<ListView>("nativeListView");
+            string Row(string name) => card.ItemsSource?.Cast<SettingsItem>().SingleOrDefault(r => r.Name == name)?.Value;
+
+            dashboard.FindByName<DatePicker>("ReportDatePicker").Date = FirstDay.AddDays(1) == DateTime.Today ? FirstDay.AddDays(2) : FirstDay.AddDays(1);
+            await AppStart.Until(() => Row("MAKE") == "--");
+            Assert.Null(Row("AMOUNT"));
+
+            dashboard.FindByName<DatePicker>("ReportDatePicker").Date = FirstDay;
+
+            await AppStart.Until(() => Row("AMOUNT") == "52");
+            Assert.Equal(("Honda", "Civic", "Daily", FirstDay.ToShortDateString()), (Row("MAKE"), Row("MODEL"), Row("LICENSE"), Row("DATE")));
+        }
+
+        [Fact]
+        public async Task Dashboard_AddsAVehicle_WhichItThenShows()
+        {
+            AppStart.Launch();
+            var dashboard = (DashboardPage)Tabs().CurrentPage;
+
+            dashboard.FindByName<TapGestureRecognizer>("AddVehicleTap").SendTapped();
+
+            var form = (AddVehiclePage)dashboard.Navigation.NavigationStack.Last();
+            var viewModel = (AddVehiclePageViewModel)form.BindingContext;
+            viewModel.Vehicle.Name = "Daily";
+            viewModel.Vehicle.Make = "Honda";
+            viewModel.Vehicle.LicensePlate = "ABC-123";
+            viewModel.SaveCommand.Execute(null);
+            await AppStart.Until(() => dashboard.Navigation.NavigationStack.Count == 1 && dashboard.FindByName<Label>("VehicleName").Text == "Daily");
+            using var db = Database();
+            var stored = db.Vehicles.Single();
+            Assert.Equal(("Daily", "Honda", "ABC-123"), (stored.Name, stored.Make, stored.LicensePlate));
         }
     }
 }

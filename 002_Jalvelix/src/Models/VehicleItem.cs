@@ -619,6 +619,21 @@ namespace Jalvelix.Models
         public List<string> TagBag { get; set; }
         public bool TagVisible { get; set; }
 
+        /// <summary>
+        /// What the dashboard's card of a day shows of the vehicle: its plate, purchase date, engine and serial
+        /// number under the dashboard's names; its odometer reading, receipt, insurance provider and plan, and
+        /// owner, which this app records for no vehicle.
+        /// </summary>
+        public string LicensePlat => LicensePlate;
+        public DateTime DatePurchased => PurchaseDate;
+        public string EngineNumber => Engine;
+        public string SerialNumber => VIN;
+        public string OdometerReading { get; set; }
+        public string OfficialReceipt { get; set; }
+        public string ProviderName { get; set; }
+        public string PlanNumber { get; set; }
+        public string RegisteredOwner { get; set; }
+
         #endregion
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Forms' XAML loader (not served here): builds the element tree of an embedded .xaml
 // onto the object whose InitializeComponent() calls it: elements (with their x:Arguments), attribute values,
-// event handlers, names.
+// bindings, references to named elements (x:Reference), event handlers, names.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -126,6 +126,11 @@ namespace Xamarin.Forms.Xaml
                 return;
             }
             var property = type.GetProperty(name) ?? throw new MissingMemberException(type.Name, name);
+            if (value.StartsWith("{x:Reference"))
+            {
+                property.SetValue(target, root.FindByName<object>(value.Substring(12).TrimEnd('}').Trim()));
+                return;
+            }
             if (value.StartsWith("{Binding"))
             {
                 var arguments = value.Substring(8).TrimEnd('}').Split(',').Select(a => a.Trim()).ToList();

@@ -128,10 +128,13 @@ namespace Jalvelix.Agents
 		}
 
 		/// <summary>
-		/// The vehicle's profile images.
+		/// The vehicle's profile images; none while no vehicle is shown (the dashboard asks before it picks one).
 		/// </summary>
 		public async Task<List<VehicleImage>> GetVehicleProfileImage(VehicleItem vehicle)
 		{
+			if (vehicle == null)
+				return new List<VehicleImage>();
+
 			using var uow = new EFRepositoryUnitOfWork();
 
 			return (await new DashboardService(uow).GetProfileImagesAsync(vehicle.Id)).ToList();

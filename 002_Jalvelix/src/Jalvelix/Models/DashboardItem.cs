@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using Jalvelix.Validation;
 using Jalvelix.ViewModels;
-using Jalvelix.EF.Models;
 
 namespace Jalvelix.Models {
 	public class DashboardItem : TrackableObject 
@@ -91,7 +90,7 @@ namespace Jalvelix.Models {
 		/// The vehicle of a day's expenses, their amount, who added them and the job the vehicle did; this app
 		/// records neither a person nor a job.
 		/// </summary>
-		public Vehicle Vehicle { get; set; }
+		public VehicleItem Vehicle { get; set; }
 		public string Amount { get; set; }
 		public string AddedBy { get; set; }
 		public string VehicleJobName { get; set; }

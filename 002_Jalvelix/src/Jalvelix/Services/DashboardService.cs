@@ -148,7 +148,7 @@ namespace Jalvelix.Services
 
             return new DashboardItem
             {
-                Vehicle = first == null ? null : await _UnitOfWork.VehicleRepository.GetVehicleByIdAsync(first.VehicleId),
+                Vehicle = first == null ? null : new VehicleItem(await _UnitOfWork.VehicleRepository.GetVehicleByIdAsync(first.VehicleId)),
                 VehicleId = first?.VehicleId ?? Guid.Empty,
                 Amount = first == null ? null : expenses.Sum(e => e.Amount).ToString(),
                 Period = date.ToShortDateString(),

@@ -12,6 +12,7 @@ using Jalvelix.Models;
 using Jalvelix.Utilities;
 using Xamarin.Forms;
 using Jalvelix.EF.Models;
+using Color = Xamarin.Forms.Color;
 
 namespace Jalvelix.ViewModels
 {

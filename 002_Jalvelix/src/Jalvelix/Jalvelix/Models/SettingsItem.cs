@@ -137,6 +137,15 @@ namespace Jalvelix.Models
         /// The section of the settings the row is listed in.
         /// </summary>
         public string KeyName { get; set; }
+
+        /// <summary>
+        /// The row's value, as the dashboard's card sets it: what is shown on the row.
+        /// </summary>
+        public string Value
+        {
+            get => ChoosenOption;
+            set => ChoosenOption = value;
+        }
         #endregion
     }
 }

@@ -15,6 +15,8 @@ using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 using Xamarin.Forms;
 using Jalvelix.EF.Context;
+using Jalvelix.Pages;
+using MvvmHelpers.Commands;
 
 namespace Jalvelix.ViewModels
 {
@@ -507,7 +509,7 @@ namespace Jalvelix.ViewModels
                         VehicleItems.Add(new SettingsItem()
                         {
                             Name = "MILEAGE",
-                            Value = v != null ? v.Mileage : "--"
+                            Value = v != null ? v.Mileage.ToString() : "--"
                         });
                         VehicleItems.Add(new SettingsItem()
                         {
@@ -571,7 +573,7 @@ namespace Jalvelix.ViewModels
                             var data = await service.Execute(v);
                             if (data.Count > 0)
                             {
-                                VehicleImage = data.Where(item => item.IsPrimary).FirstOrDefault()?.Filename;
+                                VehicleImage = data.Where(item => item.IsProfileImage).FirstOrDefault()?.ImagePath;
                             }
                         }
                     }
@@ -612,7 +614,7 @@ namespace Jalvelix.ViewModels
                     var profile = await _DashboardAgent.GetVehicleProfileImage(Vehicle);
                     if (profile.Count > 0)
                     {
-                        VehicleImage = profile.AsReadOnly()[0].Filename;
+                        VehicleImage = profile.AsReadOnly()[0].ImagePath;
                     }
                 }
             });
@@ -1014,7 +1016,7 @@ namespace Jalvelix.ViewModels
         }
         public void GetPrimaryVehicleOnly()
         {
-            _VehicleBag = new ObservableRangeCollection<VehicleItem>(ObjectContext.Vehicle.AsNoTracking().Select(vehicle => new VehicleItem { ID = vehicle.ID }));
+            _VehicleBag = new ObservableRangeCollection<VehicleItem>(ObjectContext.Vehicle.AsNoTracking().Select(vehicle => new VehicleItem(vehicle)));
             ConfigureVehicleProfileImage();
 
             // set selected item 1 as primary
@@ -1351,31 +1353,31 @@ namespace Jalvelix.ViewModels
                 Dashboard = _DashboardAgent.GetDashboardItem(
                         summary: sum => sum.Where(expense => expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
-                        maintenance: exp => exp.Where(expense => expense.ExpenseType == 3
+                        maintenance: exp => exp.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Maintenance
                             && expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
-                        fuel: fl => fl.Where(expense => expense.ExpenseType == 1
+                        fuel: fl => fl.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Fuel
                             && expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
                         autopart: ap => ap.Where(expense => expense.ExpenseType == 2 // autopart only
                             && expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
-                        autoWash: aw => aw.Where(expense => expense.ExpenseType == 12
+                        autoWash: aw => aw.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.VehicleWash
                             && expense.VehicleId == Vehicle.ID // WASH
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
                         rental: rt => rt.Where(expense => expense.ExpenseType == 9
                             && expense.VehicleId == Vehicle.ID // Rental
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
-                        parking: pk => pk.Where(expense => expense.ExpenseType == 10
+                        parking: pk => pk.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Parking
                             && expense.VehicleId == Vehicle.ID // Parking
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
                         tollway: tl => tl.Where(expense => expense.ExpenseType == 11
                             && expense.VehicleId == Vehicle.ID // Toll Way
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
-                        other: ot => ot.Where(expense => expense.ExpenseType == 13
+                        other: ot => ot.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Other
                             && expense.VehicleId == Vehicle.ID // Other
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
-                        installment: ii => ii.Where(expense => expense.ExpenseType == 8
+                        installment: ii => ii.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.LeasePayment
                             && expense.VehicleId == Vehicle.ID // Installment
                             && expense.ExpenseDate.Year == DateTime.Now.Year));
 
@@ -1405,5 +1407,31 @@ namespace Jalvelix.ViewModels
             MessagingCenter.Send<DashboardPage, SelectionChangedEventArgs>((DashboardPage)s, "OnSelectedIndexChanged", s as SelectionChangedEventArgs);
             return Task.CompletedTask;
         });
+
+        #region Loader
+
+        /// <summary>
+        /// The database as the dashboard reads it: a new context at each read.
+        /// </summary>
+        ObjectContext ObjectContext => new ObjectContext();
+
+        /// <summary>
+        /// The page appearing: the vehicles, then the dashboard of the first (its totals, its card and its image).
+        /// </summary>
+        public void LoadOnAppearing()
+        {
+            GetPrimaryVehicleOnly();
+            LoadDashboard();
+        }
+
+        /// <summary>
+        /// A day picked on the dashboard: the vehicle used on it and what it cost.
+        /// </summary>
+        public void ShowReportOfDate(DateTime date)
+        {
+            ShowVehicleReportByDate(date);
+        }
+
+        #endregion
     }
 }

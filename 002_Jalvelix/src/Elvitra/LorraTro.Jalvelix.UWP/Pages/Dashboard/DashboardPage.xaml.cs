@@ -1,7 +1,9 @@
 using System;
 using Syncfusion.SfChart.XForms;
 using Jalvelix.Models;
-using Jalvelix.Pages.PostPages;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
+using Jalvelix.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -14,6 +16,8 @@ namespace Jalvelix.Pages
         public DashboardPage()
         {
             InitializeComponent();
+
+            BindingContext = new DashboardPageViewModel(ServiceContainer.Resolve<IDashboardAgent>(), Navigation);
         }
 
         void ExportAsPDF()
@@ -190,7 +194,6 @@ namespace Jalvelix.Pages
         }
         void TapGestureRecognizer_Tapped(object sender, EventArgs e)
         {
-            AddVehiclePage.Instance.ModePicker.SelectedItem = "Buy";
             var nav = ((NavigationPage)Application.Current.MainPage);
             nav.PushAsync(new AddVehiclePage());
         }

@@ -1,0 +1,7 @@
+// Stand-in for Syncfusion's charts (Syncfusion.SfChart.XForms; paid, not used here): a doughnut series. Nothing is drawn.
+namespace Syncfusion.SfChart.XForms
+{
+    public class DoughnutSeries : ChartSeries
+    {
+    }
+}
