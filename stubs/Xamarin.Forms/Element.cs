@@ -66,6 +66,9 @@ namespace Xamarin.Forms
         public double TranslationX { get; set; }
 
         public double TranslationY { get; set; }
+
+        // Nothing is laid out: an element has no size.
+        public Rectangle Bounds { get; set; }
     }
 
     public static class ViewExtensions

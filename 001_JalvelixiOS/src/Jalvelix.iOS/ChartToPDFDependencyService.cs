@@ -6,10 +6,8 @@ using Jalvelix.iOS;
 
 using Syncfusion.SfChart.XForms;
 using Foundation;
-using Syncfusion.SfChart.XForms.iOS.Renderers;
 using UIKit;
 using CoreGraphics;
-using QuickLook;
 
 namespace Jalvelix.iOS
 {
