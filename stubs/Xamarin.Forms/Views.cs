@@ -173,7 +173,15 @@ namespace Xamarin.Forms
     {
         public event EventHandler Tapped;
 
-        // A person's tap on the view that the recognizer is on.
-        internal void SendTapped() => Tapped?.Invoke(Parent, EventArgs.Empty);
+        public ICommand Command { get; set; }
+
+        public object CommandParameter { get; set; }
+
+        // A person's tap: the command runs with its parameter, then the Tapped handlers.
+        internal void SendTapped()
+        {
+            Command?.Execute(CommandParameter);
+            Tapped?.Invoke(Parent, EventArgs.Empty);
+        }
     }
 }

@@ -578,5 +578,62 @@ namespace Jalvelix.Models
         }
 
         #endregion
+
+        #region Report
+
+        /// <summary>
+        /// The vehicle's Id, as the dashboard reads it, and as text, as the expense report names it.
+        /// </summary>
+        public Guid ID
+        {
+            get => Id;
+            set => Id = value;
+        }
+
+        public string VehicleUid
+        {
+            get => Id.ToString();
+            set => Id = Guid.Parse(value);
+        }
+
+        /// <summary>
+        /// The vehicle's profile colours (light|dark), as the expense report reads them: its colour for both.
+        /// </summary>
+        public string ProfileColorUidList => Color + "|" + Color;
+
+        /// <summary>
+        /// What the expense report shows of the vehicle: its button, badge, odometer, fuel, pictures, units, colour
+        /// and tags. This app records no fuel type, pictures as text or tags of a vehicle.
+        /// </summary>
+        public string ButtonWidth { get; set; }
+        public string NumberBadge { get; set; }
+        public string ButtonColor { get; set; }
+        public string Odometer { get; set; }
+        public string GasType { get; set; }
+        public string PhotoBase64String { get; set; }
+        public string LogoBase64String { get; set; }
+        public string DistanceUnit { get; set; }
+        public string VolumeUnit { get; set; }
+        public string ProfileColor { get; set; }
+        public string VehicleTagList { get; set; }
+        public List<string> TagBag { get; set; }
+        public bool TagVisible { get; set; }
+
+        /// <summary>
+        /// What the dashboard's card of a day shows of the vehicle: its plate, purchase date, engine and serial
+        /// number under the dashboard's names; its odometer reading, receipt, insurance provider and plan, and
+        /// owner, which this app records for no vehicle.
+        /// </summary>
+        public string LicensePlat => LicensePlate;
+        public DateTime DatePurchased => PurchaseDate;
+        public string EngineNumber => Engine;
+        public string SerialNumber => VIN;
+        public string OdometerReading { get; set; }
+        public string OfficialReceipt { get; set; }
+        public string ProviderName { get; set; }
+        public string PlanNumber { get; set; }
+        public string RegisteredOwner { get; set; }
+
+        #endregion
     }
 }

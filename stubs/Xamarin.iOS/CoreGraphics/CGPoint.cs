@@ -3,5 +3,14 @@ namespace CoreGraphics
 {
     public struct CGPoint
     {
+        public CGPoint(double x, double y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public double X { get; }
+
+        public double Y { get; }
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): an image, kept as the file it was read from.
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): an image, kept as the file it was read from;
+// it draws nothing.
 using System.IO;
+using CoreGraphics;
 using Foundation;
 
 namespace UIKit
@@ -15,5 +17,9 @@ namespace UIKit
         public static UIImage FromBundle(string name) => null;
 
         public NSData AsJPEG() => new NSData { Bytes = File.ReadAllBytes(Path) };
+
+        public void Draw(CGRect rect)
+        {
+        }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): views that draw nothing; they keep their
 // subviews and their values.
 using System.Collections.Generic;
+using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 
@@ -34,6 +35,8 @@ namespace UIKit
             Superview?._Subviews.Remove(this);
             Superview = null;
         }
+
+        public CALayer Layer { get; } = new CALayer();
     }
 
     public class UIImageView : UIView
