@@ -1,4 +1,6 @@
 // Stand-in for Xamarin.Essentials (not served here): the device the app runs on, an iPhone.
+using System;
+
 namespace Xamarin.Essentials
 {
     public static class DeviceInfo
@@ -6,5 +8,8 @@ namespace Xamarin.Essentials
         public static string Model => "iPhone";
 
         public static DevicePlatform Platform => DevicePlatform.iOS;
+
+        // A current iOS.
+        public static Version Version => new Version(17, 0);
     }
 }

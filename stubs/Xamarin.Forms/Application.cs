@@ -78,6 +78,8 @@ namespace Xamarin.Forms
         // Plain host: there is one thread of interest, so the action runs at once.
         public static void BeginInvokeOnMainThread(Action action) => action();
 
+        public static System.Threading.Tasks.Task InvokeOnMainThreadAsync(Func<System.Threading.Tasks.Task> funcTask) => funcTask();
+
         // The callback runs after each interval (a zero one: each frame, 1/60 s) until it returns false.
         public static void StartTimer(TimeSpan interval, Func<bool> callback)
         {

@@ -149,6 +149,7 @@ namespace Xamarin.Forms
         public ImageSource Source { get; set; }
     }
 
+    [System.ComponentModel.TypeConverter(typeof(ImageSourceConverter))]
     public abstract class ImageSource : Element
     {
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };

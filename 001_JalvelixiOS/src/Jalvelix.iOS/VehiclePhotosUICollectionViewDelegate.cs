@@ -18,17 +18,17 @@ namespace Jalvelix.iOS
 
         public override async void ItemSelected(UICollectionView collectionView, NSIndexPath indexPath)
         {
-            await _ViewModel.ItemSelected(indexPath);
+            await _ViewModel.ItemSelected((int)indexPath.Section, (int)indexPath.Row);
         }
 
         public override UIContextMenuConfiguration GetContextMenuConfiguration(UICollectionView collectionView, NSIndexPath[] indexPaths, CGPoint point)
         {
-            if (Constants.iOSVersionNo >= 15)
+            if (Jalvelix.Models.Constants.iOSVersionNo >= 15)
             {
                 var indexPath = indexPaths.First();
                 var _Media = _ViewModel.MediaItems.ElementAt((int)indexPath.Row);
 
-                var close = UIAction.Create(""+_Media.FileName.Value, UIImage.GetSystemImage("xmark"), null, x => { });
+                var close = UIAction.Create(""+_Media.FileName, UIImage.GetSystemImage("xmark"), null, x => { });
 
                 close.ContextImagePlacement = UIMenuElementImagePlacement.BlockUntilRealized;
 

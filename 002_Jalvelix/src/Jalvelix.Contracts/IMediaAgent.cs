@@ -47,5 +47,10 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<IEnumerable<int>> GetMediaYearsAsync(MediaFileType mediaType);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<MediaItem> GetSingleMediaAsync(Guid id);
+
+        ViewType ParentObjectType { [MethodImpl(MethodImplOptions.NoInlining)] get; }
     }
 }

@@ -57,5 +57,17 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<List<MediaItem>> GetMediaUploadCandidatesAsync(IEnumerable<Guid> mediaIds);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> InsertAsync(Media media);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<Media> GetAsync(Guid id);
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<IEnumerable<Media>> GetAllAsync();
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        Task<int> UpdateAsync(Media media);
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Jalvelix.Agents;
 using Jalvelix.EF;
 using Jalvelix.Enums;
@@ -27,6 +28,7 @@ namespace Jalvelix
             ServiceContainer.Register<IPurchaseAgent>(() => new PurchaseAgent());
             ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
             ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
+            ServiceContainer.Register<IMediaAgent>(() => new MediaAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
@@ -48,5 +50,22 @@ namespace Jalvelix
 
             MainPage = showWalkthru?.Value == 1 ? new AppWalkThru(true) : new NavigationPage(new JalvelixTabbedPage());
         }
+
+        /// <summary>
+        /// Whether a vehicle's menu is open.
+        /// </summary>
+        public static bool IsSheetOpen { get; set; }
+
+        /// <summary>
+        /// The garage, from which a vehicle's menu opens the vehicle's pages.
+        /// </summary>
+        public static Page GetVehiclePage() => RootPage().Children.OfType<GaragePage>().First();
+
+        /// <summary>
+        /// The root page's Service tab (the place of its deep link, 2), which shows a vehicle's scheduled services.
+        /// </summary>
+        public static Page GetVehicleDetailPage() => RootPage().Children.ElementAtOrDefault(2);
+
+        static JalvelixTabbedPage RootPage() => Current.MainPage.Navigation.NavigationStack.OfType<JalvelixTabbedPage>().First();
     }
 }

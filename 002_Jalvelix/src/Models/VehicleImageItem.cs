@@ -13,6 +13,7 @@ namespace Jalvelix.Models
         Guid _VehicleId;
         string _ImagePath;
         string _ImageFullPath;
+        string _ImageDescription;
         string _VehicleName;
         bool _IsProfileImage;
         int _CloudKitTransactionType;
@@ -132,6 +133,17 @@ namespace Jalvelix.Models
             get => _ImageFullPath;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set => SetProperty(ref _ImageFullPath, value);
+        }
+        #endregion
+
+        #region ImageDescription
+
+        public string ImageDescription
+        {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ImageDescription;
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            set => SetProperty(ref _ImageDescription, value);
         }
         #endregion
 

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): an action of a menu; nothing is drawn.
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): an action of a menu; nothing is drawn. It keeps
+// its title and what a tap on it does.
 namespace UIKit
 {
     public delegate void UIActionHandler(UIAction action);
@@ -7,6 +8,13 @@ namespace UIKit
     {
         public UIMenuElementAttributes Attributes { get; set; }
 
-        public static UIAction Create(string title, UIImage image, string identifier, UIActionHandler handler) => new UIAction();
+        public UIMenuElementImagePlacement ContextImagePlacement { get; set; }
+
+        internal string Title { get; private set; }
+
+        internal UIActionHandler Handler { get; private set; }
+
+        public static UIAction Create(string title, UIImage image, string identifier, UIActionHandler handler)
+            => new UIAction { Title = title, Handler = handler };
     }
 }

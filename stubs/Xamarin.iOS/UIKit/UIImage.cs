@@ -14,6 +14,9 @@ namespace UIKit
         // The app's bundle holds no images on this host.
         public static UIImage FromBundle(string name) => null;
 
+        // The system's symbols are there; none is drawn.
+        public static UIImage GetSystemImage(string name) => new UIImage();
+
         public NSData AsJPEG() => new NSData { Bytes = File.ReadAllBytes(Path) };
     }
 }

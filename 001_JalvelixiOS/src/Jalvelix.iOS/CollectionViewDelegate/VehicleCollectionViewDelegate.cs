@@ -2,18 +2,12 @@ using System;
 using UIKit;
 using Jalvelix.Pages;
 using Jalvelix.Models;
-using Jalvelix.Managers.Interfaces;
 using Jalvelix.Managers;
 using Jalvelix.ViewModels;
 using Jalvelix.Enums;
 using FormsToolkit;
-using Jalvelix.Power.Utils;
-using Jalvelix.Power.Managers.Interfaces;
-using Jalvelix.Power.Managers;
 using Foundation;
-using Jalvelix.PickerModel;
 using Jalvelix.Converters;
-using Jalvelix.Power.Enums;
 using Jalvelix.iOS.Models;
 using Jalvelix.iOS.ViewControllers;
 using Xamarin.Forms;
@@ -66,8 +60,8 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
-                            MessagingCenter.Send<VehiclePage,VehicleItem>((VehiclePage)App.GetVehiclePage(), "EditVehicle",vehicle);
-                            await (App.GetVehiclePage()).Navigation.PushModalAsync(new NavigationPage(new VehiclePage(vehicle)));
+                            MessagingCenter.Send<GaragePage,VehicleItem>((GaragePage)App.GetVehiclePage(), "EditVehicle",vehicle);
+                            await (App.GetVehiclePage()).Navigation.PushModalAsync(new NavigationPage(new AddVehiclePage(true, vehicle)));
                         }
                     ),
                     UIAction.Create
@@ -78,8 +72,10 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
+#if DIFFABLE_SCHEDULED_SERVICE_PAGE
                             MessagingCenter.Send<DiffableScheduledServicePage, VehicleItem>((DiffableScheduledServicePage)App.GetVehicleDetailPage(), "ReceiveServices", vehicle);
                             await (App.GetVehiclePage()).Navigation.PushAsync(new DiffableScheduledServicePage(vehicle));
+#endif
                         }
                     ),
                     UIAction.Create
@@ -90,7 +86,7 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
-                            await (App.GetVehiclePage()).Navigation.PushModalAsync(new NavigationPage(new VehiclePhotoGallaryPage(vehicle)));
+                            await (App.GetVehiclePage()).Navigation.PushModalAsync(new NavigationPage(new VehiclePhotosPage(vehicle)));
                         }
                     ),
                     UIAction.Create
@@ -105,7 +101,7 @@ namespace Jalvelix.iOS
                                 PictureMaker.AddButton?.HideContextMenu();
                                 await PictureMaker.GeneratePicture
                                 (
-                                    __SearchString: vehicle.SerialNumber,
+                                    __SearchString: vehicle.Id.ToString(),
                                     __Name: vehicle.Name,
                                     __Notes: vehicle.Notes,
                                     __MultiTake: true
@@ -125,7 +121,6 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
-                            await (App.GetVehiclePage()).Navigation.PushAsync(new VehicleDocumentsPage(vehicle));
                         }
                     ),
                     UIAction.Create
@@ -136,7 +131,7 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
-                            await (App.GetVehiclePage()).Navigation.PushAsync(new OdometerPage(vehicle));
+                            await (App.GetVehiclePage()).Navigation.PushAsync(new MileagePage(vehicle));
                         }
                     ),
                     deleteAction,

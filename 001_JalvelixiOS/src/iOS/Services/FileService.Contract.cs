@@ -1,5 +1,6 @@
 using System.IO;
 using System.Threading.Tasks;
+using Jalvelix.Statics;
 using Xamarin.Essentials;
 
 namespace Jalvelix.iOS.Services
@@ -30,6 +31,14 @@ namespace Jalvelix.iOS.Services
         public string GetOutputMediaFile(string fileName)
         {
             return Path.Combine(Path.GetTempPath(), fileName);
+        }
+
+        /// <summary>
+        /// The folder where the photos picked from the library are kept.
+        /// </summary>
+        public string GetFileDirectory()
+        {
+            return Path.Combine(Directory, AccessTypes.public_);
         }
 
         public bool SaveiCloudFile(string cloudKitPath, string directory, string folderName, string fileName)

@@ -17,6 +17,11 @@ namespace Jalvelix.EF.Models
 		public DateTime? DateAdded { get; set; }
 
 		/// <summary>
+		/// The value of a preference that keeps a text, such as the id of the media chosen as thumbnail.
+		/// </summary>
+		public string KeyValue { get; set; }
+
+		/// <summary>
 		/// Whether this is the iCloud sync preference, turned on.
 		/// </summary>
 		public bool IsCloudKitSync => PreferenceType == (int)Enums.PreferenceType.CloudKitSync && Value == 1;

@@ -9,6 +9,8 @@ namespace Jalvelix.EF.Models
 
         public string ImagePath { get; set; }
 
+        public string ImageDescription { get; set; }
+
         public byte[] ImageData { get; set; }
 
         public bool IsProfileImage { get; set; }

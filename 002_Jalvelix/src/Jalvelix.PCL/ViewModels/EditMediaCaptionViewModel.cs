@@ -3,7 +3,6 @@ using System;
 using FormsToolkit;
 using System.Diagnostics;
 using Jalvelix.Models;
-using Jalvelix.Util;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Windows.Input;
@@ -18,7 +17,7 @@ namespace Jalvelix.ViewModels
         ICommand saveCommand, closeCommand;
         IUpdatableViewModel _Parent;
 
-        public MediaItem Media { set { _Media = value; OnPropertyChanged("Media"); } }
+        public MediaItem Media { get => _Media; set { _Media = value; OnPropertyChanged("Media"); } }
 
         public ICommand SaveCommand { get; }
         public ICommand CloseCommand { get; }
@@ -36,7 +35,7 @@ namespace Jalvelix.ViewModels
 
         async void OnSave()
         {
-            await _MediaAgent.UpdateMediaCaption(_Media);
+            await _MediaAgent.UpdateMediaAsync(_Media, false);
             Debug.WriteLine("Caption updated for media id = {0}", _Media.MediaId);
             _Parent.UpdateMediaCaption(_Media);
 

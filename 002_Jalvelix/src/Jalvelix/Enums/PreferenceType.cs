@@ -27,6 +27,7 @@ namespace Jalvelix.Enums
         Theme = 22,
         RegionFormat = 23,
         TimeFormat = 24,
-        ShowNewUserWalkthru = 25
+        ShowNewUserWalkthru = 25,
+        MEDIA_Thumbnail = 26
     }
 }

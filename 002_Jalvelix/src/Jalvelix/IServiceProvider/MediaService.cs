@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 
-using Jalvelix.DatabaseHandlers;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
-using Jalvelix.Handlers;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Services.Dtos;
+using Jalvelix.Specification.Business;
+using Xamarin.Forms;
 
 namespace Jalvelix.Services
 {
@@ -22,8 +21,8 @@ namespace Jalvelix.Services
         public MediaService(IRepositoryUnitOfWork unitOfWork)
         {
             this._UnitOfWork = unitOfWork;
-            this._MediaCloudKit = new MediaCloudKit();
-            this._VehicleCloudKit = new VehicleCloudKit();
+            this._MediaCloudKit = DependencyService.Get<IMediaCloudKit>();
+            this._VehicleCloudKit = DependencyService.Get<IVehicleCloudKit>();
         }
 
         public async Task<int> AddMediaAsync(MediaItem media, VehicleItem vehicle)
@@ -31,12 +30,14 @@ namespace Jalvelix.Services
             Media newMedia = new Media()
             {
                 Id = media.Id,
-                MediaTradeTransactionsId = null,
-                VehiclesId = vehicle.Id,
+                VehicleId = vehicle.Id,
                 Name = media.FileName,
-                VehicleKMFuelsId = null,
-                Type = (int)media.MediaType,
-                VehicleUpdate = false
+                MediaFileType = (int)media.MediaType,
+                FileName = media.FileName,
+                Extension = media.Extension,
+                Description = media.Description,
+                DateTaken = media.DateTaken,
+                Sequence = media.Sequence
             };
 
             var recs = await _UnitOfWork.MediaRepository.InsertAsync(newMedia);
@@ -46,19 +47,21 @@ namespace Jalvelix.Services
             return recs;
         }
 
-        public async Task<int> AddMediaToVehiclesAsync(List<MediaItem> medias, VehicleItem vehicle)
+        public async Task<int> AddMediaAsync(List<MediaItem> medias, VehicleItem vehicle)
         {
             foreach (var item in medias)
             {
                 Media newMedia = new Media()
                 {
                     Id = item.Id,
-                    MediaTradeTransactionsId = null,
-                    VehiclesId = vehicle.Id,
+                    VehicleId = vehicle.Id,
                     Name = item.FileName,
-                    VehicleKMFuelsId = null,
-                    Type = (int)item.MediaType,
-                    VehicleUpdate = false
+                    MediaFileType = (int)item.MediaType,
+                    FileName = item.FileName,
+                    Extension = item.Extension,
+                    Description = item.Description,
+                    DateTaken = item.DateTaken,
+                    Sequence = item.Sequence
                 };
 
                 var recs = await _UnitOfWork.MediaRepository.InsertAsync(newMedia);
@@ -71,11 +74,12 @@ namespace Jalvelix.Services
 
         public async Task<int> DeleteMediaAsync(Guid id)
         {
-            var recs = await _UnitOfWork.MediaRepository.DeleteAsync(id);
+            var recs = await _UnitOfWork.MediaRepository.DeleteMediaAsync(id);
             if (recs <= -1)
                 return recs;
 
-            await _VehicleCloudKit.DeleteMediaFileAsync(id);
+            if (_MediaCloudKit != null)
+                await _MediaCloudKit.PurgeRecord(id);
 
             return recs;
         }
@@ -87,7 +91,7 @@ namespace Jalvelix.Services
 
         public async Task<Media> GetThumbnailByVehicleIdAsync(Guid id)
         {
-            var d = await this.FindAsync(new MediabyThumbnailVehicleSearch(id, (int)MediaFileType.IMAGE));
+            var d = await this.FindAsync(new MediabyThumbnailVehicleSearch(id, (int)MediaFileType.Image));
             return d.FirstOrDefault();
         }
         
@@ -101,11 +105,19 @@ namespace Jalvelix.Services
             Media updateMedia = new Media()
             {
                 Id = media.Id,
-                MediaTradeTransactionsId = null,
-                Name = media.FileName,
-                VehicleKMFuelsId = null,
-                Type = (int)media.MediaType,
-                VehicleUpdate = false
+                VehicleId = media.VehicleId,
+                Name = media.Name,
+                MediaFileType = (int)media.MediaType,
+                FileName = media.FileName,
+                Extension = media.Extension,
+                Description = media.Description,
+                DateTaken = media.DateTaken,
+                Duration = media.Duration,
+                VideoFileName = media.VideoFileName,
+                IsPinned = media.IsPinned,
+                IsTagged = media.IsTagged,
+                NeedsRefresh = media.NeedsRefresh,
+                Sequence = media.Sequence
             };
 
             var recs = await _UnitOfWork.MediaRepository.UpdateAsync(updateMedia);
@@ -115,17 +127,17 @@ namespace Jalvelix.Services
             // Update process for full update, false for frontpage Carousell
             if (isFullUpdate)
             {
-                Preference pref = await _UnitOfWork.PreferenceRepository.GetAsync((int)PreferenceType.MEDIA_Thumbnail);
+                Preference pref = await _UnitOfWork.PreferenceRepository.GetPreferenceByTypeAsync((int)PreferenceType.MEDIA_Thumbnail);
                 // Thumbnail remove
                 if (pref != null && media.Id.ToString() == pref.KeyValue)
                     return await _UnitOfWork.PreferenceRepository.DeactiveAsync(pref.Id);
 
                 // Thumbnail make
-                if (pref == null && (int)media.MediaType == (int)MediaFileType.IMAGE && media.IsThumbnailSelected == true)
+                if (pref == null && (int)media.MediaType == (int)MediaFileType.Image && media.IsThumbnailSelected == true)
                     return await _UnitOfWork.PreferenceRepository.UpdatePreferenceByType((int)ModelActionType.ADD, media.Id.ToString(), (int)PreferenceType.MEDIA_Thumbnail);
 
                 // Thumbnail update from one to Another
-                if (pref != null && media.Id.ToString() != pref.KeyValue && media.IsThumbnailSelected == true && (int)media.MediaType == (int)MediaFileType.IMAGE)
+                if (pref != null && media.Id.ToString() != pref.KeyValue && media.IsThumbnailSelected == true && (int)media.MediaType == (int)MediaFileType.Image)
                     return await _UnitOfWork.PreferenceRepository.UpdatePreferenceByType((int)ModelActionType.EDIT, media.Id.ToString(), (int)PreferenceType.MEDIA_Thumbnail);
             }
 
@@ -139,28 +151,27 @@ namespace Jalvelix.Services
 
         #region FILTERS
 
-        public async Task<IEnumerable<Media>> GetMediaByIdsAsync(List<Guid> ids)
+        public async Task<IEnumerable<Media>> GetMediaAsync(List<Guid> ids)
         {
             return await _UnitOfWork.MediaRepository.
-                                GetMediaByVehicleIdAsync(new MediaSpecification(ids));
+                                GetMediaAsync(ids);
         }
 
-        public async Task<IEnumerable<Media>> GetMediaByFileTypeAsync(MediaFileType mediaType)
+        public async Task<IEnumerable<Media>> GetMediaAsync(MediaFileType mediaType)
         {
             return await _UnitOfWork.MediaRepository
-                        .GetMediaByFileTypeAsync(new MediabyFileTypeSearch(mediaType));
+                        .GetMediaAsync(mediaType);
         }
 
-        public async Task<IEnumerable<int>> GetMediaIdsByFileTypeAsync(MediaFileType mediaType)
+        public async Task<IEnumerable<int>> GetMediaYearsAsync(MediaFileType mediaType)
         {
-            var specification = new MediabyFileTypeSearch(mediaType);
-            return await _UnitOfWork.MediaRepository.GetMediaIdsByFileTypeAsync(specification);
+            return await _UnitOfWork.MediaRepository.GetMediaYearsAsync(mediaType);
         }
 
         public async Task<IEnumerable<Media>> FrontpageCarousellMediaAsync(Guid id)
         {
             return await _UnitOfWork.MediaRepository
-                        .FindAsync(new MediaUpdateSearch(id));
+                        .GetPinnedMediaAsync(id);
         }
 
         #endregion

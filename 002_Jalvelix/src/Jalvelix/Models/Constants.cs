@@ -1,4 +1,5 @@
 using System;
+using Xamarin.Essentials;
 
 namespace Jalvelix.Models
 {
@@ -7,5 +8,10 @@ namespace Jalvelix.Models
         public static readonly DateTime DefaultDate = DateTime.MinValue;
 
         public static readonly Guid GuidDefault = Guid.Empty;
+
+        /// <summary>
+        /// The major version of the iOS that the app runs on.
+        /// </summary>
+        public static int iOSVersionNo => DeviceInfo.Version.Major;
     }
 }

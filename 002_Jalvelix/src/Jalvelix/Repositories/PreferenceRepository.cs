@@ -114,6 +114,28 @@ namespace Jalvelix.Repositories
             return await GetAll();
         }
 
+        /// <summary>
+        /// Takes the preference out: the reads of preferences leave it out.
+        /// </summary>
+        public async Task<int> DeactiveAsync(Guid id)
+        {
+            return await DeleteSoft(id);
+        }
+
+        /// <summary>
+        /// Adds the preference of the type with the value, or gives the one there the value; the rows written.
+        /// </summary>
+        public async Task<int> UpdatePreferenceByType(int actionType, string keyValue, int type)
+        {
+            if (actionType == (int)Enums.ModelActionType.ADD)
+                return await Add(new Preference { Id = Guid.NewGuid(), PreferenceType = type, KeyValue = keyValue, DateCreated = DateTime.UtcNow });
+
+            var preference = await GetByType(type);
+            preference.KeyValue = keyValue;
+            preference.LastUpdatedDate = DateTime.UtcNow;
+            return await _Context.SaveChangesAsync();
+        }
+
         #endregion
     }
 }

@@ -50,16 +50,19 @@ namespace Jalvelix.ViewModels
 
         public string Filter
         {
+            get => _Filter;
             set { SetProperty(ref _Filter, value); }
         }
 
         public string Message
         {
+            get => _Message;
             set { SetProperty(ref _Message, value); }
         }
 
         public int SelectedDateFilterIndex
         {
+            get => _SelectedDateFilterIndex;
             set
             {
                 if (SetProperty(ref _SelectedDateFilterIndex, value))
@@ -69,31 +72,37 @@ namespace Jalvelix.ViewModels
 
         public bool IsLoadingMedia
         {
+            get => _IsLoadingMedia;
             set { SetProperty(ref _IsLoadingMedia, value); }
         }
 
         public string PhotoPath
         {
+            get => _PhotoPath;
             set { SetProperty(ref _PhotoPath, value); }
         }
 
         public ObservableRangeCollection<MediaItem> MediaBag
         {
+            get => _MediaBag;
             set { SetProperty(ref _MediaBag, value); }
         }
 
         public ObservableCollection<Models.SegmentItem> PhotoYearBag
         {
+            get => _PhotoYearBag;
             set { SetProperty(ref _PhotoYearBag, value); }
         }
         
         public VehicleItem Vehicle
         {
+            get => _Vehicle;
             set { SetProperty(ref _Vehicle, value); }
         }
 
         public bool NoRecordsFound
         {
+            get => _NoRecordsFound;
             set { SetProperty(ref _NoRecordsFound, value); }
         }
 

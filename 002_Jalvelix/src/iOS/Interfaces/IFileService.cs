@@ -47,4 +47,7 @@ public interface IFileService
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     string GetOutputMediaFile(string fileName);
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    string GetFileDirectory();
 }

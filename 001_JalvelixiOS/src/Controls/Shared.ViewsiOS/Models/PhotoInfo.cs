@@ -6,7 +6,7 @@ namespace Jalvelix.iOS.Models
         public string DateTaken { set { _DateTaken = value; } }
 
         string _Caption;
-        public string Caption { set { _Caption = value; } }
+        public string Caption { get { return _Caption; } set { _Caption = value; } }
 
         string _Description;
         public string Description { set { _Description = value; } }

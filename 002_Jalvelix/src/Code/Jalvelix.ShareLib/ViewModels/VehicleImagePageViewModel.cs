@@ -8,6 +8,7 @@ using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Helpers;
 using Jalvelix.EF.Models;
+using Jalvelix.Services;
 
 namespace Jalvelix.ViewModels
 {
@@ -22,6 +23,7 @@ namespace Jalvelix.ViewModels
 
         public VehicleItem Vehicle
         {
+            get => _Vehicle;
             set
             {
                 if (_Vehicle != value)
@@ -35,6 +37,7 @@ namespace Jalvelix.ViewModels
 
         public string Message
         {
+            get => _Message;
             set
             {
                 if (_Message != value)
@@ -48,6 +51,7 @@ namespace Jalvelix.ViewModels
 
         public bool NoRecordsFound
         {
+            get => _NoRecordsFound;
             set
             {
                 if (_NoRecordsFound != value)
@@ -61,6 +65,7 @@ namespace Jalvelix.ViewModels
 
         public ObservableRangeCollection<VehicleImageItem> VehicleImageBag
         {
+            get => _VehicleImageBag;
 
             set
             {
@@ -84,7 +89,7 @@ namespace Jalvelix.ViewModels
             {
                 try
                 {
-                    var data = await _VehicleAgent.GetVehicleImageByVehicleId(_Vehicle.Id);
+                    var data = await _VehicleAgent.GetVehicleImagesAsync(_Vehicle.Id);
                     var lstVehicleImageItem = new List<VehicleImageItem>();
 
                     foreach (var image in data)
@@ -94,14 +99,10 @@ namespace Jalvelix.ViewModels
                         {
                             Id = image.Id,
                             ImageDescription = image.ImageDescription,
-                            OutPath = image.OutPath,
-                            OutPath150 = image.OutPath150,
-                            OutPath200 = image.OutPath200,
-                            OutPath250 = image.OutPath250,
+                            ImagePath = image.ImagePath,
+                            IsProfileImage = image.IsProfileImage,
                             VehicleId = image.VehicleId,
-                            SourceFileHash = image.SourceFileHash, 
-                            CreateDate = image.CreateDate,
-                            SaveInAzure = _Vehicle.SaveInAzure
+                            VehicleName = _Vehicle.Name
                         });
                     }
 
@@ -143,7 +144,7 @@ namespace Jalvelix.ViewModels
 
                 if (ok == true)
                 {
-                    int status = await _VehicleAgent.DeleteVehicleImage(vehicleImage);
+                    int status = await _VehicleAgent.DeleteVehicleImageAsync(vehicleImage.Id);
 
                     if (status == 0)
                     {
@@ -155,7 +156,7 @@ namespace Jalvelix.ViewModels
                     else
                     {
                         // Refresh
-                        var data = await _VehicleAgent.GetVehicleImageByVehicleId(_Vehicle.Id);
+                        var data = await _VehicleAgent.GetVehicleImagesAsync(_Vehicle.Id);
                         var lstVehicleImageItem = new List<VehicleImageItem>();
 
                         lstVehicleImageItem.Clear();
@@ -165,12 +166,11 @@ namespace Jalvelix.ViewModels
                             lstVehicleImageItem.Add(new VehicleImageItem
                             {
                                 Id = image.Id,
-                                OutPath = image.OutPath,
-                                OutPath150 = image.OutPath150,
-                                OutPath200 = image.OutPath200,
-                                OutPath250 = image.OutPath250,
+                                ImageDescription = image.ImageDescription,
+                                ImagePath = image.ImagePath,
+                                IsProfileImage = image.IsProfileImage,
                                 VehicleId = image.VehicleId,
-                                SaveInAzure = _Vehicle.SaveInAzure
+                                VehicleName = _Vehicle.Name
                             });
 
                         }

@@ -64,6 +64,11 @@ namespace Jalvelix.ViewModels
             
         }
 
+        /// <summary>
+        /// The vehicles in the garage, as the iOS collection's delegate names them.
+        /// </summary>
+        public ObservableRangeCollection<VehicleItem> Vehicles => _VehicleBag;
+
         public string Filter
         {
             get => _Filter;

@@ -56,6 +56,14 @@ namespace Jalvelix.Pages
             });
         }
 
+        /// <summary>
+        /// The trips of the vehicle given.
+        /// </summary>
+        public MileagePage(VehicleItem vehicle) : this()
+        {
+            VM.Vehicle = vehicle;
+        }
+
         protected override void OnAppearing()
         {
             base.OnAppearing();

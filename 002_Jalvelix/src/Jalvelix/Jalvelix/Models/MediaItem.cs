@@ -45,11 +45,15 @@ namespace Jalvelix.Models
         public bool NeedsRefresh
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _NeedsRefresh;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _NeedsRefresh = value; }
         }
 
         public int CloudKitTransactionType
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CloudKitTransactionType;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _CloudKitTransactionType = value; }
         }
@@ -57,11 +61,15 @@ namespace Jalvelix.Models
         public string FolderName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _FolderName;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _FolderName = value; }
         }
 
         public bool IsPinned
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsPinned;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _IsPinned = value; }
         }
@@ -69,11 +77,15 @@ namespace Jalvelix.Models
         public string Extension
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Extension;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _Extension = value; }
         }
 
         public int Sequence
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Sequence;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _Sequence = value; }
         }
@@ -81,17 +93,23 @@ namespace Jalvelix.Models
         public int MediaIndex
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _MediaIndex;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _MediaIndex = value; }
         }
 
         public bool IsSubAlbumPlaceHolder
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsSubAlbumPlaceHolder;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _IsSubAlbumPlaceHolder = value; }
         }
 
         public Guid Id
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Id;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Id = value; }
@@ -100,12 +118,16 @@ namespace Jalvelix.Models
         public Guid VehicleId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VehicleId;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VehicleId = value; }
         }
 
         public string Name
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Name;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Name = value; }
@@ -114,12 +136,16 @@ namespace Jalvelix.Models
         public string Description
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Description;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Description = value; }
         }
 
         public string FileName
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _FileName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _FileName = value; }
@@ -128,12 +154,16 @@ namespace Jalvelix.Models
         public MediaFileType MediaFileType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _MediaFileType;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _MediaFileType = value; }
         }
 
         public string FilePath
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _FilePath;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _FilePath = value; }
@@ -142,12 +172,16 @@ namespace Jalvelix.Models
         public string VideoFilePath
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VideoFilePath;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VideoFilePath = value; }
         }
 
         public string VideoFileName
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VideoFileName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VideoFileName = value; }
@@ -156,12 +190,16 @@ namespace Jalvelix.Models
         public string Duration
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Duration;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Duration = value; }
         }
 
         public ImageSource Image
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Image;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Image = value; }
@@ -170,6 +208,8 @@ namespace Jalvelix.Models
         public bool IsSelected
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsSelected;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _IsSelected = value; }
         }
@@ -177,12 +217,16 @@ namespace Jalvelix.Models
         public bool IsTagged
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsTagged;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _IsTagged = value; }
         }
 
         public bool IsVideo
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsVideo;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _IsVideo = value; }
@@ -197,6 +241,8 @@ namespace Jalvelix.Models
 
         public DateTime LastUpdatedDate
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _LastUpdatedDate;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -216,6 +262,8 @@ namespace Jalvelix.Models
         public DateTime CreatedDate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CreatedDate;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 _CreatedDate = value;
@@ -227,12 +275,16 @@ namespace Jalvelix.Models
         public string CreatedDateDisplay
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CreatedDateDisplay;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _CreatedDateDisplay = value; }
         }
 
         public DateTime DateTaken
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _DateTaken;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -251,6 +303,8 @@ namespace Jalvelix.Models
 
         public string DateTakenString
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _DateTakenString;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _DateTakenString = value; }
@@ -321,6 +375,48 @@ namespace Jalvelix.Models
             NeedsRefresh = _NeedsRefresh,
             Sequence = _Sequence,
         };
+
+        /// <summary>
+        /// The media that the database holds, as an item.
+        /// </summary>
+        public MediaItem(EF.Models.Media media) : this()
+        {
+            Id = media.Id;
+            VehicleId = media.VehicleId;
+            Name = media.Name;
+            Description = media.Description;
+            FileName = media.FileName;
+            Extension = media.Extension;
+            MediaFileType = (MediaFileType)media.MediaFileType;
+            Duration = media.Duration;
+            VideoFileName = media.VideoFileName;
+            IsPinned = media.IsPinned;
+            IsTagged = media.IsTagged;
+            LastUpdatedDate = media.LastUpdatedDate;
+            DateTaken = media.DateTaken;
+            NeedsRefresh = media.NeedsRefresh;
+            Sequence = media.Sequence;
+        }
+
+        /// <summary>
+        /// The media's id, as the swipe pages and the caption name it.
+        /// </summary>
+        public Guid MediaId => _Id;
+
+        /// <summary>
+        /// Whether the media is a photo or a video.
+        /// </summary>
+        public eMediaType MediaType => (eMediaType)_MediaFileType;
+
+        /// <summary>
+        /// The text that shows with the media: its description.
+        /// </summary>
+        public string TextContent => _Description;
+
+        /// <summary>
+        /// Whether the media is the one chosen as thumbnail: the pinned one.
+        /// </summary>
+        public bool IsThumbnailSelected => _IsPinned;
 
         public override void Validate()
         {

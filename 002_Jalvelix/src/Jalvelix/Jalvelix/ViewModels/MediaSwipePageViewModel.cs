@@ -27,21 +27,24 @@ namespace Jalvelix.ViewModels
         private IFileService _FileService;
         private List<ChangedMediaItem> _ChangedMediaItems;
         private ICommand photoCommand;
+        private Color txtColor;
 
-        public MediaItem Media { set => _Media = value; }
+        public MediaItem Media { get => _Media; set => _Media = value; }
 
-        public string Message { set => _Message = value; }
+        public string Message { get => _Message; set => _Message = value; }
 
-        public bool CanNavigateToSelectedMedia { set => _CanNavigateToSelectedMedia = value; }
+        public bool CanNavigateToSelectedMedia { get => _CanNavigateToSelectedMedia; set => _CanNavigateToSelectedMedia = value; }
         private IFileService FileService { set => _FileService = value; }
-        public List<ChangedMediaItem> ChangedMediaItems { set => _ChangedMediaItems = value; }
+        public List<ChangedMediaItem> ChangedMediaItems { get => _ChangedMediaItems; set => _ChangedMediaItems = value; }
         public bool CanShowMedia
         {
+            get => _CanShowMedia;
             set { _CanShowMedia = value; }
         }
 
         public ObservableRangeCollection<MediaItem> MediaBag
         {
+            get => _MediaBag;
             set { _MediaBag = value; }
         }
 
@@ -49,6 +52,7 @@ namespace Jalvelix.ViewModels
 
         public string MediaCaption
         {
+            get => _MediaCaption;
             set
             {
                 _MediaCaption = value;
@@ -63,7 +67,16 @@ namespace Jalvelix.ViewModels
             IMediaAgent mediaAgent,
             Pages.MediaSwipePage page)
         {
+            _UpdatableViewModel = vm;
+            _Navigation = navigation;
+            _MediaAgent = mediaAgent;
+            FileService = DependencyService.Get<IFileService>();
+            ChangedMediaItems = new List<ChangedMediaItem>();
+            MediaBag = new ObservableRangeCollection<MediaItem>(photos);
+
          photoCommand = new Command<int>(ExecutePhotoAsync);
+
+            ConfigureCurrentMediaItem(_MediaBag.IndexOf(media));
 
         }
         public ICommand PhotoCommand { get => photoCommand; }
@@ -90,6 +103,7 @@ namespace Jalvelix.ViewModels
                 if (index >= 0)
                 {
                     this._Media = _MediaBag[index];
+                    MediaCaption = _Media.Name;
                     errorNumber = 6;
                 }
                 errorNumber = 8;
@@ -273,6 +287,15 @@ namespace Jalvelix.ViewModels
                 _UpdatableViewModel.UpdateSnapshot(_MediaBag[indexOfCurrentMedia + 1], indexOfCurrentMedia, this.CellItemChanged);
                 _UpdatableViewModel.UpdateSnapshot(_MediaBag[indexOfCurrentMedia-1], indexOfCurrentMedia, this.CellItemChanged);
             }
+        }
+
+        /// <summary>
+        /// Shows the caption saved for the media, here and on the page of the vehicle's photos.
+        /// </summary>
+        public void UpdateMediaCaption(MediaItem media)
+        {
+            MediaCaption = media.Name;
+            _UpdatableViewModel?.UpdateSnapshot(media, _MediaBag.IndexOf(media), CellItemChanged);
         }
 
         async Task downloadTappedmedia(int mediaIndex)

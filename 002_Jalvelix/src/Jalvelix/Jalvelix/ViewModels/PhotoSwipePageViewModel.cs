@@ -23,21 +23,25 @@ namespace Jalvelix.ViewModels
         private IFileService _FileService;
         private List<ChangedMediaItem> _ChangedMediaItems;
         private ICommand photoCommand;
+        private Color txtColor;
 
-        public MediaItem Photo { set => _Photo = value; }
+        public MediaItem Photo { get => _Photo; set => _Photo = value; }
         private IFileService FileService { set => _FileService = value; }
-        public List<ChangedMediaItem> ChangedMediaItems { set => _ChangedMediaItems = value; }
+        public List<ChangedMediaItem> ChangedMediaItems { get => _ChangedMediaItems; set => _ChangedMediaItems = value; }
         public int CurrentPhoto {
+            get => _CurrentPhoto;
             set { _CurrentPhoto = value; }
         }
 
         public bool CanShowMedia
         {
+            get => _CanShowMedia;
             set { _CanShowMedia = value; }
         }
 
         public ObservableRangeCollection<MediaItem> MediaBag
         {
+            get => _MediaBag;
             set { _MediaBag = value; }
         }
 
@@ -51,6 +55,14 @@ namespace Jalvelix.ViewModels
             IMediaAgent mediaAgent,
             Pages.PhotoSwipePage page)
         {
+            _UpdatableViewModel = vm;
+            _Navigation = navigation;
+            _MediaAgent = mediaAgent;
+            FileService = DependencyService.Get<IFileService>();
+            ChangedMediaItems = new List<ChangedMediaItem>();
+            MediaBag = new ObservableRangeCollection<MediaItem>(photos);
+            CurrentPhoto = _MediaBag.IndexOf(photo);
+
             SetCurrentPhoto();
             photoCommand = new Command<int>(ExecutePhotoAsync);
 
@@ -176,6 +188,17 @@ namespace Jalvelix.ViewModels
                 await _UpdatableViewModel.ShowErrorAsync(e);
             }
 
+        }
+
+        /// <summary>
+        /// Shows the caption saved for the photo, here and on the page of the vehicle's photos.
+        /// </summary>
+        public void UpdateMediaCaption(MediaItem media)
+        {
+            var index = _MediaBag.IndexOf(media);
+            if (index >= 0)
+                _MediaBag[index] = media;
+            _UpdatableViewModel?.UpdateSnapshot(media, index, null);
         }
 
         private async Task downloadTappedPhoto(int photoIndex)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Input;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
@@ -15,11 +16,12 @@ namespace Jalvelix.ViewModels
         private IiOSSound _SoundPlayer;
         private ICommand updateCommand;
 
-        public IiOSSound SoundPlayer { set => _SoundPlayer = value; }
+        public IiOSSound SoundPlayer { get => _SoundPlayer; set => _SoundPlayer = value; }
         public VehicleImageItem VehicleImage {
+            get => _VehicleImage;
             set { _VehicleImage = value; } }
 
-        public string PageHeaderInfo { set => _PageHeaderInfo = value; }
+        public string PageHeaderInfo { get => _PageHeaderInfo; set => _PageHeaderInfo = value; }
 
         public VehicleImageDetailPageViewModel(INavigation Navigation, IVehicleAgent VehicleAgent, VehicleImageItem vehicleImage
         )
@@ -31,7 +33,12 @@ namespace Jalvelix.ViewModels
 
         public ICommand UpdateCommand => new Command(async () =>
         {
-            await Navigation.PopAsync();
+            var stored = (await _VehicleAgent.GetVehicleImagesAsync(_VehicleImage.VehicleId)).Single(i => i.Id == _VehicleImage.Id);
+            stored.ImageDescription = _VehicleImage.ImageDescription;
+            stored.IsProfileImage = _VehicleImage.IsProfileImage;
+            await _VehicleAgent.UpdateVehicleImageAsync(stored);
+
+            await _Navigation.PopAsync();
         });
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix.EF.Models;
@@ -15,5 +16,9 @@ namespace Jalvelix.IContracts
         Task<int> UpdatePreferenceAsync(Preference preference);
 
         Task<List<PreferenceItem>> AddOrUpdatePreferenceAsync(List<Preference> preferences);
+
+        Task<int> DeactiveAsync(Guid id);
+
+        Task<int> UpdatePreferenceByType(int actionType, string keyValue, int type);
     }
 }

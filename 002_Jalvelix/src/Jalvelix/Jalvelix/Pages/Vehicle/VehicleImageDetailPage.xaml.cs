@@ -1,12 +1,8 @@
-using Jalvelix.Contracts;
+using Jalvelix.IContracts;
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
-using Jalvelix.Library.Contracts;
-using Jalvelix.Library.Utilities;
 using Jalvelix.Pages.Vehicle;
-using Jalvelix.Library.ViewModels;
-using Microsoft.EntityFrameworkCore.Internal;
-using Jalvelix.Library.Bases;
+using Jalvelix.Services;
 using Xamarin.Forms;
 
 
@@ -18,10 +14,7 @@ namespace Jalvelix.Pages
 		{
 			InitializeComponent();
 
-            BindingContext = new
-            {
-                vehicleImage = vehicleImage,
-            };
+            BindingContext = new VehicleImageDetailPageViewModel(Navigation, ServiceContainer.Resolve<IVehicleAgent>(), vehicleImage);
 
             LoadMetaData();
 	    }

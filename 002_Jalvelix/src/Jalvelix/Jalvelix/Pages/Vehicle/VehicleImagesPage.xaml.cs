@@ -1,15 +1,12 @@
-using Jalvelix.Contracts;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Library.ViewModels;
 using Xamarin.Forms;
 using Jalvelix.ViewModels;
 using Jalvelix.Pages.Vehicle;
 
 using FormsToolkit;
-using Jalvelix.Library.Contracts;
-using Jalvelix.Library.Utilities;
 
-using Jalvelix.Library.Bases;
+using Jalvelix.Services;
 using Jalvelix.Utilities;
 
 namespace Jalvelix.Pages.Vehicle
@@ -19,6 +16,8 @@ namespace Jalvelix.Pages.Vehicle
 		public VehicleImagesPage(VehicleItem vehicle)
 		{
 			InitializeComponent();
+
+			BindingContext = new VehicleImagePageViewModel(ServiceContainer.Resolve<IVehicleAgent>(), vehicle);
 		}
 
 		void FeedListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)

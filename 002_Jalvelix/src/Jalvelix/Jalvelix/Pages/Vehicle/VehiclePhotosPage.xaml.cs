@@ -1,14 +1,11 @@
-using Jalvelix.Contracts;
+using Jalvelix.IContracts;
 using Jalvelix.Models;
-using Jalvelix.Library.ViewModels;
 using Xamarin.Forms;
 using Jalvelix.ViewModels;
 using Jalvelix.Pages.Vehicle;
 using Plugin.Media;
-using Jalvelix.Library.Contracts;
-using Jalvelix.Library.Utilities;
 
-using Jalvelix.Library.Bases;
+using Jalvelix.Services;
 using Jalvelix.Utilities;
 
 namespace Jalvelix.Pages
@@ -18,6 +15,19 @@ namespace Jalvelix.Pages
         public VehiclePhotosPage(VehicleItem vehicle)
 		{
 			InitializeComponent();
+
+            BindingContext = new VehiclePhotosPageViewModel(ServiceContainer.Resolve<IVehicleAgent>(), ServiceContainer.Resolve<IMediaAgent>(), vehicle, Navigation);
 	    }
+
+        /// <summary>
+        /// The vehicle's photos of the year selected, each time the page shows.
+        /// </summary>
+        protected override async void OnAppearing()
+        {
+            base.OnAppearing();
+
+            var viewModel = (VehiclePhotosPageViewModel)BindingContext;
+            await viewModel.LoadMedia(viewModel.Vehicle);
+        }
 	}
 }

@@ -1,0 +1,9 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): when a menu element's image shows.
+namespace UIKit
+{
+    public enum UIMenuElementImagePlacement
+    {
+        Automatic,
+        BlockUntilRealized
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): how a menu shows its elements.
+namespace UIKit
+{
+    [System.Flags]
+    public enum UIMenuOptions
+    {
+        DisplayInline = 1,
+        Destructive = 2
+    }
+}
