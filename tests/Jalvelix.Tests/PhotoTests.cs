@@ -84,13 +84,33 @@ namespace Jalvelix.Tests
         static void TapPhotoCell(VehiclePhotosPageViewModel photos, int section, int item)
             => new VehiclePhotosUICollectionViewDelegate(photos).ItemSelected(new UICollectionView(), new NSIndexPath(item, section));
 
-        static async Task<VehiclePhotosPageViewModel> AddTwoPhotos()
+        /// <summary>The Daily's photos, with the photos picked from the library added through the add tile.</summary>
+        static async Task<VehiclePhotosPageViewModel> AddPhotos(params string[] names)
         {
             var photos = await OpenPhotos("Daily");
-            PHPickerViewController.Picks.Enqueue(new[] { LibraryPhoto("IMG-20230512-WA0001.jpg"), LibraryPhoto("IMG-20240102-WA0002.jpg") });
+            PHPickerViewController.Picks.Enqueue(names.Select(LibraryPhoto).ToArray());
             TapPhotoCell(photos, 0, 0);
-            await AppStart.Until(() => photos.PhotoYearBag.Count == 2);
+            await AppStart.Until(() => Database().Medias.Count() == names.Length && photos.MediaBag.Count > 0);
             return photos;
+        }
+
+        /// <summary>A long press on a photo's cell, then a tap on the action of its menu, as UIKit hands them over.</summary>
+        static void TapPhotoMenu(VehiclePhotosPageViewModel photos, int item, string action)
+        {
+            var configuration = new VehiclePhotosUICollectionViewDelegate(photos).GetContextMenuConfiguration(new UICollectionView(), new[] { new NSIndexPath(item, 1) }, new CoreGraphics.CGPoint());
+            var tapped = configuration.ActionProvider(new UIMenuElement[0]).Children.OfType<UIAction>().Single(a => a.Title == action);
+            tapped.Handler(tapped);
+        }
+
+        static Page Top() => ((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
+
+        /// <summary>Two photos of 2024 of the Daily, the later one opened.</summary>
+        static async Task<(VehiclePhotosPageViewModel Photos, MediaSwipePage Page)> OpenPhoto()
+        {
+            var photos = await AddPhotos("IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
+            TapPhotoCell(photos, 1, 0);
+            await AppStart.Until(() => Top() is MediaSwipePage);
+            return (photos, (MediaSwipePage)Top());
         }
 
         [Fact]
@@ -98,8 +118,9 @@ namespace Jalvelix.Tests
         {
             await Launch();
 
-            var photos = await AddTwoPhotos();
+            var photos = await AddPhotos("IMG-20230512-WA0001.jpg", "IMG-20240102-WA0002.jpg");
 
+            await AppStart.Until(() => photos.PhotoYearBag.Count == 2);
             Assert.Equal(new[] { "2024", "2023" }, photos.PhotoYearBag.Select(y => y.Text));
             Assert.Equal("IMG-20240102-WA0002.jpg", photos.MediaBag.Single().FileName);
             photos.SelectedDateFilterIndex = 1;
@@ -110,6 +131,211 @@ namespace Jalvelix.Tests
             Assert.Equal(new[] { 2023, 2024 }, stored.Select(m => m.DateTaken.Year));
             Assert.All(stored, m => Assert.Equal(daily.Id, m.VehicleId));
             Assert.All(stored, m => Assert.Equal("the picture " + m.FileName, File.ReadAllText(Path.Combine(FileSystem.AppDataDirectory, "public", m.FileName))));
+        }
+        [Fact]
+        public async Task AddVehiclePhotos_FromTheVehiclesMenu_AddsThePickedPhotosToIt()
+        {
+            await Launch();
+            PHPickerViewController.Picks.Enqueue(new[] { LibraryPhoto("IMG-20240102-WA0002.jpg"), LibraryPhoto("IMG-20240315-WA0003.jpg") });
+
+            TapVehicleMenu("Weekend", "Add Vehicle Photos");
+
+            await AppStart.Until(() => Database().Medias.Count() == 2);
+            using var db = Database();
+            Assert.All(db.Medias, m => Assert.Equal(db.Vehicles.Single(v => v.Name == "Weekend").Id, m.VehicleId));
+            var photos = await OpenPhotos("Weekend");
+            await AppStart.Until(() => photos.MediaBag.Count == 2);
+        }
+
+        [Fact]
+        public async Task OpenAPhoto_ShowsItWithItsCaption_AndASwipeGoesToTheOther()
+        {
+            await Launch();
+
+            var (photos, page) = await OpenPhoto();
+
+            var swipe = (MediaSwipePageViewModel)page.BindingContext;
+            Assert.Equal(("IMG-20240315-WA0003.jpg", "IMG-20240315-WA0003.jpg"), (swipe.Media.FileName, swipe.MediaCaption));
+            Assert.True(File.Exists(swipe.Media.FilePath));
+            page.FindByName<ListView>("MediaListView").SendItemTapped(swipe.MediaBag[1]);
+            Assert.Equal("IMG-20240102-WA0002.jpg", swipe.Media.FileName);
+            Assert.Equal(photos.MediaItems[1].Id, swipe.Media.Id);
+        }
+
+        [Fact]
+        public async Task PreviewAPhoto_FromItsMenu_ShowsIt_AndASwipeGoesToTheOther()
+        {
+            await Launch();
+            var photos = await AddPhotos("IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
+
+            TapPhotoMenu(photos, 1, "Preview");
+
+            await AppStart.Until(() => Top() is PhotoSwipePage);
+            var page = (PhotoSwipePage)Top();
+            var swipe = (PhotoSwipePageViewModel)page.BindingContext;
+            Assert.Equal((1, "IMG-20240102-WA0002.jpg"), (swipe.CurrentPhoto, swipe.Photo.FileName));
+            page.FindByName<ListView>("PhotosListView").SendItemTapped(swipe.MediaBag[0]);
+            Assert.Equal((0, "IMG-20240315-WA0003.jpg"), (swipe.CurrentPhoto, swipe.Photo.FileName));
+        }
+
+        [Fact]
+        public async Task OpenAPhotoWhoseFileIsNotThere_AsksToDownloadIt()
+        {
+            await Launch();
+            var photos = await AddPhotos("IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
+            File.Delete(photos.MediaItems[1].FilePath);
+            Page.Answers.Enqueue("Download");
+
+            TapPhotoMenu(photos, 1, "Preview");
+
+            await AppStart.Until(() => Top() is PhotoSwipePage);
+            Assert.Equal("This picture has not been downloaded yet", Assert.Single(Page.Alerts));
+            var swipe = (PhotoSwipePageViewModel)Top().BindingContext;
+            await AppStart.Until(() => swipe.ChangedMediaItems.OfType<ChangedContentMediaItem>().Any(c => c.MyContentHasChanged));
+            Assert.Equal(photos.MediaItems[1].Id, swipe.MediaBag[1].Id);
+        }
+
+        [Fact]
+        public async Task SaveACaptionAndADescription_ShowOnThePhoto_AndInTheDatabase()
+        {
+            await Launch();
+            var (photos, page) = await OpenPhoto();
+            var swipe = (MediaSwipePageViewModel)page.BindingContext;
+            var photo = swipe.Media;
+
+            var captionPage = new EditMediaCaptionPage(swipe, photo);
+            await page.Navigation.PushAsync(captionPage);
+            captionPage.FindByName<Entry>("CaptionEntry").Text = "Front bumper";
+            ((EditMediaCaptionViewModel)captionPage.BindingContext).SaveCommand.Execute(null);
+            await AppStart.Until(() => Top() == page);
+            var descriptionPage = new EditMediaDescriptionPage(swipe, photo);
+            await page.Navigation.PushAsync(descriptionPage);
+            descriptionPage.FindByName<Editor>("DescriptionEditor").Text = "Scratched in the car park";
+            ((EditMediaDescriptionViewModel)descriptionPage.BindingContext).SaveCommand.Execute(null);
+            await AppStart.Until(() => Top() == page);
+
+            Assert.Equal(("Front bumper", "Scratched in the car park"), (swipe.MediaCaption, swipe.Message));
+            Assert.Equal(("Front bumper", "Scratched in the car park"), (photos.MediaItems[0].Name, photos.MediaItems[0].Description));
+            using var db = Database();
+            var stored = db.Medias.Single(m => m.Id == photo.Id);
+            Assert.Equal(("Front bumper", "Scratched in the car park", "IMG-20240315-WA0003.jpg"), (stored.Name, stored.Description, stored.FileName));
+        }
+
+        [Fact]
+        public async Task DeleteAPhoto_FromItsMenu_TakesItOffThePhotos_TheDatabase_AndTheDisk()
+        {
+            await Launch();
+            var photos = await AddPhotos("IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
+            var deleted = photos.MediaItems[0];
+
+            TapPhotoMenu(photos, 0, "Delete");
+
+            await AppStart.Until(() => photos.MediaBag.Count == 1);
+            Assert.Equal("IMG-20240102-WA0002.jpg", photos.MediaBag.Single().FileName);
+            Assert.False(File.Exists(deleted.FilePath));
+            using var db = Database();
+            Assert.Equal(new[] { "IMG-20240102-WA0002.jpg" }, db.Medias.Select(m => m.FileName));
+        }
+
+        [Fact]
+        public async Task VehicleMenu_Delete_TakesTheVehicleOffTheGarage()
+        {
+            await Launch();
+
+            TapVehicleMenu("Weekend", "Delete");
+
+            await AppStart.Until(() => GarageViewModel().VehicleBag.Count == 1);
+            Assert.Equal("Daily", GarageViewModel().VehicleBag.Single().Name);
+            using var db = Database();
+            Assert.True(db.Vehicles.Single(v => v.Name == "Weekend").IsDeleted);
+        }
+
+        [Fact]
+        public async Task VehicleMenu_EditPhotosAndOdometer_OpenTheVehiclesPages()
+        {
+            await Launch();
+
+            TapVehicleMenu("Weekend", "Edit Vehicle");
+            await AppStart.Until(() => Application.Current.ModalStack.Count == 1 && Modal() is AddVehiclePage);
+            var form = (AddVehiclePageViewModel)Modal().BindingContext;
+            Assert.Equal(("Weekend", true), (form.Vehicle.Name, form.IsEditMode));
+            await Garage().Navigation.PopModalAsync();
+            var photos = await OpenPhotos("Weekend");
+            Assert.Equal("Weekend", photos.Vehicle.Name);
+            await Garage().Navigation.PopModalAsync();
+            TapVehicleMenu("Weekend", "Odometer Information");
+            await AppStart.Until(() => Garage().Navigation.NavigationStack.Last() is MileagePage);
+            var mileage = (MileagePageViewModel)Garage().Navigation.NavigationStack.Last().BindingContext;
+            await AppStart.Until(() => mileage.VehicleBag != null);
+            Assert.Equal("Weekend", mileage.Vehicle.Name);
+        }
+
+        /// <summary>The Daily's images, as its images page lists them.</summary>
+        static async Task<(VehicleImagesPage Page, VehicleImagePageViewModel Images)> OpenImages()
+        {
+            using (var db = Database())
+            {
+                var daily = db.Vehicles.Single(v => v.Name == "Daily");
+                db.VehicleImages.AddRange(
+                    new VehicleImage { Id = Guid.NewGuid(), VehicleId = daily.Id, ImagePath = LibraryPhoto("front.jpg"), ImageDescription = "Front" },
+                    new VehicleImage { Id = Guid.NewGuid(), VehicleId = daily.Id, ImagePath = LibraryPhoto("back.jpg"), ImageDescription = "Back" });
+                db.SaveChanges();
+            }
+            var page = new VehicleImagesPage(GarageViewModel().VehicleBag.Single(v => v.Name == "Daily"));
+            await Garage().Navigation.PushAsync(page);
+            var images = (VehicleImagePageViewModel)page.BindingContext;
+            await AppStart.Until(() => images.VehicleImageBag?.Count == 2);
+            return (page, images);
+        }
+
+        [Fact]
+        public async Task DeleteAnImage_WhenThePersonConfirms_TakesItOffTheImages_AndTheDatabase()
+        {
+            await Launch();
+            var (_, images) = await OpenImages();
+            var deleted = images.VehicleImageBag.Single(i => i.ImageDescription == "Back");
+            Page.Answers.Enqueue("Yes");
+
+            images.DeleteCommand.Execute(deleted);
+
+            await AppStart.Until(() => images.VehicleImageBag.Count == 1);
+            Assert.Equal("Front", images.VehicleImageBag.Single().ImageDescription);
+            Assert.Equal("Are you sure you want to delete this image?", Assert.Single(Page.Alerts));
+            using var db = Database();
+            Assert.True(db.VehicleImages.Single(i => i.Id == deleted.Id).IsDeleted);
+        }
+
+        [Fact]
+        public async Task DeleteAnImage_AsksFirst_AndKeepsItWhenThePersonCancels()
+        {
+            await Launch();
+            var (_, images) = await OpenImages();
+
+            images.DeleteCommand.Execute(images.VehicleImageBag.First());
+
+            await AppStart.Until(() => Page.Alerts.Count == 1);
+            Assert.Equal(2, images.VehicleImageBag.Count);
+            using var db = Database();
+            Assert.DoesNotContain(db.VehicleImages, i => i.IsDeleted);
+        }
+
+        [Fact]
+        public async Task EditAnImagesDetails_SavesThem_AndClosesTheDetail()
+        {
+            await Launch();
+            var (page, images) = await OpenImages();
+            var detail = new VehicleImageDetailPage(images.VehicleImageBag.Single(i => i.ImageDescription == "Front"));
+            await Garage().Navigation.PushAsync(detail);
+
+            detail.FindByName<Entry>("DescriptionEntry").Text = "Front, after the repair";
+            detail.FindByName<Switch>("ProfileImageSwitch").IsToggled = true;
+            ((VehicleImageDetailPageViewModel)detail.BindingContext).UpdateCommand.Execute(null);
+
+            await AppStart.Until(() => Garage().Navigation.NavigationStack.Last() == page);
+            using var db = Database();
+            var stored = db.VehicleImages.Single(i => i.ImageDescription == "Front, after the repair");
+            Assert.True(stored.IsProfileImage);
+            Assert.NotNull(stored.ImagePath);
         }
     }
 }
