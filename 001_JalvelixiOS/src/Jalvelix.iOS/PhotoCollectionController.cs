@@ -75,12 +75,12 @@ namespace Jalvelix.iOS
             _CellSize.Width = size;
             _CellSize.Height = size + (90);
 
-            var sortedPhotos = photos.OrderBy(i => i.Added.Value).ReverseIf(item => item.Added.Value, true).ToList();
+            var sortedPhotos = photos.OrderBy(i => i.DateTaken).ReverseIf(item => item.DateTaken, true).ToList();
 
             Collections = new PhotoCollection[] { new PhotoCollection(new PhotoItem[] {
                                                                                        new PhotoItem(new Guid(),Path.Combine(string.Empty, ImageNames.AddImage_NormalMode)),
                                                                                         new PhotoItem(new Guid(),Path.Combine(string.Empty, ImageNames.EditImage_NormalMode))}),
-                                                new PhotoCollection(sortedPhotos.Select(i => new PhotoItem(i.Id.Value,i.FilePath.Value)).ToArray())};
+                                                new PhotoCollection(sortedPhotos.Select(i => new PhotoItem(i.Id,i.FilePath)).ToArray())};
 
             GC.Collect();
         }

@@ -1,7 +1,38 @@
-// Stand-in for Xamarin.iOS' CoreGraphics (the iOS host, not served here).
+// Stand-in for Xamarin.iOS' CoreGraphics (the iOS host, not served here): a rectangle and a size.
+using System;
+
 namespace CoreGraphics
 {
     public struct CGRect
     {
+        public CGRect(nfloat x, nfloat y, nfloat width, nfloat height)
+        {
+            X = x;
+            Y = y;
+            Size = new CGSize(width, height);
+        }
+
+        public nfloat X { get; set; }
+
+        public nfloat Y { get; set; }
+
+        public CGSize Size { get; set; }
+
+        public nfloat Width => Size.Width;
+
+        public nfloat Height => Size.Height;
+    }
+
+    public struct CGSize
+    {
+        public CGSize(nfloat width, nfloat height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public nfloat Width { get; set; }
+
+        public nfloat Height { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace Foundation
         public NSString(string value) => _Value = value;
 
         public override string ToString() => _Value;
+
+        // Nothing is drawn.
+        public CoreGraphics.CGSize DrawString(CoreGraphics.CGRect rect, UIKit.UIFont font) => rect.Size;
     }
 }

@@ -38,6 +38,21 @@ namespace UIKit
         public string Placeholder { get; set; }
 
         public bool SecureTextEntry { get; set; }
+
+        public UIFont Font { get; set; }
+
+        public UIColor TextColor { get; set; }
+
+        public UITextBorderStyle BorderStyle { get; set; }
+
+        public UITextAlignment TextAlignment { get; set; }
+
+        public string AccessibilityIdentifier { get; set; }
+
+        // Nothing is drawn.
+        public virtual void DrawPlaceholder(CoreGraphics.CGRect rect)
+        {
+        }
     }
 
     public class UIAlertController : UIViewController

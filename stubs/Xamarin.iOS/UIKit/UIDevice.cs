@@ -11,5 +11,14 @@ namespace UIKit
         public UIDeviceOrientation Orientation => UIDeviceOrientation.Portrait;
 
         public bool CheckSystemVersion(int major, int minor) => true;
+
+        public UIUserInterfaceIdiom UserInterfaceIdiom => UIUserInterfaceIdiom.Phone;
+    }
+
+    public enum UIUserInterfaceIdiom
+    {
+        Unspecified = -1,
+        Phone = 0,
+        Pad = 1
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): views that draw nothing; they keep their
-// subviews and their values.
+// subviews, their values and the constraints made on their anchors.
 using System.Collections.Generic;
+using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 
@@ -9,6 +10,12 @@ namespace UIKit
     public class UIView : NSObject
     {
         readonly List<UIView> _Subviews = new List<UIView>();
+
+        public UIView()
+        {
+        }
+
+        public UIView(CGRect frame) => Frame = frame;
 
         public UIView[] Subviews => _Subviews.ToArray();
 
@@ -22,12 +29,38 @@ namespace UIKit
 
         public bool AutoresizesSubviews { get; set; }
 
+        public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
+
+        public CALayer Layer { get; } = new CALayer();
+
+        public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
+
+        public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();
+
+        public NSLayoutYAxisAnchor TopAnchor { get; } = new NSLayoutYAxisAnchor();
+
+        public NSLayoutYAxisAnchor BottomAnchor { get; } = new NSLayoutYAxisAnchor();
+
+        public NSLayoutDimension WidthAnchor { get; } = new NSLayoutDimension();
+
+        public NSLayoutDimension HeightAnchor { get; } = new NSLayoutDimension();
+
+        public UILayoutGuide LayoutMarginsGuide { get; } = new UILayoutGuide();
+
         public void AddSubview(UIView view)
         {
             view.RemoveFromSuperview();
             _Subviews.Add(view);
             view.Superview = this;
         }
+
+        public void AddSubviews(params UIView[] views)
+        {
+            foreach (var view in views)
+                AddSubview(view);
+        }
+
+        public void Add(UIView view) => AddSubview(view);
 
         public void RemoveFromSuperview()
         {
@@ -39,5 +72,16 @@ namespace UIKit
     public class UIImageView : UIView
     {
         public UIImage Image { get; set; }
+
+        public UIViewContentMode ContentMode { get; set; }
+
+        public bool ClipsToBounds { get; set; }
+    }
+
+    public enum UIViewContentMode
+    {
+        ScaleToFill,
+        ScaleAspectFit,
+        ScaleAspectFill
     }
 }

@@ -2,12 +2,8 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using Jalvelix.iOS.Cells;
-using Jalvelix.iOS.Enums;
-using Jalvelix.iOS.Helpers;
 using Jalvelix.iOS.Models;
-using Jalvelix.iOS.Utilities;
 using Jalvelix.Models;
-using VehicleCollection = Jalvelix.iOS.Controllers.VehicleCollectionController.PhotoItem;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

@@ -2,7 +2,6 @@ using CoreGraphics;
 using Foundation;
 using UIKit;
 using Jalvelix.iOS.Controllers;
-using Jalvelix.iOS.Utilities;
 
 namespace Jalvelix.iOS.Cells
 {

@@ -1,23 +1,14 @@
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Plugin.FilePicker;
 using Jalvelix.iOS.Cells;
-using Jalvelix.iOS.Enums;
-using Jalvelix.iOS.Helpers;
 using Jalvelix.iOS.Models;
-using Jalvelix.iOS.Utilities;
 using Jalvelix.Models;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using VehicleCollection = Jalvelix.iOS.Controllers.VehicleCollectionController.VehicleCollection;
 using Xamarin.Forms.Platform.iOS;
-using ProgressHUD = Jalvelix.iOS.Helpers.ProgressHub;
-using Syncfusion.Pdf;
 using Xamarin.Forms.BehaviorsPack;
-using Syncfusion.Drawing;
 using ClearTextBox = Jalvelix.iOS.Controllers.ClearTextBox;
-using Syncfusion.Pdf.Graphics;
 
 namespace Jalvelix.iOS.Controllers
 {

@@ -1,0 +1,12 @@
+using UIKit;
+
+namespace Jalvelix.iOS
+{
+    /// <summary>
+    /// The colours of the iOS views.
+    /// </summary>
+    public static class ColorPalette
+    {
+        public static UIColor DkBlackBg => UIColor.Black;
+    }
+}

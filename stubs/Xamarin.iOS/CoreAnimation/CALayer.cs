@@ -1,0 +1,12 @@
+// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): the layer that draws a view; it draws
+// nothing and keeps its values.
+using System;
+using Foundation;
+
+namespace CoreAnimation
+{
+    public class CALayer : NSObject
+    {
+        public nfloat CornerRadius { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a cell of a collection view, which draws nothing.
+namespace UIKit
+{
+    public class UICollectionReusableView : UIView
+    {
+        public virtual void PrepareForReuse()
+        {
+        }
+    }
+
+    public class UICollectionViewCell : UICollectionReusableView
+    {
+        public UIView ContentView { get; } = new UIView();
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a label, which draws nothing and keeps its text.
+namespace UIKit
+{
+    public class UILabel : UIView
+    {
+        public string Text { get; set; }
+
+        public UIFont Font { get; set; }
+
+        public UIColor TextColor { get; set; }
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a view that scrolls its content; nothing is drawn.
+using CoreGraphics;
+
+namespace UIKit
+{
+    public class UIScrollView : UIView
+    {
+        public UIScrollView()
+        {
+        }
+
+        public UIScrollView(CGRect frame) : base(frame)
+        {
+        }
+
+        public CGSize ContentSize { get; set; }
+
+        public bool ShowsVerticalScrollIndicator { get; set; }
+
+        public UIScrollViewContentInsetAdjustmentBehavior ContentInsetAdjustmentBehavior { get; set; }
+    }
+
+    public enum UIScrollViewContentInsetAdjustmentBehavior
+    {
+        Automatic,
+        ScrollableAxes,
+        Never,
+        Always
+    }
+}
