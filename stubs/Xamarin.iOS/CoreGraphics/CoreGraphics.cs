@@ -12,6 +12,13 @@ namespace CoreGraphics
             Size = new CGSize(width, height);
         }
 
+        public CGRect(CGPoint location, CGSize size)
+        {
+            X = location.X;
+            Y = location.Y;
+            Size = size;
+        }
+
         public nfloat X { get; set; }
 
         public nfloat Y { get; set; }
@@ -21,6 +28,10 @@ namespace CoreGraphics
         public nfloat Width => Size.Width;
 
         public nfloat Height => Size.Height;
+
+        public nfloat GetMinY() => Y;
+
+        public nfloat GetMaxY() => Y + Height;
     }
 
     public struct CGSize

@@ -11,11 +11,21 @@ namespace Foundation
         public string Name { get; }
     }
 
-    public class NSObject
+    public class NSObject : IDisposable
     {
         public void InvokeOnMainThread(Action action) => action();
 
         public bool IsKindOfClass(ObjCRuntime.Class cls) => cls != null && cls.Type.IsInstanceOfType(this);
+
+        // The host holds no native object to let go of.
+        public void Dispose()
+        {
+            Dispose(true);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+        }
     }
 
     public class NSData : NSObject

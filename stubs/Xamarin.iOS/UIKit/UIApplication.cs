@@ -115,6 +115,9 @@ namespace UIKit
 
         public virtual void ViewDidLoad() { }
         public virtual void ViewWillAppear(bool animated) { }
+        public virtual void ViewDidAppear(bool animated) { }
+        public virtual void ViewDidLayoutSubviews() { }
+        public virtual void WillMoveToParentViewController(UIViewController parent) { }
 
         // The host shows the controller over this one at once: it loads its view, and a controller that a person
         // answers (an alert, a picker) takes the answer that was queued.

@@ -1,15 +1,41 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a colour.
+using System;
 using Foundation;
 
 namespace UIKit
 {
     public class UIColor : NSObject
     {
+        public UIColor()
+        {
+        }
+
+        public UIColor(nfloat red, nfloat green, nfloat blue, nfloat alpha)
+        {
+            Red = red;
+            Green = green;
+            Blue = blue;
+            Alpha = alpha;
+        }
+
+        internal nfloat Red { get; }
+
+        internal nfloat Green { get; }
+
+        internal nfloat Blue { get; }
+
+        internal nfloat Alpha { get; } = 1;
+
+        // The colour for the screen's traits, which here are the light ones.
+        public static UIColor FromDynamicProvider(Func<UITraitCollection, UIColor> dynamicProvider) => dynamicProvider(UIScreen.MainScreen.TraitCollection);
+
         public static UIColor White { get; } = new UIColor();
 
         public static UIColor Black { get; } = new UIColor();
 
         public static UIColor Gray { get; } = new UIColor();
+
+        public static UIColor Orange { get; } = new UIColor();
 
         // Nothing is drawn with the colour.
         public void SetColor()

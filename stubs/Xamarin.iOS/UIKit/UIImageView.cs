@@ -23,6 +23,8 @@ namespace UIKit
 
         public CGRect Frame { get; set; }
 
+        public CGRect Bounds => new CGRect(0, 0, Frame.Width, Frame.Height);
+
         public UIColor BackgroundColor { get; set; }
 
         public UIViewAutoresizing AutoresizingMask { get; set; }

@@ -9,5 +9,7 @@ namespace UIKit
         public static UIScreen MainScreen { get; } = new UIScreen();
 
         public CGRect Bounds { get; }
+
+        public UITraitCollection TraitCollection { get; } = new UITraitCollection();
     }
 }

@@ -17,6 +17,13 @@ namespace UIKit
 
         public bool ShowsVerticalScrollIndicator { get; set; }
 
+        public bool ScrollEnabled { get; set; } = true;
+
+        // Nothing scrolls on this host.
+        public void ScrollRectToVisible(CGRect rect, bool animated)
+        {
+        }
+
         public UIScrollViewContentInsetAdjustmentBehavior ContentInsetAdjustmentBehavior { get; set; }
     }
 

@@ -1,6 +1,5 @@
 using CoreGraphics;
 using UIKit;
-using Jalvelix.iOS.Utilities;
 
 namespace Jalvelix.iOS
 {

@@ -1,13 +1,10 @@
 using Foundation;
-using MobileCoreServices;
 using UIKit;
-using static UIKit.UIDropOperation;
-using static UIKit.UITableViewDropProposal;
 using Jalvelix.Services;
 using Jalvelix.Models;
 using Jalvelix.Constants;
 using Xamarin.Forms;
-using static Jalvelix.iOS.Renderers.PhotoCollectionController;
+using static Jalvelix.iOS.PhotoCollectionController;
 using Jalvelix.ViewModels;
 using Jalvelix.iOS.Renderers;
 

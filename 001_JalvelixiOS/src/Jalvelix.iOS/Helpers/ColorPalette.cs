@@ -8,5 +8,9 @@ namespace Jalvelix.iOS
     public static class ColorPalette
     {
         public static UIColor DkBlackBg => UIColor.Black;
+
+        public static UIColor OffWhite => UIColor.White;
+
+        public static UIColor Orange => UIColor.Orange;
     }
 }

@@ -1,5 +1,4 @@
 using CoreGraphics;
-using CoreText;
 using Foundation;
 using System;
 using System.Collections.Generic;

@@ -19,6 +19,11 @@ namespace Jalvelix.Models
             }
         }
 
+        /// <summary>
+        /// The segment's text, as the iOS segmented header names it.
+        /// </summary>
+        public string Name => Text;
+
         #endregion
 
     }
