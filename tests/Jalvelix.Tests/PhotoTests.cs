@@ -222,6 +222,18 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task PreviewAPhoto_WhenItIsTheOnlyOne_ShowsNothing()
+        {
+            await Launch();
+            var photos = await AddPhotos("IMG-20240102-WA0002.jpg");
+
+            TapPhotoMenu(photos, 0, "Preview");
+
+            await Task.Delay(100);
+            Assert.IsType<VehiclePhotosPage>(Top());
+        }
+
+        [Fact]
         public async Task DeleteAPhoto_FromItsMenu_TakesItOffThePhotos_TheDatabase_AndTheDisk()
         {
             await Launch();
@@ -317,6 +329,25 @@ namespace Jalvelix.Tests
             Assert.Equal(2, images.VehicleImageBag.Count);
             using var db = Database();
             Assert.DoesNotContain(db.VehicleImages, i => i.IsDeleted);
+        }
+
+        [Fact]
+        public async Task DeleteAnImage_ThatIsNoLongerThere_SaysItCouldNotBeDeleted()
+        {
+            await Launch();
+            var (_, images) = await OpenImages();
+            var deleted = images.VehicleImageBag.First();
+            using (var db = Database())
+            {
+                db.VehicleImages.Single(i => i.Id == deleted.Id).IsDeleted = true;
+                db.SaveChanges();
+            }
+            Page.Answers.Enqueue("Yes");
+
+            images.DeleteCommand.Execute(deleted);
+
+            await AppStart.Until(() => Page.Alerts.Count == 2);
+            Assert.Equal("The image could not be deleted.", Page.Alerts[1]);
         }
 
         [Fact]
