@@ -295,7 +295,7 @@ namespace Jalvelix.ViewModels
         public void UpdateMediaCaption(MediaItem media)
         {
             MediaCaption = media.Name;
-            _UpdatableViewModel?.UpdateSnapshot(media, _MediaBag.IndexOf(media), CellItemChanged);
+            _UpdatableViewModel.UpdateSnapshot(media, _MediaBag.IndexOf(media), CellItemChanged);
         }
 
         async Task downloadTappedmedia(int mediaIndex)

@@ -198,7 +198,7 @@ namespace Jalvelix.ViewModels
             var index = _MediaBag.IndexOf(media);
             if (index >= 0)
                 _MediaBag[index] = media;
-            _UpdatableViewModel?.UpdateSnapshot(media, index, null);
+            _UpdatableViewModel.UpdateSnapshot(media, index, null);
         }
 
         private async Task downloadTappedPhoto(int photoIndex)
