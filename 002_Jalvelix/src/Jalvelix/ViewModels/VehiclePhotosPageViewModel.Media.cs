@@ -46,9 +46,8 @@ namespace Jalvelix.ViewModels
 
                 media = (await _MediaAgent.GetMediaAsync(specification)).OrderByDescending(m => m.DateTaken).ToList();
 
-                var directory = DependencyService.Get<IFileService>()?.GetFileDirectory();
-                if (directory != null)
-                    media.ForEach(m => m.FilePath = Path.Combine(directory, m.FileName));
+                var directory = DependencyService.Get<IFileService>().GetFileDirectory();
+                media.ForEach(m => m.FilePath = Path.Combine(directory, m.FileName));
             }
 
             PhotoYearBag = new ObservableCollection<Models.SegmentItem>(years.Select(y => new Models.SegmentItem { Text = y.ToString() }));
@@ -109,7 +108,7 @@ namespace Jalvelix.ViewModels
         public async Task Delete(MediaItem media)
         {
             var fileService = DependencyService.Get<IFileService>();
-            fileService?.DeleteMedia(Path.GetFileNameWithoutExtension(media.FileName), fileService.GetFileDirectory(), null);
+            fileService.DeleteMedia(Path.GetFileNameWithoutExtension(media.FileName), fileService.GetFileDirectory(), null);
 
             await _MediaAgent.DeleteMediaAsync(media.Id);
             await LoadMedia(_Vehicle);
