@@ -1,10 +1,15 @@
-// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): a view's layer, which draws nothing.
+// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): the layer that draws a view; it draws
+// nothing and keeps its values.
+using System;
 using CoreGraphics;
+using Foundation;
 
 namespace CoreAnimation
 {
-    public class CALayer
+    public class CALayer : NSObject
     {
+        public nfloat CornerRadius { get; set; }
+
         public void RenderInContext(CGContext context)
         {
         }

@@ -1,16 +1,18 @@
 // Stand-in for Xamarin.iOS' CoreGraphics (the iOS host, not served here): a point.
+using System;
+
 namespace CoreGraphics
 {
     public struct CGPoint
     {
-        public CGPoint(double x, double y)
+        public CGPoint(nfloat x, nfloat y)
         {
             X = x;
             Y = y;
         }
 
-        public double X { get; }
+        public nfloat X { get; set; }
 
-        public double Y { get; }
+        public nfloat Y { get; set; }
     }
 }
