@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms' MessagingCenter (not served here): a message sent reaches every callback that
-// subscribed to it for senders of that type.
+// subscribed to it for senders of that type (and for that sender only, where the subscription names its source).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,22 +8,34 @@ namespace Xamarin.Forms
 {
     public static class MessagingCenter
     {
-        static readonly List<(string Message, Type Sender, Action<object> Callback)> _Subscriptions = new List<(string, Type, Action<object>)>();
+        static readonly List<(string Message, Type Sender, Type Args, object Source, Action<object, object> Callback)> _Subscriptions
+            = new List<(string, Type, Type, object, Action<object, object>)>();
 
         public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback) where TSender : class
         {
-            _Subscriptions.Add((message, typeof(TSender), sender => callback((TSender)sender)));
+            _Subscriptions.Add((message, typeof(TSender), null, null, (sender, args) => callback((TSender)sender)));
+        }
+
+        public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
+        {
+            _Subscriptions.Add((message, typeof(TSender), typeof(TArgs), source, (sender, args) => callback((TSender)sender, (TArgs)args)));
         }
 
         public static void Send<TSender>(TSender sender, string message) where TSender : class
         {
-            foreach (var subscription in _Subscriptions.Where(s => s.Message == message && s.Sender.IsInstanceOfType(sender)).ToList())
-                subscription.Callback(sender);
+            Deliver(sender, message, null, null);
         }
 
-        // No file in the build subscribes to a message with an argument, so such a message reaches no one.
         public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
         {
+            Deliver(sender, message, typeof(TArgs), args);
+        }
+
+        static void Deliver(object sender, string message, Type argsType, object args)
+        {
+            foreach (var subscription in _Subscriptions.Where(s => s.Message == message && s.Sender.IsInstanceOfType(sender) && s.Args == argsType
+                && (s.Source == null || ReferenceEquals(s.Source, sender))).ToList())
+                subscription.Callback(sender, args);
         }
     }
 }

@@ -165,6 +165,21 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task Dashboard_VehicleImageTap_OpensTheVehiclesPhotos()
+        {
+            AppStart.Launch();
+            await AddThreeExpensesOnTwoDays();
+            var dashboard = ShowDashboard();
+            await AppStart.Until(() => dashboard.FindByName<Label>("VehicleName").Text == "Daily");
+
+            dashboard.FindByName<TapGestureRecognizer>("VehicleImageTap").SendTapped();
+
+            var photos = Assert.IsType<VehiclePhotosPage>(dashboard.Navigation.NavigationStack.Last());
+            Assert.Equal("Daily", ((VehiclePhotosPageViewModel)photos.BindingContext).Vehicle.Name);
+            Assert.Equal(2, dashboard.Navigation.NavigationStack.Count);
+        }
+
+        [Fact]
         public async Task Dashboard_AddsAVehicle_WhichItThenShows()
         {
             AppStart.Launch();

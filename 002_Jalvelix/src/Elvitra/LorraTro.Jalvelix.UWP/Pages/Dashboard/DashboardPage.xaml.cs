@@ -18,6 +18,10 @@ namespace Jalvelix.Pages
             InitializeComponent();
 
             BindingContext = new DashboardPageViewModel(ServiceContainer.Resolve<IDashboardAgent>(), Navigation);
+
+            // The view model asks for the media page of the vehicle that the dashboard shows.
+            MessagingCenter.Subscribe<DashboardPage, EF.Models.Vehicle>(this, "PushMediaPage",
+                async (page, vehicle) => await Navigation.PushAsync(new VehiclePhotosPage(((DashboardPageViewModel)BindingContext).Vehicle)), this);
         }
 
         void ExportAsPDF()
