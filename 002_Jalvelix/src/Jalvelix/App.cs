@@ -27,6 +27,7 @@ namespace Jalvelix
             ServiceContainer.Register<IPurchaseAgent>(() => new PurchaseAgent());
             ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
             ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
+            ServiceContainer.Register<IServiceAgent>(() => new ServiceAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())

@@ -5,6 +5,8 @@ using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using Jalvelix.Utilities;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
+using Jalvelix.Specification.Business;
 using Jalvelix.UoW;
 
 namespace Jalvelix.Agents
@@ -15,7 +17,7 @@ namespace Jalvelix.Agents
         {
         }
 
-        public Task<IEnumerable<ScheduledService>> GetAll(bool isDeleted)
+        public Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(bool isDeleted = false)
         {
             return GetAll(new ServiceSpec(), isDeleted);
         }
@@ -26,58 +28,90 @@ namespace Jalvelix.Agents
             {
                 specification = specification ?? new ServiceSpec();
                 ApplySpecification(specification, isDeleted);
-                return await unitOfWork.Repository.GetAll(specification);
+                return await new ScheduledServiceService(unitOfWork).GetScheduledServicesAsync(specification);
             }
         }
 
-        public async Task<ScheduledService> Get(Guid id)
+        public async Task<ScheduledService> GetScheduledServiceByIdAsync(Guid id)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                return await unitOfWork.Repository.Get(id);
+                return await new ScheduledServiceService(unitOfWork).GetScheduledServiceByIdAsync(id);
             }
         }
 
-        public async Task<int> Add(ScheduledService scheduledService)
+        public async Task<int> AddScheduledServiceAsync(ScheduledService scheduledService)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                int result = await unitOfWork.Repository.Add(scheduledService);
+                int result = await new ScheduledServiceService(unitOfWork).AddScheduledServiceAsync(scheduledService);
                 return result;
             }
         }
 
-        public async Task<int> Update(ScheduledService scheduledService)
+        public async Task<int> UpdateScheduledServiceAsync(ScheduledService scheduledService)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                int result = await unitOfWork.Repository.Update(scheduledService);
+                int result = await new ScheduledServiceService(unitOfWork).UpdateScheduledServiceAsync(scheduledService);
                 return result;
             }
         }
 
-        public async Task<int> Delete(Guid id, bool isDeleted)
+        public async Task<int> DeleteScheduledServiceAsync(ScheduledService scheduledService)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                int result = await unitOfWork.Repository.Delete(id, isDeleted);
+                int result = await new ScheduledServiceService(unitOfWork).DeleteScheduledServiceAsync(scheduledService);
                 return result;
             }
         }
 
-        public async Task<JalvelixEvent> GetLastEvent(Guid sourceId)
+        public async Task<JalvelixEvent> GetJalvelixEventAsync(Guid sourceId)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                return await unitOfWork.Repository.GetLastEvent(sourceId);
+                return await new ScheduledServiceService(unitOfWork).GetJalvelixEventAsync(sourceId);
             }
         }
 
-        public async Task<int> AddService(JalvelixEvent jalvelixEvent)
+        public async Task<int> SaveJalvelixEventAsync(JalvelixEvent jalvelixEvent)
         {
             using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
             {
-                return await unitOfWork.Repository.AddEvent(jalvelixEvent);
+                return await new ScheduledServiceService(unitOfWork).SaveJalvelixEventAsync(jalvelixEvent);
+            }
+        }
+
+        public async Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(ISpecification<ScheduledService> specification)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ScheduledServiceService(unitOfWork).GetScheduledServicesAsync(specification);
+            }
+        }
+
+        public async Task<int> DeleteAllScheduledServicesAsync()
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ScheduledServiceService(unitOfWork).DeleteAllScheduledServicesAsync();
+            }
+        }
+
+        public async Task<int> PurgeScheduledServiceAsync(Guid id)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ScheduledServiceService(unitOfWork).PurgeScheduledServiceAsync(id);
+            }
+        }
+
+        public async Task<int> GetPastDueCountAsync(bool isDeleted = false)
+        {
+            using (EFRepositoryUnitOfWork unitOfWork = new EFRepositoryUnitOfWork())
+            {
+                return await new ScheduledServiceService(unitOfWork).GetPastDueCountAsync(isDeleted);
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
 using Jalvelix.IContracts;
+using Jalvelix.Specification.Business;
 
 namespace Jalvelix.Services
 {
@@ -20,7 +21,7 @@ namespace Jalvelix.Services
         {
             try
             {
-                await _UnitOfWork.ScheduledServiceRepository.DeleteAsync(maintenance);
+                await _UnitOfWork.ServiceRepository.DeleteScheduledServiceAsync(maintenance);
 
                 return await _UnitOfWork.Commit();
             }
@@ -39,9 +40,9 @@ namespace Jalvelix.Services
             }
         }
 
-        public async Task<ScheduledService> GetScheduledServiceAsync(Guid id)
+        public async Task<ScheduledService> GetScheduledServiceByIdAsync(Guid id)
         {
-            return await _UnitOfWork.ScheduledServiceRepository.GetByIdAsync(id);
+            return await _UnitOfWork.ServiceRepository.GetScheduledServiceByIdAsync(id);
         }
         public async Task<IEnumerable<ScheduledService>> GetScheduledServicesForVehicleAsync(Guid id, bool isDeleted)
         {
@@ -51,21 +52,21 @@ namespace Jalvelix.Services
                         isDeleted
                     );
 
-            return await _UnitOfWork.ScheduledServiceRepository.GetWithSpecificationAsync(specification);
+            return await _UnitOfWork.ServiceRepository.GetScheduledServicesAsync(specification);
 
         }
 
         public async Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(ISpecification<ScheduledService> specification)
         {
-            return await _UnitOfWork.ScheduledServiceRepository.GetWithSpecificationAsync(specification);
+            return await _UnitOfWork.ServiceRepository.GetScheduledServicesAsync(specification);
         }
 
-        public async Task<int> SaveScheduledServiceAsync(ScheduledService maintenance)
+        public async Task<int> AddScheduledServiceAsync(ScheduledService maintenance)
         {
 
             try
             {
-                await _UnitOfWork.ScheduledServiceRepository.InsertAsync(maintenance);
+                await _UnitOfWork.ServiceRepository.AddScheduledServiceAsync(maintenance);
 
                 return await _UnitOfWork.Commit();
             }
@@ -89,7 +90,7 @@ namespace Jalvelix.Services
         {
             try
             {
-                await _UnitOfWork.ScheduledServiceRepository.UpdateAsync(maintenance);
+                _UnitOfWork.ServiceRepository.UpdateScheduledService(maintenance);
 
                 return await _UnitOfWork.Commit();
             }
@@ -110,64 +111,41 @@ namespace Jalvelix.Services
 
         public async Task<JalvelixEvent> GetLastJalvelixEventForScheduledService(Guid sourceId)
         {
-            var lastEvent = await _UnitOfWork.JalvelixEventRepository
-                                          .SingleOrDefaultAsync(
-                                           new JalvelixEventByScheduledServiceIdByTransactionType(sourceId,
-                                                                                              (int)TransactionTypeEnum.ScheduledServiceCreated));
-
-            if (lastEvent is null) //if none of the above
-            {
-                lastEvent = await _UnitOfWork.JalvelixEventRepository.SingleOrDefaultAsync(new JalvelixEventByTransactionTypeLast(19));
-            }
+            var lastEvent = await _UnitOfWork.ServiceRepository.GetJalvelixEventAsync(sourceId);
 
             return lastEvent;
         }
 
-        public async Task<int> InsertJalvelixEventForScheduledServiceCreatedAsync(ScheduledService scheduledService)
+        public async Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(bool isDeleted = false)
         {
-
-            var currentSoftware = await _UnitOfWork.PreferenceRepository.GetByIdAsync(new Guid("77124c, eb - 9064 - 4ec1 - 86ea - 311de5de0d15"));
-            double version = 1.1;
-            double.TryParse(currentSoftware.Value, out version);
-
-            var jalvelixEvent = new JalvelixEvent();
-            jalvelixEvent.Id = Guid.NewGuid();
-            jalvelixEvent.Created = DateTime.UtcNow;
-            jalvelixEvent.Modified = DateTime.UtcNow;
-            jalvelixEvent.VersionNumber = version;
-            jalvelixEvent.Message = "Scheduled Service [ Name: " + scheduledService.Name + "] was created. ";
-            jalvelixEvent.EventDate = DateTime.UtcNow;
-            jalvelixEvent.Duration = TimeSpan.FromSeconds(0);
-            jalvelixEvent.EventLocation = "";
-            jalvelixEvent.RecordOwner = 0;
-            jalvelixEvent.SyncStatus = (int)SyncStatusEnum.Waiting;
-            jalvelixEvent.TransactionType = (int)TransactionTypeEnum.ScheduledServiceCreated;
-            jalvelixEvent.IsDeleted = false;
-            jalvelixEvent.SourceId = scheduledService.Id;
-            jalvelixEvent.RelatedId = scheduledService.RelatedId;
-            jalvelixEvent.Location = await _UnitOfWork.LocationRepository.GetByIdAsync(scheduledService.TransactingAtLocationId);
-            jalvelixEvent.LocationId = scheduledService.TransactingAtLocationId;
-
-            return await _UnitOfWork.JalvelixEventRepository.InsertAsync(jalvelixEvent);
+            return await _UnitOfWork.ServiceRepository.GetScheduledServicesAsync(isDeleted);
         }
 
-        public async Task<int> UpdateJalvelixEventForScheduledServiceCreatedAsync(ScheduledService scheduledService)
+        public async Task<int> DeleteAllScheduledServicesAsync()
         {
-            var jalvelixEvent = await GetLastJalvelixEventForScheduledService(scheduledService.Id);
+            await _UnitOfWork.ServiceRepository.DeleteAllScheduledServicesAsync();
+            return await _UnitOfWork.Commit();
+        }
 
-            if (jalvelixEvent is null)
-            {
-                return await InsertJalvelixEventForScheduledServiceCreatedAsync(scheduledService);
-            }
+        public async Task<int> PurgeScheduledServiceAsync(Guid id)
+        {
+            return await _UnitOfWork.ServiceRepository.PurgeScheduledServiceAsync(id);
+        }
 
-           var currentSoftware = await _UnitOfWork.PreferenceRepository.GetByIdAsync(new Guid("77124c, eb - 9064 - 4ec1 - 86ea - 311de5de0d15"));
-            double version = 1.1;
-            double.TryParse(currentSoftware.Value, out version);
-            jalvelixEvent.Modified = DateTime.UtcNow;
-            jalvelixEvent.VersionNumber = version;
-            jalvelixEvent.Message = "Scheduled Service [ Name: " + scheduledService.Name + "] was created. ";
+        public async Task<JalvelixEvent> GetJalvelixEventAsync(Guid sourceId)
+        {
+            return await GetLastJalvelixEventForScheduledService(sourceId);
+        }
 
-           return await _UnitOfWork.JalvelixEventRepository.UpdateAsync(jalvelixEvent);
+        public async Task<int> SaveJalvelixEventAsync(JalvelixEvent jalvelixEvent)
+        {
+            await _UnitOfWork.ServiceRepository.AddJalvelixEventAsync(jalvelixEvent);
+            return await _UnitOfWork.Commit();
+        }
+
+        public async Task<int> GetPastDueCountAsync(bool isDeleted = false)
+        {
+            return await _UnitOfWork.ServiceRepository.GetPastDueCountAsync(isDeleted);
         }
     }
 }

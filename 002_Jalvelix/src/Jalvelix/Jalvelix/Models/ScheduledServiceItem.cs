@@ -1,4 +1,5 @@
 using System;
+using Jalvelix.EF.Models;
 using System.Runtime.InteropServices;
 using Xamarin.Forms;
 using Jalvelix.Validation;
@@ -42,11 +43,15 @@ namespace Jalvelix.Models
         public string ServiceTimeFormatted
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ServiceTimeFormatted;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _ServiceTimeFormatted = value; }
         }
 
         public int CloudKitTransactionType
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _CloudKitTransactionType;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set { _CloudKitTransactionType = value; }
         }
@@ -54,17 +59,23 @@ namespace Jalvelix.Models
         public string LastUpdatedDate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _LastUpdatedDate;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _LastUpdatedDate = value; }
         }
 
         public bool IsDeleted
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsDeleted;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set { _IsDeleted = value; }
         }
 
         public Guid Id
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Id;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Id = value; }
@@ -73,12 +84,16 @@ namespace Jalvelix.Models
         public ImageSource Image
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Image;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Image = value; }
         }
 
         public ImageSource PastDueImage
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _PastDueImage;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _PastDueImage = value; }
@@ -87,12 +102,16 @@ namespace Jalvelix.Models
         public string Title
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Title;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Title = value; }
         }
 
         public string Description
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _Description;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _Description = value; }
@@ -101,12 +120,16 @@ namespace Jalvelix.Models
         public string ServiceDateFormatted
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ServiceDateFormatted;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _ServiceDateFormatted = value; }
         }
 
         public string AtServiceTime
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _AtServiceTime;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _AtServiceTime = value; }
@@ -115,12 +138,16 @@ namespace Jalvelix.Models
         public string VehicleName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VehicleName;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VehicleName = value; }
         }
 
         public string ShopName
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ShopName;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _ShopName = value; }
@@ -129,12 +156,16 @@ namespace Jalvelix.Models
         public DateTime ServiceDueDate
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ServiceDueDate;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _ServiceDueDate = value; }
         }
 
         public TimeSpan ServiceTime
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ServiceTime;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -145,6 +176,8 @@ namespace Jalvelix.Models
         public Guid VehicleId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _VehicleId;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _VehicleId = value; }
         }
@@ -152,12 +185,16 @@ namespace Jalvelix.Models
         public Guid ShopId
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ShopId;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _ShopId = value; }
         }
 
         public int EventAlarmType
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _EventAlarmType;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
@@ -172,12 +209,16 @@ namespace Jalvelix.Models
         public string AlarmType
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _AlarmType;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _AlarmType = value; }
         }
 
         public string ServiceSummary
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _ServiceSummary;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _ServiceSummary = value; }
@@ -186,6 +227,8 @@ namespace Jalvelix.Models
         public bool IsPastDue
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsPastDue;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _IsPastDue = value; }
         }
@@ -193,12 +236,16 @@ namespace Jalvelix.Models
         public string PastDueMessage
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _PastDueMessage;
+            [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _PastDueMessage = value; }
         }
 
         public bool IsCompleted
         {
+            [MethodImpl(MethodImplOptions.NoInlining)]
+            get => _IsCompleted;
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             { _IsCompleted = value; }
@@ -211,6 +258,51 @@ namespace Jalvelix.Models
         public ScheduledServiceItem()
         {
             Clear();
+        }
+
+        /// <summary>
+        /// The item of a scheduled service as the database holds it: past due when its date has gone by and it is not completed.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ScheduledServiceItem(ScheduledService scheduledService)
+        {
+            Clear();
+            Id = scheduledService.Id;
+            Title = scheduledService.Title;
+            Description = scheduledService.Description ?? string.Empty;
+            ServiceDueDate = scheduledService.ServiceDueDate;
+            ServiceDateFormatted = scheduledService.ServiceDueDate.ToString("d");
+            ServiceTime = TimeSpan.TryParse(scheduledService.ServiceTime, out var serviceTime) ? serviceTime : new TimeSpan();
+            EventAlarmType = scheduledService.EventAlarmType;
+            VehicleId = scheduledService.VehicleId;
+            VehicleName = scheduledService.Vehicle?.Name ?? string.Empty;
+            ShopId = scheduledService.ShopId;
+            ShopName = scheduledService.Shop?.Name ?? string.Empty;
+            IsCompleted = scheduledService.IsCompleted;
+            IsPastDue = !scheduledService.IsCompleted && scheduledService.ServiceDueDate < DateTime.Today;
+            LastUpdatedDate = scheduledService.LastUpdatedDate;
+            IsDeleted = scheduledService.IsDeleted;
+        }
+
+        /// <summary>
+        /// The scheduled service as the database holds it.
+        /// </summary>
+        public ScheduledService ToEF()
+        {
+            return new ScheduledService
+            {
+                Id = _Id,
+                Title = _Title,
+                Description = _Description,
+                ServiceDueDate = _ServiceDueDate,
+                ServiceTime = _ServiceTime.ToString(),
+                EventAlarmType = _EventAlarmType,
+                VehicleId = _VehicleId,
+                ShopId = _ShopId,
+                IsCompleted = _IsCompleted,
+                LastUpdatedDate = _LastUpdatedDate,
+                IsDeleted = _IsDeleted,
+            };
         }
 
         public void Clear()

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;
+using System.Runtime.CompilerServices;
 using Jalvelix.EF.Models;
 using Jalvelix.EF;
 using System.Resources;
@@ -11,215 +12,38 @@ using Jalvelix.IContracts;
 using System.Globalization;
 using Jalvelix.Helpers;
 using Jalvelix.Models;
+using Jalvelix.Enums;
+using Jalvelix.Specification.Business;
 
 namespace Jalvelix.Repositories
 {
     public class ServiceRepository : EntityRepositoryBase<ScheduledService, DatabaseContext>, IServiceRepository
     {
-        public async Task<List<ScheduledServiceItem>> GetScheduledServices()
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public ServiceRepository(DatabaseContext context) : base(context)
         {
-            var list = new List<ScheduledServiceItem>();
-            var items = await GetList(x => x.IsSyncd != true, x => x.Name);
-            var list1 = new List<ScheduledService>();
-            var list2 = new List<ScheduledService>();
-            var list3 = new List<ScheduledService>();
-            var vehicles = new List<Vehicle>();
-            var shops = new List<Shop>();
-            foreach (var item in items)
-            {
-                if (item.IsDone)
-                {
-                    list3.Add(item);
-                }
-                else
-                {
+        }
 
-                    var dateDifference = item.Date - DateTime.Now;
-                    if (dateDifference.Days <= 5)
-                    {
-                        list1.Add(item);
-                    }
-                    else
-                    {
-                        list2.Add(item);
-                    }
-                }
-            }
+        /// <summary>
+        /// The context, and the reads, under the names that this repository's first members use.
+        /// </summary>
+        DatabaseContext EntityDB => _Context;
 
-            if (list1.Count > 0)
-            {
-                var ii = 0;
-                var m = Strings.Overdue;
-                var strings = m.Split('|');
-                var headerItem = new ScheduledServiceItem
-                {
-                    Header = strings[0],
-                    Level = 1
-                };
-                list.Add(headerItem);
-                foreach (var item in list1)
-                {
-                    var name = "";
-                    if (item.ShopId != null || item.ShopId != Guid.Empty)
-                    {
-                        var shop = await EntityDB.Shops.Where(x => x.Id == item.ShopId).FirstOrDefaultAsync();
-                        if (shop != null)
-                        {
-                            name = shop.Name;
-                            shops.Add(shop);
-                        }
-                    }
-                    
-                    var date = string.Join(".", item.Date.ToString("d", null).Split('.').ToList().Select(s => s.Length == 1 ? s.PadLeft(2, '0') : s));
-                    var serviceDate = DateTimeOffset.ParseExact(date, PreferencesCache.RegionFormat, CultureInfo.InvariantCulture).DateTime;
-                    var vehicle = await EntityDB.Vehicle.Where(x => x.Id == item.VehicleId).FirstOrDefaultAsync();
-                    var title = string.Format(strings[2] + " '{0}'", vehicle != null ? Crypto.Decrypt(vehicle.Make, Shared.DecryptPassword) + " " + Crypto.Decrypt(vehicle.Model, Shared.DecryptPassword) : "");
+        async Task<List<ScheduledService>> GetList<TKey>(Expression<Func<ScheduledService, bool>> predicate, Expression<Func<ScheduledService, TKey>> orderBy, IQueryable<ScheduledService> source = null)
+        {
+            return await (source ?? EntityDB.ScheduledServices).Where(predicate).OrderBy(orderBy).ToListAsync();
+        }
 
-                    if (vehicle != null)
-                    {
-                        vehicles.Add(vehicle);
-                    }
-
-                    var serviceItem = new ScheduledServiceItem
-                    {
-                        Title = strings[1],
-                        Id = item.Id,
-                        Name = title,
-                        Shop = name,
-                        FormattedDate = serviceDate.ToString("dd MMM yyyy HH:mm"),
-                        IsDone = item.IsDone,
-                        IsEven = (ii % 2).Equals(0) ? true : false,
-                        Odo = item.Odo.ToString("N0") + " ",
-                        OdoName = Helpers.PreferencesCache.DistanceUnit.Name,
-                        Remark = item.Remark,
-                        ServiceColor = item.Color,
-                        ServiceType = App.ServiceTypes.Where(x => x.Id.Equals(item.ServiceType)).FirstOrDefault().Description
-                    };
-
-                    list.Add(serviceItem);
-                    ii++;
-                }
-            }
-
-            if (list2.Count > 0)
-            {
-                var ii = 0;
-                var m = Strings.ScheduledServices;
-                var strings = m.Split('|');
-                var headerItem = new ScheduledServiceItem
-                {
-                    Header = strings[0],
-                    Level = 2
-                };
-                list.Add(headerItem);
-                foreach (var item in list2)
-                {
-                    var name = "";
-                    if (item.ShopId != null || item.ShopId != Guid.Empty)
-                    {
-                        var shop = await EntityDB.Shops.Where(x => x.Id == item.ShopId).FirstOrDefaultAsync();
-                        if (shop != null)
-                        {
-                            name = shop.Name;
-                            shops.Add(shop);
-                        }
-                    }
-
-                    var date = string.Join(".", item.Date.ToString("d", null).Split('.').ToList().Select(s => s.Length == 1 ? s.PadLeft(2, '0') : s));
-                    var serviceDate = DateTimeOffset.ParseExact(date, PreferencesCache.RegionFormat, CultureInfo.InvariantCulture).DateTime;
-
-                    var vehicle = await EntityDB.Vehicle.Where(x => x.Id == item.VehicleId).FirstOrDefaultAsync();
-                    var title = string.Format(strings[2] + " '{0}'", vehicle != null ? Crypto.Decrypt(vehicle.Make, Shared.DecryptPassword) + " " + Crypto.Decrypt(vehicle.Model, Shared.DecryptPassword) : "");
-
-                    if (vehicle != null)
-                    {
-                        vehicles.Add(vehicle);
-                    }
-
-                    var serviceItem = new ScheduledServiceItem
-                    {
-                        Title = strings[1],
-                        Id = item.Id,
-                        Name = title,
-                        Shop = name,
-                        FormattedDate = serviceDate.ToString("dd MMM yyyy HH:mm"),
-                        IsDone = item.IsDone,
-                        IsEven = (ii % 2).Equals(0) ? true : false,
-                        Odo = item.Odo.ToString("N0") + " ",
-                        OdoName = Helpers.PreferencesCache.DistanceUnit.Name,
-                        Remark = item.Remark,
-                        ServiceColor = item.Color,
-                        ServiceType = App.ServiceTypes.Where(x => x.Id.Equals(item.ServiceType)).FirstOrDefault().Description
-                    };
-
-                    list.Add(serviceItem);
-                    ii++;
-                }
-            }
-
-            if (list3.Count > 0)
-            {
-                var ii = 0;
-                var m = Strings.ClosedServices;
-                var strings = m.Split('|');
-                var headerItem = new ScheduledServiceItem
-                {
-                    Header = strings[0],
-                    Level = 3
-                };
-                list.Add(headerItem);
-                foreach (var item in list3)
-                {
-                    var name = "";
-                    if (item.ShopId != null || item.ShopId != Guid.Empty)
-                    {
-                        var shop = await EntityDB.Shops.Where(x => x.Id == item.ShopId).FirstOrDefaultAsync();
-                        if (shop != null)
-                        {
-                            name = shop.Name;
-                            shops.Add(shop);
-                        }
-                    }
-
-                    var date = string.Join(".", item.Date.ToString("d", null).Split('.').ToList().Select(s => s.Length == 1 ? s.PadLeft(2, '0') : s));
-                    var serviceDate = DateTimeOffset.ParseExact(date, PreferencesCache.RegionFormat, CultureInfo.InvariantCulture).DateTime;
-
-                    var vehicle = await EntityDB.Vehicle.Where(x => x.Id == item.VehicleId).FirstOrDefaultAsync();
-                    var title = string.Format(strings[2] + " '{0}'", vehicle != null ? Crypto.Decrypt(vehicle.Make, Shared.DecryptPassword) + " " + Crypto.Decrypt(vehicle.Model, Shared.DecryptPassword) : "");
-
-                    if (vehicle != null)
-                    {
-                        vehicles.Add(vehicle);
-                    }
-
-                    var serviceItem = new ScheduledServiceItem
-                    {
-                        Title = strings[1],
-                        Id = item.Id,
-                        Name = title,
-                        Shop = name,
-                        FormattedDate = serviceDate.ToString("dd MMM yyyy HH:mm"),
-                        IsDone = item.IsDone,
-                        IsEven = (ii % 2).Equals(0) ? true : false,
-                        Odo = item.Odo.ToString("N0") + " ",
-                        OdoName = Helpers.PreferencesCache.DistanceUnit.Name,
-                        Remark = item.Remark,
-                        ServiceColor = item.Color,
-                        ServiceType = App.ServiceTypes.Where(x => x.Id.Equals(item.ServiceType)).FirstOrDefault().Description
-                    };
-
-                    list.Add(serviceItem);
-                    ii++;
-                }
-            }
-            return list;
+        async Task<JalvelixEvent> GetSingleJalvelixEvent(Expression<Func<JalvelixEvent, bool>> predicate)
+        {
+            return await EntityDB.JalvelixEvents.Where(predicate).OrderByDescending(e => e.EventDate).FirstOrDefaultAsync();
         }
 
         public async Task<Guid> SaveNewScheduledService(ScheduledService vehicle)
         {
             vehicle.Id = Guid.NewGuid();
-            vehicle.DateAdded = DateTime.Now;
-            var query = await EntityDB.ScheduledService.AddAsync(vehicle);
+            vehicle.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            var query = await EntityDB.ScheduledServices.AddAsync(vehicle);
             await EntityDB.SaveChangesAsync();
             return query.Entity.Id;
         }
@@ -227,7 +51,7 @@ namespace Jalvelix.Repositories
         public async Task<JalvelixEvent> SaveJalvelixEvent(JalvelixEvent jalvelixEvent)
         {
             JalvelixEvent returnedEv;
-            var ev = await GetJalvelixEventBySourceId(jalvelixEvent.SourceId);
+            var ev = await GetJalvelixEventBySourceId(jalvelixEvent.EventSourceId);
             if (ev == null)
             {
                 returnedEv = jalvelixEvent;
@@ -237,21 +61,23 @@ namespace Jalvelix.Repositories
                 returnedEv = ev;
             }
 
-            returnedEv.Status = jalvelixEvent.Status;
-            returnedEv.Type = jalvelixEvent.Type;
-            returnedEv.SourceId = jalvelixEvent.SourceId;
-            returnedEv.Date = jalvelixEvent.Date;
-            returnedEv.IsCanceled = jalvelixEvent.IsCanceled;
+            returnedEv.EventName = jalvelixEvent.EventName;
+            returnedEv.EventType = jalvelixEvent.EventType;
+            returnedEv.EventSourceId = jalvelixEvent.EventSourceId;
+            returnedEv.EventDate = jalvelixEvent.EventDate;
+            returnedEv.EventAlarmType = jalvelixEvent.EventAlarmType;
+            returnedEv.EventDurationType = jalvelixEvent.EventDurationType;
+            returnedEv.EventIdentifier = jalvelixEvent.EventIdentifier;
+            returnedEv.LastUpdatedDate = DateTime.UtcNow.ToString("o");
 
             if (ev == null)
             {
                 returnedEv.Id = Guid.NewGuid();
-                returnedEv.DateAdded = DateTime.Now;
-                var exv = await EntityDB.JalvelixEvent.AddAsync(jalvelixEvent);
+                var exv = await EntityDB.JalvelixEvents.AddAsync(jalvelixEvent);
             }
             else
             {
-                EntityDB.JalvelixEvent.Update(returnedEv);
+                EntityDB.JalvelixEvents.Update(returnedEv);
             }
             await EntityDB.SaveChangesAsync();
             return returnedEv;
@@ -259,7 +85,7 @@ namespace Jalvelix.Repositories
 
         public async Task<ScheduledService> SaveScheduledService(ScheduledService vehicle)
         {
-            var query = EntityDB.ScheduledService.Update(vehicle);
+            var query = EntityDB.ScheduledServices.Update(vehicle);
             await EntityDB.SaveChangesAsync();
             return query.Entity;
         }
@@ -272,38 +98,144 @@ namespace Jalvelix.Repositories
 
         public async Task<JalvelixEvent> GetJalvelixEventBySourceId(Guid sourceId)
         {
-            var list = await GetSingleJalvelixEvent(item => item.SourceId == sourceId);
+            var list = await GetSingleJalvelixEvent(item => item.EventSourceId == sourceId);
             return list;
         }
 
         public async Task<IEnumerable<ScheduledService>> GetScheduledServicesByIsDoneOrIsDone(bool isDeleted)
         {
-            var list = await GetList(item => item.IsDone == isDeleted && item.IsSyncd != true, item => item.DateAdded, null);
+            var list = await GetList(item => item.IsCompleted == isDeleted && item.IsDeleted != true, item => item.ServiceDueDate, null);
             return list;
         }
 
         public async Task<IEnumerable<ScheduledService>> GetScheduledServicesBy(ISpecification<ScheduledService> specification)
         {
-            var list = await GetList(specification.Predicate, x => x.Name, null);
+            var list = await GetList(specification.Predicate(), x => x.ServiceDueDate, EntityDB.ScheduledServices.Include(x => x.Vehicle).Include(x => x.Shop));
             return list;
         }
 
         public async Task<int> DeleteScheduledService(ScheduledService vehicle)
         {
-            EntityDB.ScheduledService.Remove(vehicle);
+            EntityDB.ScheduledServices.Remove(vehicle);
             return await EntityDB.SaveChangesAsync();
         }
 
         public async Task<int> DeleteJalvelixEvent(JalvelixEvent jalvelixEvent)
         {
-            EntityDB.JalvelixEvent.Remove(jalvelixEvent);
+            EntityDB.JalvelixEvents.Remove(jalvelixEvent);
             return await EntityDB.SaveChangesAsync();
         }
 
         public void UpdateScheduledService(ScheduledService vehicle)
         {
-            EntityDB.ScheduledService.Update(vehicle);
-            EntityDB.SaveChangesAsync();
+            vehicle.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            var tracked = EntityDB.ScheduledServices.Local.FirstOrDefault(s => s.Id == vehicle.Id);
+
+            if (tracked == null)
+                EntityDB.ScheduledServices.Update(vehicle);
+            else if (!ReferenceEquals(tracked, vehicle))
+                EntityDB.Entry(tracked).CurrentValues.SetValues(vehicle);
         }
+
+        #region IServiceRepository
+
+        public async Task<ScheduledService> GetScheduledServiceByIdAsync(Guid id)
+        {
+            return await GetSingleScheduledService(id);
+        }
+
+        public async Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(bool isDeleted = false)
+        {
+            return await GetScheduledServicesBy(new ScheduledServiceSearchSpecification(null, (int)ServiceFilterType.All, isDeleted));
+        }
+
+        public async Task<IEnumerable<ScheduledService>> GetScheduledServicesAsync(ISpecification<ScheduledService> specification)
+        {
+            return await GetScheduledServicesBy(specification);
+        }
+
+        /// <summary>
+        /// Adds the scheduled service; the unit of work saves it.
+        /// </summary>
+        public async Task AddScheduledServiceAsync(ScheduledService scheduledService)
+        {
+            if (scheduledService.Id == Guid.Empty)
+                scheduledService.Id = Guid.NewGuid();
+
+            scheduledService.LastUpdatedDate = DateTime.UtcNow.ToString("o");
+            await EntityDB.ScheduledServices.AddAsync(scheduledService);
+        }
+
+        /// <summary>
+        /// Marks the scheduled service deleted; the unit of work saves it.
+        /// </summary>
+        public async Task<int> DeleteScheduledServiceAsync(ScheduledService vehicle)
+        {
+            var stored = await GetSingleScheduledService(vehicle.Id);
+            if (stored == null)
+                return 0;
+
+            stored.IsDeleted = true;
+            return 1;
+        }
+
+        public async Task<int> DeleteAllScheduledServicesAsync()
+        {
+            var services = await EntityDB.ScheduledServices.Where(s => !s.IsDeleted).ToListAsync();
+            foreach (var service in services)
+                service.IsDeleted = true;
+
+            return services.Count;
+        }
+
+        /// <summary>
+        /// Adds the scheduled services that are new and updates the others, by Id (as iCloud hands them over).
+        /// </summary>
+        public async Task<List<ScheduledServiceItem>> AddOrUpdateScheduledServiceAsync(List<ScheduledService> scheduledServices)
+        {
+            foreach (var scheduledService in scheduledServices)
+            {
+                if (await EntityDB.ScheduledServices.AnyAsync(s => s.Id == scheduledService.Id))
+                    UpdateScheduledService(scheduledService);
+                else
+                    await AddScheduledServiceAsync(scheduledService);
+            }
+
+            await EntityDB.SaveChangesAsync();
+
+            return scheduledServices.Select(s => new ScheduledServiceItem(s)).ToList();
+        }
+
+        /// <summary>
+        /// Removes the scheduled service for good.
+        /// </summary>
+        public async Task<int> PurgeScheduledServiceAsync(Guid id)
+        {
+            var stored = await GetSingleScheduledService(id);
+            return stored == null ? 0 : await DeleteScheduledService(stored);
+        }
+
+        /// <summary>
+        /// The calendar event of the scheduled service (its source).
+        /// </summary>
+        public async Task<JalvelixEvent> GetJalvelixEventAsync(Guid sourceId)
+        {
+            return await GetJalvelixEventBySourceId(sourceId);
+        }
+
+        public async Task AddJalvelixEventAsync(JalvelixEvent jalvelixEvent)
+        {
+            await SaveJalvelixEvent(jalvelixEvent);
+        }
+
+        /// <summary>
+        /// How many scheduled services are past their date and not completed.
+        /// </summary>
+        public async Task<int> GetPastDueCountAsync(bool isDeleted = false)
+        {
+            return await EntityDB.ScheduledServices.CountAsync(new ScheduledServiceSearchSpecification(null, (int)ServiceFilterType.PastDue, isDeleted).Predicate());
+        }
+
+        #endregion
     }
 }
