@@ -136,6 +136,8 @@ namespace Xamarin.Forms
             set { _ItemTemplate = value; MakeCells(); }
         }
 
+        public bool HasUnevenRows { get; set; }
+
         // A person's tap on the item's row.
         internal void SendItemTapped(object item) => ItemTapped?.Invoke(this, new ItemTappedEventArgs(item));
 

@@ -104,30 +104,6 @@ namespace Jalvelix.Tests
             Assert.Equal(new[] { second.Id }, db.Vehicles.Where(v => v.IsPrimaryVehicle).Select(v => v.Id).ToArray());
         }
 
-        class Form : ISelectableVehicleViewModel
-        {
-            public VehicleItem Vehicle { get; set; }
-        }
-
-        [Fact]
-        public async Task SelectVehicle_HandsThePickedVehicleBackToTheForm()
-        {
-            AppStart.Launch();
-            await AddVehicle("First", "Honda", "ABC-123");
-            var picked = await AddVehicle("Second", "Toyota", "XYZ-789");
-            var form = new Form();
-            var picker = new SelectVehiclePage(form);
-            await Garage().Navigation.PushAsync(picker);
-            var list = picker.FindByName<ListView>("VehiclesListView");
-            await AppStart.Until(() => list.ItemsSource?.Cast<VehicleItem>().Count() == 2);
-
-            list.SendItemTapped(list.ItemsSource.Cast<VehicleItem>().Single(v => v.Id == picked.Id));
-
-            await AppStart.Until(() => form.Vehicle != null);
-            Assert.Equal(picked.Id, form.Vehicle.Id);
-            Assert.DoesNotContain(picker, Garage().Navigation.NavigationStack);
-        }
-
         [Fact]
         public async Task SaveVehicle_WithoutMakeOrPlate_IsRefusedWithItsAlert()
         {

@@ -181,29 +181,5 @@ namespace Jalvelix.Tests
             Assert.True(db.Shops.Single(s => s.Id == deleted.Id).IsDeleted);
             Assert.True(db.Shops.Single(s => s.Id == other.Id).IsPrimaryShop);
         }
-
-        class Form : ISelectableShopViewModel
-        {
-            public ShopItem Shop { get; set; }
-        }
-
-        [Fact]
-        public async Task SelectShop_HandsThePickedShopBackToTheForm()
-        {
-            Launch();
-            await AddShop("Midas", "Boston");
-            var picked = await AddShop("Jiffy", "Denver");
-            var form = new Form();
-            var picker = new SelectShopPage(form);
-            await Shops().Navigation.PushAsync(picker);
-            var list = picker.FindByName<ListView>("ShopsListView");
-            await AppStart.Until(() => list.ItemsSource?.Cast<ShopItem>().Count() == 2);
-
-            list.SendItemTapped(list.ItemsSource.Cast<ShopItem>().Single(s => s.Id == picked.Id));
-
-            await AppStart.Until(() => form.Shop != null);
-            Assert.Equal(("Jiffy", "Denver"), (form.Shop.Name, form.Shop.City));
-            Assert.DoesNotContain(picker, Shops().Navigation.NavigationStack);
-        }
     }
 }

@@ -15,6 +15,7 @@ using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Utilities;
 using Xamarin.Forms;
+using EditScheduledServicePage = Jalvelix.Pages.AddServicePage2;
 
 namespace Jalvelix.ViewModels
 {
@@ -55,6 +56,7 @@ namespace Jalvelix.ViewModels
 
         public string ServiceFilterTypeLabelValue
         {
+            get { return _ServiceFilterTypeLabelValue; }
             set { SetProperty(ref _ServiceFilterTypeLabelValue, value); }
         }
 
@@ -90,6 +92,7 @@ namespace Jalvelix.ViewModels
 
 		public ObservableRangeCollection<ScheduledServiceItem> ServiceBag
 		{
+			get { return _ServiceBag; }
 			set { SetProperty(ref _ServiceBag, value); }
 		}
 
@@ -100,21 +103,25 @@ namespace Jalvelix.ViewModels
 
 		public ObservableCollection<Category> FilterBag
 		{
+			get { return _FilterBag; }
 			set { SetProperty(ref _FilterBag, value); }
 		}
 
         public ObservableRangeCollection<VehicleItem> VehicleBag
         {
+            get { return _VehicleBag; }
             set { SetProperty(ref _VehicleBag, value); }
         }
 
         public VehicleItem Vehicle
         {
+            get { return _Vehicle; }
             set { SetProperty(ref _Vehicle, value); }
         }
 
         public ServiceFilterType ServiceFilterType
 		{
+			get { return _ServiceFilterType; }
 			set { SetProperty(ref _ServiceFilterType, value); }
 		}
 
@@ -140,8 +147,9 @@ namespace Jalvelix.ViewModels
                 MessagingCenter.Unsubscribe<EditScheduledServicePage>(this, "newScheduledServiceAdded");
                 MessagingCenter.Unsubscribe<EditScheduledServicePage, List<ChangedMediaItem>>(this, "CompletedJobSaved");
                 MessagingCenter.Subscribe<EditScheduledServicePage, List<ChangedMediaItem>>(this, "CompletedJobSaved", (sender, args) => { Update(args); });
-                MessagingCenter.Unsubscribe<Jalvelix.Pages.EditScheduledServicePage>(this, "newScheduledServiceAdded");
-                MessagingCenter.Subscribe<Jalvelix.Pages.EditScheduledServicePage>(this, "newScheduledServiceAdded", (sender) => { ReloadData(true); });
+                MessagingCenter.Unsubscribe<EditScheduledServicePage>(this, "newScheduledServiceAdded");
+                MessagingCenter.Subscribe<EditScheduledServicePage>(this, "newScheduledServiceAdded", (sender) => { ReloadData(true); });
+                ConfigureServices(ServicePage);
             }
             catch (Exception)
             {
@@ -193,7 +201,7 @@ namespace Jalvelix.ViewModels
             var _PastDue = new Category
             {
                 Name = "Past Due",
-                Enum = ServiceFilterType.Past_Due
+                Enum = ServiceFilterType.PastDue
             };
             var _Completed = new Category
             {
@@ -302,14 +310,12 @@ namespace Jalvelix.ViewModels
 
 		private async void SaveAs(ScheduledServiceItem r)
         {
-            int scheduledServiceId = await _ServiceAgent.ScheduleService(new EF.Models.ScheduledService()
+            int scheduledServiceId = await _ServiceAgent.AddScheduledServiceAsync(new EF.Models.ScheduledService()
             {
-                ServiceCategoryId = r.ServiceType == "Maintenance" ? 1 : 2,
-                VehicleServiceTypeId = r.VehicleServiceTypeId,
-                Note = r.Notes,
-                ServiceProviderId = r.ServiceProviderId,
-                Mileage = r.Mileage,
-                ScheduledDate = r.RepeatEvery,
+                Title = r.Title,
+                Description = r.Description,
+                ShopId = r.ShopId,
+                ServiceDueDate = r.ServiceDueDate,
                 VehicleId = r.VehicleId
             });
 

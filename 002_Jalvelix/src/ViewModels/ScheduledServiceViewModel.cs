@@ -4,10 +4,8 @@ using Jalvelix.Models;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using System.ComponentModel;
-using PuzzleGame.Gestures;
 using Jalvelix.Helpers;
-using Jalvelix.Localization;
-using Jalvelix.Collections;
+using AppResource = Jalvelix.Resources.AppResources;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
 using static Jalvelix.IContracts.IServiceAgent;
@@ -127,7 +125,7 @@ namespace Jalvelix.ViewModels
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public ScheduledServiceViewModel(IServiceAgent ServiceAgent, IVehicleAgent VehicleAgent, ServicePage ServicePage)
+        public ScheduledServiceViewModel(IServiceAgent ServiceAgent, IVehicleAgent VehicleAgent, DiffableScheduledServicePage ServicePage)
         {
             _ServiceAgent = ServiceAgent;
             _VehicleAgent = VehicleAgent;
@@ -169,7 +167,7 @@ namespace Jalvelix.ViewModels
         {
             // Default "Service(s)" to empty also
             PastDueMessage = string.Empty;
-            var serviceDueCount = _ServiceAgent.GetPastDueServiceCount();
+            var serviceDueCount = _ServiceAgent.GetPastDueCountAsync().GetAwaiter().GetResult();
             switch (serviceDueCount)
             {
                 case 1:
@@ -196,7 +194,7 @@ namespace Jalvelix.ViewModels
 
             if (result)
             {
-                var rowsAffected = await _ServiceAgent.DeleteAsync(scheduledService);
+                var rowsAffected = await _ServiceAgent.DeleteScheduledServiceAsync(scheduledService.ToEF());
                 await LoadServiceAsync(FilterType);
             }
         }));
@@ -251,7 +249,7 @@ namespace Jalvelix.ViewModels
             };
             FilterBag.Add(_Upcoming);
 
-            var serviceDueCount = _ServiceAgent.GetPastDueServiceCount();
+            var serviceDueCount = _ServiceAgent.GetPastDueCountAsync().GetAwaiter().GetResult();
             string label, title;
             if (serviceDueCount == 1)
             {
@@ -333,7 +331,6 @@ namespace Jalvelix.ViewModels
                 IsShowCompleted = _Completed.UnsavedBaseline;
                 await LoadServiceAsync(1);
                 IsShowAll = _All.UnsavedBaseline = (IsShowUpcoming & IsShowCompleted & IsShowPastDue);
-                StyleHelpers.HackInitializerSpacingProblem();
                 // Connect Unsaved changes to the the _All data element 
                 _Completed.ResetStateHandlerStatus();
                 _All.ResetStateHandlerStatus();

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceLargeNativeImage), typeof(ServiceLargeNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceImageLarge), typeof(ServiceLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ServiceLargeNativeImage : FormsUIImageView

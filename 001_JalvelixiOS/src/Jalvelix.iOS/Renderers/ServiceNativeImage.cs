@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceNativeImage), typeof(ServiceNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceImage), typeof(ServiceNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ServiceNativeImage : FormsUIImageView

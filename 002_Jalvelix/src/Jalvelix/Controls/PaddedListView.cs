@@ -7,5 +7,10 @@ namespace Jalvelix.Controls
         public PaddedListView()
         {
         }
+
+        /// <summary>
+        /// The space around the list's rows.
+        /// </summary>
+        public Thickness Padding { get; set; }
     }
 }

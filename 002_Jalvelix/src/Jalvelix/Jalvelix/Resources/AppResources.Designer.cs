@@ -3985,5 +3985,104 @@ namespace Jalvelix.Resources {
                 return ResourceManager.GetString("LocaleDisabled", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to All.
+        /// </summary>
+        internal static string service_filter_all {
+            get {
+                return ResourceManager.GetString("service_filter_all", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Upcoming.
+        /// </summary>
+        internal static string service_filter_upcoming {
+            get {
+                return ResourceManager.GetString("service_filter_upcoming", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Past Due.
+        /// </summary>
+        internal static string service_filter_past_due {
+            get {
+                return ResourceManager.GetString("service_filter_past_due", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Past Dues.
+        /// </summary>
+        internal static string services_filter_past_due {
+            get {
+                return ResourceManager.GetString("services_filter_past_due", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Completed.
+        /// </summary>
+        internal static string service_filter_completed {
+            get {
+                return ResourceManager.GetString("service_filter_completed", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to 1 Service Past Due.
+        /// </summary>
+        internal static string service_past_due {
+            get {
+                return ResourceManager.GetString("service_past_due", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to [0] Services Past Due.
+        /// </summary>
+        internal static string services_past_due {
+            get {
+                return ResourceManager.GetString("services_past_due", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        internal static string msgbox_title_delete_confirmation {
+            get {
+                return ResourceManager.GetString("msgbox_title_delete_confirmation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Are you sure you want to delete this scheduled service?.
+        /// </summary>
+        internal static string msgbox_content_delete_confirmation {
+            get {
+                return ResourceManager.GetString("msgbox_content_delete_confirmation", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete.
+        /// </summary>
+        internal static string msgbox_content_delete_confirmation_ok {
+            get {
+                return ResourceManager.GetString("msgbox_content_delete_confirmation_ok", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        internal static string msgbox_content_delete_confirmation_cancel {
+            get {
+                return ResourceManager.GetString("msgbox_content_delete_confirmation_cancel", resourceCulture);
+            }
+        }
     }
 }

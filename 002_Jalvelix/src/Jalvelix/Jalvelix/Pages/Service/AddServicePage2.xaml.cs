@@ -4,7 +4,6 @@ using FormsToolkit;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Ac = Jalvelix.Utilities.AppConfigurationKeys;
 using MessageKeys = Jalvelix.Utilities.MessageKeys;
 
 
@@ -14,7 +13,8 @@ using Plugin.Media.Abstractions;
 using Jalvelix.Controls;
 using Jalvelix.Utilities;
 using System.Linq.Expressions;
-using Xamanimation;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages
 {
@@ -25,7 +25,7 @@ namespace Jalvelix.Pages
         {
             InitializeComponent();
 
-            this.BindingContext = new AddScheduledServiceViewModel(isEditMode, service);
+            this.BindingContext = new AddScheduledServiceViewModel(this, ServiceContainer.Resolve<IServiceAgent>(), ServiceContainer.Resolve<IShopAgent>(), isEditMode, service);
         }
 
         protected override void OnAppearing()
@@ -52,7 +52,7 @@ namespace Jalvelix.Pages
         private async void DescriptionButton_Clicked(object sender, EventArgs e)
         {
             var viewModel = (AddScheduledServiceViewModel)this.BindingContext;
-            var page = new AddScheduledServiceDescriptionPage(viewModel);
+            var page = new DescriptionPage(viewModel);
             await this.Navigation.PushAsync(page);
         }
     }

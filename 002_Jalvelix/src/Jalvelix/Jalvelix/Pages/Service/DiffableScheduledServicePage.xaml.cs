@@ -5,7 +5,8 @@ using Xamarin.Forms.Xaml;
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
 using Jalvelix.Utilities;
-using Xamanimation;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages
 {
@@ -15,6 +16,25 @@ namespace Jalvelix.Pages
         public DiffableScheduledServicePage()
         {
             InitializeComponent();
+
+            BindingContext = new DiffableScheduledServiceViewModel(ServiceContainer.Resolve<IServiceAgent>(), ServiceContainer.Resolve<IVehicleAgent>(), this, Navigation);
+        }
+
+        /// <summary>
+        /// The scheduled services of the vehicle.
+        /// </summary>
+        public DiffableScheduledServicePage(VehicleItem vehicle) : this()
+        {
+            ((DiffableScheduledServiceViewModel)BindingContext).Vehicle = vehicle;
+        }
+
+        /// <summary>
+        /// The list shows the scheduled services as they are now.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            ((DiffableScheduledServiceViewModel)BindingContext).ReloadData(true);
         }
     }
 }

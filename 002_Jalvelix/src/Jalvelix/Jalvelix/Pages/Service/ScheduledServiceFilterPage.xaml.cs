@@ -5,7 +5,6 @@ using Jalvelix.ViewModels;
 using Jalvelix.Models;
 using Jalvelix.Controls;
 using Syncfusion.XForms.Buttons;
-using Xamanimation;
 
 namespace Jalvelix.Pages
 {

@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+
+namespace Jalvelix.Helpers
+{
+    public static class EnumerableExtensions
+    {
+        /// <summary>
+        /// Runs the action on each item.
+        /// </summary>
+        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
+        {
+            foreach (var item in items)
+                action(item);
+        }
+    }
+}
