@@ -173,5 +173,42 @@ namespace Jalvelix.Tests
             using var db = Database();
             Assert.Empty(db.Expenses);
         }
+
+        static ExpensePageViewModel Expenses() => (ExpensePageViewModel)Tabs().Children.OfType<ExpensePage>().Single().BindingContext;
+
+        /// <summary>On the expenses tab, the person chooses the type of the expense to add; its form opens.</summary>
+        static T ChooseType<T>(string type) where T : Page
+        {
+            Tabs().CurrentPage = Tabs().Children.OfType<ExpensePage>().Single();
+            Expenses().SelectedExpenseType = Expenses().ExpenseTypeBag.Single(t => t.Name == type);
+            return (T)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
+        }
+
+        [Fact]
+        public async Task Expenses_OfTwoTypes_ShowWithTheirTotal_AddedThroughTheTypeChooser()
+        {
+            AppStart.Launch();
+            var vehicle = await AddVehicle("Daily", true);
+
+            await LogFuelStop(ChooseType<AddFuelPage>("Fuel / Energy"), vehicle.Id, "Shell", "45.25");
+            var form = ChooseType<AddExpensePage2>("Extra Expense");
+            var viewModel = (AddFuelPageViewModel)form.BindingContext;
+            form.FindByName<Button>("VehicleButton").SendClicked();
+            var vehicles = ((SelectVehiclePage)form.Navigation.NavigationStack.Last()).FindByName<ListView>("VehiclesListView");
+            await AppStart.Until(() => vehicles.ItemsSource?.Cast<VehicleItem>().Any() == true);
+            vehicles.SendItemTapped(vehicles.ItemsSource.Cast<VehicleItem>().Single());
+            await AppStart.Until(() => viewModel.Vehicle != null);
+            form.FindByName<Button>("DescriptionButton").SendClicked();
+            ((SelectExpenseTypePage)form.Navigation.NavigationStack.Last()).FindByName<ListView>("ExpenseTypesListView").SendItemTapped(ExpenseType.Parking);
+            viewModel.ExpenseItem.Amount = 12m;
+            form.FindByName<Button>("SaveButton").SendClicked();
+            await AppStart.Until(() => !form.Navigation.ModalStack.Any());
+
+            await AppStart.Until(() => Expenses().ExpenseBag.Count == 2);
+            Assert.Equal(new[] { (int)ExpenseType.Parking, (int)ExpenseType.Fuel }, Expenses().ExpenseBag.Select(e => e.ExpenseType).OrderBy(t => t));
+            Assert.Equal(57.25m.ToString(), Expenses().TotalAmount);
+            using var db = Database();
+            Assert.Equal(57.25m, db.Expenses.AsEnumerable().Where(e => e.VehicleId == vehicle.Id).Sum(e => e.Amount));
+        }
     }
 }

@@ -47,12 +47,14 @@ namespace Jalvelix.Tests
             }
         }
 
-        /// <summary>The service form in add mode, opened as the app opens its forms: modally, in a navigation page of its own.</summary>
-        static async Task<AddServicePage2> OpenForm()
+        /// <summary>The service form in add mode, as the expenses tab's type chooser opens it (Service): modally, in a navigation page of its own.</summary>
+        static AddServicePage2 OpenForm()
         {
-            var form = new AddServicePage2(false);
-            await ServicePage().Navigation.PushModalAsync(new NavigationPage(form));
-            return form;
+            var expenses = Tabs().Children.OfType<ExpensePage>().Single();
+            Tabs().CurrentPage = expenses;
+            var chooser = (ExpensePageViewModel)expenses.BindingContext;
+            chooser.SelectedExpenseType = chooser.ExpenseTypeBag.Single(t => t.Name == "Service");
+            return (AddServicePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
         }
 
         static AddScheduledServiceViewModel Form(AddServicePage2 form) => (AddScheduledServiceViewModel)form.BindingContext;
@@ -77,7 +79,7 @@ namespace Jalvelix.Tests
         /// <summary>Fills in the form as a person types and picks, and taps its Save button.</summary>
         static async Task Schedule(string title, DateTime date, string shop, string vehicle)
         {
-            var form = await OpenForm();
+            var form = OpenForm();
             form.FindByName<Entry>("TitleEntry").Text = title;
             form.FindByName<DatePicker>("ServiceDatePicker").Date = date;
             await PickShop(form, shop);
@@ -111,7 +113,7 @@ namespace Jalvelix.Tests
         {
             Launch();
             await Garage("Daily", "Truck");
-            var form = await OpenForm();
+            var form = OpenForm();
 
             var picked = await PickShop(form, "Truck Shop");
 
@@ -125,7 +127,7 @@ namespace Jalvelix.Tests
         {
             Launch();
             await Garage("Daily", "Truck");
-            var form = await OpenForm();
+            var form = OpenForm();
 
             var picked = await PickVehicle(form, "Truck");
 
@@ -139,7 +141,7 @@ namespace Jalvelix.Tests
         {
             Launch();
             await Garage("Daily");
-            var form = await OpenForm();
+            var form = OpenForm();
             form.FindByName<Entry>("TitleEntry").Text = "Oil change";
             await PickShop(form, "Daily Shop");
             await PickVehicle(form, "Daily");
@@ -160,7 +162,7 @@ namespace Jalvelix.Tests
         {
             Launch();
             await Garage("Daily");
-            var form = await OpenForm();
+            var form = OpenForm();
             await PickShop(form, "Daily Shop");
             await PickVehicle(form, "Daily");
 
