@@ -3,11 +3,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
+using Jalvelix.iOS.Delegates;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.ViewModels;
+using Foundation;
+using UIKit;
 using Xamarin.Forms;
 using Xunit;
 
@@ -183,8 +186,11 @@ namespace Jalvelix.Tests
             await Schedule("Oil change", PastDate, "Daily Shop", "Daily");
             await Schedule("Tires", AheadDate, "Daily Shop", "Daily");
 
-            await Services().OpenDetailsCommandAsync(Listed("Oil change"));
+            // A person's tap on the service's cell: UIKit tells the collection view's delegate.
+            new ScheduledServiceUICollectionViewDelegate(Services()).ItemSelected(new UICollectionView(default, new UICollectionViewLayout()), NSIndexPath.FromRowSection(Services().ServiceBag.IndexOf(Listed("Oil change")), 0));
+            await AppStart.Until(() => Application.Current.ModalStack.Any());
             var form = (AddServicePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
+            Assert.Equal("Oil change", form.FindByName<Entry>("TitleEntry").Text);
             form.FindByName<DatePicker>("ServiceDatePicker").Date = AheadDate.AddDays(5);
             form.FindByName<Button>("SaveButton").SendClicked();
 

@@ -141,6 +141,8 @@ namespace UIKit
 
         public void DismissModalViewController(bool animated) => DismissViewController(animated, null);
 
+        public void AddChildViewController(UIViewController childController) { }
+
         public void DidMoveToParentViewController(UIViewController parent) { }
 
         public void RemoveFromParentViewController() { }

@@ -14,6 +14,9 @@ namespace UIKit
         // The app's bundle holds no images on this host.
         public static UIImage FromBundle(string name) => null;
 
+        // Nothing is drawn: the tinted image is the image.
+        public UIImage ApplyTintColor(UIColor color) => this;
+
         public NSData AsJPEG() => new NSData { Bytes = File.ReadAllBytes(Path) };
     }
 }

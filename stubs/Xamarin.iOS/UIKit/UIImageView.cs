@@ -16,6 +16,10 @@ namespace UIKit
 
         public CGRect Frame { get; set; }
 
+        public CGRect Bounds { get; set; }
+
+        public CoreAnimation.CALayer Layer { get; } = new CoreAnimation.CALayer();
+
         public UIColor BackgroundColor { get; set; }
 
         public UIViewAutoresizing AutoresizingMask { get; set; }

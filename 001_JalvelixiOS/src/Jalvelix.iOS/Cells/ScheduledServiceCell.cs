@@ -1,9 +1,7 @@
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Jalvelix.iOS.Enums;
 using Jalvelix.iOS.Utilities;
-using VehicleCollection = Jalvelix.iOS.Controllers.VehicleCollectionController.VehicleCollection;
 using Xamarin.Forms;
 
 namespace Jalvelix.iOS.Cells

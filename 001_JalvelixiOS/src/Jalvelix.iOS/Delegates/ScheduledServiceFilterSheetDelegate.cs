@@ -6,9 +6,9 @@ namespace Jalvelix.iOS.Delegates
 {
     public class ScheduledServiceFilterSheetDelegate : UISheetPresentationControllerDelegate
     {
-        private DiffableScheduledServicePageRenderer _renderer;
+        private Xamarin.Forms.Platform.iOS.PageRenderer _renderer;
 
-        public ScheduledServiceFilterSheetDelegate(DiffableScheduledServicePageRenderer renderer)
+        public ScheduledServiceFilterSheetDelegate(Xamarin.Forms.Platform.iOS.PageRenderer renderer)
         { _renderer = renderer; }
 
         public override void DidDismiss(UIPresentationController presentationController)

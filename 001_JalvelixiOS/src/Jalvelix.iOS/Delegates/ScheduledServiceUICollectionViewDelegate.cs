@@ -22,7 +22,7 @@ namespace Jalvelix.iOS.Delegates
         {
             var section = (int)indexPath.Section;
             System.Diagnostics.Debug.WriteLine("Section: " + section);
-            var selectedItem = _viewModel.DataSource.SnapshotForSection(_viewModel.DataSource.SnapshotForSection(section));
+            var selectedItem = _viewModel.ServiceBag[(int)indexPath.Row];
             await _viewModel.OpenDetailsCommandAsync((ScheduledServiceItem)selectedItem);
 
         }

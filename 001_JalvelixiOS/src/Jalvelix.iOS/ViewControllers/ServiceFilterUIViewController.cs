@@ -27,7 +27,7 @@ namespace Jalvelix.iOS.ViewControllers
         {
             base.ViewDidLoad();
 
-            _ContainersController = new FilterCollectionController(await App.Database. GetSortItemsAsync());
+            _ContainersController = new FilterCollectionController(_viewModel.Filters);
             ConfigureFilterTableView();
             ConfigureDataSource();
 

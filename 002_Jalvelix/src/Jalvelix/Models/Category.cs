@@ -107,6 +107,15 @@ namespace Jalvelix.Models {
 			}
 		}
 
+		public int? ID => Id;
+
+		public ServiceFilterType Filter => Enum;
+
+		/// <summary>
+		/// Whether the filter is the one chosen.
+		/// </summary>
+		public bool IsSelected { get; set; }
+
 		public string TabLabel { get; set; }
 
 		public bool ShowPastDueIcon { get; set; }

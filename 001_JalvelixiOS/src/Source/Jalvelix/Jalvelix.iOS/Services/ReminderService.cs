@@ -10,6 +10,7 @@ using Jalvelix.Services;
 using Jalvelix.Statics;
 using Jalvelix.ViewModels;
 using Jalvelix.Models;
+using Xamarin.Essentials;
 
 [assembly: Xamarin.Forms.Dependency(typeof(Jalvelix.iOS.Services.ReminderService))]
 namespace Jalvelix.iOS.Services
@@ -23,7 +24,7 @@ namespace Jalvelix.iOS.Services
             
 		}
 
-        public async Task<bool> AddReminderAsync(Appointment appointment)
+        public async Task<bool> AddAppointment(Appointment appointment)
         {
             this._EventStore = new EKEventStore();
             EKReminder NewRem;
@@ -58,7 +59,7 @@ namespace Jalvelix.iOS.Services
 
                 NewRem = EKReminder.Create(this._EventStore);
 
-                var reminderTitle = appointment.Name + Constants.NewLine + appointment.Location;
+                var reminderTitle = appointment.Title + Environment.NewLine + appointment.Notes;
 
                 NewRem.Title = reminderTitle;
 
@@ -95,20 +96,13 @@ namespace Jalvelix.iOS.Services
                 foreach (var reminders in remindersList)
                 {
                     var data = new ReminderData { Id = RemId, Title = reminderTitle, Reminder = NewRem,
-                        Name = appointment.Name,
-                        Date = appointment.Date,
-                        Location = appointment.Location,
-                        Note = appointment.Note,
-                        Recipients = appointment.Recipients,
-                        Contacts = appointment.Contacts,
-                        StartDate = appointment.StartDate,
-                        EndDate = appointment.EndDate,
-                        StartTime = appointment.StartTime,
-                        EndTime = appointment.EndTime
+                        Name = appointment.Title,
+                        Date = appointment.ExpireDate,
+                        Note = appointment.Notes
                     };
 
                     //Add
-                    var NewDat = new DataService<ReminderData>(Root: Constants.RootDir, Dir: AccessTypes.private_ + "/" + AccessTypes.reminders_);
+                    var NewDat = new DataService<ReminderData>(Root: FileSystem.AppDataDirectory, Dir: AccessTypes.private_ + "/" + AccessTypes.reminders_);
                     await NewDat.RemoveSavedData(Id: data.Id);
                     await NewDat.AddSavedData(dataItem: data);
                     await NewDat.SaveItemsAsync(data);
@@ -123,6 +117,14 @@ namespace Jalvelix.iOS.Services
             {
                 return false;
             }
+        }
+
+        /// <summary>
+        /// The reminders that the event store holds.
+        /// </summary>
+        async Task<EKReminder[]> GetRemindersAsync()
+        {
+            return await _EventStore.FetchRemindersAsync(_EventStore.PredicateForReminders(null));
         }
     }
 }

@@ -1,0 +1,17 @@
+// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): the layer of a view, which keeps its values; nothing is drawn.
+using CoreGraphics;
+using Foundation;
+
+namespace CoreAnimation
+{
+    public class CALayer : NSObject
+    {
+        public CGColor BorderColor { get; set; }
+
+        public CGColor BackgroundColor { get; set; }
+
+        public double BorderWidth { get; set; }
+
+        public double CornerRadius { get; set; }
+    }
+}

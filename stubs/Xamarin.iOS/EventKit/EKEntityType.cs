@@ -1,0 +1,9 @@
+// Stand-in for Xamarin.iOS' EventKit (the iOS host, not served here).
+namespace EventKit
+{
+    public enum EKEntityType
+    {
+        Event = 0,
+        Reminder = 1,
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here).
+namespace UIKit
+{
+    public enum UICollectionLayoutListHeaderMode
+    {
+        None,
+        Supplementary,
+        FirstItemInSection,
+    }
+}
