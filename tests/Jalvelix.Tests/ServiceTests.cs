@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.iOS.Delegates;
+using Jalvelix.iOS.ViewModels;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Pages;
@@ -253,6 +254,23 @@ namespace Jalvelix.Tests
             Assert.Equal("Past Due", Services().Services.ServiceFilterTypeLabelValue);
             Services().CloseCommand.Execute(null);
             await AppStart.Until(() => !ServicePage().Navigation.NavigationStack.Contains(filter));
+        }
+
+        [Fact]
+        public async Task ServicesOfAVehicle_PickedInTheVehiclePicker_ShowAlone()
+        {
+            Launch();
+            await Garage("Daily", "Truck");
+            await Schedule("Oil change", PastDate, "Daily Shop", "Daily");
+            await Schedule("Tires", AheadDate, "Truck Shop", "Truck");
+            await ServicePage().Navigation.PushAsync(new ScheduledServiceFilterPage(Services()));
+            await AppStart.Until(() => Services().Vehicles.Count == 2);
+
+            // A person's pick of the vehicle's row: UIKit tells the picker's model.
+            new VehiclePickerModel(Services()).Selected(new UIPickerView(), Services().Vehicles.IndexOf(Services().Vehicles.Single(v => v.Name == "Truck")), 0);
+
+            await AppStart.Until(() => Services().ServiceBag.Count == 1);
+            Assert.Equal(("Tires", "Truck"), (Services().ServiceBag.Single().Title, Services().ServiceBag.Single().VehicleName));
         }
     }
 }
