@@ -1,10 +1,9 @@
-// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): the layer of a view, which keeps its values; nothing is drawn.
+// Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): a view's layer, which draws nothing; it keeps its values.
 using CoreGraphics;
-using Foundation;
 
 namespace CoreAnimation
 {
-    public class CALayer : NSObject
+    public class CALayer
     {
         public CGColor BorderColor { get; set; }
 

@@ -11,11 +11,11 @@ namespace UIKit
         // None when the file is not there.
         public static UIImage FromFile(string filename) => File.Exists(filename) ? new UIImage { Path = filename } : null;
 
-        // The app's bundle holds no images on this host.
-        public static UIImage FromBundle(string name) => null;
-
         // Nothing is drawn: the tinted image is the image.
         public UIImage ApplyTintColor(UIColor color) => this;
+
+        // The app's bundle holds no images on this host.
+        public static UIImage FromBundle(string name) => null;
 
         public NSData AsJPEG() => new NSData { Bytes = File.ReadAllBytes(Path) };
     }

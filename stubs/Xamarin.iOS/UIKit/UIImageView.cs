@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): views that draw nothing; they keep their
 // subviews and their values.
 using System.Collections.Generic;
+using CoreAnimation;
 using CoreGraphics;
 using Foundation;
 
@@ -17,8 +18,6 @@ namespace UIKit
         public CGRect Frame { get; set; }
 
         public CGRect Bounds { get; set; }
-
-        public CoreAnimation.CALayer Layer { get; } = new CoreAnimation.CALayer();
 
         public UIColor BackgroundColor { get; set; }
 
@@ -38,6 +37,8 @@ namespace UIKit
             Superview?._Subviews.Remove(this);
             Superview = null;
         }
+
+        public CALayer Layer { get; } = new CALayer();
     }
 
     public class UIImageView : UIView
