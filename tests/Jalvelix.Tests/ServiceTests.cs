@@ -188,7 +188,7 @@ namespace Jalvelix.Tests
             await Schedule("Tires", AheadDate, "Daily Shop", "Daily");
 
             // A person's tap on the service's cell: UIKit tells the collection view's delegate.
-            new ScheduledServiceUICollectionViewDelegate(Services()).ItemSelected(new UICollectionView(default, new UICollectionViewLayout()), NSIndexPath.FromRowSection(Services().ServiceBag.IndexOf(Listed("Oil change")), 0));
+            new ScheduledServiceUICollectionViewDelegate(Services()).ItemSelected(new UICollectionView(default, new UICollectionViewLayout()), new NSIndexPath(Services().ServiceBag.IndexOf(Listed("Oil change")), 0));
             await AppStart.Until(() => Application.Current.ModalStack.Any());
             var form = (AddServicePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
             Assert.Equal("Oil change", form.FindByName<Entry>("TitleEntry").Text);

@@ -1,9 +1,10 @@
 // Stand-in for Xamarin.iOS' CoreAnimation (the iOS host, not served here): a view's layer, which draws nothing; it keeps its values.
 using CoreGraphics;
+using Foundation;
 
 namespace CoreAnimation
 {
-    public class CALayer
+    public class CALayer : NSObject
     {
         public CGColor BorderColor { get; set; }
 

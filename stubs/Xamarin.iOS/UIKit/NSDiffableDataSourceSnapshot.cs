@@ -4,15 +4,15 @@ using Foundation;
 
 namespace UIKit
 {
-    public class NSDiffableDataSourceSnapshot<TSection, TItem> : NSObject
-        where TSection : NSObject
-        where TItem : NSObject
+    public class NSDiffableDataSourceSnapshot<SectionIdentifierType, ItemIdentifierType> : NSObject
+        where SectionIdentifierType : NSObject
+        where ItemIdentifierType : NSObject
     {
-        readonly List<TSection> _Sections = new List<TSection>();
-        readonly List<TItem> _Items = new List<TItem>();
+        readonly List<SectionIdentifierType> _Sections = new List<SectionIdentifierType>();
+        readonly List<ItemIdentifierType> _Items = new List<ItemIdentifierType>();
 
-        public void AppendSections(TSection[] sectionIdentifiers) => _Sections.AddRange(sectionIdentifiers);
+        public void AppendSections(SectionIdentifierType[] sectionIdentifiers) => _Sections.AddRange(sectionIdentifiers);
 
-        public void AppendItems(TItem[] identifiers) => _Items.AddRange(identifiers);
+        public void AppendItems(ItemIdentifierType[] identifiers) => _Items.AddRange(identifiers);
     }
 }

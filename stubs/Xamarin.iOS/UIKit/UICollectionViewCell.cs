@@ -2,14 +2,19 @@
 // it keeps its content and background configurations.
 namespace UIKit
 {
-    public class UICollectionViewCell : UIView
+    public class UICollectionReusableView : UIView
+    {
+        public virtual void PrepareForReuse()
+        {
+        }
+    }
+
+    public class UICollectionViewCell : UICollectionReusableView
     {
         public UIView ContentView { get; } = new UIView();
 
         public IUIContentConfiguration ContentConfiguration { get; set; }
 
         public UIBackgroundConfiguration BackgroundConfiguration { get; set; }
-
-        public virtual void PrepareForReuse() { }
     }
 }

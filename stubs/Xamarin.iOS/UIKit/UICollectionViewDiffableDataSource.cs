@@ -6,9 +6,9 @@ namespace UIKit
 {
     public delegate UICollectionViewCell UICollectionViewDiffableDataSourceCellProvider(UICollectionView collectionView, NSIndexPath indexPath, NSObject obj);
 
-    public class UICollectionViewDiffableDataSource<TSection, TItem> : NSObject
-        where TSection : NSObject
-        where TItem : NSObject
+    public class UICollectionViewDiffableDataSource<SectionIdentifierType, ItemIdentifierType> : NSObject
+        where SectionIdentifierType : NSObject
+        where ItemIdentifierType : NSObject
     {
         readonly UICollectionView _CollectionView;
         readonly UICollectionViewDiffableDataSourceCellProvider _CellProvider;
@@ -19,8 +19,8 @@ namespace UIKit
             _CellProvider = cellProvider;
         }
 
-        internal NSDiffableDataSourceSnapshot<TSection, TItem> Snapshot { get; private set; } = new NSDiffableDataSourceSnapshot<TSection, TItem>();
+        internal NSDiffableDataSourceSnapshot<SectionIdentifierType, ItemIdentifierType> Snapshot { get; private set; } = new NSDiffableDataSourceSnapshot<SectionIdentifierType, ItemIdentifierType>();
 
-        public void ApplySnapshot(NSDiffableDataSourceSnapshot<TSection, TItem> snapshot, bool animatingDifferences) => Snapshot = snapshot;
+        public void ApplySnapshot(NSDiffableDataSourceSnapshot<SectionIdentifierType, ItemIdentifierType> snapshot, bool animatingDifferences) => Snapshot = snapshot;
     }
 }

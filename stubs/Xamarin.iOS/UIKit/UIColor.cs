@@ -17,6 +17,8 @@ namespace UIKit
 
         public static UIColor Black { get; } = new UIColor();
 
+        public static UIColor Orange { get; } = new UIColor();
+
         public static UIColor FromRGB(int red, int green, int blue) => new UIColor(red / 255f, green / 255f, blue / 255f, 1);
 
         public CoreGraphics.CGColor CGColor => new CoreGraphics.CGColor();

@@ -1,7 +1,6 @@
 using CoreGraphics;
 using Foundation;
 using UIKit;
-using Jalvelix.iOS.Utilities;
 using Xamarin.Forms;
 
 namespace Jalvelix.iOS.Cells

@@ -1,7 +1,6 @@
 using Foundation;
 using UIKit;
 using Jalvelix.Enums;
-using Jalvelix.iOS.Utilities;
 
 namespace Jalvelix.iOS.Cells
 {
