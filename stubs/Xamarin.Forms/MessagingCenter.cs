@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms' MessagingCenter (not served here): a message sent reaches every callback that
-// subscribed to it for senders of that type (and, for a message with an argument, of that argument's type);
+// subscribed to it for senders of that type (and for that sender only, where the subscription names its source);
 // a subscriber that unsubscribes from a message no longer gets it.
 using System;
 using System.Collections.Generic;
@@ -9,48 +9,44 @@ namespace Xamarin.Forms
 {
     public static class MessagingCenter
     {
-        static readonly List<(object Subscriber, string Message, Type Sender, Type Args, Action<object, object> Callback)> _Subscriptions = new List<(object, string, Type, Type, Action<object, object>)>();
+        static readonly List<(object Subscriber, string Message, Type Sender, Type Args, object Source, Action<object, object> Callback)> _Subscriptions
+            = new List<(object, string, Type, Type, object, Action<object, object>)>();
 
         public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback) where TSender : class
         {
-            lock (_Subscriptions)
-                _Subscriptions.Add((subscriber, message, typeof(TSender), null, (sender, args) => callback((TSender)sender)));
+            _Subscriptions.Add((subscriber, message, typeof(TSender), null, null, (sender, args) => callback((TSender)sender)));
         }
 
-        public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback) where TSender : class
+        public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
         {
-            lock (_Subscriptions)
-                _Subscriptions.Add((subscriber, message, typeof(TSender), typeof(TArgs), (sender, args) => callback((TSender)sender, (TArgs)args)));
+            _Subscriptions.Add((subscriber, message, typeof(TSender), typeof(TArgs), source, (sender, args) => callback((TSender)sender, (TArgs)args)));
         }
 
         public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
         {
-            lock (_Subscriptions)
-                _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == null);
+            _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == null);
         }
 
         public static void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class
         {
-            lock (_Subscriptions)
-                _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == typeof(TArgs));
+            _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == typeof(TArgs));
         }
 
         public static void Send<TSender>(TSender sender, string message) where TSender : class
         {
-            foreach (var subscription in Find(sender, message, null))
-                subscription(sender, null);
+            Deliver(sender, message, null, null);
         }
 
         public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
         {
-            foreach (var subscription in Find(sender, message, typeof(TArgs)))
-                subscription(sender, args);
+            Deliver(sender, message, typeof(TArgs), args);
         }
 
-        static List<Action<object, object>> Find(object sender, string message, Type args)
+        static void Deliver(object sender, string message, Type argsType, object args)
         {
-            lock (_Subscriptions)
-                return _Subscriptions.Where(s => s.Message == message && s.Sender.IsInstanceOfType(sender) && s.Args == args).Select(s => s.Callback).ToList();
+            foreach (var subscription in _Subscriptions.Where(s => s.Message == message && s.Sender.IsInstanceOfType(sender) && s.Args == argsType
+                && (s.Source == null || ReferenceEquals(s.Source, sender))).ToList())
+                subscription.Callback(sender, args);
         }
     }
 }
