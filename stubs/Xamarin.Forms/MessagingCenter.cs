@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Forms' MessagingCenter (not served here): a message sent reaches every callback that
-// subscribed to it for senders of that type (and for that sender only, where the subscription names its source).
+// subscribed to it for senders of that type (and for that sender only, where the subscription names its source);
+// a subscriber that unsubscribes from a message no longer gets it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,17 +9,27 @@ namespace Xamarin.Forms
 {
     public static class MessagingCenter
     {
-        static readonly List<(string Message, Type Sender, Type Args, object Source, Action<object, object> Callback)> _Subscriptions
-            = new List<(string, Type, Type, object, Action<object, object>)>();
+        static readonly List<(object Subscriber, string Message, Type Sender, Type Args, object Source, Action<object, object> Callback)> _Subscriptions
+            = new List<(object, string, Type, Type, object, Action<object, object>)>();
 
         public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback) where TSender : class
         {
-            _Subscriptions.Add((message, typeof(TSender), null, null, (sender, args) => callback((TSender)sender)));
+            _Subscriptions.Add((subscriber, message, typeof(TSender), null, null, (sender, args) => callback((TSender)sender)));
         }
 
         public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
         {
-            _Subscriptions.Add((message, typeof(TSender), typeof(TArgs), source, (sender, args) => callback((TSender)sender, (TArgs)args)));
+            _Subscriptions.Add((subscriber, message, typeof(TSender), typeof(TArgs), source, (sender, args) => callback((TSender)sender, (TArgs)args)));
+        }
+
+        public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
+        {
+            _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == null);
+        }
+
+        public static void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class
+        {
+            _Subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.Sender == typeof(TSender) && s.Args == typeof(TArgs));
         }
 
         public static void Send<TSender>(TSender sender, string message) where TSender : class

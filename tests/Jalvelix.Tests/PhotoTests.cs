@@ -63,7 +63,7 @@ namespace Jalvelix.Tests
         static void TapVehicleMenu(string vehicle, string action)
         {
             var index = GarageViewModel().Vehicles.Select(v => v.Name).ToList().IndexOf(vehicle);
-            new VehicleCollectionViewDelegate(GarageViewModel()).ItemSelected(new UICollectionView(), new NSIndexPath(index, 0));
+            new VehicleCollectionViewDelegate(GarageViewModel()).ItemSelected(new UICollectionView(new CoreGraphics.CGRect(), null), new NSIndexPath(index, 0));
             var menu = PictureMaker.AddButton.Menu;
             Assert.Equal(vehicle, menu.Title);
             var tapped = menu.Children.OfType<UIAction>().Single(a => a.Title == action);
@@ -82,7 +82,7 @@ namespace Jalvelix.Tests
 
         /// <summary>A tap on a cell of the photos' collection: section 0 holds the add tile, section 1 the photos.</summary>
         static void TapPhotoCell(VehiclePhotosPageViewModel photos, int section, int item)
-            => new VehiclePhotosUICollectionViewDelegate(photos).ItemSelected(new UICollectionView(), new NSIndexPath(item, section));
+            => new VehiclePhotosUICollectionViewDelegate(photos).ItemSelected(new UICollectionView(new CoreGraphics.CGRect(), null), new NSIndexPath(item, section));
 
         /// <summary>The Daily's photos, with the photos picked from the library added through the add tile.</summary>
         static async Task<VehiclePhotosPageViewModel> AddPhotos(params string[] names)
@@ -97,7 +97,7 @@ namespace Jalvelix.Tests
         /// <summary>A long press on a photo's cell, then a tap on the action of its menu, as UIKit hands them over.</summary>
         static void TapPhotoMenu(VehiclePhotosPageViewModel photos, int item, string action)
         {
-            var configuration = new VehiclePhotosUICollectionViewDelegate(photos).GetContextMenuConfiguration(new UICollectionView(), new[] { new NSIndexPath(item, 1) }, new CoreGraphics.CGPoint());
+            var configuration = new VehiclePhotosUICollectionViewDelegate(photos).GetContextMenuConfiguration(new UICollectionView(new CoreGraphics.CGRect(), null), new[] { new NSIndexPath(item, 1) }, new CoreGraphics.CGPoint());
             var tapped = configuration.ActionProvider(new UIMenuElement[0]).Children.OfType<UIAction>().Single(a => a.Title == action);
             tapped.Handler(tapped);
         }

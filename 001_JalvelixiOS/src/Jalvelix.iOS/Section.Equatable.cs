@@ -21,5 +21,12 @@ namespace Jalvelix.iOS
         {
             return Value;
         }
+
+        /// <summary>
+        /// A section of its own (the first).
+        /// </summary>
+        public Section() : this(0)
+        {
+        }
     }
 }

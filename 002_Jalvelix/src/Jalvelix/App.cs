@@ -30,6 +30,7 @@ namespace Jalvelix
             ServiceContainer.Register<IMaintenanceAgent>(() => new MaintenanceAgent());
             ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
             ServiceContainer.Register<IMediaAgent>(() => new MediaAgent());
+            ServiceContainer.Register<IServiceAgent>(() => new ServiceAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())

@@ -8,6 +8,12 @@ namespace CoreAnimation
 {
     public class CALayer : NSObject
     {
+        public CGColor BorderColor { get; set; }
+
+        public CGColor BackgroundColor { get; set; }
+
+        public double BorderWidth { get; set; }
+
         public nfloat CornerRadius { get; set; }
 
         public void RenderInContext(CGContext context)

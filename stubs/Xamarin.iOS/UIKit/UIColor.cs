@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a colour.
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a colour; nothing is drawn with it.
 using System;
 using Foundation;
 
@@ -36,6 +36,10 @@ namespace UIKit
         public static UIColor Gray { get; } = new UIColor();
 
         public static UIColor Orange { get; } = new UIColor();
+
+        public static UIColor FromRGB(int red, int green, int blue) => new UIColor(red / 255f, green / 255f, blue / 255f, 1);
+
+        public CoreGraphics.CGColor CGColor => new CoreGraphics.CGColor();
 
         // Nothing is drawn with the colour.
         public void SetColor()

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a label, which draws nothing and keeps its text.
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a label that keeps its text and colour; nothing is drawn.
 namespace UIKit
 {
     public class UILabel : UIView

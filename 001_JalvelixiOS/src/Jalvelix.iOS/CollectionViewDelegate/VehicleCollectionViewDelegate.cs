@@ -72,10 +72,8 @@ namespace Jalvelix.iOS
                         async c =>
                         {
                             PictureMaker.AddButton?.HideContextMenu();
-#if DIFFABLE_SCHEDULED_SERVICE_PAGE
                             MessagingCenter.Send<DiffableScheduledServicePage, VehicleItem>((DiffableScheduledServicePage)App.GetVehicleDetailPage(), "ReceiveServices", vehicle);
                             await (App.GetVehiclePage()).Navigation.PushAsync(new DiffableScheduledServicePage(vehicle));
-#endif
                         }
                     ),
                     UIAction.Create

@@ -12,5 +12,7 @@ namespace Jalvelix.iOS
         public static UIColor OffWhite => UIColor.White;
 
         public static UIColor Orange => UIColor.Orange;
+
+        public static UIColor BlackBg => UIColor.Black;
     }
 }

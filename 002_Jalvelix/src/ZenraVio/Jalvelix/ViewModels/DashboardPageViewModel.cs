@@ -16,7 +16,6 @@ using Jalvelix.IContracts;
 using Xamarin.Forms;
 using Jalvelix.EF.Context;
 using Jalvelix.Pages;
-using MvvmHelpers.Commands;
 
 namespace Jalvelix.ViewModels
 {
