@@ -263,7 +263,7 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task VehicleMenu_EditPhotosAndOdometer_OpenTheVehiclesPages()
+        public async Task VehicleMenu_EditPhotosOdometerAndServices_OpenTheVehiclesPages()
         {
             await Launch();
 
@@ -280,6 +280,9 @@ namespace Jalvelix.Tests
             var mileage = (MileagePageViewModel)Garage().Navigation.NavigationStack.Last().BindingContext;
             await AppStart.Until(() => mileage.VehicleBag != null);
             Assert.Equal("Weekend", mileage.Vehicle.Name);
+            TapVehicleMenu("Weekend", "Scheduled Services");
+            await AppStart.Until(() => Garage().Navigation.NavigationStack.Last() is DiffableScheduledServicePage);
+            Assert.Equal("Weekend", ((DiffableScheduledServiceViewModel)Garage().Navigation.NavigationStack.Last().BindingContext).Vehicle.Name);
         }
 
         /// <summary>The Daily's images, as its images page lists them.</summary>
