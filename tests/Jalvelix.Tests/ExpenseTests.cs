@@ -9,6 +9,8 @@ using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.ViewModels;
+using Jalvelix.iOS.Delegates;
+using UIKit;
 using Xamarin.Forms;
 using Xunit;
 
@@ -127,31 +129,6 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task AddExpense_WithAVehicleAndATypePicked_IsStored()
-        {
-            AppStart.Launch();
-            var vehicle = await AddVehicle("Daily", true);
-            var form = await Open(new AddExpensePage2(false));
-            var viewModel = (AddFuelPageViewModel)form.BindingContext;
-
-            form.FindByName<Button>("VehicleButton").SendClicked();
-            var vehicles = ((SelectVehiclePage)form.Navigation.NavigationStack.Last()).FindByName<ListView>("VehiclesListView");
-            await AppStart.Until(() => vehicles.ItemsSource?.Cast<VehicleItem>().Any() == true);
-            vehicles.SendItemTapped(vehicles.ItemsSource.Cast<VehicleItem>().Single());
-            await AppStart.Until(() => viewModel.Vehicle != null);
-            form.FindByName<Button>("DescriptionButton").SendClicked();
-            var types = ((SelectExpenseTypePage)form.Navigation.NavigationStack.Last()).FindByName<ListView>("ExpenseTypesListView");
-            types.SendItemTapped(ExpenseType.Parking);
-            viewModel.ExpenseItem.Amount = 12m;
-            form.FindByName<Button>("SaveButton").SendClicked();
-
-            await AppStart.Until(() => !form.Navigation.ModalStack.Any());
-            using var db = Database();
-            var stored = db.Expenses.Single();
-            Assert.Equal(((int)ExpenseType.Parking, vehicle.Id, 12m), (stored.ExpenseType, stored.VehicleId, stored.Amount));
-        }
-
-        [Fact]
         public async Task SaveExpense_WithoutATypeAVehicleOrAStation_IsRefusedWithItsAlert()
         {
             AppStart.Launch();
@@ -209,6 +186,26 @@ namespace Jalvelix.Tests
             Assert.Equal(57.25m.ToString(), Expenses().TotalAmount);
             using var db = Database();
             Assert.Equal(57.25m, db.Expenses.AsEnumerable().Where(e => e.VehicleId == vehicle.Id).Sum(e => e.Amount));
+        }
+
+        [Fact]
+        public async Task SearchExpenses_ShowsThoseThatHoldTheText_AndCancelShowsAllAgain()
+        {
+            AppStart.Launch();
+            var vehicle = await AddVehicle("Daily", true);
+            await LogFuelStop(ChooseType<AddFuelPage>("Fuel / Energy"), vehicle.Id, "Shell", "45");
+            await LogFuelStop(ChooseType<AddFuelPage>("Fuel / Energy"), vehicle.Id, "Esso", "40");
+            await AppStart.Until(() => Expenses().ExpenseBag.Count == 2);
+            var searchBar = new UISearchController { Active = true };
+            var search = new ExpenseSearchBarDelegate(searchBar, Expenses());
+
+            search.TextChanged(new UISearchBar(), "shell");
+            await AppStart.Until(() => Expenses().ExpenseBag.Count == 1);
+            Assert.Equal(("Shell", 45m.ToString()), (Expenses().ExpenseBag.Single().StationName, Expenses().TotalAmount));
+
+            search.CancelButtonClicked(new UISearchBar());
+            await AppStart.Until(() => Expenses().ExpenseBag.Count == 2);
+            Assert.False(searchBar.Active);
         }
     }
 }

@@ -6,6 +6,28 @@ namespace UIKit
 {
     public class UISearchController : UIViewController
     {
+        public bool Active { get; set; }
+    }
+
+    public class UISearchBar : UIView
+    {
+        public string Text { get; set; }
+    }
+
+    // What the search bar tells its delegate; a delegate overrides what it handles.
+    public abstract class UISearchBarDelegate : Foundation.NSObject
+    {
+        public virtual void TextChanged(UISearchBar searchBar, string searchText)
+        {
+        }
+
+        public virtual void SearchButtonClicked(UISearchBar searchBar)
+        {
+        }
+
+        public virtual void CancelButtonClicked(UISearchBar searchBar)
+        {
+        }
     }
 
     public class UISearchBarTextChangedEventArgs : EventArgs

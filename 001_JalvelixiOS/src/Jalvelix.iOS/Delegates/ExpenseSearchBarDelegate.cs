@@ -1,5 +1,4 @@
 using UIKit;
-using Jalvelix.Models.Expenses;
 using Jalvelix.Utilities;
 using Jalvelix.ViewModels;
 

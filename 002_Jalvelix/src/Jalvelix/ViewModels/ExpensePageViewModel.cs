@@ -256,6 +256,29 @@ namespace Jalvelix.ViewModels
             return ExpenseBag;
         }
 
+        /// <summary>
+        /// Shows the expenses of the vehicle whose name, type or description holds the text.
+        /// </summary>
+        public async Task SearchForText(string text)
+        {
+            Filter = text;
+            IsInSearchMode = true;
+
+            var expenses = (await GetPrimaryVehicleOnly()).Where(e => $"{e.ExpenseName} {e.Description} {e.StationName}".IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
+            ExpenseBag.ReplaceRange(expenses);
+            NoRecordsFound = ExpenseBag.Count == 0;
+            UpdateTotalAmount();
+        }
+
+        /// <summary>
+        /// Shows all the expenses of the vehicle again.
+        /// </summary>
+        public async Task LoadExpenseCategoriesAsync()
+        {
+            Filter = null;
+            await GetPrimaryVehicleOnly();
+        }
+
         public void ConfigureExpenseType()
         {
             ExpenseTypeBag.Clear();
