@@ -189,6 +189,28 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task EditExpense_FromTheExpensesList_ChangesIt()
+        {
+            AppStart.Launch();
+            var vehicle = await AddVehicle("Daily", true);
+            await LogFuelStop(ChooseType<AddFuelPage>("Fuel / Energy"), vehicle.Id, "Shell", "45");
+            await AppStart.Until(() => Expenses().ExpenseBag.Count == 1);
+            var page = Tabs().Children.OfType<ExpensePage>().Single();
+            var list = page.FindByName<ListView>("FeedListView");
+            await AppStart.Until(() => list.ItemsSource?.Cast<ExpenseItem>().Count() == 1);
+
+            list.SelectedItem = list.ItemsSource.Cast<ExpenseItem>().Single();
+            var form = (AddExpensePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
+            ((AddFuelPageViewModel)form.BindingContext).ExpenseItem.Amount = 50m;
+            form.FindByName<Button>("SaveButton").SendClicked();
+
+            await AppStart.Until(() => Expenses().ExpenseBag.SingleOrDefault()?.Amount == 50m);
+            Assert.Equal(50m.ToString(), Expenses().TotalAmount);
+            using var db = Database();
+            Assert.Equal((50m, (int)ExpenseType.Fuel, "Shell"), (db.Expenses.Single().Amount, db.Expenses.Single().ExpenseType, db.Expenses.Single().StationName));
+        }
+
+        [Fact]
         public async Task SearchExpenses_ShowsThoseThatHoldTheText_AndCancelShowsAllAgain()
         {
             AppStart.Launch();
