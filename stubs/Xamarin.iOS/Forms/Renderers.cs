@@ -18,10 +18,13 @@ namespace Xamarin.Forms.Platform.iOS
 {
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
+        public TElement OldElement { get; }
     }
 
     public class ImageRenderer : UIView
     {
+        public Image Element { get; }
+
         protected virtual void OnElementChanged(ElementChangedEventArgs<Image> e)
         {
         }

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.BookmarkNativeImage), typeof(BookmarkNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.BookmarkImage), typeof(BookmarkNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class BookmarkNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.CloseNativeImage), typeof(CloseNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.CloseImage), typeof(CloseNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class CloseNativeImage : FormsUIImageView

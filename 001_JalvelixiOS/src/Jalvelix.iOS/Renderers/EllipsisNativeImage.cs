@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.EllipsisNativeImage), typeof(EllipsisNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.EllipsisImage), typeof(EllipsisNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class EllipsisNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineLargeNativeImage), typeof(EngineLargeNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineImageLarge), typeof(EngineLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class EngineLargeNativeImage : FormsUIImageView

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineNativeImage), typeof(EngineNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineImage), typeof(EngineNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class EngineNativeImage : FormsUIImageView

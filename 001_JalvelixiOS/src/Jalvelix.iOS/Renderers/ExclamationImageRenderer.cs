@@ -5,12 +5,10 @@ using UIKit;
 using Jalvelix.Controls;
 using Jalvelix.ViewModels;
 using Jalvelix;
-using Jalvelix.RestServices;
 using Jalvelix.Models;
 using Xamarin.Forms.Platform.iOS;
 using Xamarin.Forms;
 using Foundation;
-using Jalvelix.Messages;
 
 [assembly: ExportRenderer(typeof(Image), typeof(ExclamationImageRenderer))]
 namespace Jalvelix.iOS.Renderers

@@ -5,7 +5,7 @@ using Jalvelix.iOS.Renderers;
 using Jalvelix.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
-[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExclamationNativeImage), typeof(ExclamationNativeImage))]
+[assembly: ExportRenderer(typeof(Jalvelix.Controls.ExclamationImage), typeof(ExclamationNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
 	public class ExclamationNativeImage : FormsUIImageView
