@@ -8,6 +8,7 @@ namespace Jalvelix.Comparers
 
         public KeyEqualityComparer(System.Func<T, TKey> keySelector)
         {
+            _keySelector = keySelector;
         }
     }
 }

@@ -16,6 +16,8 @@ namespace Jalvelix.Converters
 
             public ValueConverterImpl(Func<TSource, TDestination> converter, Func<TDestination, TSource> backConverter)
             {
+                _converter = converter;
+                _backConverter = backConverter;
             }
         }
     }
