@@ -12,6 +12,8 @@ namespace Xamarin.Forms
 
         public string ClassId { get; set; }
 
+        public string StyleId { get; set; }
+
         public Element Parent
         {
             get => _Parent;

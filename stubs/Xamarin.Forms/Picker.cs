@@ -56,4 +56,8 @@ namespace Xamarin.Forms
             }
         }
     }
+
+    public class TimePicker : View
+    {
+    }
 }

@@ -71,6 +71,20 @@ namespace Xamarin.Forms
         public string Placeholder { get; set; }
 
         public bool IsReadOnly { get; set; }
+
+        public bool IsPassword { get; set; }
+
+        public Keyboard Keyboard { get; set; } = Keyboard.Default;
+    }
+
+    // The keyboard an entry asks for.
+    public class Keyboard
+    {
+        public static Keyboard Default { get; } = new Keyboard();
+
+        public static Keyboard Numeric { get; } = new Keyboard();
+
+        public static Keyboard Telephone { get; } = new Keyboard();
     }
 
     public class SearchBar : View
@@ -155,7 +169,8 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file) => new FileImageSource { File = file };
     }
 
-    // A colour keeps the text it was made from.
+    // A colour keeps the text it was made from; two colours made from the same text are equal. The default colour
+    // (an element's own, where none was set) was made from none.
     public struct Color
     {
         string _Hex;
@@ -163,7 +178,19 @@ namespace Xamarin.Forms
         public static Color FromHex(string hex) => new Color { _Hex = hex };
 
         public string ToHex() => _Hex;
-        public static Color White => new Color();
+        public static Color White => FromHex("#FFFFFF");
+
+        public static Color Default => new Color();
+
+        public static Color Transparent => FromHex("#00FFFFFF");
+
+        public static bool operator ==(Color left, Color right) => left._Hex == right._Hex;
+
+        public static bool operator !=(Color left, Color right) => !(left == right);
+
+        public override bool Equals(object obj) => obj is Color other && this == other;
+
+        public override int GetHashCode() => _Hex?.GetHashCode() ?? 0;
     }
 
     public abstract class GestureRecognizer : Element

@@ -21,13 +21,44 @@ namespace Xamarin.Forms.Platform.iOS
         public TElement OldElement { get; }
     }
 
-    public class ImageRenderer : UIView
+    // The renderer of an element: it would draw the element; here it is registered and never created.
+    public class VisualElementRenderer<TElement> : UIView where TElement : VisualElement
     {
-        public Image Element { get; }
+        public TElement Element { get; }
 
-        protected virtual void OnElementChanged(ElementChangedEventArgs<Image> e)
+        protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
         {
         }
+    }
+
+    // The renderer of a view, with the native control that would show it.
+    public class ViewRenderer<TView, TNativeView> : VisualElementRenderer<TView> where TView : View where TNativeView : UIView
+    {
+        public TNativeView Control { get; }
+    }
+
+    public class ImageRenderer : ViewRenderer<Image, UIImageView>
+    {
+    }
+
+    public class EntryRenderer : ViewRenderer<Entry, UITextField>
+    {
+    }
+
+    public class EditorRenderer : ViewRenderer<Editor, UITextView>
+    {
+    }
+
+    public class PickerRenderer : ViewRenderer<Picker, UITextField>
+    {
+    }
+
+    public class DatePickerRenderer : ViewRenderer<DatePicker, UITextField>
+    {
+    }
+
+    public class TimePickerRenderer : ViewRenderer<TimePicker, UITextField>
+    {
     }
 
     public class FormsUIImageView : UIImageView

@@ -45,6 +45,8 @@ namespace UIKit
 
         public UITextBorderStyle BorderStyle { get; set; }
 
+        public UIKeyboardType KeyboardType { get; set; }
+
         public UITextAlignment TextAlignment { get; set; }
 
         public string AccessibilityIdentifier { get; set; }
@@ -53,6 +55,15 @@ namespace UIKit
         public virtual void DrawPlaceholder(CoreGraphics.CGRect rect)
         {
         }
+
+        // No keyboard shows on this host.
+        public bool ResignFirstResponder() => true;
+    }
+
+    public enum UIKeyboardType
+    {
+        Default,
+        DecimalPad
     }
 
     public class UIAlertController : UIViewController

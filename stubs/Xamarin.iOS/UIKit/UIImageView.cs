@@ -35,6 +35,9 @@ namespace UIKit
 
         public CALayer Layer { get; } = new CALayer();
 
+        // The view shown above the keyboard while this one is edited.
+        public UIView InputAccessoryView { get; set; }
+
         public NSLayoutXAxisAnchor LeadingAnchor { get; } = new NSLayoutXAxisAnchor();
 
         public NSLayoutXAxisAnchor TrailingAnchor { get; } = new NSLayoutXAxisAnchor();

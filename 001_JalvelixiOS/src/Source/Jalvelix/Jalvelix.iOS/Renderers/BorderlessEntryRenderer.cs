@@ -1,11 +1,12 @@
 using System;
 using UIKit;
+using Jalvelix.Controls;
 using Jalvelix.iOS.Renderers;
 using Jalvelix.Statics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
 
-[assembly: ExportRenderer(typeof(ExtEntry), typeof(BorderlessEntryRenderer))]
+[assembly: ExportRenderer(typeof(BorderlessEntry), typeof(BorderlessEntryRenderer))]
 namespace Jalvelix.iOS.Renderers
 {
     
@@ -18,15 +19,15 @@ namespace Jalvelix.iOS.Renderers
             {
                 return;
             }
-            if (Element is ExtEntry mEnt)
+            if (Element is BorderlessEntry mEnt)
             {
                 Control.BorderStyle = UITextBorderStyle.None;
 
-                if(mEnt.Type == EntryType.PhoneE164 || mEnt.InputView is NumericInputView) Control.KeyboardType = UIKeyboardType.DecimalPad;
+                if(mEnt.Keyboard == Keyboard.Telephone || mEnt.Keyboard == Keyboard.Numeric) Control.KeyboardType = UIKeyboardType.DecimalPad;
                 
                 AddDoneButton(); // Adds the DONE button
 
-            } else if (Element is ExtPasswordEntry pwEnt)
+            } else if (Element.IsPassword)
             {
                 Control.BorderStyle = UITextBorderStyle.None;
 

@@ -1,10 +1,11 @@
 using UIKit;
+using Jalvelix.Controls;
 using Jalvelix.iOS.Renderers;
 using Jalvelix.Statics;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;
 
-[assembly: ExportRenderer(typeof(ExtEntry), typeof(DoneEntryRenderer))]
+[assembly: ExportRenderer(typeof(DoneEntry), typeof(DoneEntryRenderer))]
 namespace Jalvelix.iOS.Renderers
 {
     public class DoneEntryRenderer : EntryRenderer
@@ -16,7 +17,7 @@ namespace Jalvelix.iOS.Renderers
             {
                 return;
             }
-            if (Element is ExtEntry mEnt && Element.BackgroundColor != Xamarin.Forms.Color.Default)
+            if (Element is DoneEntry mEnt && Element.BackgroundColor != Xamarin.Forms.Color.Default)
             {
                 Control.BorderStyle = UITextBorderStyle.None; // Adds the Roundedtext Border Style
 
@@ -39,7 +40,7 @@ namespace Jalvelix.iOS.Renderers
 
                 AddDoneButton(); // Adds the DONE button
 
-            } else if(Element is ExtPasswordEntry pwEnt)
+            } else if(Element.IsPassword)
             {
                 Control.BorderStyle = UITextBorderStyle.None; // Adds the Roundedtext Border Style
                 AddDoneButton(); // Adds the DONE button
