@@ -158,6 +158,10 @@ namespace Xamarin.Forms
         }
     }
 
+    public class ScrollView : View
+    {
+    }
+
     public class Image : View
     {
         public ImageSource Source { get; set; }

@@ -1,5 +1,4 @@
 using Jalvelix;
-using Jalvelix.Events;
 using Jalvelix.iOS.Renderers;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.iOS;

@@ -61,6 +61,17 @@ namespace Xamarin.Forms.Platform.iOS
     {
     }
 
+    public class FrameRenderer : VisualElementRenderer<Frame>
+    {
+    }
+
+    public class ScrollViewRenderer : UIScrollView
+    {
+        protected virtual void OnElementChanged(VisualElementChangedEventArgs e)
+        {
+        }
+    }
+
     public class FormsUIImageView : UIImageView
     {
     }
