@@ -196,7 +196,7 @@ namespace Xamarin.Forms
     }
 
     [ContentProperty("Sections")]
-    public class TableRoot : Element
+    public class TableRoot : Element, IEnumerable<TableSection>
     {
         public TableRoot()
         {
@@ -210,10 +210,14 @@ namespace Xamarin.Forms
         }
 
         public IList<TableSection> Sections { get; }
+
+        public IEnumerator<TableSection> GetEnumerator() => Sections.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 
     [ContentProperty("Cells")]
-    public class TableSection : Element
+    public class TableSection : Element, IEnumerable<Cell>
     {
         public TableSection()
         {
@@ -227,5 +231,9 @@ namespace Xamarin.Forms
         }
 
         public IList<Cell> Cells { get; }
+
+        public IEnumerator<Cell> GetEnumerator() => Cells.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -65,6 +65,21 @@ namespace Xamarin.Forms.Platform.iOS
     {
     }
 
+    // The source of a Forms table's rows.
+    public class TableViewModelRenderer : UITableViewSource
+    {
+        public TableViewModelRenderer(TableView model)
+        {
+        }
+    }
+
+    public class UnEvenTableViewModelRenderer : TableViewModelRenderer
+    {
+        public UnEvenTableViewModelRenderer(TableView model) : base(model)
+        {
+        }
+    }
+
     public class ScrollViewRenderer : UIScrollView
     {
         protected virtual void OnElementChanged(VisualElementChangedEventArgs e)
