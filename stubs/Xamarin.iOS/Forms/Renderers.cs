@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Forms.Platform.iOS (not served here): renderers are registered for the Forms
 // elements that they would draw; the plain host draws nothing, so none is created.
 using System;
+using System.ComponentModel;
 using UIKit;
 
 namespace Xamarin.Forms
@@ -19,6 +20,8 @@ namespace Xamarin.Forms.Platform.iOS
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
     {
         public TElement OldElement { get; }
+
+        public TElement NewElement { get; }
     }
 
     // The renderer of an element: it would draw the element; here it is registered and never created.
@@ -27,6 +30,10 @@ namespace Xamarin.Forms.Platform.iOS
         public TElement Element { get; }
 
         protected virtual void OnElementChanged(ElementChangedEventArgs<TElement> e)
+        {
+        }
+
+        protected virtual void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
         }
     }
@@ -58,6 +65,10 @@ namespace Xamarin.Forms.Platform.iOS
     }
 
     public class TimePickerRenderer : ViewRenderer<TimePicker, UITextField>
+    {
+    }
+
+    public class ListViewRenderer : ViewRenderer<ListView, UITableView>
     {
     }
 

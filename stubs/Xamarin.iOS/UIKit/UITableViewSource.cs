@@ -9,5 +9,13 @@ namespace UIKit
         public virtual void WillDisplayHeaderView(UITableView tableView, UIView headerView, nint section)
         {
         }
+
+        public virtual void RowSelected(UITableView tableView, NSIndexPath indexPath)
+        {
+        }
+
+        public virtual void RowDeselected(UITableView tableView, NSIndexPath indexPath)
+        {
+        }
     }
 }

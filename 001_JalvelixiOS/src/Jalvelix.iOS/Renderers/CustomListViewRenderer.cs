@@ -99,11 +99,11 @@ namespace Jalvelix.iOS.Renderers
 		IList<SettingsItem> tableItems;
 		readonly Foundation.NSString cellIdentifier = new Foundation.NSString("settings");
 
-		ISelectableVehicleViewModel _viewModel = null;
+		ISelectableShopViewModel _viewModel = null;
 
 		public IEnumerable<SettingsItem> Items { set { tableItems = (IList<SettingsItem>)value; } }
 
-		public ModernListViewSource(ModernListView view, ISelectableVehicleViewModel viewModel)
+		public ModernListViewSource(ModernListView view, ISelectableShopViewModel viewModel)
 		{
 			tableItems = view.SettingsItems;
 			this._viewModel = viewModel;

@@ -1,4 +1,3 @@
-using Jalvelix.Abstractions;
 using Jalvelix.Models;
 using Xamarin.Forms;
 

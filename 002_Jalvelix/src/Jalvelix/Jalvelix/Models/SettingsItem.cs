@@ -146,6 +146,34 @@ namespace Jalvelix.Models
             get => ChoosenOption;
             set => ChoosenOption = value;
         }
+
+        private bool _IsSelected;
+        /// <summary>
+        /// Whether the row is selected in the settings list.
+        /// </summary>
+        public bool IsSelected
+        {
+            get => _IsSelected;
+            private set
+            {
+                _IsSelected = value;
+                OnPropertyChanged("IsSelected");
+            }
+        }
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// The row is selected in the settings list.
+        /// </summary>
+        public void Selecd() => IsSelected = true;
+
+        /// <summary>
+        /// The row is no longer selected.
+        /// </summary>
+        public void Deselect() => IsSelected = false;
+
         #endregion
     }
 }
