@@ -167,18 +167,23 @@ namespace Xamarin.Forms
         internal readonly List<Page> Stack = new List<Page>();
         bool _IsShown;
 
+        // A navigation page with no page yet: the first page pushed is its root.
+        public NavigationPage()
+        {
+        }
+
         public NavigationPage(Page root)
         {
             root.Parent = this;
             Stack.Add(root);
         }
 
-        public Page CurrentPage => Stack[Stack.Count - 1];
+        public Page CurrentPage => Stack.Count == 0 ? null : Stack[Stack.Count - 1];
 
         public Task PushAsync(Page page)
         {
             if (_IsShown)
-                CurrentPage.SendDisappearing();
+                CurrentPage?.SendDisappearing();
             page.Parent = this;
             Stack.Add(page);
             if (_IsShown)
@@ -188,7 +193,7 @@ namespace Xamarin.Forms
 
         public Task<Page> PopAsync()
         {
-            if (Stack.Count == 1)
+            if (Stack.Count <= 1)
                 return Task.FromResult<Page>(null);
             var page = CurrentPage;
             Stack.Remove(page);
@@ -216,13 +221,13 @@ namespace Xamarin.Forms
         {
             _IsShown = true;
             base.SendAppearing();
-            CurrentPage.SendAppearing();
+            CurrentPage?.SendAppearing();
         }
 
         internal override void SendDisappearing()
         {
             _IsShown = false;
-            CurrentPage.SendDisappearing();
+            CurrentPage?.SendDisappearing();
             base.SendDisappearing();
         }
     }

@@ -1,5 +1,3 @@
-using Jalvelix.Contracts;
-using Jalvelix.Library;
 using Xamarin.Forms;
 
 namespace Jalvelix.Controls

@@ -91,6 +91,11 @@ namespace Xamarin.Forms.Platform.iOS
         }
     }
 
+    // The renderer of a tabbed page, a controller of its tabs.
+    public class TabbedRenderer : UIViewController
+    {
+    }
+
     public class ScrollViewRenderer : UIScrollView
     {
         protected virtual void OnElementChanged(VisualElementChangedEventArgs e)

@@ -1,4 +1,3 @@
-using Jalvelix.Library;
 using Xamarin.Forms;
 
 namespace Jalvelix.Navigator

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 
 using Xamarin.Forms.PlatformConfiguration;
 using FormsToolkit;
-using Jalvelix.Library;
-using Jalvelix.Library.Utilities;
 
 namespace Jalvelix.Navigator
 {
