@@ -99,6 +99,8 @@ namespace Xamarin.Forms
         }
 
         public string Placeholder { get; set; }
+
+        public ICommand SearchCommand { get; set; }
     }
 
     public class Switch : View

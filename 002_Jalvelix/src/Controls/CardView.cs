@@ -1,4 +1,3 @@
-using Jalvelix.Contracts;
 using Xamarin.Forms;
 
 namespace Jalvelix.Controls

@@ -1,6 +1,4 @@
 using Jalvelix.ViewModels;
-using Jalvelix.Contracts;
-using Jalvelix.Library;
 using Xamarin.Forms;
 
 namespace Jalvelix.Controls
