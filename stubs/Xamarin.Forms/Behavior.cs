@@ -13,5 +13,9 @@ namespace Xamarin.Forms
         protected virtual void OnAttachedTo(T bindable)
         {
         }
+
+        protected virtual void OnDetachingFrom(T bindable)
+        {
+        }
     }
 }

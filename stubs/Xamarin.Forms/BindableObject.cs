@@ -12,6 +12,7 @@ namespace Xamarin.Forms
         object _BindingContext;
         internal bool HasOwnBindingContext;
         readonly List<BindingExpression> _Bindings = new List<BindingExpression>();
+        internal readonly Dictionary<BindableProperty, object> Values = new Dictionary<BindableProperty, object>();
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -51,6 +52,13 @@ namespace Xamarin.Forms
 
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
             => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+
+        // The value of a property that another class attaches (an attached property) is kept with the object.
+        public void SetValue(BindableProperty property, object value)
+        {
+            Values[property] = value;
+            OnPropertyChanged(property.PropertyName);
+        }
     }
 
     public sealed class BindableProperty
@@ -60,6 +68,9 @@ namespace Xamarin.Forms
         public string PropertyName { get; }
 
         public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null)
+            => new BindableProperty(propertyName);
+
+        public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue)
             => new BindableProperty(propertyName);
     }
 
