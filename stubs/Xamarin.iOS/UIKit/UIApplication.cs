@@ -101,6 +101,15 @@ namespace UIKit
     {
         UIView _View;
 
+        public UIViewController()
+        {
+        }
+
+        // A controller made from its storyboard (an extension's) by its native handle.
+        public UIViewController(System.IntPtr handle)
+        {
+        }
+
         public UINavigationController NavigationController { get; internal set; }
 
         public UIModalPresentationStyle ModalPresentationStyle { get; set; }

@@ -37,6 +37,8 @@ namespace UIKit
 
         public static UIColor Orange { get; } = new UIColor();
 
+        public static UIColor FromCIColor(CoreImage.CIColor color) => new UIColor(color.Red, color.Green, color.Blue, color.Alpha);
+
         public static UIColor FromRGB(int red, int green, int blue) => new UIColor(red / 255f, green / 255f, blue / 255f, 1);
 
         public CoreGraphics.CGColor CGColor => new CoreGraphics.CGColor();

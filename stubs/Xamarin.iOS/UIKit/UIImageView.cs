@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): views that draw nothing; they keep their
 // subviews, their values and the constraints made on their anchors.
+using System;
 using System.Collections.Generic;
 using CoreAnimation;
 using CoreGraphics;
@@ -31,6 +32,10 @@ namespace UIKit
 
         public bool AutoresizesSubviews { get; set; }
 
+        public nfloat Alpha { get; set; } = 1;
+
+        public bool Hidden { get; set; }
+
         public bool TranslatesAutoresizingMaskIntoConstraints { get; set; } = true;
 
         public CALayer Layer { get; } = new CALayer();
@@ -57,6 +62,11 @@ namespace UIKit
             view.RemoveFromSuperview();
             _Subviews.Add(view);
             view.Superview = this;
+            view.MovedToSuperview();
+        }
+
+        public virtual void MovedToSuperview()
+        {
         }
 
         public void AddSubviews(params UIView[] views)

@@ -8,5 +8,7 @@ namespace UIKit
         public UIFont Font { get; set; }
 
         public UIColor TextColor { get; set; }
+
+        public UITextAlignment TextAlignment { get; set; }
     }
 }

@@ -24,6 +24,11 @@ namespace UIKit
         {
         }
 
+        public CGPoint ContentOffset { get; private set; }
+
+        // The content is moved at once.
+        public void SetContentOffset(CGPoint contentOffset, bool animated) => ContentOffset = contentOffset;
+
         public UIScrollViewContentInsetAdjustmentBehavior ContentInsetAdjustmentBehavior { get; set; }
     }
 

@@ -1,0 +1,29 @@
+// Stand-in for Xamarin.iOS' WebKit (the iOS host, not served here): a web view that keeps the page it is given
+// and draws nothing.
+using CoreGraphics;
+using Foundation;
+using UIKit;
+
+namespace WebKit
+{
+    public class WKWebView : UIView
+    {
+        public WKWebView(CGRect frame, WKWebViewConfiguration configuration) : base(frame)
+        {
+        }
+
+        public UIScrollView ScrollView { get; } = new UIScrollView();
+
+        public bool Opaque { get; set; } = true;
+
+        public NSString MaximumContentSizeCategory { get; set; }
+
+        internal string Html { get; private set; }
+
+        public void LoadHtmlString(string htmlString, NSUrl baseUrl) => Html = htmlString;
+    }
+
+    public class WKWebViewConfiguration : NSObject
+    {
+    }
+}
