@@ -3,8 +3,6 @@ namespace Plugin.Media.Abstractions
 {
     public enum VideoQuality
     {
-        Low,
-        Medium,
-        High
+        Medium = 1
     }
 }

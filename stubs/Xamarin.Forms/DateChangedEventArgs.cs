@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms (not served here): the day a person picked on a date picker, and the one before.
+// Stand-in for Xamarin.Forms (not served here): the day a person picked on a date picker.
 using System;
 
 namespace Xamarin.Forms
@@ -7,11 +7,8 @@ namespace Xamarin.Forms
     {
         public DateChangedEventArgs(DateTime oldDate, DateTime newDate)
         {
-            OldDate = oldDate;
             NewDate = newDate;
         }
-
-        public DateTime OldDate { get; }
 
         public DateTime NewDate { get; }
     }

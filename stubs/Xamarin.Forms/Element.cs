@@ -67,10 +67,6 @@ namespace Xamarin.Forms
 
         public Color BackgroundColor { get; set; }
 
-        public double TranslationX { get; set; }
-
-        public double TranslationY { get; set; }
-
         // Nothing is laid out: an element has no size.
         public Rectangle Bounds { get; set; }
     }
@@ -80,8 +76,6 @@ namespace Xamarin.Forms
         // Animations complete at once.
         public static System.Threading.Tasks.Task<bool> TranslateTo(this VisualElement view, double x, double y, uint length = 250)
         {
-            view.TranslationX = x;
-            view.TranslationY = y;
             return System.Threading.Tasks.Task.FromResult(true);
         }
     }

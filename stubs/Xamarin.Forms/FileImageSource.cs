@@ -3,6 +3,5 @@ namespace Xamarin.Forms
 {
     public sealed class FileImageSource : ImageSource
     {
-        public string File { get; set; }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Xamarin.Forms (not served here): the text of an entry before and after a change.
+// Stand-in for Xamarin.Forms (not served here): the text of an entry after a change.
 using System;
 
 namespace Xamarin.Forms
@@ -7,11 +7,8 @@ namespace Xamarin.Forms
     {
         public TextChangedEventArgs(string oldTextValue, string newTextValue)
         {
-            OldTextValue = oldTextValue;
             NewTextValue = newTextValue;
         }
-
-        public string OldTextValue { get; }
 
         public string NewTextValue { get; }
     }

@@ -5,18 +5,6 @@ namespace Xamarin.Forms
     {
         public Thickness(double left, double top, double right, double bottom)
         {
-            Left = left;
-            Top = top;
-            Right = right;
-            Bottom = bottom;
         }
-
-        public double Left { get; set; }
-
-        public double Top { get; set; }
-
-        public double Right { get; set; }
-
-        public double Bottom { get; set; }
     }
 }

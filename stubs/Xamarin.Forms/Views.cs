@@ -184,7 +184,7 @@ namespace Xamarin.Forms
     [System.ComponentModel.TypeConverter(typeof(ImageSourceConverter))]
     public abstract class ImageSource : Element
     {
-        public static ImageSource FromFile(string file) => new FileImageSource { File = file };
+        public static ImageSource FromFile(string file) => new FileImageSource();
     }
 
     // A colour keeps the text it was made from; two colours made from the same text are equal. The default colour

@@ -3,9 +3,6 @@ namespace Xamarin.Forms.PlatformConfiguration.iOSSpecific
 {
     public enum UIModalPresentationStyle
     {
-        FullScreen,
-        FormSheet,
-        Automatic,
         OverFullScreen,
         PageSheet
     }

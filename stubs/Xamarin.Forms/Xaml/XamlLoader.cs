@@ -15,7 +15,6 @@ namespace Xamarin.Forms.Xaml
 {
     public enum XamlCompilationOptions
     {
-        Skip = 1,
         Compile = 2
     }
 

@@ -7,9 +7,9 @@ namespace AVFoundation
 {
     public class AVStatusEventArgs : EventArgs
     {
-        public AVStatusEventArgs(bool status) => Status = status;
-
-        public bool Status { get; }
+        public AVStatusEventArgs(bool status)
+        {
+        }
     }
 
     public class AVAudioPlayer : NSObject

@@ -3,7 +3,6 @@ namespace EventKit
 {
     public enum EKEntityType
     {
-        Event = 0,
         Reminder = 1,
     }
 }

@@ -4,10 +4,6 @@ namespace EventKit
     public enum EKSourceType
     {
         Local = 0,
-        Exchange = 1,
         CalDav = 2,
-        MobileMe = 3,
-        Subscribed = 4,
-        Birthdays = 5,
     }
 }

@@ -4,10 +4,6 @@ namespace Foundation
 {
     public class NSIndexPath : NSObject
     {
-        public NSIndexPath()
-        {
-        }
-
         // The place that a person's tap or long press hits, as the host hands it over.
         internal NSIndexPath(int row, int section)
         {

@@ -8,21 +8,11 @@ namespace MessageUI
 {
     public enum MFMailComposeResult
     {
-        Cancelled,
-        Saved,
-        Sent,
-        Failed
+        Sent = 2
     }
 
     public class MFComposeResultEventArgs : EventArgs
     {
-        public MFComposeResultEventArgs(MFMailComposeViewController controller, MFMailComposeResult result, NSError error)
-        {
-            Controller = controller;
-            Result = result;
-            Error = error;
-        }
-
         public MFMailComposeViewController Controller { get; }
 
         public MFMailComposeResult Result { get; }

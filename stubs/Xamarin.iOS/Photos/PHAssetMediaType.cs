@@ -5,7 +5,6 @@ namespace Photos
     {
         Unknown,
         Image,
-        Video,
-        Audio
+        Video
     }
 }

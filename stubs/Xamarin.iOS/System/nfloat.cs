@@ -13,24 +13,17 @@ namespace System
 
         public static implicit operator nfloat(float value) => new nfloat(value);
         public static implicit operator nfloat(int value) => new nfloat(value);
-        public static implicit operator nfloat(long value) => new nfloat(value);
         public static explicit operator nfloat(double value) => new nfloat(value);
 
         public static implicit operator double(nfloat value) => value._Value;
-        public static explicit operator float(nfloat value) => (float)value._Value;
-        public static explicit operator int(nfloat value) => (int)value._Value;
 
-        public static nfloat operator +(nfloat value) => value;
         public static nfloat operator -(nfloat value) => new nfloat(-value._Value);
         public static nfloat operator +(nfloat left, nfloat right) => new nfloat(left._Value + right._Value);
-        public static nfloat operator -(nfloat left, nfloat right) => new nfloat(left._Value - right._Value);
         public static nfloat operator *(nfloat left, nfloat right) => new nfloat(left._Value * right._Value);
         public static nfloat operator /(nfloat left, nfloat right) => new nfloat(left._Value / right._Value);
 
         public static bool operator ==(nfloat left, nfloat right) => left._Value == right._Value;
         public static bool operator !=(nfloat left, nfloat right) => left._Value != right._Value;
-        public static bool operator <(nfloat left, nfloat right) => left._Value < right._Value;
-        public static bool operator >(nfloat left, nfloat right) => left._Value > right._Value;
         public static bool operator <=(nfloat left, nfloat right) => left._Value <= right._Value;
         public static bool operator >=(nfloat left, nfloat right) => left._Value >= right._Value;
 

@@ -8,15 +8,13 @@ namespace UIKit
 {
     public enum UIAlertControllerStyle
     {
-        ActionSheet,
-        Alert
+        Alert = 1
     }
 
     public enum UIAlertActionStyle
     {
         Default,
-        Cancel,
-        Destructive
+        Cancel
     }
 
     public class UIAlertAction : Foundation.NSObject
@@ -62,8 +60,7 @@ namespace UIKit
 
     public enum UIKeyboardType
     {
-        Default,
-        DecimalPad
+        DecimalPad = 8
     }
 
     public class UIAlertController : UIViewController
@@ -71,14 +68,12 @@ namespace UIKit
         readonly List<UIAlertAction> _Actions = new List<UIAlertAction>();
         readonly List<UITextField> _TextFields = new List<UITextField>();
 
-        public string Title { get; private set; }
-
         public string Message { get; private set; }
 
         public UITextField[] TextFields => _TextFields.ToArray();
 
         public static UIAlertController Create(string title, string message, UIAlertControllerStyle preferredStyle)
-            => new UIAlertController { Title = title, Message = message };
+            => new UIAlertController { Message = message };
 
         public void AddAction(UIAlertAction action) => _Actions.Add(action);
 

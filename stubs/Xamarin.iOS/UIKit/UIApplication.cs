@@ -14,15 +14,12 @@ namespace UIKit
     public enum UIApplicationState
     {
         Active,
-        Inactive,
-        Background
+        Background = 2
     }
 
     public enum UIBackgroundFetchResult
     {
-        NewData,
-        NoData,
-        Failed
+        NoData = 1
     }
 
     public class UIApplication : NSObject
@@ -46,9 +43,10 @@ namespace UIKit
         {
         }
 
-        public bool StatusBarHidden { get; private set; }
-
-        public void SetStatusBarHidden(bool hidden, UIStatusBarAnimation animation) => StatusBarHidden = hidden;
+        // The status bar is not drawn.
+        public void SetStatusBarHidden(bool hidden, UIStatusBarAnimation animation)
+        {
+        }
 
         public static void Main(string[] args, string principalClassName, string delegateClassName)
         {
@@ -83,8 +81,6 @@ namespace UIKit
 
     public class UIApplicationShortcutItem : NSObject
     {
-        public UIApplicationShortcutItem(string type) => Type = type;
-
         public string Type { get; }
     }
 
@@ -164,16 +160,12 @@ namespace UIKit
 
     public enum UIModalPresentationStyle
     {
-        FullScreen,
-        PageSheet,
-        FormSheet
+        FormSheet = 2
     }
 
     public enum UIStatusBarAnimation
     {
-        None,
-        Fade,
-        Slide
+        Slide = 2
     }
 
     public class UINavigationController : UIViewController

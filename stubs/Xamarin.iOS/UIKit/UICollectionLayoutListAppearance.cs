@@ -4,7 +4,6 @@ namespace UIKit
     public enum UICollectionLayoutListAppearance
     {
         Plain,
-        Grouped,
-        InsetGrouped,
+        InsetGrouped = 2,
     }
 }

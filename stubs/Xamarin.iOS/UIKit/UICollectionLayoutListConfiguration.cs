@@ -7,10 +7,7 @@ namespace UIKit
     {
         public UICollectionLayoutListConfiguration(UICollectionLayoutListAppearance appearance)
         {
-            Appearance = appearance;
         }
-
-        public UICollectionLayoutListAppearance Appearance { get; }
 
         public UICollectionLayoutListHeaderMode HeaderMode { get; set; }
 

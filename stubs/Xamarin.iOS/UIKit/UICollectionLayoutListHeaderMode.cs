@@ -3,8 +3,6 @@ namespace UIKit
 {
     public enum UICollectionLayoutListHeaderMode
     {
-        None,
-        Supplementary,
-        FirstItemInSection,
+        FirstItemInSection = 2,
     }
 }

@@ -1,11 +1,9 @@
-// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a layout made of sections, here the list one; it keeps its configuration.
+// Stand-in for Xamarin.iOS' UIKit (the iOS host, not served here): a layout made of sections, here the list one; nothing is laid out.
 namespace UIKit
 {
     public class UICollectionViewCompositionalLayout : UICollectionViewLayout
     {
-        internal UICollectionLayoutListConfiguration Configuration { get; private set; }
-
         public static UICollectionViewCompositionalLayout GetLayout(UICollectionLayoutListConfiguration configuration)
-            => new UICollectionViewCompositionalLayout { Configuration = configuration };
+            => new UICollectionViewCompositionalLayout();
     }
 }

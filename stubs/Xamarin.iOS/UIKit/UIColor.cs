@@ -12,19 +12,7 @@ namespace UIKit
 
         public UIColor(nfloat red, nfloat green, nfloat blue, nfloat alpha)
         {
-            Red = red;
-            Green = green;
-            Blue = blue;
-            Alpha = alpha;
         }
-
-        internal nfloat Red { get; }
-
-        internal nfloat Green { get; }
-
-        internal nfloat Blue { get; }
-
-        internal nfloat Alpha { get; } = 1;
 
         // The colour for the screen's traits, which here are the light ones.
         public static UIColor FromDynamicProvider(Func<UITraitCollection, UIColor> dynamicProvider) => dynamicProvider(UIScreen.MainScreen.TraitCollection);
@@ -37,7 +25,7 @@ namespace UIKit
 
         public static UIColor Orange { get; } = new UIColor();
 
-        public static UIColor FromCIColor(CoreImage.CIColor color) => new UIColor(color.Red, color.Green, color.Blue, color.Alpha);
+        public static UIColor FromCIColor(CoreImage.CIColor color) => new UIColor();
 
         public static UIColor FromRGB(int red, int green, int blue) => new UIColor(red / 255f, green / 255f, blue / 255f, 1);
 

@@ -17,7 +17,6 @@ namespace UIKit
 
     public enum UIUserInterfaceIdiom
     {
-        Unspecified = -1,
         Phone = 0,
         Pad = 1
     }

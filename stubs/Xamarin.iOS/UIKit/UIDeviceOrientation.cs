@@ -3,10 +3,8 @@ namespace UIKit
 {
     public enum UIDeviceOrientation
     {
-        Unknown,
-        Portrait,
-        PortraitUpsideDown,
-        LandscapeLeft,
+        Portrait = 1,
+        LandscapeLeft = 3,
         LandscapeRight
     }
 }

@@ -3,9 +3,6 @@ namespace UIKit
 {
     public enum UIDocumentPickerMode
     {
-        Import,
-        Open,
-        ExportToService,
-        MoveToService
+        Import
     }
 }

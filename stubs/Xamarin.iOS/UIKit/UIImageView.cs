@@ -95,8 +95,6 @@ namespace UIKit
 
     public enum UIViewContentMode
     {
-        ScaleToFill,
-        ScaleAspectFit,
-        ScaleAspectFill
+        ScaleAspectFill = 2
     }
 }

@@ -4,8 +4,6 @@ namespace UIKit
     [System.Flags]
     public enum UIMenuElementAttributes
     {
-        Disabled = 1,
-        Destructive = 2,
-        Hidden = 4
+        Destructive = 2
     }
 }

@@ -3,7 +3,6 @@ namespace UIKit
 {
     public enum UIMenuElementImagePlacement
     {
-        Automatic,
-        BlockUntilRealized
+        BlockUntilRealized = 1
     }
 }

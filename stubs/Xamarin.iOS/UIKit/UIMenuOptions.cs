@@ -4,7 +4,6 @@ namespace UIKit
     [System.Flags]
     public enum UIMenuOptions
     {
-        DisplayInline = 1,
-        Destructive = 2
+        DisplayInline = 1
     }
 }

@@ -24,19 +24,15 @@ namespace UIKit
         {
         }
 
-        public CGPoint ContentOffset { get; private set; }
-
-        // The content is moved at once.
-        public void SetContentOffset(CGPoint contentOffset, bool animated) => ContentOffset = contentOffset;
+        public void SetContentOffset(CGPoint contentOffset, bool animated)
+        {
+        }
 
         public UIScrollViewContentInsetAdjustmentBehavior ContentInsetAdjustmentBehavior { get; set; }
     }
 
     public enum UIScrollViewContentInsetAdjustmentBehavior
     {
-        Automatic,
-        ScrollableAxes,
-        Never,
-        Always
+        Never = 2
     }
 }

@@ -32,6 +32,5 @@ namespace UIKit
 
     public class UISearchBarTextChangedEventArgs : EventArgs
     {
-        public string SearchText { get; set; }
     }
 }

@@ -34,10 +34,7 @@ namespace UIKit
 
     public enum UISegmentedControlStyle
     {
-        Plain,
-        Bordered,
-        Bar,
-        Bezeled
+        Bar = 2
     }
 
     public class UITextAttributes

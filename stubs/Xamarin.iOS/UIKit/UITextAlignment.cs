@@ -4,9 +4,6 @@ namespace UIKit
     public enum UITextAlignment
     {
         Left,
-        Center,
-        Right,
-        Justified,
-        Natural
+        Center
     }
 }

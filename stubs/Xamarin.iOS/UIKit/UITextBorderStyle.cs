@@ -3,9 +3,6 @@ namespace UIKit
 {
     public enum UITextBorderStyle
     {
-        None,
-        Line,
-        Bezel,
-        RoundedRect
+        None
     }
 }

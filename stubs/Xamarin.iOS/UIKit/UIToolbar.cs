@@ -27,15 +27,12 @@ namespace UIKit
     {
         public UIBarButtonItem(UIBarButtonSystemItem systemItem)
         {
-            SystemItem = systemItem;
         }
 
         public UIBarButtonItem(UIBarButtonSystemItem systemItem, EventHandler handler) : this(systemItem)
         {
             Clicked += handler;
         }
-
-        internal UIBarButtonSystemItem SystemItem { get; }
 
         public event EventHandler Clicked;
     }

@@ -10,8 +10,7 @@ namespace UIKit
 
     public enum UIUserInterfaceStyle
     {
-        Unspecified,
-        Light,
+        Light = 1,
         Dark
     }
 }

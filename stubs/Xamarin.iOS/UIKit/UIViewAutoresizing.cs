@@ -4,7 +4,6 @@ namespace UIKit
     [System.Flags]
     public enum UIViewAutoresizing
     {
-        None = 0,
         FlexibleWidth = 2,
         FlexibleHeight = 16
     }

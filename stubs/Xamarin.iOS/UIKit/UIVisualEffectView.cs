@@ -10,10 +10,7 @@ namespace UIKit
 
         public UIVisualEffectView(UIVisualEffect effect)
         {
-            Effect = effect;
         }
-
-        public UIVisualEffect Effect { get; }
 
         public UIView ContentView { get; } = new UIView();
     }
@@ -34,8 +31,6 @@ namespace UIKit
 
     public enum UIBlurEffectStyle
     {
-        ExtraLight,
-        Light,
-        Dark
+        ExtraLight
     }
 }

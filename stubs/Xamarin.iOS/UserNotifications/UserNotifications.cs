@@ -8,7 +8,6 @@ namespace UserNotifications
     [Flags]
     public enum UNAuthorizationOptions
     {
-        None = 0,
         Badge = 1,
         Sound = 2,
         Alert = 4,
@@ -18,7 +17,6 @@ namespace UserNotifications
     [Flags]
     public enum UNNotificationPresentationOptions
     {
-        None = 0,
         Badge = 1,
         Sound = 2,
         Alert = 4

@@ -1,5 +1,4 @@
-// Stand-in for Xamarin.iOS' WebKit (the iOS host, not served here): a web view that keeps the page it is given
-// and draws nothing.
+// Stand-in for Xamarin.iOS' WebKit (the iOS host, not served here): a web view that loads and draws nothing.
 using CoreGraphics;
 using Foundation;
 using UIKit;
@@ -18,9 +17,9 @@ namespace WebKit
 
         public NSString MaximumContentSizeCategory { get; set; }
 
-        internal string Html { get; private set; }
-
-        public void LoadHtmlString(string htmlString, NSUrl baseUrl) => Html = htmlString;
+        public void LoadHtmlString(string htmlString, NSUrl baseUrl)
+        {
+        }
     }
 
     public class WKWebViewConfiguration : NSObject
