@@ -61,16 +61,42 @@ namespace Xamarin.Forms
     {
         string _Text;
 
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+
+        // What a person types; a change of the text is told to the TextChanged handlers.
         [TwoWay]
         public string Text
         {
             get => _Text;
-            set { _Text = value; OnPropertyChanged(); }
+            set
+            {
+                var old = _Text;
+                _Text = value;
+                OnPropertyChanged();
+                if (old != value)
+                    TextChanged?.Invoke(this, new TextChangedEventArgs(old, value));
+            }
         }
+
+        public int CursorPosition { get; set; }
 
         public string Placeholder { get; set; }
 
         public bool IsReadOnly { get; set; }
+
+        public bool IsPassword { get; set; }
+
+        public Keyboard Keyboard { get; set; } = Keyboard.Default;
+    }
+
+    // The keyboard an entry asks for.
+    public class Keyboard
+    {
+        public static Keyboard Default { get; } = new Keyboard();
+
+        public static Keyboard Numeric { get; } = new Keyboard();
+
+        public static Keyboard Telephone { get; } = new Keyboard();
     }
 
     public class SearchBar : View
@@ -85,6 +111,8 @@ namespace Xamarin.Forms
         }
 
         public string Placeholder { get; set; }
+
+        public ICommand SearchCommand { get; set; }
     }
 
     public class Switch : View
@@ -144,6 +172,10 @@ namespace Xamarin.Forms
         }
     }
 
+    public class ScrollView : View
+    {
+    }
+
     public class Image : View
     {
         public ImageSource Source { get; set; }
@@ -152,10 +184,11 @@ namespace Xamarin.Forms
     [System.ComponentModel.TypeConverter(typeof(ImageSourceConverter))]
     public abstract class ImageSource : Element
     {
-        public static ImageSource FromFile(string file) => new FileImageSource { File = file };
+        public static ImageSource FromFile(string file) => new FileImageSource();
     }
 
-    // A colour keeps the text it was made from.
+    // A colour keeps the text it was made from; two colours made from the same text are equal. The default colour
+    // (an element's own, where none was set) was made from none.
     public struct Color
     {
         string _Hex;
@@ -163,7 +196,19 @@ namespace Xamarin.Forms
         public static Color FromHex(string hex) => new Color { _Hex = hex };
 
         public string ToHex() => _Hex;
-        public static Color White => new Color();
+        public static Color White => FromHex("#FFFFFF");
+
+        public static Color Default => new Color();
+
+        public static Color Transparent => FromHex("#00FFFFFF");
+
+        public static bool operator ==(Color left, Color right) => left._Hex == right._Hex;
+
+        public static bool operator !=(Color left, Color right) => !(left == right);
+
+        public override bool Equals(object obj) => obj is Color other && this == other;
+
+        public override int GetHashCode() => _Hex?.GetHashCode() ?? 0;
     }
 
     public abstract class GestureRecognizer : Element

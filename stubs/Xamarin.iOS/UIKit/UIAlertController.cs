@@ -8,15 +8,13 @@ namespace UIKit
 {
     public enum UIAlertControllerStyle
     {
-        ActionSheet,
-        Alert
+        Alert = 1
     }
 
     public enum UIAlertActionStyle
     {
         Default,
-        Cancel,
-        Destructive
+        Cancel
     }
 
     public class UIAlertAction : Foundation.NSObject
@@ -45,6 +43,8 @@ namespace UIKit
 
         public UITextBorderStyle BorderStyle { get; set; }
 
+        public UIKeyboardType KeyboardType { get; set; }
+
         public UITextAlignment TextAlignment { get; set; }
 
         public string AccessibilityIdentifier { get; set; }
@@ -53,6 +53,14 @@ namespace UIKit
         public virtual void DrawPlaceholder(CoreGraphics.CGRect rect)
         {
         }
+
+        // No keyboard shows on this host.
+        public bool ResignFirstResponder() => true;
+    }
+
+    public enum UIKeyboardType
+    {
+        DecimalPad = 8
     }
 
     public class UIAlertController : UIViewController
@@ -60,14 +68,12 @@ namespace UIKit
         readonly List<UIAlertAction> _Actions = new List<UIAlertAction>();
         readonly List<UITextField> _TextFields = new List<UITextField>();
 
-        public string Title { get; private set; }
-
         public string Message { get; private set; }
 
         public UITextField[] TextFields => _TextFields.ToArray();
 
         public static UIAlertController Create(string title, string message, UIAlertControllerStyle preferredStyle)
-            => new UIAlertController { Title = title, Message = message };
+            => new UIAlertController { Message = message };
 
         public void AddAction(UIAlertAction action) => _Actions.Add(action);
 

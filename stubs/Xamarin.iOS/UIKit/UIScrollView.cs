@@ -24,14 +24,15 @@ namespace UIKit
         {
         }
 
+        public void SetContentOffset(CGPoint contentOffset, bool animated)
+        {
+        }
+
         public UIScrollViewContentInsetAdjustmentBehavior ContentInsetAdjustmentBehavior { get; set; }
     }
 
     public enum UIScrollViewContentInsetAdjustmentBehavior
     {
-        Automatic,
-        ScrollableAxes,
-        Never,
-        Always
+        Never = 2
     }
 }
