@@ -31,6 +31,7 @@ namespace Jalvelix
             ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
             ServiceContainer.Register<IMediaAgent>(() => new MediaAgent());
             ServiceContainer.Register<IServiceAgent>(() => new ServiceAgent());
+            ServiceContainer.Register<IAppMessageAgent>(() => new AppMessageAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())

@@ -18,8 +18,6 @@ namespace Jalvelix.Repositories
 
         public new async Task Add(AppMessage appMssage)
         {
-            _Context.Entry(appMssage.LanguageCode).State = EntityState.Unchanged;
-            _Context.Entry(appMssage.Language).State = EntityState.Unchanged;
             await _Context.AppMessages.AddAsync(appMssage);
             _Context.SaveChanges();
         }
@@ -27,34 +25,29 @@ namespace Jalvelix.Repositories
         public void UpdateAppMessage(AppMessage appMssage)
         {
             var entry = _Context.AppMessages.First(c => c.Id == appMssage.Id);
-            _Context.Entry(entry.LanguageCode).State = EntityState.Unchanged;
-            _Context.Entry(entry.Language).State = EntityState.Unchanged;
+            _Context.Entry(entry).CurrentValues.SetValues(appMssage);
             _Context.SaveChanges();
         }
 
         public new async Task<int> DeleteAsync(AppMessage appMssage)
         {
-            _Context.Entry(appMssage.LanguageCode).State = EntityState.Unchanged;
-            _Context.Entry(appMssage.Language).State = EntityState.Unchanged;
             return await base.DeleteAsync(appMssage);
         }
 
         public async Task<IEnumerable<AppMessage>> GetAllAsync(bool isDeleted)
         {
             var appMessages = await _Context.AppMessages
-                .Include(m => m.LanguageCode)
-                .Include(m => m.Language)
                 .Where(ec => ec.IsDeleted == isDeleted)
                 .Select(m => new AppMessage
                 {
                     Id = m.Id,
-                    LanguageCode = m.LanguageCode,
+                    Title = m.Title,
                     Message = m.Message,
-                    LanguageId = m.LanguageId,
-                    Language = m.Language,
+                    IsNotify = m.IsNotify,
+                    IsRead = m.IsRead,
                     IsDeleted = m.IsDeleted,
-                    CreatedOn = m.CreatedOn,
-                    ModifiedOn = m.ModifiedOn
+                    NotificationDate = m.NotificationDate,
+                    ContentType = m.ContentType
                 })
                 .OrderBy(m => m.Message)
                 .ToListAsync();
@@ -63,7 +56,6 @@ namespace Jalvelix.Repositories
 
         public async Task<List<AppMessageItem>> GetAllForListAsync(List<AppMessage> appMessages)
         {
-            string[] cultures = { "fi", "sv", "en" };
             if (appMessages == null)
                 return null;
             var items = new List<AppMessageItem>();
@@ -72,24 +64,13 @@ namespace Jalvelix.Repositories
                 var appMsg = new AppMessageItem
                 {
                     Id = item.Id,
-                    LanguageCode = item.LanguageCode,
-                    LanguageCodeName = item.LanguageCode.Names
-                    .Where(l => cultures.Contains(l.Culture) && l.IsDeleted == false)
-                    .OrderBy(l => l.Name)
-                    .First().Name,
+                    Title = item.Title,
                     Message = item.Message,
-                    LanguageId = item.LanguageId,
-                    Language = item.Language,
-                    LanguageName = item.Language.Names
-                    .Where(l => cultures.Contains(l.Culture) && l.IsDeleted == false)
-                    .OrderBy(l => l.Name)
-                    .First().Name,
+                    IsNotify = item.IsNotify,
+                    IsRead = item.IsRead,
                     IsDeleted = item.IsDeleted,
-                    CreatedOn = item.CreatedOn,
-                    ModifiedOn = item.ModifiedOn,
-                    Swedish = (await _Context.AppMessageNames.Where(l => l.AppMessage == item && l.Culture == "sv" && l.IsDeleted == false).FirstOrDefaultAsync())?.Name,
-                    Finnish = (await _Context.AppMessageNames.Where(l => l.AppMessage == item && l.Culture == "fi" && l.IsDeleted == false).FirstOrDefaultAsync())?.Name,
-                    English = (await _Context.AppMessageNames.Where(l => l.AppMessage == item && l.Culture == "en" && l.IsDeleted == false).FirstOrDefaultAsync())?.Name
+                    NotificationDate = item.NotificationDate,
+                    ContentType = item.ContentType
                 };
                 items.Add(appMsg);
             }
@@ -97,13 +78,11 @@ namespace Jalvelix.Repositories
             return items;
         }
 
-        public async Task<AppMessage> GetAppMessageByIdAsync(int id)
+        public async Task<AppMessage> GetAppMessageByIdAsync(Guid id)
         {
             var db = _Context;
 
             return await db.AppMessages
-                .Include(l => l.LanguageCode)
-                .Include(l => l.Language)
                 .FirstOrDefaultAsync(c => c.Id == id);
         }
     }

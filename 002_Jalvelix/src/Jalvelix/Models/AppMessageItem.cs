@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Jalvelix;
 using Jalvelix.Repositories;
 using Jalvelix.ViewModels;
-using Jalvelix.Messages;
 using Jalvelix.Enums;
 using Xamarin.Forms;
 using Jalvelix.ViewModels;
@@ -40,5 +39,41 @@ namespace Jalvelix.Models {
 				}
             }
         }
+
+        public AppMessageItem()
+        {
+        }
+
+        /// <summary>
+        /// The item of a message as the database holds it.
+        /// </summary>
+        public AppMessageItem(Jalvelix.EF.Models.AppMessage appMessage)
+        {
+            Id = appMessage.Id;
+            Title = appMessage.Title;
+            Message = appMessage.Message;
+            IsNotify = appMessage.IsNotify;
+            IsRead = appMessage.IsRead;
+            NotificationDate = appMessage.NotificationDate;
+            ContentType = appMessage.ContentType;
+            LastUpdatedDate = appMessage.LastUpdatedDate;
+            IsDeleted = appMessage.IsDeleted;
+        }
+
+        /// <summary>
+        /// The message as the database holds it.
+        /// </summary>
+        public Jalvelix.EF.Models.AppMessage AppMessage => new Jalvelix.EF.Models.AppMessage
+        {
+            Id = Id,
+            Title = Title,
+            Message = Message,
+            IsNotify = IsNotify,
+            IsRead = IsRead,
+            NotificationDate = NotificationDate,
+            ContentType = ContentType,
+            LastUpdatedDate = LastUpdatedDate,
+            IsDeleted = IsDeleted,
+        };
     }
 }

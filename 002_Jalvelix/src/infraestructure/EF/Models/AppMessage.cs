@@ -13,5 +13,10 @@ namespace Jalvelix.EF.Models
         public int ContentType { get; set; } 
         public string LastUpdatedDate { get; set; } 
         public bool IsDeleted { get; set; } 
+
+        /// <summary>
+        /// 1 once the iCloud sync has sent the message, 0 until then.
+        /// </summary>
+        public int TransmitStatus { get; set; }
     }
 }
