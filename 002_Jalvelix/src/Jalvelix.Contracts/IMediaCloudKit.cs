@@ -1,3 +1,4 @@
+using Jalvelix.EF.Models;
 using Jalvelix.Models;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -6,7 +7,7 @@ using System;
 
 namespace Jalvelix.IContracts
 {
-    public interface IMediaCloudKit
+    public interface IMediaCloudKit : ICloudKitSync<MediaItem, Jalvelix.EF.Models.Media>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task UpdateMediaAsync(MediaItem media);
@@ -25,5 +26,13 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         void SaveMediaBackgroundTask(List<MediaItem> items);
+
+        Task<List<MediaItem>> GetForTransmission();
+
+        void GetPhotosForTransmission(List<MediaItem> items);
+
+        Task UpdateTransmittedStatus(List<MediaItem> items);
+
+        Task<List<Jalvelix.EF.Models.Media>> GetData();
     }
 }

@@ -7,7 +7,7 @@ using System;
 
 namespace Jalvelix.IContracts
 {
-    public interface IMileageCloudKit
+    public interface IMileageCloudKit : ICloudKitSync<MileageItem, Mileage>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task SaveMileage(MileageItem mileage);
@@ -20,5 +20,11 @@ namespace Jalvelix.IContracts
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task PurgeRecord(Guid id);
+
+        Task<List<Mileage>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<Mileage> mileages);
+
+        Task<List<Mileage>> GetData(MileageSearchParameters searchParameters);
     }
 }

@@ -1,11 +1,15 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Jalvelix.Agents;
 using Jalvelix.EF;
 using Jalvelix.Enums;
 using Jalvelix.IContracts;
+using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.UoW;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
 
 namespace Jalvelix
@@ -68,6 +72,24 @@ namespace Jalvelix
         /// The root page's Service tab (the place of its deep link, 2), which shows a vehicle's scheduled services.
         /// </summary>
         public static Page GetVehicleDetailPage() => RootPage().Children.ElementAtOrDefault(2);
+
+        /// <summary>
+        /// Syncs the app's records with iCloud when iCloud sync is on: the app messages' check, then the upload of
+        /// the records not sent yet, then the download of iCloud's records.
+        /// </summary>
+        public static async Task SyncICloudAsync()
+        {
+            var cloudKitSync = await ServiceContainer.Resolve<IPreferenceAgent>().GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync);
+            if (cloudKitSync?.Value != 1)
+                return;
+
+            // CloudKitSyncViewModel calls nothing on its agent (README: CloudKitAgent)
+            var sync = new CloudKitSyncViewModel(null);
+            var progress = new Progress<TaskReporter>();
+            await sync.SyncCheck();
+            await sync.UploadTask(progress);
+            await sync.DownloadTask(progress);
+        }
 
         static JalvelixTabbedPage RootPage() => Current.MainPage.Navigation.NavigationStack.OfType<JalvelixTabbedPage>().First();
     }

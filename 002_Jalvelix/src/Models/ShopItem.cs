@@ -323,6 +323,40 @@ namespace Jalvelix.Models
         #region Shop
 
         /// <summary>
+        /// The item of a shop as the database holds it.
+        /// </summary>
+        public ShopItem(Shop shop)
+        {
+            Shop = shop;
+        }
+
+        /// <summary>
+        /// The shop as the database holds it, for the iCloud sync.
+        /// </summary>
+        public Shop ToEF() => Shop;
+
+        Guid? _CloudKitId;
+
+        /// <summary>
+        /// The name of the shop's record in iCloud: the shop's Id unless set.
+        /// </summary>
+        public Guid CloudKitId
+        {
+            get => _CloudKitId ?? Id;
+            set => _CloudKitId = value;
+        }
+
+        /// <summary>
+        /// The shop's Id, as iCloud's record names it.
+        /// </summary>
+        public Guid Identifier => Id;
+
+        /// <summary>
+        /// When the shop last changed (its LastUpdatedDate), as a moment.
+        /// </summary>
+        public DateTime LastUpdateDate => DateTime.TryParse(LastUpdatedDate, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var date) ? date : DateTime.Now;
+
+        /// <summary>
         /// The shop as the database holds it.
         /// </summary>
         public Shop Shop

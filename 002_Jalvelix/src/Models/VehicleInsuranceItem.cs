@@ -105,6 +105,19 @@ namespace Jalvelix.Models
         #region VehicleInsurance
 
         /// <summary>
+        /// The item of a vehicle insurance as the database holds it.
+        /// </summary>
+        public VehicleInsuranceItem(VehicleInsurance insurance)
+        {
+            VehicleInsurance = insurance;
+        }
+
+        /// <summary>
+        /// The vehicle insurance as the database holds it, for the iCloud sync.
+        /// </summary>
+        public VehicleInsurance ToEF() => VehicleInsurance;
+
+        /// <summary>
         /// The vehicle insurance as the database holds it; setting it fills the item, with the names of
         /// its vehicle and company where they come with it.
         /// </summary>

@@ -289,6 +289,11 @@ namespace Jalvelix.Models
             IsDeleted = IsDeleted,
         };
 
+        /// <summary>
+        /// The vehicle as the database holds it, for the iCloud sync.
+        /// </summary>
+        public Vehicle ToEF() => Vehicle;
+
         public Guid Id
         {
             [MethodImpl(MethodImplOptions.NoInlining)]

@@ -92,13 +92,13 @@ namespace Jalvelix.iOS.CloudKit
             expenses.Add(new EI.Expense()
             {
                 Id = Guid.Parse(item.RecordID.RecordName),
-                Amount = int.Parse(item[Amount].ToString()),
+                Amount = decimal.Parse(item[Amount].ToString(), System.Globalization.CultureInfo.InvariantCulture),
                 CreatedDate = DateTime.Parse(item[CreatedDate].ToString()),
                 Description = item[Description].ToString(),
                 ExpenseType = int.Parse(item[ExpenseType].ToString()),
                 VehicleId = Guid.Parse(item[VehicleId].ToString()),
                 IsSystemGenerated = Coerce(item.ValueForKey(new NSString(IsSystemGenerated))),
-                LastUpdatedDate = DateTime.Parse(item[LastUpdatedDate].ToString()),
+                LastUpdatedDate = item[LastUpdatedDate].ToString(),
                 IsDeleted = Coerce(item.ValueForKey(new NSString(IsDeleted)))
             });
         }
@@ -135,14 +135,96 @@ namespace Jalvelix.iOS.CloudKit
 
         private static void SetRecord(ExpenseItem item, CKRecord _Record)
         {
-            _Record.SetObjectforKey(NSNumber.FromInt32(item.Amount), (NSString)Amount);
+            _Record.SetObjectforKey(NSNumber.FromDouble((double)item.Amount), (NSString)Amount);
             _Record.SetObjectforKey(NSNumber.FromInt32(item.ExpenseType), (NSString)ExpenseType);
             _Record.SetObjectforKey(NSNumber.FromBoolean(item.IsSystemGenerated), (NSString)IsSystemGenerated);
             _Record.SetObjectforKey(new NSString(item.Description ?? " "), (NSString)Description);
             _Record.SetObjectforKey(new NSString(item.VehicleId.ToString()), (NSString)VehicleId);
             _Record.SetObjectforKey((NSDate)item.CreatedDate.ToUniversalTime(), (NSString)CreatedDate);
-            _Record.SetObjectforKey((NSDate)item.LastUpdatedDate.ToUniversalTime(), (NSString)LastUpdatedDate);
+            _Record.SetObjectforKey(new NSString(item.LastUpdatedDate ?? " "), (NSString)LastUpdatedDate);
             _Record.SetObjectforKey(NSNumber.FromBoolean(item.IsDeleted), (NSString)IsDeleted);
+        }
+
+        #endregion
+
+        #region IExpenseCloudKit
+
+        public async Task SaveExpense(ExpenseItem expense)
+        {
+            await SaveExpenses(new List<ExpenseItem> { expense });
+        }
+
+        public async Task SaveExpenses(List<ExpenseItem> expenses)
+        {
+            await AddEntries(expenses, RecordType);
+            await UpdateTransmittedStatus(expenses.Select(e => e.ToEF()).ToList());
+        }
+
+        public async Task<List<EI.Expense>> GetExpenseRecords()
+        {
+            return (await getNewItemsFromCloudkit(RecordType)).Select(e => e.ToEF()).ToList();
+        }
+
+        public async Task PurgeRecord(Guid id)
+        {
+            var source = new TaskCompletionSource<bool>();
+            Database.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
+            await source.Task;
+        }
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<EI.Expense>();
+
+        public Task<List<EI.Expense>> GetForTransmission() => _DbContext.GetUntransmitted<EI.Expense>();
+
+        public Task UpdateTransmittedStatus(List<EI.Expense> expenses) => _DbContext.MarkTransmitted(expenses);
+
+        public Task<List<EI.Expense>> GetData(EI.ExpenseSearchParameters searchParameters) => _DbContext.GetAll<EI.Expense>();
+
+        public async Task AddEntries(List<ExpenseItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            if (await source.Task != Error.None)
+                throw new InvalidOperationException("iCloud did not save the expenses.");
+        }
+
+        public async Task<List<ExpenseItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            _Data = new List<EI.Expense>();
+            var source = new TaskCompletionSource<BagCompletionItem<EI.Expense>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            var bag = await source.Task;
+            return bag.Items.Select(e => new ExpenseItem(e)).ToList();
+        }
+
+        public Task UpdateEntries(List<ExpenseItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        public Task InsertEntries(List<EI.Expense> entities) => _DbContext.Insert(entities);
+
+        /// <summary>
+        /// The expense as iCloud holds it once this device has sent it.
+        /// </summary>
+        EI.Expense Sent(EI.Expense expense)
+        {
+            var record = new CKRecord(RecordType, new CKRecordID(expense.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new ExpenseItem(expense), record);
+            var fetched = expenses;
+            expenses = new List<EI.Expense>();
+            OnPostFetched(record);
+            var sent = expenses[0];
+            expenses = fetched;
+            return sent;
         }
 
         #endregion

@@ -380,12 +380,12 @@ namespace Jalvelix.iOS.CloudKit
             _Record.SetObject((NSString)media.Extension, Extension);
             _Record.SetObject((NSString)media.FolderName, FolderName);
             _Record.SetObject(NSNumber.FromInt32((int)media.MediaFileType), MediaFileType);
-            _Record.SetObject(NSNumber.FromDouble(media.Duration), Duration);
+            _Record.SetObject(NSNumber.FromDouble(double.TryParse(media.Duration, out var duration) ? duration : 0), Duration);
             _Record.SetObject((NSString)media.VideoFileName, VideoFileName);
             _Record.SetObject(media.VehicleId != null ? new NSString(media.VehicleId.ToString()) : null, VehicleId);
             _Record.SetObject(media.IsPinned ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsPinned);
             _Record.SetObject(media.IsTagged ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsTagged);
-            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.FileName)), MediaBlob);
+            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.FilePath)), MediaBlob);
             _Record.SetObject(media.MediaVideoBlob == null ? null : NSData.FromArray(media.MediaVideoBlob), MediaVideoBlob);
             _Record.SetObject((NSDate)media.DateTaken, DateTaken);
             _Record.SetObject((NSDate)media.LastUpdatedDate, LastUpdatedDate);
@@ -405,7 +405,7 @@ namespace Jalvelix.iOS.CloudKit
             _Record.SetObject((NSString)media.Extension, Extension);
             _Record.SetObject((NSString)media.FolderName, FolderName);
             _Record.SetObject(NSNumber.FromInt32((int)media.MediaFileType), MediaFileType);
-            _Record.SetObject(NSNumber.FromDouble(media.Duration), Duration);
+            _Record.SetObject(NSNumber.FromDouble(double.TryParse(media.Duration, out var duration) ? duration : 0), Duration);
             _Record.SetObject((NSString)media.VideoFileName, VideoFileName);
             _Record.SetObject(media.VehicleId != null ? new NSString(media.VehicleId.ToString()) : null, VehicleId);
             _Record.SetObject(media.IsPinned ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsPinned);
@@ -416,5 +416,156 @@ namespace Jalvelix.iOS.CloudKit
             _Record.SetObject((NSDate)media.LastUpdatedDate, LastUpdatedDate);
             _Record.SetObject(NSNumber.FromInt32(media.Sequence), Sequence);
         }
+
+        #region The members its first part calls
+
+        /// <summary>
+        /// The name of the vehicle of the Id given.
+        /// </summary>
+        private async Task<string> GetVehicle(Guid? id)
+        {
+            return (await _DbContext.GetAll<Jalvelix.EF.Models.Vehicle>()).FirstOrDefault(v => v.Id == id)?.Name;
+        }
+
+        /// <summary>
+        /// The media that the record holds, its file where the record holds one.
+        /// </summary>
+        private MediaItem ConvertMediaItem(CKRecord record)
+        {
+            var asset = record[MediaBlob] as CKAsset;
+            return new MediaItem
+            {
+                Id = Guid.Parse(record.RecordID.RecordName),
+                Name = record[Name]?.ToString(),
+                Description = record[Description]?.ToString(),
+                FileName = record[FileName]?.ToString(),
+                Extension = record[Extension]?.ToString(),
+                FolderName = record[FolderName]?.ToString(),
+                MediaFileType = (Jalvelix.Enums.MediaFileType)(int)(NSNumber)record[MediaFileType],
+                Duration = ((double)(NSNumber)record[Duration]).ToString(),
+                VideoFileName = record[VideoFileName]?.ToString(),
+                VehicleId = Guid.TryParse(record[VehicleId]?.ToString(), out var vehicleId) ? vehicleId : Guid.Empty,
+                IsPinned = ((NSNumber)record[IsPinned]).BoolValue,
+                IsTagged = ((NSNumber)record[IsTagged]).BoolValue,
+                FilePath = asset?.FileUrl.Path,
+                DateTaken = (DateTime)(NSDate)record[DateTaken],
+                LastUpdatedDate = (DateTime)(NSDate)record[LastUpdatedDate],
+                Sequence = (int)(NSNumber)record[Sequence],
+            };
+        }
+
+        /// <summary>
+        /// Where the app keeps the photos' files.
+        /// </summary>
+        private static string PhotoDirectory => Xamarin.Forms.DependencyService.Get<Jalvelix.IContracts.iOS.IFileService>().GetFileDirectory();
+
+        #endregion
+
+        #region IMediaCloudKit
+
+        public Task UpdateMediaAsync(MediaItem media) => UpdateBag(media);
+
+        public Task SaveMedia(MediaItem media) => SaveMedias(new List<MediaItem> { media });
+
+        public async Task SaveMedias(IEnumerable<MediaItem> medias, Guid? parentId = null)
+        {
+            var items = medias.ToList();
+            GetPhotosForTransmission(items);
+            await AddEntries(items, RecordType);
+            await UpdateTransmittedStatus(items);
+        }
+
+        public Task<List<MediaItem>> GetMediaRecords() => getNewItemsFromCloudkit(RecordType);
+
+        public Task PurgeRecord(Guid id) => DeleteMedia(new MediaItem { Id = id });
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<Jalvelix.EF.Models.Media>();
+
+        /// <summary>
+        /// The media not sent yet, with the names of their vehicles.
+        /// </summary>
+        public async Task<List<MediaItem>> GetForTransmission()
+        {
+            var items = (await _DbContext.GetUntransmitted<Jalvelix.EF.Models.Media>()).Select(m => new MediaItem(m)).ToList();
+            foreach (var item in items)
+                item.Vehicle = await GetVehicle(item.VehicleId);
+            return items;
+        }
+
+        /// <summary>
+        /// Reads the photos' files into the items.
+        /// </summary>
+        public void GetPhotosForTransmission(List<MediaItem> items)
+        {
+            foreach (var item in items)
+            {
+                item.FilePath = System.IO.Path.Combine(PhotoDirectory, item.FileName ?? string.Empty);
+                if (System.IO.File.Exists(item.FilePath))
+                    item.MediaBlob = System.IO.File.ReadAllBytes(item.FilePath);
+            }
+        }
+
+        public Task UpdateTransmittedStatus(List<MediaItem> items) => _DbContext.MarkTransmitted(items.Select(i => i.Media));
+
+        public Task<List<Jalvelix.EF.Models.Media>> GetData() => _DbContext.GetAll<Jalvelix.EF.Models.Media>();
+
+        public async Task AddEntries(List<MediaItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            await BatchSaveOperation(items, items, records, await SetRecordZone());
+        }
+
+        public async Task<List<MediaItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            var source = new TaskCompletionSource<NSError>();
+            nf = new List<MediaItem>();
+            var query = new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+            {
+                RecordFetchedHandler = OnPostFetched,
+                QueryCompletionHandler = (cursor, error) => source.TrySetResult(error)
+            };
+            Database.AddOperation(query);
+            var queryError = await source.Task;
+            if (queryError != null)
+                throw new InvalidOperationException(queryError.LocalizedDescription);
+            return nf.ToList();
+        }
+
+        public Task UpdateEntries(List<MediaItem> items) => _DbContext.Apply(items.Select(i => i.Media), Sent);
+
+        /// <summary>
+        /// Adds the media, with their photos' files.
+        /// </summary>
+        public async Task InsertEntries(List<Jalvelix.EF.Models.Media> entities)
+        {
+            foreach (var item in (nf ?? new List<MediaItem>()).Where(i => i.FilePath != null && entities.Any(e => e.Id == i.Id)))
+            {
+                System.IO.Directory.CreateDirectory(PhotoDirectory);
+                System.IO.File.Copy(item.FilePath, System.IO.Path.Combine(PhotoDirectory, item.FileName), true);
+            }
+            await _DbContext.Insert(entities);
+        }
+
+        /// <summary>
+        /// The media as iCloud holds it once this device has sent it.
+        /// </summary>
+        private Jalvelix.EF.Models.Media Sent(Jalvelix.EF.Models.Media media)
+        {
+            var record = new CKRecord(RecordType, new CKRecordID(media.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new MediaItem(media), record);
+            return ConvertMediaItem(record).Media;
+        }
+
+        #endregion
     }
 }

@@ -97,22 +97,21 @@ namespace Jalvelix.iOS.CloudKit
                 _LastModified = DateTimeOffset.Parse(item[LastUpdatedDate].ToString());
             }
 
-            if (!_ScheduledServices.Select(x => x.CloudKitID).Contains(item.Id))
+            if (!_ScheduledServices.Select(x => x.Id).Contains(item.Id.GetGuid()))
             {
                 _ScheduledServices.Add(new ScheduledService()
                 {
                     Description = item[Description] != null ? item[Description].ToString() : string.Empty,
                     EventAlarmType = item[EventAlarmType] != null ? int.Parse(item[EventAlarmType].ToString()) : 0,
-                    ID = item.Id.GetGuid(),
+                    Id = item.Id.GetGuid(),
                     IsCompleted = item[IsCompleted] != null ? ((NSNumber)item[IsCompleted]).BoolValue : false,
                     IsDeleted = item[IsDeleted] != null ? ((NSNumber)item[IsDeleted]).BoolValue : false,
-                    LastUpdatedDate = _LastModified,
-                    ServiceDueDate = DateTimeOffset.Parse(item[ServiceDueDate].ToString()),
-                    ServiceTime = DateTimeOffset.Parse(item[ServiceTime].ToString()),
-                    ShopID = item[ShopId] != null ? item[ShopId].ToString() : string.Empty,
+                    LastUpdatedDate = _LastModified.ToString("o"),
+                    ServiceDueDate = DateTimeOffset.Parse(item[ServiceDueDate].ToString()).DateTime,
+                    ServiceTime = item[ServiceTime].ToString(),
+                    ShopId = item[ShopId] != null ? Guid.Parse(item[ShopId].ToString()) : Guid.Empty,
                     Title = item[Title] != null ? item[Title].ToString() : string.Empty,
-                    VehicleID = item[VehicleId] != null ? item[VehicleId].ToString() : string.Empty,
-                    CloudKitID = item.Id
+                    VehicleId = item[VehicleId] != null ? Guid.Parse(item[VehicleId].ToString()) : Guid.Empty
                 });
             }
         }
@@ -148,9 +147,9 @@ namespace Jalvelix.iOS.CloudKit
             _Record[IsDeleted] = new NSNumber(item.IsDeleted);
             _Record[ServiceDueDate] = new NSString(item.ServiceDueDate.ToString());
             _Record[ServiceTime] = new NSString(item.ServiceTime.ToString());
-            _Record[ShopId] = new NSString(string.IsNullOrEmpty(item.ShopId) ? string.Empty : item.ShopId);
+            _Record[ShopId] = new NSString(item.ShopId.ToString());
             _Record[Title] = new NSString(string.IsNullOrEmpty(item.Title) ? string.Empty : item.Title);
-            _Record[VehicleId] = new NSString(string.IsNullOrEmpty(item.VehicleId) ? string.Empty : item.VehicleId);
+            _Record[VehicleId] = new NSString(item.VehicleId.ToString());
             _Record[LastUpdatedDate] = new NSString(item.LastUpdatedDate.ToString());
         }
         #endregion

@@ -153,8 +153,8 @@ namespace Jalvelix.iOS.CloudKit
             {
                 if (item.CloudKitId == default(Guid))
                 {
-                    var context = new JalvelixContext();
-                    var shopInfo = context.ShopInfo.Find(item.Id);
+                    var context = new DatabaseContext();
+                    var shopInfo = context.Shops.Find(item.Id);
                     System.Diagnostics.Debug.WriteLine($"Bad ShopInfo {shopInfo.State}");
                     item.CloudKitId = Guid.NewGuid();
                 }

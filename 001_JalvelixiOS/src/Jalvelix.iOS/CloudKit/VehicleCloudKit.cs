@@ -353,12 +353,12 @@ namespace Jalvelix.iOS.CloudKit
 
             _Vehicles.Add(new Vehicle
             {
-                CKRecordName = item.ID.RecordName,
+                Id = Guid.Parse(item.ID.RecordName),
                 Name = item.ValueForKey((NSString)Name).ToString(),
                 Make = item.ValueForKey((NSString)Make).ToString(),
                 Model = item.ValueForKey((NSString)Model).ToString(),
-                Year = item.ValueForKey((NSString)Year).ToString(),
-                Mileage = item.ValueForKey((NSString)Mileage).ToString(),
+                Year = int.Parse(item.ValueForKey((NSString)Year).ToString()),
+                Mileage = int.Parse(item.ValueForKey((NSString)Mileage).ToString()),
                 Color = item.ValueForKey((NSString)Color).ToString(),
                 OilType = item.ValueForKey((NSString)OilType).ToString(),
                 TireMakeSize = item.ValueForKey((NSString)TireMakeSize).ToString(),
@@ -367,10 +367,9 @@ namespace Jalvelix.iOS.CloudKit
                 VIN = item.ValueForKey((NSString)VIN).ToString(),
                 LicensePlate = item.ValueForKey((NSString)LicensePlate).ToString(),
                 PurchaseDate = DateTime.Parse(item.ValueForKey((NSString)PurchaseDate).ToString()),
-                LastUpdatedDate = DateTime.Parse(item.ValueForKey((NSString)LastUpdatedDate).ToString()),
+                LastUpdatedDate = item.ValueForKey((NSString)LastUpdatedDate).ToString(),
                 IsPrimaryVehicle = bool.Parse(item.ValueForKey((NSString)IsPrimaryVehicle).ToString()),
                 IsDeleted = bool.Parse(item.ValueForKey((NSString)IsDeleted).ToString()),
-                FileSize = long.Parse(item.ValueForKey((NSString)LocalDBConstants.FileSize).ToString()),
             });
 
             _Data = _Vehicles;
@@ -401,8 +400,8 @@ namespace Jalvelix.iOS.CloudKit
             _ContactRecord.SetObjectForKey(new NSString(vehicle.Name), (NSString)Name);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.Make), (NSString)Make);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.Model), (NSString)Model);
-            _ContactRecord.SetObjectForKey(new NSString(vehicle.Year), (NSString)Year);
-            _ContactRecord.SetObjectForKey(new NSString(vehicle.Mileage), (NSString)Mileage);
+            _ContactRecord.SetObjectForKey(new NSString((vehicle.Year ?? 0).ToString()), (NSString)Year);
+            _ContactRecord.SetObjectForKey(new NSString((vehicle.Mileage ?? 0).ToString()), (NSString)Mileage);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.Color), (NSString)Color);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.OilType), (NSString)OilType);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.TireMakeSize), (NSString)TireMakeSize);
@@ -415,9 +414,144 @@ namespace Jalvelix.iOS.CloudKit
             _ContactRecord.SetObjectForKey(new NSString(vehicle.IsPrimaryVehicle.ToString()), (NSString)IsPrimaryVehicle);
             _ContactRecord.SetObjectForKey(new NSString(vehicle.IsDeleted.ToString()), (NSString)IsDeleted);
 
-            _ContactRecord.SetObjectForKey(new NSString(vehicle.FileSize.ToString()), (NSString)LocalDBConstants.FileSize);
-            _ContactRecord.SetObjectForKey(new NSString(vehicle.FileName.ToString()), (NSString)LocalDBConstants.FileName);
         }
+        #endregion
+
+        #region The members its first part calls
+
+        void OnError(object sender, Events.LocalStorageEventArgs e)
+        {
+            DisplayOptrationErrorInformation(e.Error);
+        }
+
+        void OnRecordFetched(CKRecord record)
+        {
+            if (record != null)
+                OnPostFetched(record);
+        }
+
+        void OnBatchFetchCompleted(CKQueryCursor cursor, NSError error)
+        {
+            OnBatchCompleted(error);
+        }
+
+        /// <summary>
+        /// Runs the query; the vehicles it fetched go into the bag (and vi).
+        /// </summary>
+        void ReadVehRecords(List<VehicleItem> vi, CKQueryOperation qo, BagCompletionItem<VehicleItem> bag)
+        {
+            var done = new System.Threading.ManualResetEventSlim();
+            var completion = qo.QueryCompletionHandler;
+            qo.QueryCompletionHandler = (cursor, error) =>
+            {
+                completion?.Invoke(cursor, error);
+                done.Set();
+            };
+            _Vehicles = new List<Vehicle>();
+            PublicCloudDatabase.AddOperation(qo);
+            done.Wait();
+            bag.Items = _Vehicles.Select(v => new VehicleItem(v)).ToList();
+            vi.AddRange(bag.Items);
+        }
+
+        #endregion
+
+        #region IVehicleCloudKit
+
+        public async Task SaveVehicle(VehicleItem vehicle)
+        {
+            await SaveVehicles(new List<VehicleItem> { vehicle });
+        }
+
+        public async Task SaveVehicles(List<VehicleItem> vehicles)
+        {
+            await AddEntries(vehicles, RecordType);
+            await UpdateTransmittedStatus(vehicles.Select(v => v.ToEF()).ToList());
+        }
+
+        public async Task<List<Vehicle>> GetVehicleRecords()
+        {
+            return (await getNewItemsFromCloudkit(RecordType)).Select(v => v.ToEF()).ToList();
+        }
+
+        public async Task PurgeRecord(Guid id)
+        {
+            var source = new TaskCompletionSource<bool>();
+            PublicCloudDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
+            await source.Task;
+        }
+
+        public Task<bool> DoesRecordExist(VehicleItem item) => DoesRecordExist(item.Id);
+
+        public async Task<bool> DoesRecordExist(Guid id)
+        {
+            var source = new TaskCompletionSource<bool>();
+            PublicCloudDatabase.FetchRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (record, error) => source.TrySetResult(record != null));
+            return await source.Task;
+        }
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<Vehicle>();
+
+        public Task<List<Vehicle>> GetForTransmission() => _DbContext.GetUntransmitted<Vehicle>();
+
+        public Task UpdateTransmittedStatus(List<Vehicle> vehicles) => _DbContext.MarkTransmitted(vehicles);
+
+        public Task<List<Vehicle>> GetData(VehicleSearchParameters searchParameters) => _DbContext.GetAll<Vehicle>();
+
+        public async Task AddEntries(List<VehicleItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            if (await source.Task != Error.Sucess)
+                throw new InvalidOperationException("iCloud did not save the vehicles.");
+        }
+
+        public async Task<List<VehicleItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            var source = new TaskCompletionSource<NSError>();
+            _Vehicles = new List<Vehicle>();
+            var query = new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+            {
+                RecordFetchedHandler = OnPostFetched,
+                QueryCompletionHandler = (cursor, error) => source.TrySetResult(error)
+            };
+            PublicCloudDatabase.AddOperation(query);
+            var queryError = await source.Task;
+            if (queryError != null)
+                throw new InvalidOperationException(queryError.LocalizedDescription);
+            return _Vehicles.Select(v => new VehicleItem(v)).ToList();
+        }
+
+        public Task UpdateEntries(List<VehicleItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        public Task InsertEntries(List<Vehicle> entities) => _DbContext.Insert(entities);
+
+        /// <summary>
+        /// The vehicle as iCloud holds it once this device has sent it.
+        /// </summary>
+        Vehicle Sent(Vehicle vehicle)
+        {
+            var record = new CKRecord(RecordType, new CKRecordID(vehicle.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new VehicleItem(vehicle), record);
+            var fetched = _Vehicles;
+            _Vehicles = new List<Vehicle>();
+            OnPostFetched(record);
+            var sent = _Vehicles[0];
+            _Vehicles = fetched;
+            return sent;
+        }
+
         #endregion
     }
 }

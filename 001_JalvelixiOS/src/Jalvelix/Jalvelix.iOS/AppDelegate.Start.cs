@@ -5,6 +5,9 @@ using RenlaVex.iOS.Services;
 using UIKit;
 using UserNotifications;
 using Jalvelix.Enums;
+using Jalvelix.IContracts;
+using Jalvelix.iOS.CloudKit;
+using Jalvelix.Services;
 
 namespace Jalvelix.iOS
 {
@@ -18,6 +21,20 @@ namespace Jalvelix.iOS
             Toolkit.Init();
 
             UNUserNotificationCenter.Current.Delegate = new UserNotificationCenterDelegate();
+
+            // The iCloud classes that the sync reaches through ServiceContainer
+            ServiceContainer.Register<IShopCloudKit>(() => new ShopCloudKit());
+            ServiceContainer.Register<IAppMessageCloudKit>(() => new AppMessageCloudKit());
+            ServiceContainer.Register<IVehicleCloudKit>(() => new VehicleCloudKit());
+            ServiceContainer.Register<IMileageCloudKit>(() => new MileageCloudKit());
+            ServiceContainer.Register<IScheduledServiceCloudKit>(() => new ScheduledServiceCloudKit());
+            ServiceContainer.Register<IMaintenanceCloudKit>(() => new MaintenanceCloudKit());
+            ServiceContainer.Register<IEmergencyContactCloudKit>(() => new EmergencyContactCloudKit());
+            ServiceContainer.Register<IInsuranceCompanyCloudKit>(() => new InsuranceCompanyCloudKit());
+            ServiceContainer.Register<ISupportingDocumentCloudKit>(() => new SupportingDocumentCloudKit());
+            ServiceContainer.Register<IExpenseCloudKit>(() => new ExpenseCloudKit());
+            ServiceContainer.Register<IMediaCloudKit>(() => new MediaCloudKit());
+            ServiceContainer.Register<ICloudKitMaintenance>(() => new CloudKitMaintenance());
 
             LoadApplication(new App());
 

@@ -144,6 +144,7 @@ namespace Jalvelix.iOS
 
         void HandleNotification(CKNotification notification)
         {
+            _ = App.SyncICloudAsync();
         }
 
         public UIApplicationShortcutItem LaunchedShortcutItem { get; set; }

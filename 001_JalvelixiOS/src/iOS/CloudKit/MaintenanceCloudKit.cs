@@ -102,7 +102,7 @@ namespace Jalvelix.iOS.CloudKit
                 ServiceDate = DateTime.Parse(item[ServiceDate].ToString()),
                 ExpenseId = new Guid(item[ExpenseId].ToString()),
                 HasWarranty = Boolean.Parse(item[HasWarranty].ToString()),
-                LastModifiedDate = DateTime.Parse(item[LastUpdatedDate].ToString()),
+                LastUpdatedDate = item[LastUpdatedDate].ToString(),
                 VehicleId = new Guid(item[VehicleId].ToString()),
                 WarrantyExpirationDate = item[WarrantyExpirationDate] != null ? DateTime.Parse(item[WarrantyExpirationDate].ToString()) : new DateTime()
             });
@@ -130,9 +130,98 @@ namespace Jalvelix.iOS.CloudKit
             _Record[ServiceDate] = (NSString)item.ServiceDate.ToString();
             _Record[ExpenseId] = (NSString)item.ExpenseId.ToString();
             _Record[HasWarranty] = (NSString)item.HasWarranty.ToString();
-            _Record[LastUpdatedDate] = (NSString)item.LastModifiedDate.ToString();
+            _Record[LastUpdatedDate] = (NSString)item.Maintenance.LastUpdatedDate;
             _Record[VehicleId] = (NSString)item.VehicleId.ToString();
             _Record[WarrantyExpirationDate] = (NSString)(item.WarrantyExpirationDate != null ? item.WarrantyExpirationDate.ToString() : "");
         }
+
+        #region IMaintenanceCloudKit
+
+        public async Task SaveMaintenance(MaintenanceItem maintenance)
+        {
+            await SaveMaintenances(new List<MaintenanceItem> { maintenance });
+        }
+
+        public async Task SaveMaintenances(List<MaintenanceItem> maintenances)
+        {
+            await AddEntries(maintenances, RecordType);
+            await UpdateTransmittedStatus(maintenances.Select(m => m.ToEF()).ToList());
+        }
+
+        public async Task<List<Maintenance>> GetMaintenanceRecords()
+        {
+            return (await getNewItemsFromCloudkit(RecordType)).Select(m => m.ToEF()).ToList();
+        }
+
+        /// <summary>
+        /// Deletes the maintenance's record and its expense's from iCloud.
+        /// </summary>
+        public async Task PurgeRecord(Guid id, Guid expenseId)
+        {
+            var source = new TaskCompletionSource<bool>();
+            var operation = new CKModifyRecordsOperation(null, new[] { new CKRecordID(id.ToString().ToUpper(), RecordZoneId), new CKRecordID(expenseId.ToString().ToUpper(), RecordZoneId) })
+            {
+                ModifyRecordsCompletionHandler = (saved, deleted, error) => source.TrySetResult(error == null)
+            };
+            _CloudContainer.PrivateCloudDatabase.AddOperation(operation);
+            await source.Task;
+        }
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<Maintenance>();
+
+        public Task<List<Maintenance>> GetForTransmission() => _DbContext.GetUntransmitted<Maintenance>();
+
+        public Task UpdateTransmittedStatus(List<Maintenance> maintenances) => _DbContext.MarkTransmitted(maintenances);
+
+        public Task<List<Maintenance>> GetData(MaintenanceSearchParameters searchParameters) => _DbContext.GetAll<Maintenance>();
+
+        public async Task AddEntries(List<MaintenanceItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            if (await source.Task != Error.None)
+                throw new InvalidOperationException("iCloud did not save the maintenance records.");
+        }
+
+        public async Task<List<MaintenanceItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            _Data = new List<Maintenance>();
+            var source = new TaskCompletionSource<BagCompletionItem<Maintenance>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            var bag = await source.Task;
+            return bag.Items.Select(m => new MaintenanceItem(m)).ToList();
+        }
+
+        public Task UpdateEntries(List<MaintenanceItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        public Task InsertEntries(List<Maintenance> entities) => _DbContext.Insert(entities);
+
+        /// <summary>
+        /// The maintenance as iCloud holds it once this device has sent it.
+        /// </summary>
+        Maintenance Sent(Maintenance maintenance)
+        {
+            var record = new CKRecord(RecordType, new CKRecordID(maintenance.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new MaintenanceItem(maintenance), record);
+            var fetched = _Data;
+            _Data = new List<Maintenance>();
+            OnPostFetched(record);
+            var sent = _Data[0];
+            _Data = fetched;
+            return sent;
+        }
+
+        #endregion
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
 
 namespace Jalvelix.EF.Models
@@ -28,5 +29,16 @@ namespace Jalvelix.EF.Models
 		public string OdometerReading { get; set; }
 		public string OdometerReadingToNotifyAt { get; set; }
 		public decimal Amount { get; set; }
+
+		/// <summary>
+		/// 1 once the iCloud sync has sent the record, 0 until then.
+		/// </summary>
+		public int TransmitStatus { get; set; }
+
+		/// <summary>
+		/// The record's Id, as the iCloud sync names it.
+		/// </summary>
+		[NotMapped]
+		public Guid Guid { get => Id; set => Id = value; }
 	}
 }

@@ -20,5 +20,10 @@ namespace Jalvelix.EF.Models
 		public DateTime DateTaken { get; set; }
 		public bool NeedsRefresh { get; set; }
 		public int Sequence { get; set; }
+
+		/// <summary>
+		/// 1 once the iCloud sync has sent the record, 0 until then.
+		/// </summary>
+		public int TransmitStatus { get; set; }
 	}
 }

@@ -39,5 +39,16 @@ namespace Jalvelix.EF.Models
 			get => CreatedDate.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
 			set => CreatedDate = DateTime.Parse(value, CultureInfo.InvariantCulture);
 		}
+
+		/// <summary>
+		/// 1 once the iCloud sync has sent the record, 0 until then.
+		/// </summary>
+		public int TransmitStatus { get; set; }
+
+		/// <summary>
+		/// The record's Id, as the iCloud sync names it.
+		/// </summary>
+		[NotMapped]
+		public Guid Guid { get => Id; set => Id = value; }
 	}
 }

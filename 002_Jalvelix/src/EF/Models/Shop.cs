@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
 
 namespace Jalvelix.EF.Models
@@ -21,5 +22,34 @@ namespace Jalvelix.EF.Models
 		public List<Maintenance> Maintenances { get; set; }
 		public string LastUpdatedDate { get; set; }
 		public bool IsDeleted { get; set; }
+
+		/// <summary>
+		/// 1 once the iCloud sync has sent the record, 0 until then.
+		/// </summary>
+		public int TransmitStatus { get; set; }
+
+		/// <summary>
+		/// The record's Id, as the iCloud sync names it.
+		/// </summary>
+		[NotMapped]
+		public Guid Guid { get => Id; set => Id = value; }
+
+		#region iCloud record keys
+
+		public const string NameKey = "Name";
+		public const string WebsiteKey = "Website";
+		public const string AddressKey = "Address";
+		public const string CityKey = "City";
+		public const string StateKey = "State";
+		public const string ZipCodeKey = "ZipCode";
+		public const string CountryKey = "Country";
+		public const string PhoneKey = "Phone";
+		public const string FaxKey = "Fax";
+		public const string IdKey = "Id";
+		public const string IsPrimaryShopKey = "IsPrimaryShop";
+		public const string LastUpdatedDateKey = "LastUpdatedDate";
+		public const string IsDeletedKey = "IsDeleted";
+
+		#endregion
 	}
 }

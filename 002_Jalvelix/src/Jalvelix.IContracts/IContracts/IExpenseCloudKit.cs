@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Jalvelix.EF.Models;
@@ -5,7 +6,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IExpenseCloudKit
+    public interface IExpenseCloudKit : ICloudKitSync<ExpenseItem, Expense>
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task SaveExpense(ExpenseItem expense);
@@ -15,5 +16,11 @@ namespace Jalvelix.IContracts
         public Task<List<Expense>> GetExpenseRecords();
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task PurgeRecord(System.Guid id);
+
+        Task<List<Expense>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<Expense> expenses);
+
+        Task<List<Expense>> GetData(ExpenseSearchParameters searchParameters);
     }
 }

@@ -6,7 +6,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IInsuranceCompanyCloudKit
+    public interface IInsuranceCompanyCloudKit : ICloudKitSync<InsuranceCompanyItem, InsuranceCompany>
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task SaveInsuranceCompany(InsuranceCompanyItem insuranceCompany);
@@ -16,5 +16,11 @@ namespace Jalvelix.IContracts
         public Task<List<InsuranceCompany>> GetInsuranceCompanyRecords();
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task PurgeRecord(Guid id);
+
+        Task<List<InsuranceCompany>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<InsuranceCompany> insuranceCompanies);
+
+        Task<List<InsuranceCompany>> GetData(InsuranceCompanySearchParameters searchParameters);
     }
 }

@@ -6,7 +6,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IMaintenanceCloudKit
+    public interface IMaintenanceCloudKit : ICloudKitSync<MaintenanceItem, Maintenance>
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task SaveMaintenance(MaintenanceItem maintenance);
@@ -16,5 +16,11 @@ namespace Jalvelix.IContracts
         public Task<List<Maintenance>> GetMaintenanceRecords();
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public Task PurgeRecord(Guid id, Guid expenseId);
+
+        Task<List<Maintenance>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<Maintenance> maintenances);
+
+        Task<List<Maintenance>> GetData(MaintenanceSearchParameters searchParameters);
     }
 }

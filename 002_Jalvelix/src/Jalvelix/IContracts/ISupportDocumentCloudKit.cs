@@ -7,7 +7,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface ISupportingDocumentCloudKit
+    public interface ISupportingDocumentCloudKit : ICloudKitSync<DocumentItem, SupportingDocument>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task SaveDocumentsAsync(IEnumerable<DocumentItem> documents);
@@ -17,5 +17,13 @@ namespace Jalvelix.IContracts
         Task PurgeRecord(Guid id);
         [MethodImpl(MethodImplOptions.NoInlining)]
         void SaveDocumentBackgroundTask(List<DocumentItem> items);
+
+        Task<List<DocumentItem>> GetForTransmission();
+
+        Task<List<SupportingDocument>> GetEntityFromUries(List<DocumentItem> items);
+
+        Task UpdateTransmittedStatus(List<SupportingDocument> documents);
+
+        Task<List<SupportingDocument>> GetData(SupportingDocumentSearchParameters searchParameters);
     }
 }

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 namespace Jalvelix.IContracts
 {
-    public interface IVehicleCloudKit
+    public interface IVehicleCloudKit : ICloudKitSync<VehicleItem, Vehicle>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task SaveVehicle(VehicleItem vehicle);
@@ -22,5 +22,25 @@ namespace Jalvelix.IContracts
         Task<bool> DoesRecordExist(VehicleItem item);
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task<bool> DoesRecordExist(Guid id);
+
+        Task<List<VehicleItem>> ReadVehiclesOnlyAsync();
+
+        Task<VehicleItem> ReadVehicleAsync(Guid id);
+
+        Task<bool> AddVehicleAsync(VehicleItem item);
+
+        Task<bool> DeleteVehicleAsync(Guid id);
+
+        Task<Jalvelix.iOS.Enums.Error> UpdateVehicleAsync(VehicleItem item);
+
+        Task<Jalvelix.iOS.Enums.Error> UpdateVehiclesAsync(List<VehicleItem> bags);
+
+        Task<List<VehicleItem>> ReadVehiclesAsync(Guid id);
+
+        Task<List<Vehicle>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<Vehicle> vehicles);
+
+        Task<List<Vehicle>> GetData(VehicleSearchParameters searchParameters);
     }
 }

@@ -7,7 +7,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IVehicleInsuranceCloudKit
+    public interface IVehicleInsuranceCloudKit : ICloudKitSync<VehicleInsuranceItem, VehicleInsurance>
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task SaveVehicleInsurance(VehicleInsuranceItem insurance);
@@ -17,5 +17,11 @@ namespace Jalvelix.IContracts
         Task<List<VehicleInsurance>> GetVehicleInsuranceRecords();
         [MethodImpl(MethodImplOptions.NoInlining)]
         Task PurgeRecord(Guid id);
+
+        Task<List<VehicleInsurance>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<VehicleInsurance> insurances);
+
+        Task<List<VehicleInsurance>> GetData(VehicleInsuranceSearchParameters searchParameters);
     }
 }

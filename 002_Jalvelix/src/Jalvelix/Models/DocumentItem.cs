@@ -79,6 +79,43 @@ namespace Jalvelix.Models {
 			LastUpdatedDate = LastUpdatedDate,
 		};
 
+		/// <summary>
+		/// The document as the database holds it, for the iCloud sync.
+		/// </summary>
+		public SupportingDocument ToEF () => SupportingDocument;
+
+		#region iCloud
+
+		/// <summary>
+		/// The document's Id, as its record in iCloud names it.
+		/// </summary>
+		public Guid RecordId
+		{
+			get => Id;
+			set => Id = value;
+		}
+
+		/// <summary>
+		/// The folder of the document's file in the app's data folder.
+		/// </summary>
+		public string RelativePath
+		{
+			get => FolderName;
+			set => FolderName = value;
+		}
+
+		/// <summary>
+		/// The document's file, as iCloud hands it on.
+		/// </summary>
+		public byte[] SupportingDocumentBlob { get; set; }
+
+		/// <summary>
+		/// Whether the document changed since it came from iCloud.
+		/// </summary>
+		public bool IsModified { get; set; }
+
+		#endregion
+
 		#region The documents page
 
 		/// <summary>

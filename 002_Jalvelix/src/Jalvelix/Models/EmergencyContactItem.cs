@@ -44,6 +44,11 @@ namespace Jalvelix.Models {
 			IsDeleted = IsDeleted,
 		};
 
+		/// <summary>
+		/// The emergency contact as the database holds it, for the iCloud sync.
+		/// </summary>
+		public EmergencyContact ToEF () => EmergencyContact;
+
 		public Guid Id {
 			get { return _Id; }
 			set { _Id = value; }

@@ -25,8 +25,8 @@ namespace Jalvelix.Models
         bool _IsDeleted;
 
         public int CloudKitTransactionType { set { } }
-        public string LastUpdatedDate { set { } }
-        public bool IsDeleted { set { } }
+        public string LastUpdatedDate { get => _LastUpdatedDate; set { } }
+        public bool IsDeleted { get => _IsDeleted; set { } }
         public ExpenseItem() { }
 
         /// <summary>
@@ -77,6 +77,11 @@ namespace Jalvelix.Models
             FuelConsumptionUnit = FuelConsumptionUnit,
             IsTankCompletelyFilled = IsTankCompletelyFilled,
         };
+
+        /// <summary>
+        /// The expense as the database holds it, for the iCloud sync.
+        /// </summary>
+        public Expense ToEF() => Expense;
 
         #region Fuel
 

@@ -26,6 +26,19 @@ namespace Jalvelix.Models
         public InsuranceCompanyItem() { }
 
         /// <summary>
+        /// The item of an insurance company as the database holds it.
+        /// </summary>
+        public InsuranceCompanyItem(InsuranceCompany insuranceCompany)
+        {
+            InsuranceCompany = insuranceCompany;
+        }
+
+        /// <summary>
+        /// The insurance company as the database holds it, for the iCloud sync.
+        /// </summary>
+        public InsuranceCompany ToEF() => InsuranceCompany;
+
+        /// <summary>
         /// The insurance company as the database holds it; setting it fills the item.
         /// </summary>
         public InsuranceCompany InsuranceCompany

@@ -100,6 +100,11 @@ namespace Jalvelix.Models
             }
         }
 
+        /// <summary>
+        /// The maintenance as the database holds it, for the iCloud sync.
+        /// </summary>
+        public Maintenance ToEF() => Maintenance;
+
         #region The form's fields
 
         VehicleItem _Vehicle;

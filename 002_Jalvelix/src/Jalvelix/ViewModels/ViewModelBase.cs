@@ -41,5 +41,13 @@ namespace Jalvelix.ViewModels
             IsBusy = false;
             return Task.CompletedTask;
         }
+
+        /// <summary>
+        /// Tells the page that the property changed.
+        /// </summary>
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(propertyName);
+        }
     }
 }

@@ -144,6 +144,7 @@ namespace Jalvelix.ViewModels
             try
             {
                 int rowsAffected = await _PreferenceAgent.EnableUseCloudKit();
+                await App.SyncICloudAsync();
             }
             catch (Exception exc)
             {

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF.Models;
-using Jalvelix.EF.Repository;
 using Jalvelix.iOS.CloudKit;
 using Jalvelix.iOS.Enums;
 using Jalvelix.iOS.Extensions;
@@ -101,7 +100,6 @@ namespace Jalvelix.iOS.CloudKit
                 i.Address = ((NSString)item[Address]);
             if (item[IsDeleted] != null)
                 i.IsDeleted = (bool)((NSNumber)item[IsDeleted]);
-            i.Pushed = DateTime.UtcNow;
 
             // Assign the date the record was updated on the server
             i.LastUpdatedDate = DateTimeHelper.ToUTCDateTime(((NSDate)item[LastUpdatedDate]).ToDateTime());
@@ -152,5 +150,87 @@ namespace Jalvelix.iOS.CloudKit
             _Record[LastUpdatedDate] = NSDate.FromDateTime(DateTimeHelper.ToLocalDateTime(item.InsuranceCompany.LastUpdatedDate));
             _Record[IsDeleted] = NSNumber.FromBoolean(item.InsuranceCompany.IsDeleted);
         }
+
+        #region IInsuranceCompanyCloudKit
+
+        public async Task SaveInsuranceCompany(InsuranceCompanyItem insuranceCompany)
+        {
+            await SaveInsuranceCompanies(new List<InsuranceCompanyItem> { insuranceCompany });
+        }
+
+        public async Task SaveInsuranceCompanies(List<InsuranceCompanyItem> insuranceCompanies)
+        {
+            await AddEntries(insuranceCompanies, RecordType);
+            await UpdateTransmittedStatus(insuranceCompanies.Select(i => i.ToEF()).ToList());
+        }
+
+        public async Task<List<InsuranceCompany>> GetInsuranceCompanyRecords()
+        {
+            return (await getNewItemsFromCloudkit(RecordType)).Select(i => i.ToEF()).ToList();
+        }
+
+        public async Task PurgeRecord(Guid id)
+        {
+            var source = new TaskCompletionSource<bool>();
+            CloudKitConfig._Container.PrivateCloudDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
+            await source.Task;
+        }
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<InsuranceCompany>();
+
+        public Task<List<InsuranceCompany>> GetForTransmission() => _DbContext.GetUntransmitted<InsuranceCompany>();
+
+        public Task UpdateTransmittedStatus(List<InsuranceCompany> insuranceCompanies) => _DbContext.MarkTransmitted(insuranceCompanies);
+
+        public Task<List<InsuranceCompany>> GetData(InsuranceCompanySearchParameters searchParameters) => _DbContext.GetAll<InsuranceCompany>();
+
+        public async Task AddEntries(List<InsuranceCompanyItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            if (await source.Task != Error.None)
+                throw new InvalidOperationException("iCloud did not save the insurance companies.");
+        }
+
+        public async Task<List<InsuranceCompanyItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            _Data = new List<InsuranceCompany>();
+            var source = new TaskCompletionSource<BagCompletionItem<InsuranceCompany>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            var bag = await source.Task;
+            return bag.Items.Select(i => new InsuranceCompanyItem(i)).ToList();
+        }
+
+        public Task UpdateEntries(List<InsuranceCompanyItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        public Task InsertEntries(List<InsuranceCompany> entities) => _DbContext.Insert(entities);
+
+        /// <summary>
+        /// The insurance company as iCloud holds it once this device has sent it.
+        /// </summary>
+        InsuranceCompany Sent(InsuranceCompany insuranceCompany)
+        {
+            var record = new CKRecord(RecordType, new CKRecordID(insuranceCompany.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new InsuranceCompanyItem(insuranceCompany), record);
+            var fetched = _data;
+            _data = new List<InsuranceCompany>();
+            OnPostFetched(record);
+            var sent = _data[0];
+            _data = fetched;
+            return sent;
+        }
+
+        #endregion
     }
 }

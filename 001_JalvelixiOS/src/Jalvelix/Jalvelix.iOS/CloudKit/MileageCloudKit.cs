@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using CloudKit;
 using Foundation;
 using Jalvelix.Extensions;
-using Jalvelix.iOS.Constants;
 using Jalvelix.iOS.Enums;
 using Jalvelix.iOS.Extensions;
 using Jalvelix.iOS.Manager;
@@ -102,13 +101,13 @@ namespace Jalvelix.iOS.CloudKit
         {
             var post = new Jalvelix.EF.Models.Mileage() // this id is the CKRecord id
             {
-                RecordID = item.ID,
+                Id = item.ID.GetGuid(),
                 VehicleId = Guid.Parse((string)(item[VehicleId] as NSString)),
-                RouteValue = (string)(item[RouteValue] as NSString),
+                RouteValue = decimal.Parse((string)(item[RouteValue] as NSString), System.Globalization.CultureInfo.InvariantCulture),
                 Description = (NSString)item[Description],
-                LastUpdatedDate = (DateTime)(NSDate)item[LastUpdatedDate],
-                CostPerMile = (int)(NSNumber)item[CostPerMile],
-                TripCost = (double)(NSNumber)item[TripCost],
+                LastUpdatedDate = GetLocalTimeFromUTC((NSDate)item[LastUpdatedDate]),
+                CostPerMile = (decimal)(double)(NSNumber)item[CostPerMile],
+                TripCost = (decimal)(double)(NSNumber)item[TripCost],
                 IsReimbursed = (bool)(NSNumber)item[IsReimbursed],
                 IsDeleted = (bool)(NSNumber)item[IsDeleted],
 
@@ -143,7 +142,7 @@ namespace Jalvelix.iOS.CloudKit
 
         private static void SetRecord(global::Jalvelix.Models.MileageItem item, CKRecord _Record)
         {
-            var obj = Jalvelix.EF.Models.Mileage.ToObject(item);
+            var obj = item.ToEF();
             _Record.SetNSString(RouteValue, obj.RouteValue);
             _Record.SetNSString(Description, obj.Description);
             _Record.SetNSNumber(CostPerMile, obj.CostPerMile);

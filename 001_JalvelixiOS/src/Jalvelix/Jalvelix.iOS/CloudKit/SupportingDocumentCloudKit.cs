@@ -7,7 +7,9 @@ using Jalvelix.iOS.Helpers;
 using Jalvelix.iOS.Models;
 using System.Threading.Tasks;
 using Models = Jalvelix.Models;
+using Jalvelix.Models;
 using Jalvelix.IContracts;
+using Jalvelix.EF.Models;
 
 namespace Jalvelix.iOS.CloudKit
 {
@@ -25,10 +27,10 @@ namespace Jalvelix.iOS.CloudKit
         const string LastUpdatedDate = "LastUpdatedDate";
         const string Maintenance = "Maintenance";
 
-        List<Models.DocumentItem> my;
+        List<DocumentItem> my;
         CKQueryCursor postCursor;
 
-        new List<Models.DocumentItem> _Data
+        new List<DocumentItem> _Data
         {
             set
             {
@@ -41,7 +43,7 @@ namespace Jalvelix.iOS.CloudKit
 
 
 
-        public void SaveDocumentBackgroundTask(List<Models.DocumentItem> items)
+        public void SaveDocumentBackgroundTask(List<DocumentItem> items)
         {
             var _TaskIdentifier = CKContainer.DefaultContainer.StartBackgroundTask("BackgroundTask", "Backup", 120, proceedBackgroundHandler: () =>
             { });
@@ -70,7 +72,7 @@ namespace Jalvelix.iOS.CloudKit
             source.SetResult(new LocalizedError(operationError));
         }
 
-        public void ExcecuteQueryOperation(CKQueryOperation queryoperation, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<Models.DocumentItem>> source)
+        public void ExcecuteQueryOperation(CKQueryOperation queryoperation, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<DocumentItem>> source)
         {
             queryoperation.RecordFetchedHandler = record => OnPostFetched(record);
             queryoperation.QueryCompletionHandler = (cursor, error) => OnBatchCompleted(cursor, error, operationQueue, source);
@@ -81,7 +83,7 @@ namespace Jalvelix.iOS.CloudKit
 
         async void OnPostFetched(CKRecord item)
         {
-            var record = new Models.DocumentItem();
+            var record = new DocumentItem();
             record.Name = item.ValueForKey((NSString)Name)?.ToString();
             record.RecordId = Guid.Parse(item.RecordID.RecordName);
             record.RelativePath = item.ValueForKey((NSString)FolderName)?.ToString();
@@ -92,7 +94,7 @@ namespace Jalvelix.iOS.CloudKit
             if (item.ValueForKey((NSString)SupportingDocumentBlob) != null)
             {
                 NSObject o = item.ObjectForKey((NSString)SupportingDocumentBlob);
-                NSUrl url = o as NSUrl;
+                NSUrl url = (o as CKAsset)?.FileUrl;
                 if (url != null)
                 {
                     NSError _Error = null;
@@ -105,7 +107,7 @@ namespace Jalvelix.iOS.CloudKit
             my.Add(record);
         }
 
-        void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<Models.DocumentItem>> source)
+        void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<DocumentItem>> source)
         {
             if (cursor != null)
             {
@@ -116,11 +118,11 @@ namespace Jalvelix.iOS.CloudKit
             }
             else
             {
-                source.SetResult(new BagCompletionItem<Models.DocumentItem>(operationError));
+                source.SetResult(new BagCompletionItem<DocumentItem>(operationError));
             }
         }
 
-        void SetRecord(Models.DocumentItem document, CKRecord _Record)
+        void SetRecord(DocumentItem document, CKRecord _Record)
         {
             var downloadsPath = NSSearchPath.GetDirectories(NSSearchPathDirectory.DocumentDirectory, NSSearchPathDomain.User);
             string path = downloadsPath[0];
@@ -153,5 +155,107 @@ namespace Jalvelix.iOS.CloudKit
             _Record[LastUpdatedDate] = new NSString((document.LastUpdatedDate == null) ? "" : document.LastUpdatedDate.ToString());
         }
 
+
+        #region ISupportingDocumentCloudKit
+
+        public async Task SaveDocumentsAsync(IEnumerable<DocumentItem> documents)
+        {
+            var items = documents.ToList();
+            await AddEntries(items, RecordType);
+            await UpdateTransmittedStatus(items.Select(d => d.ToEF()).ToList());
+        }
+
+        public Task<List<DocumentItem>> GetDocumentRecords() => getNewItemsFromCloudkit(RecordType);
+
+        public async Task PurgeRecord(Guid id)
+        {
+            var source = new TaskCompletionSource<bool>();
+            PublicDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
+            await source.Task;
+        }
+
+        #endregion
+
+        #region iCloud sync
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<SupportingDocument>();
+
+        /// <summary>
+        /// The documents not sent yet, with their files.
+        /// </summary>
+        public async Task<List<DocumentItem>> GetForTransmission()
+        {
+            var items = (await _DbContext.GetUntransmitted<SupportingDocument>()).Select(d => new DocumentItem(d)).ToList();
+            foreach (var item in items.Where(i => System.IO.File.Exists(i.FilePath)))
+                item.SupportingDocumentBlob = System.IO.File.ReadAllBytes(item.FilePath);
+            return items;
+        }
+
+        public Task<List<SupportingDocument>> GetEntityFromUries(List<DocumentItem> items) => Task.FromResult(items.Select(i => i.ToEF()).ToList());
+
+        public Task UpdateTransmittedStatus(List<SupportingDocument> documents) => _DbContext.MarkTransmitted(documents);
+
+        public Task<List<SupportingDocument>> GetData(SupportingDocumentSearchParameters searchParameters) => _DbContext.GetAll<SupportingDocument>();
+
+        public async Task AddEntries(List<DocumentItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<LocalizedError>();
+            ExcecuteSaveOperation(records, source);
+            var result = await source.Task;
+            if (result.IsError)
+                throw new InvalidOperationException(result.Error.LocalizedDescription);
+        }
+
+        public async Task<List<DocumentItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            my = new List<DocumentItem>();
+            postCursor = null;
+            var source = new TaskCompletionSource<BagCompletionItem<DocumentItem>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            await source.Task;
+            return my.ToList();
+        }
+
+        public Task UpdateEntries(List<DocumentItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        /// <summary>
+        /// Adds the documents, and their files where iCloud handed them on.
+        /// </summary>
+        public async Task InsertEntries(List<SupportingDocument> entities)
+        {
+            foreach (var item in (my ?? new List<DocumentItem>()).Where(i => i.SupportingDocumentBlob != null && entities.Any(e => e.Id == i.Id)))
+            {
+                var path = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, item.LocalFileName);
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
+                System.IO.File.WriteAllBytes(path, item.SupportingDocumentBlob);
+            }
+            await _DbContext.Insert(entities);
+        }
+
+        /// <summary>
+        /// The document as iCloud holds it once this device has sent it: the values its record carries.
+        /// </summary>
+        SupportingDocument Sent(SupportingDocument document)
+        {
+            return new SupportingDocument
+            {
+                Id = document.Id,
+                Name = document.Name,
+                FolderName = document.FolderName,
+                FileName = document.FileName,
+                Extension = document.Extension,
+                CreatedDate = DateTime.Parse(document.CreatedDate.ToString()),
+                LastUpdatedDate = DateTime.Parse(document.LastUpdatedDate.ToString()),
+            };
+        }
+
+        #endregion
     }
 }

@@ -131,14 +131,14 @@ namespace Jalvelix.iOS.CloudKit
         {
             this.data.Add(new AppMessage
             {
-                Title = (string)(NSString)item.ObjectForKey(AppMessageCloudKit.Title),
+                Id = Guid.Parse(item.RecordID.RecordName), Title = (string)(NSString)item.ObjectForKey(AppMessageCloudKit.Title),
                 Message = (string)(NSString)item.ObjectForKey(AppMessageCloudKit.Message),
-                IsNotify = (int)((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsNotify)),
-                IsRead = (int)((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsRead)),
+                IsNotify = ((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsNotify)).BoolValue,
+                IsRead = ((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsRead)).BoolValue,
                 NotificationDate = (DateTime)((NSDate)item.ObjectForKey(AppMessageCloudKit.NotificationDate)),
-                ContentType = (string)(NSString)item.ObjectForKey(AppMessageCloudKit.ContentType),
-                LastUpdatedDate = (DateTime)((NSDate)item.ObjectForKey(AppMessageCloudKit.LastUpdatedDate)),
-                IsDeleted = (int)((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsDeleted)),
+                ContentType = int.Parse((NSString)item.ObjectForKey(AppMessageCloudKit.ContentType)),
+                LastUpdatedDate = ((DateTime)((NSDate)item.ObjectForKey(AppMessageCloudKit.LastUpdatedDate))).ToString("o"),
+                IsDeleted = ((NSNumber)item.ObjectForKey(AppMessageCloudKit.IsDeleted)).BoolValue,
                 
             });
         }
@@ -208,16 +208,57 @@ namespace Jalvelix.iOS.CloudKit
 
             _Record.Add(
                 new NSString(AppMessageCloudKit.ContentType),
-                new NSString(item.AppMessage.ContentType));
+                new NSString(item.AppMessage.ContentType.ToString()));
 
             _Record.Add(
                 new NSString(AppMessageCloudKit.LastUpdatedDate),
-                (NSDate)item.AppMessage.LastUpdatedDate);
+                (NSDate)(DateTime.TryParse(item.AppMessage.LastUpdatedDate, out var lastUpdated) ? lastUpdated : DateTime.Now));
 
             _Record.Add(
                 new NSString(AppMessageCloudKit.IsDeleted),
                 new NSNumber(item.AppMessage.IsDeleted));
           
          }
+
+        #region IAppMessageCloudKit
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<AppMessage>();
+
+        /// <summary>
+        /// The app's messages not sent yet: first, those of the public database that this device lacks, which it
+        /// keeps from now on.
+        /// </summary>
+        public async Task<List<AppMessage>> GetForTransmission()
+        {
+            _Data = new List<AppMessage>();
+            var source = new TaskCompletionSource<BagCompletionItem<AppMessage>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(RecordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            var bag = await source.Task;
+            await _DbContext.Insert(bag.Items, sent: false);
+            return await _DbContext.GetUntransmitted<AppMessage>();
+        }
+
+        /// <summary>
+        /// Sends the messages as this device holds them (read or not), as the sync check names them.
+        /// </summary>
+        public Task AddItems(List<AppMessageItem> items) => AddEntries(items, "AppMessages");
+
+        public async Task AddEntries(List<AppMessageItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            await source.Task;
+        }
+
+        public Task UpdateTransmittedStatus(List<AppMessage> appMessages) => _DbContext.MarkTransmitted(appMessages);
+
+        #endregion
     }
 }

@@ -1,7 +1,10 @@
 using System;
+using System.Threading.Tasks;
 using CloudKit;
+using Foundation;
 using UIKit;
 using Jalvelix.iOS;
+using Jalvelix.iOS.Enums;
 
 namespace Jalvelix.iOS.CloudKit
 {
@@ -43,5 +46,139 @@ namespace Jalvelix.iOS.CloudKit
 		{
 			this.DB = (AppDelegate)UIApplication.SharedApplication.Delegate;
 		}
+
+		#region Containers and databases
+
+		/// <summary> The app's iCloud container. </summary>
+		public CKContainer Container => CKContainer.DefaultContainer;
+
+		protected CKContainer _CloudKitContainer => Container;
+
+		protected CKContainer _CloudContainer => Container;
+
+		/// <summary> The database of the user's own records. </summary>
+		protected CKDatabase Database => Container.PrivateCloudDatabase;
+
+		protected CKDatabase _Database => Database;
+
+		/// <summary> The database that every user of the app reads. </summary>
+		protected CKDatabase PublicDatabase => Container.PublicCloudDatabase;
+
+		protected CKDatabase PublicCloudDatabase => PublicDatabase;
+
+		protected CKDatabase CKPublicDatabase => PublicDatabase;
+
+		/// <summary> The queue that runs the classes' background operations. </summary>
+		protected NSOperationQueue OperationQueue { get; } = new NSOperationQueue();
+
+		/// <summary> The zone of the app's records. </summary>
+		protected CKRecordZone Zone { get; set; } = new CKRecordZone(ZoneName);
+
+		protected CKRecordZone _PetrolJalvelixZone => Zone;
+
+		protected CKRecordZoneID RecordZoneId => Zone.ZoneId;
+
+		/// <summary> The records saved by one operation, at most. </summary>
+		protected const int UploadStepSize = _MaxBatchLoad;
+
+		protected const int BatchLimit = _MaxBatchLoad;
+
+		protected const int MaxBatchSize = _MaxBatchLoad;
+
+		/// <summary> The key of a record's Id where the record holds it. </summary>
+		protected const string Id = "Id";
+
+		/// <summary> The local database, as the classes read and write it. </summary>
+		protected LocalDatabase _DbContext { get; } = new LocalDatabase();
+
+		/// <summary> The code and message of the last error met. </summary>
+		protected int _Error { get; set; }
+
+		protected string ErrorStatus { get; set; }
+
+		#endregion
+
+		#region Zones
+
+		protected Task<CKRecordZone> GetCurrentRecordZone() => Task.FromResult(Zone);
+
+		protected Task<CKRecordZone> GetRecordZones() => GetCurrentRecordZone();
+
+		protected Task<CKRecordZone> SetRecordZone() => GetCurrentRecordZone();
+
+		protected Task<CKRecordZone> Setup() => GetCurrentRecordZone();
+
+		protected Task InitalizeDatabaseAsync() => Task.CompletedTask;
+
+		#endregion
+
+		#region Errors
+
+		/// <summary>
+		/// The result that the error stands for.
+		/// </summary>
+		protected Error GetCloudKitError(NSError error)
+		{
+			if (error == null)
+				return Error.None;
+
+			switch ((CKErrorCode)(long)error.Code)
+			{
+				case CKErrorCode.LimitExceeded:
+					return Error.LimitExceeded;
+				case CKErrorCode.NetworkFailure:
+				case CKErrorCode.NetworkUnavailable:
+				case CKErrorCode.ServiceUnavailable:
+				case CKErrorCode.ZoneBusy:
+					return Error.NetworkIssue;
+				default:
+					return Error.Error;
+			}
+		}
+
+		protected Error DecodeError(NSError error) => GetCloudKitError(error);
+
+		protected void DisplayErrorMessage(string message)
+		{
+			ErrorStatus = message;
+			System.Diagnostics.Debug.WriteLine($"CloudKit: {message}");
+		}
+
+		protected void DisplayOptrationErrorInformation(NSError error) => DisplayErrorMessage(error.LocalizedDescription);
+
+		/// <summary>
+		/// Keeps what the finished query's error says.
+		/// </summary>
+		protected void OnBatchCompleted(NSError error)
+		{
+			_Error = (int)GetCloudKitError(error);
+			if (error != null)
+				DisplayOptrationErrorInformation(error);
+		}
+
+		protected string FormatString(string value) => string.IsNullOrEmpty(value) ? "-" : value;
+
+		#endregion
+
+		#region Values
+
+		/// <summary>
+		/// A record's yes or no: a number, or its text.
+		/// </summary>
+		protected static bool Coerce(NSObject value) => value is NSNumber number ? number.BoolValue : bool.TryParse(value?.ToString(), out var flag) && flag;
+
+		/// <summary>
+		/// A record's moment as the app keeps it: local time, as text.
+		/// </summary>
+		protected static string GetLocalTimeFromUTC(NSDate date) => date == null ? null : ((DateTime)date).ToLocalTime().ToString(System.Globalization.CultureInfo.InvariantCulture);
+
+		/// <summary>
+		/// The app's moment (local time, as text) as a record holds it.
+		/// </summary>
+		protected static NSDate getUTCDateFromLocalTime(string date) => (NSDate)(DateTime.TryParse(date, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var value) ? value : DateTime.Now).ToUniversalTime();
+
+		protected static NSNumber getBoolNumberFrom(bool value) => NSNumber.FromBoolean(value);
+
+		#endregion
 	}
 }

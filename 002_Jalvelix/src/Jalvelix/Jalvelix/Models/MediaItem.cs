@@ -418,6 +418,36 @@ namespace Jalvelix.Models
         /// </summary>
         public bool IsThumbnailSelected => _IsPinned;
 
+        /// <summary>
+        /// The media's Id, as the iCloud sync names it.
+        /// </summary>
+        public Guid Guid => _Id;
+
+        /// <summary>
+        /// The Id of the vehicle the media is of, as the iCloud sync names it.
+        /// </summary>
+        public Guid VehicleGuid => _VehicleId;
+
+        /// <summary>
+        /// The name of the vehicle the media is of.
+        /// </summary>
+        public string Vehicle { get; set; }
+
+        /// <summary>
+        /// The media's Id, as its record in iCloud names it.
+        /// </summary>
+        public Guid RowGuid => _Id;
+
+        /// <summary>
+        /// The photo's file, as iCloud hands it on.
+        /// </summary>
+        public byte[] MediaBlob { get; set; }
+
+        /// <summary>
+        /// The video's file, as iCloud hands it on.
+        /// </summary>
+        public byte[] MediaVideoBlob { get; set; }
+
         public override void Validate()
         {
         }

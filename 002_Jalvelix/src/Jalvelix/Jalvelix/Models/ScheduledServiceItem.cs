@@ -305,6 +305,11 @@ namespace Jalvelix.Models
             };
         }
 
+        /// <summary>
+        /// The name of the scheduled service's record in iCloud: its Id.
+        /// </summary>
+        public Guid CloudKitID => Id;
+
         public void Clear()
         {
             Id = Constants.GuidDefault;

@@ -8,7 +8,6 @@ using Polly;
 using Jalvelix.EF.Models;
 using Jalvelix.Enums;
 using Jalvelix.Exceptions;
-using Jalvelix.Extensions;
 using Jalvelix.Globals;
 using Jalvelix.Helpers;
 using Jalvelix.IContracts;
@@ -228,7 +227,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.Shop entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.ShopName, ErrorType.Error, 0, RecordType.Shop);
+                this.LogError(entity.Name, ErrorType.Error, 0, RecordType.Shop);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.Shop);
           }
             catch(Exception ex)
@@ -274,7 +273,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.Vehicle entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.Description, ErrorType.Error, 0, RecordType.Vehicle);
+                this.LogError(entity.Name, ErrorType.Error, 0, RecordType.Vehicle);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.Vehicle);
 
             }
@@ -321,7 +320,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.Mileage entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.Odometer.ToString(), ErrorType.Error, 0, RecordType.Mileage);
+                this.LogError(entity.RouteValue.ToString(), ErrorType.Error, 0, RecordType.Mileage);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.Mileage);
 
             }
@@ -368,7 +367,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.ScheduledService entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.ScheduledServiceDescription, ErrorType.Error, 0, RecordType.ScheduledService);
+                this.LogError(entity.Description, ErrorType.Error, 0, RecordType.ScheduledService);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.ScheduledService);
 
             }
@@ -417,7 +416,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.EmergencyContact entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.Company, ErrorType.Error, 0, RecordType.EmergencyContact);
+                this.LogError(entity.Name, ErrorType.Error, 0, RecordType.EmergencyContact);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.EmergencyContact);
 
             }
@@ -467,7 +466,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.InsuranceCompany entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.CompanyName, ErrorType.Error, 0, RecordType.InsuranceCompany);
+                this.LogError(entity.Name, ErrorType.Error, 0, RecordType.InsuranceCompany);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.InsuranceCompany);
 
             }
@@ -514,7 +513,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.VehicleInsurance entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.Description, ErrorType.Error, 0, RecordType.VehicleInsurance);
+                this.LogError(entity.PolicyNumber, ErrorType.Error, 0, RecordType.VehicleInsurance);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.VehicleInsurance);
 
             }
@@ -538,9 +537,9 @@ namespace Jalvelix.ViewModels
                             .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
                             .Execute(async (Context) => {
                                 List<DocumentItem> Items = await service.GetForTransmission();
-                                Policy.Handle<Exception>()
+                                await Policy.Handle<Exception>()
                                 .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUriRetryError)
-                                .Execute(async (subcontext) => await service.GetEntityFromUries(Items), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
+                                .Execute(async (subcontext) => entitiesToUpload = await service.GetEntityFromUries(Items), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
                             }, new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
                     if (entitiesToUpload.Count > 0)
                     {
@@ -565,7 +564,7 @@ namespace Jalvelix.ViewModels
 
                 EF.Models.SupportingDocument entity = entitiesToUpload.FirstOrDefault(e => e.Guid.ToString().ToUpper() == erroridsubstring);
 
-                this.LogError(entity.Description, ErrorType.Error, 0, RecordType.SupportingDocument);
+                this.LogError(entity.Name, ErrorType.Error, 0, RecordType.SupportingDocument);
                 this.LogError(cex.CloudKitErrorMessage, ErrorType.Error, 0, RecordType.SupportingDocument);
 
             }
@@ -1171,6 +1170,37 @@ namespace Jalvelix.ViewModels
 
         public async Task DownloadMedia(IProgress<TaskReporter> progressReporter)
         {
+            try
+            {
+                await Policy.Handle<Exception>()
+                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogMediaRetryError)
+                      .Execute(async (Context) => {
+                          IMediaCloudKit service = ServiceContainer.Resolve<IMediaCloudKit>();
+                          List<MediaItem> items = await service.getNewItemsFromCloudkit(RecordType.Media);
+                          List<EF.Models.Media> entities = items.Select(item => item.Media).ToList();
+                          List<EF.Models.Media> localEntities = null;
+                          //entitles contains items from cloudkit
+                          await Policy.Handle<Exception>()
+                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .Execute(async (Context) => {
+                                    localEntities = await service.GetData();
+                                }, new Dictionary<string, object> { { "recordType", RecordType.Media } });
+                          //localEntities contains local entities
+                          await this.ProcessUpdatable(service, items);
+
+                          List<EF.Models.Media> newItems = entities.Where(item => localEntities.Count(s => s.Id == item.Id) == 0).ToList();
+
+                          //newItems is new entries in local store, with their files
+                          if (newItems.Count() > 0)
+                          {
+                              await this.ProcessInserts(service, entities, newItems);
+                          }
+                      }, new Dictionary<string, object> { { "recordType", RecordType.Media } });
+            }
+            catch (Exception ex)
+            {
+                this.LogError(ex.Message, ErrorType.Error, 0, RecordType.Media);
+            }
         }
         #endregion
         #region SyncCheck

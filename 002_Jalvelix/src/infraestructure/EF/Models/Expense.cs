@@ -55,5 +55,16 @@ namespace Jalvelix.EF.Models
         [NotMapped]
         public string VehicleDriver { get; set; }
         #endregion
+
+        /// <summary>
+        /// 1 once the iCloud sync has sent the record, 0 until then.
+        /// </summary>
+        public int TransmitStatus { get; set; }
+
+        /// <summary>
+        /// The record's Id, as the iCloud sync names it.
+        /// </summary>
+        [NotMapped]
+        public Guid Guid { get => Id; set => Id = value; }
     }
 }

@@ -128,13 +128,12 @@ namespace Jalvelix.iOS.CloudKit
                     }
                     else
                     {
-                        var item = EmergencyContact.Create();
+                        var item = new EmergencyContact();
                         item.Id = Guid.Parse(savedRecord.Id.RecordName);
                         item.Name = savedRecord[Name].ToString();
                         item.Phone = savedRecord[Phone].ToString();
                         item.Notes = savedRecord[Notes].ToString();
                         item.LastUpdatedDate = GetLocalTimeFromUTC((NSDate)savedRecord[LastUpdatedDate]);
-                        item.ModifiedAt = DateTime.UtcNow;
 
                         this._DbContext.InsertOrReplace(item);
                     }
@@ -246,5 +245,74 @@ namespace Jalvelix.iOS.CloudKit
             _Record[LastUpdatedDate] = getUTCDateFromLocalTime(item.LastUpdatedDate);
             _Record[IsDeleted] = getBoolNumberFrom(item.IsDeleted);
         }
+
+        #region The members its first part calls
+
+        /// <summary>
+        /// The contact's record in iCloud, if there is one.
+        /// </summary>
+        private async Task<CKRecord> GetRecord(Guid id)
+        {
+            var source = new TaskCompletionSource<CKRecord>();
+            CKPublicDatabase.FetchRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (record, error) => source.TrySetResult(record));
+            return await source.Task;
+        }
+
+        #endregion
+
+        #region IEmergencyContactCloudKit (the iCloud sync)
+
+        public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<EmergencyContact>();
+
+        public Task<List<EmergencyContact>> GetForTransmission() => _DbContext.GetUntransmitted<EmergencyContact>();
+
+        public Task UpdateTransmittedStatus(List<EmergencyContact> contacts) => _DbContext.MarkTransmitted(contacts);
+
+        public Task<List<EmergencyContact>> GetData(Jalvelix.EF.Models.EmergencyContactSearchParameters searchParameters) => _DbContext.GetAll<EmergencyContact>();
+
+        public async Task AddEntries(List<EmergencyContactItem> items, string recordType)
+        {
+            var records = new List<CKRecord>();
+            foreach (var item in items)
+            {
+                var record = new CKRecord(new NSString(recordType), new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
+                SetRecord(item, record);
+                records.Add(record);
+            }
+            var source = new TaskCompletionSource<Error>();
+            ExcecuteSaveOperation(records, source);
+            if (await source.Task != Error.None)
+                throw new InvalidOperationException("iCloud did not save the emergency contacts.");
+        }
+
+        public async Task<List<EmergencyContactItem>> getNewItemsFromCloudkit(string recordType)
+        {
+            postCursor = null;
+            var source = new TaskCompletionSource<BagCompletionItem<EmergencyContact>>();
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            var bag = await source.Task;
+            return bag.Items.Select(c => new EmergencyContactItem(c)).ToList();
+        }
+
+        public Task UpdateEntries(List<EmergencyContactItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
+
+        public Task InsertEntries(List<EmergencyContact> entities) => _DbContext.Insert(entities);
+
+        /// <summary>
+        /// The contact as iCloud holds it once this device has sent it.
+        /// </summary>
+        private EmergencyContact Sent(EmergencyContact contact)
+        {
+            var record = new CKRecord(new NSString(RecordType), new CKRecordID(contact.Id.ToString().ToUpper(), RecordZoneId));
+            SetRecord(new EmergencyContactItem(contact), record);
+            var fetched = nb;
+            nb = new List<EmergencyContact>();
+            OnPostFetched(record);
+            var sent = nb[0];
+            nb = fetched;
+            return sent;
+        }
+
+        #endregion
     }
 }

@@ -6,7 +6,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IScheduledServiceCloudKit
+    public interface IScheduledServiceCloudKit : ICloudKitSync<ScheduledServiceItem, ScheduledService>
     {
         Task SaveScheduledService(ScheduledServiceItem scheduledService);
 
@@ -15,5 +15,11 @@ namespace Jalvelix.IContracts
         Task<List<ScheduledService>> GetScheduledServiceRecords();
 
         Task PurgeRecord(Guid id);
+
+        Task<List<ScheduledService>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<ScheduledService> scheduledServices);
+
+        Task<List<ScheduledService>> GetData(ScheduledServiceSearchParameters searchParameters);
     }
 }

@@ -6,7 +6,7 @@ using Jalvelix.Models;
 
 namespace Jalvelix.IContracts
 {
-    public interface IShopCloudKit
+    public interface IShopCloudKit : ICloudKitSync<ShopItem, Shop>
     {
         Task SaveShop(ShopItem shop);
 
@@ -15,5 +15,11 @@ namespace Jalvelix.IContracts
         Task<List<Shop>> GetShopRecords();
 
         Task PurgeRecord(Guid id);
+
+        Task<List<Shop>> GetForTransmission();
+
+        Task UpdateTransmittedStatus(List<Shop> shops);
+
+        Task<List<Shop>> GetData(ShopSearchParameters searchParameters, int languageId);
     }
 }
