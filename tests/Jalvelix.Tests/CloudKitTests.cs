@@ -103,5 +103,76 @@ namespace Jalvelix.Tests
             await Task.Delay(300);
             Assert.Equal(saved, Records(Private, "Shop").Single().ModificationDate);
         }
+            /// <summary>The root page's tab of the type given, which the person opens.</summary>
+        static T Tab<T>() where T : Page
+        {
+            var root = (JalvelixTabbedPage)((NavigationPage)Xamarin.Forms.Application.Current.MainPage).Stack[0];
+            return (T)(root.CurrentPage = root.Children.OfType<T>().Single());
+        }
+
+        static async Task<(string first, string second)> TwoDevicesWithRecords()
+        {
+            NewICloudAccount();
+            var first = await LaunchWithICloud(AddRecords);
+            await AppStart.Until(() => Records(Public, "EmergencyContact").Length == 1 && Records(Private, "InsuranceCompany").Length == 1);
+            var second = await LaunchWithICloud();
+            await AppStart.Until(() => { using var db = Database(); return db.InsuranceCompanies.Any(); });
+            return (first, second);
+        }
+
+        [Fact]
+        public async Task SecondDevice_DownloadsTheRecords_AndShowsThem()
+        {
+            await TwoDevicesWithRecords();
+            AppStart.FinishIntro((AppWalkThru)Xamarin.Forms.Application.Current.MainPage);
+
+            var shops = (ShopsPageViewModel)Tab<ShopsPage>().BindingContext;
+            await AppStart.Until(() => shops.ShopBag?.Any(s => s.Name == "Midas") == true);
+            var contacts = (EmergencyViewModel)Tab<EmergencyContactPage>().BindingContext;
+            await AppStart.Until(() => contacts.ContactBag.Any(c => c.Name == "Police"));
+            using var db = Database();
+            Assert.Equal("Austin", db.Shops.Single().City);
+            Assert.Equal(("Civic", "Honda", 2019), db.Vehicles.AsEnumerable().Select(v => (v.Name, v.Make, v.Year)).Single());
+            Assert.Equal("112", db.EmergencyContacts.Single().Phone);
+            Assert.Equal(("Acme", "555-0100", "acme.example"), db.InsuranceCompanies.AsEnumerable().Select(i => (i.Name, i.Phone, i.Website)).Single());
+            Assert.All(db.Shops, s => Assert.Equal(1, s.TransmitStatus));
+        }
+
+        [Fact]
+        public async Task RecordChangedOnOneDevice_SyncedAgain_ChangesOnTheOther()
+        {
+            var (first, second) = await TwoDevicesWithRecords();
+
+            SwitchTo(first);
+            var shopAgent = ServiceContainer.Resolve<IShopAgent>();
+            var shop = (await shopAgent.GetShopsAsync()).Single();
+            shop.City = "Dallas";
+            await shopAgent.UpdateShopAsync(shop);
+            Notify();
+            await AppStart.Until(() => Records(Private, "Shop").Single()["City"].ToString() == "Dallas");
+
+            SwitchTo(second);
+            Notify();
+            await AppStart.Until(() => { using var db = Database(); return db.Shops.Single().City == "Dallas"; });
+            using (var db = Database())
+                Assert.Equal(("Midas", 1), db.Shops.AsEnumerable().Select(s => (s.Name, s.TransmitStatus)).Single());
+        }
+
+        [Fact]
+        public async Task ICloudOff_SendsNothing()
+        {
+            NewICloudAccount();
+            AppStart.Launch();
+            await AddRecords();
+
+            Notify();
+            await Task.Delay(500);
+
+            Assert.Empty(Records(Private, "Shop"));
+            Assert.Empty(Records(Public, "Vehicle"));
+            Assert.Empty(Records(Public, "EmergencyContact"));
+            using var db = Database();
+            Assert.Equal(0, db.Shops.Single().TransmitStatus);
+        }
     }
 }

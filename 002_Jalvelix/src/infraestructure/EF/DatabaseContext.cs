@@ -33,6 +33,43 @@ namespace Jalvelix.EF
         {
         }
 
+        #region The iCloud sync's sent flag
+
+        /// <summary>
+        /// Whether the context writes what the iCloud sync sent or fetched: it keeps the records' sent flag.
+        /// </summary>
+        public bool IsICloudSync { get; set; }
+
+        public override int SaveChanges(bool acceptAllChangesOnSuccess)
+        {
+            MarkChangedRecordsUnsent();
+            return base.SaveChanges(acceptAllChangesOnSuccess);
+        }
+
+        public override System.Threading.Tasks.Task<int> SaveChangesAsync(bool acceptAllChangesOnSuccess, System.Threading.CancellationToken cancellationToken = default)
+        {
+            MarkChangedRecordsUnsent();
+            return base.SaveChangesAsync(acceptAllChangesOnSuccess, cancellationToken);
+        }
+
+        /// <summary>
+        /// A record changed here is to be sent to iCloud again: its sent flag (TransmitStatus) goes back to 0,
+        /// unless the change is the sync's own.
+        /// </summary>
+        void MarkChangedRecordsUnsent()
+        {
+            if (IsICloudSync)
+                return;
+
+            foreach (var entry in ChangeTracker.Entries())
+            {
+                if (entry.State == EntityState.Modified && entry.Metadata.FindProperty("TransmitStatus") != null)
+                    entry.Property("TransmitStatus").CurrentValue = 0;
+            }
+        }
+
+        #endregion
+
         protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
         {
             var basePath = FileSystem.AppDataDirectory;

@@ -19,19 +19,19 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task<int> CountUntransmitted<T>() where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             return await db.Set<T>().CountAsync(e => Microsoft.EntityFrameworkCore.EF.Property<int>(e, TransmitStatus) == 0);
         }
 
         public async Task<List<T>> GetUntransmitted<T>() where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             return await db.Set<T>().AsNoTracking().Where(e => Microsoft.EntityFrameworkCore.EF.Property<int>(e, TransmitStatus) == 0).ToListAsync();
         }
 
         public async Task<List<T>> GetAll<T>() where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             return await db.Set<T>().AsNoTracking().ToListAsync();
         }
 
@@ -40,7 +40,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public async Task MarkTransmitted<T>(IEnumerable<T> entities) where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             foreach (var entity in entities)
             {
                 var local = await db.Set<T>().FindAsync(IdOf(entity));
@@ -55,7 +55,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public async Task Insert<T>(IEnumerable<T> entities, bool sent = true) where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             foreach (var entity in entities)
             {
                 if (await db.Set<T>().FindAsync(IdOf(entity)) != null)
@@ -73,7 +73,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public async Task Apply<T>(IEnumerable<T> fromCloud, Func<T, T> asSent) where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             foreach (var cloud in fromCloud)
             {
                 var local = await db.Set<T>().FindAsync(IdOf(cloud));
@@ -107,7 +107,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public void InsertOrReplace<T>(T entity) where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             var local = db.Set<T>().Find(IdOf(entity));
             if (local == null)
                 db.Set<T>().Add(entity);
@@ -119,7 +119,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public void Delete<T>(Guid id) where T : class
         {
-            using var db = new DatabaseContext();
+            using var db = new DatabaseContext { IsICloudSync = true };
             var local = db.Set<T>().Find(id);
             if (local == null)
                 return;
