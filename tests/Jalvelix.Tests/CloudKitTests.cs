@@ -174,5 +174,37 @@ namespace Jalvelix.Tests
             using var db = Database();
             Assert.Equal(0, db.Shops.Single().TransmitStatus);
         }
+            /// <summary>The app's developer publishes a message: a record in the public database.</summary>
+        public static void PublishAppMessage(string title, string message, DateTime date)
+        {
+            var record = new CKRecord("AppMessage", new CKRecordID(Guid.NewGuid().ToString().ToUpper()));
+            record["Title"] = new NSString(title);
+            record["Message"] = new NSString(message);
+            record["IsNotify"] = NSNumber.FromBoolean(true);
+            record["IsRead"] = NSNumber.FromBoolean(false);
+            record["NotificationDate"] = (NSDate)date;
+            record["ContentType"] = new NSString("0");
+            record["LastUpdatedDate"] = (NSDate)date;
+            record["IsDeleted"] = NSNumber.FromBoolean(false);
+            Public.SaveRecord(record, (saved, error) => { });
+        }
+
+        [Fact]
+        public async Task SyncCheck_StoresThePublicAppMessages_WhichReachTheMessagesPage()
+        {
+            NewICloudAccount();
+            PublishAppMessage("Welcome", "Thanks for using Jalvelix.", new DateTime(2026, 1, 5));
+            PublishAppMessage("New reports", "See your costs by quarter.", new DateTime(2026, 3, 1));
+            await LaunchWithICloud();
+            await AppStart.Until(() => Records(Public, "AppMessages").Length == 2);
+            AppStart.FinishIntro((AppWalkThru)Xamarin.Forms.Application.Current.MainPage);
+
+            var list = Tab<PushMessagesPage>().FindByName<ListView>("NotificationListView");
+            await AppStart.Until(() => list.ItemsSource?.Cast<Models.AppMessageItem>().Count() == 2);
+            Assert.Equal(new[] { "New reports", "Welcome" }, list.ItemsSource.Cast<Models.AppMessageItem>().Select(m => m.Title));
+            using (var db = Database())
+                Assert.Equal(new[] { 1, 1 }, db.AppMessages.Select(m => m.TransmitStatus).ToArray());
+            Assert.False(await new CloudKitSyncViewModel(null).SyncCheck());
+        }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Xamarin.iOS' Foundation (the iOS host, not served here): hands over a file that a person picked.
+// Stand-in for Xamarin.iOS' Foundation (the iOS host, not served here): hands over a file that a person picked;
+// one that is not there (any more) cannot be loaded: no file comes, with an error.
 using System;
 using UniformTypeIdentifiers;
 
@@ -13,6 +14,6 @@ namespace Foundation
         public bool HasItemConformingTo(string typeIdentifier) => UTTypes.Conforms(_Path, typeIdentifier);
 
         public void LoadFileRepresentation(string typeIdentifier, Action<NSUrl, NSError> completionHandler)
-            => completionHandler(new NSUrl(_Path), null);
+            => completionHandler(System.IO.File.Exists(_Path) ? new NSUrl(_Path) : null, System.IO.File.Exists(_Path) ? null : new NSError());
     }
 }

@@ -23,6 +23,8 @@ namespace Foundation
 
         public static NSNumber FromDouble(double value) => new NSNumber(value);
 
+        public static implicit operator NSNumber(int value) => new NSNumber(value);
+
         public static explicit operator int(NSNumber value) => (int)value.DoubleValue;
 
         public static explicit operator long(NSNumber value) => (long)value.DoubleValue;

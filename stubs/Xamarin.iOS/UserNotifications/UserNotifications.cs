@@ -1,6 +1,8 @@
 // Stand-in for Xamarin.iOS' UserNotifications (the iOS host, not served here). A person answers the
-// permission request; with no answer queued, permission is not granted.
+// permission request; with no answer queued, permission is not granted. The notification center keeps the
+// requests it is given (the local notifications the app posts), which the tests read; it shows none.
 using System;
+using System.Collections.Generic;
 using Foundation;
 
 namespace UserNotifications
@@ -32,6 +34,53 @@ namespace UserNotifications
 
         public void RequestAuthorization(UNAuthorizationOptions options, Action<bool, NSError> completionHandler)
             => completionHandler(false, null);
+
+        // The requests the app added, in order.
+        internal readonly List<UNNotificationRequest> Requests = new List<UNNotificationRequest>();
+
+        public void AddNotificationRequest(UNNotificationRequest request, Action<NSError> completionHandler)
+        {
+            lock (Requests)
+                Requests.Add(request);
+            completionHandler?.Invoke(null);
+        }
+    }
+
+    public class UNNotificationContent : NSObject
+    {
+        public string Title { get; protected set; }
+        public string Body { get; protected set; }
+        public NSNumber Badge { get; protected set; }
+    }
+
+    public class UNMutableNotificationContent : UNNotificationContent
+    {
+        public new string Title { get => base.Title; set => base.Title = value; }
+        public new string Body { get => base.Body; set => base.Body = value; }
+        public new NSNumber Badge { get => base.Badge; set => base.Badge = value; }
+    }
+
+    public abstract class UNNotificationTrigger : NSObject
+    {
+        public bool Repeats { get; protected set; }
+    }
+
+    public class UNTimeIntervalNotificationTrigger : UNNotificationTrigger
+    {
+        public double TimeInterval { get; private set; }
+
+        public static UNTimeIntervalNotificationTrigger CreateTrigger(double timeInterval, bool repeats)
+            => new UNTimeIntervalNotificationTrigger { TimeInterval = timeInterval, Repeats = repeats };
+    }
+
+    public class UNNotificationRequest : NSObject
+    {
+        public string Identifier { get; private set; }
+        public UNNotificationContent Content { get; private set; }
+        public UNNotificationTrigger Trigger { get; private set; }
+
+        public static UNNotificationRequest FromIdentifier(string identifier, UNNotificationContent content, UNNotificationTrigger trigger)
+            => new UNNotificationRequest { Identifier = identifier, Content = content, Trigger = trigger };
     }
 
     public abstract class UNUserNotificationCenterDelegate : NSObject

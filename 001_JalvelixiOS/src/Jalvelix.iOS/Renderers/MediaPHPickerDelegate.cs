@@ -9,6 +9,7 @@ using Photos;
 using PhotosUI;
 using UIKit;
 using UniformTypeIdentifiers;
+using Jalvelix.DataStores;
 using Jalvelix.Enums;
 using Jalvelix.Models;
 
@@ -67,6 +68,10 @@ namespace Jalvelix.iOS
 			{
 				if (url == null)
 				{
+					var vn = LifeTimeManager.FindFieldDataResolver().GetVehicleNameValue();
+					if (! string.IsNullOrEmpty(vn))
+                        new NSNotificationManager().Post(vn);
+					
 					_tcs.TrySetResult(null);
 					return;
 				}

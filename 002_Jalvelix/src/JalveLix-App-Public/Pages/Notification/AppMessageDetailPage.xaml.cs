@@ -1,6 +1,8 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Jalvelix.Models;
+using Jalvelix.IContracts;
+using Jalvelix.Services;
 
 namespace Jalvelix.Pages
 {
@@ -10,6 +12,9 @@ namespace Jalvelix.Pages
         public AppMessageDetailPage(AppMessageItem item)
         {
             InitializeComponent();
+            BindingContext = item;
+            item.IsRead = true;
+            _ = ServiceContainer.Resolve<IAppMessageAgent>().MarkAppMessageRead(item.Id);
         }
     }
 }

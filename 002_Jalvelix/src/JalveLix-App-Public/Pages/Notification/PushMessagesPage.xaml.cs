@@ -22,14 +22,14 @@ namespace Jalvelix.Pages
             if (sender is Xamarin.Forms.ListView sendor)
             {
                 if (sendor.SelectedItem != null)
-                    VM.Pages.NotificationMessages.SelectedMessageItem = sendor.SelectedItem as Jalvelix.Models.AppMessageItem;
+                    SelectedMessageItem = sendor.SelectedItem as Jalvelix.Models.AppMessageItem;
 
-                if (VM.Pages.NotificationMessages.SelectedMessageItem != null)
+                if (SelectedMessageItem != null)
                 {
-                    await Navigation.PushAsync(new AppMessageDetailPage(VM.Pages.NotificationMessages.SelectedMessageItem));
+                    await Navigation.PushAsync(new AppMessageDetailPage(SelectedMessageItem));
                     await Task.Run(async () => { 
                         await Task.Delay(0);
-                        VM.Pages.NotificationMessages.SelectedMessageItem = null;
+                        SelectedMessageItem = null;
                     });
                 }
                 else
