@@ -206,5 +206,17 @@ namespace Jalvelix.Tests
                 Assert.Equal(new[] { 1, 1 }, db.AppMessages.Select(m => m.TransmitStatus).ToArray());
             Assert.False(await new CloudKitSyncViewModel(null).SyncCheck());
         }
+            [Fact]
+        public async Task WithICloudOn_AnInsuranceCompanySaved_IsSentAtOnce()
+        {
+            NewICloudAccount();
+            await LaunchWithICloud();
+
+            await ServiceContainer.Resolve<IInsuranceCompanyAgent>().AddInsuranceCompanyAsync(new InsuranceCompany { Id = Guid.NewGuid(), Name = "Acme", Phone = "555-0100" });
+
+            Assert.Equal("Acme", Records(Private, "InsuranceCompany").Single()["Name"].ToString());
+            using var db = Database();
+            Assert.Equal(1, db.InsuranceCompanies.Single().TransmitStatus);
+        }
     }
 }

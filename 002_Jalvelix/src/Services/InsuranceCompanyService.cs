@@ -189,6 +189,8 @@ namespace Jalvelix.Services
 		/// <returns>The insurance company cloud kit.</returns>
 		private async Task RetrieveCloudAsync(Guid id)
 		{
+			_InsuranceCompanyCloudKit = _UnitOfWork.GetCloudKit<IInsuranceCompanyCloudKit>();
+
 			if (_InsuranceCompanyCloudKit != null)
 			{
 				var insuranceCompany = (await _InsuranceCompanyCloudKit.GetInsuranceCompanyRecords()).Where(i => i.Id == id).ToList();
@@ -209,6 +211,7 @@ namespace Jalvelix.Services
 		/// value.</param>
 		private async Task SyncWithCloudAsync(InsuranceCompany insuranceCompany, TransactionType transactionType)
 		{
+			_InsuranceCompanyCloudKit = _UnitOfWork.GetCloudKit<IInsuranceCompanyCloudKit>();
 			if (_InsuranceCompanyCloudKit != null)
 			{
 				await _InsuranceCompanyCloudKit.SaveInsuranceCompany(new InsuranceCompanyItem { InsuranceCompany = insuranceCompany });

@@ -16,6 +16,7 @@ namespace Jalvelix.Services
         public ExpenseService(IRepositoryUnitOfWork unitOfWork)
         {
             _UnitOfWork = unitOfWork;
+            _ExpenseCloudKit = _UnitOfWork.GetCloudKit<IExpenseCloudKit>();
         }
 
         /// <summary>

@@ -21,8 +21,8 @@ namespace Jalvelix.Services
         public MediaService(IRepositoryUnitOfWork unitOfWork)
         {
             this._UnitOfWork = unitOfWork;
-            this._MediaCloudKit = DependencyService.Get<IMediaCloudKit>();
-            this._VehicleCloudKit = DependencyService.Get<IVehicleCloudKit>();
+            this._MediaCloudKit = _UnitOfWork.GetCloudKit<IMediaCloudKit>();
+            this._VehicleCloudKit = _UnitOfWork.GetCloudKit<IVehicleCloudKit>();
         }
 
         public async Task<int> AddMediaAsync(MediaItem media, VehicleItem vehicle)

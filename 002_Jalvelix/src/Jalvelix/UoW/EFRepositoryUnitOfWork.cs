@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF;
+using Jalvelix.Enums;
 using Jalvelix.IContracts;
+using Jalvelix.Services;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Storage;
 
@@ -82,6 +84,19 @@ namespace Jalvelix.UoW
                 _Repositories[typeof(T)] = repository = Activator.CreateInstance(type, _Context);
             }
             return (T)repository;
+        }
+
+        #endregion
+
+        #region iCloud
+
+        /// <summary>
+        /// The iCloud class of the kind asked for, as the iOS start registers it, while iCloud sync is on; else null.
+        /// </summary>
+        public T GetCloudKit<T>() where T : class
+        {
+            var cloudKitSync = PreferenceRepository.GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync).GetAwaiter().GetResult();
+            return cloudKitSync?.Value == 1 ? ServiceContainer.Resolve<T>() : null;
         }
 
         #endregion

@@ -46,5 +46,10 @@ namespace Jalvelix.IContracts
         Task<int> Commit();
 
         Task Rollback();
+
+        /// <summary>
+        /// The iCloud class of the kind asked for while iCloud sync is on; else null.
+        /// </summary>
+        T GetCloudKit<T>() where T : class;
     }
 }
