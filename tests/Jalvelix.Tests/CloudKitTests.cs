@@ -78,10 +78,13 @@ namespace Jalvelix.Tests
 
         static async Task AddRecords()
         {
+            var vehicle = new Vehicle { Id = Guid.NewGuid(), Name = "Civic", Make = "Honda", Model = "Civic", Year = 2019, PurchaseDate = new DateTime(2020, 1, 2) };
+            var company = new InsuranceCompany { Id = Guid.NewGuid(), Name = "Acme", Phone = "555-0100", Website = "acme.example", Address = "Main St" };
             await ServiceContainer.Resolve<IShopAgent>().AddShopAsync(new Shop { Id = Guid.NewGuid(), Name = "Midas", City = "Austin" });
-            await ServiceContainer.Resolve<IVehicleAgent>().AddVehicleAsync(new Vehicle { Id = Guid.NewGuid(), Name = "Civic", Make = "Honda", Model = "Civic", Year = 2019, PurchaseDate = new DateTime(2020, 1, 2) });
+            await ServiceContainer.Resolve<IVehicleAgent>().AddVehicleAsync(vehicle);
             await ServiceContainer.Resolve<IEmergencyContactAgent>().AddEmergencyContact(new EmergencyContact { Id = Guid.NewGuid(), Name = "Police", Phone = "112" });
-            await ServiceContainer.Resolve<IInsuranceCompanyAgent>().AddInsuranceCompanyAsync(new InsuranceCompany { Id = Guid.NewGuid(), Name = "Acme", Phone = "555-0100", Website = "acme.example", Address = "Main St" });
+            await ServiceContainer.Resolve<IInsuranceCompanyAgent>().AddInsuranceCompanyAsync(company);
+            await ServiceContainer.Resolve<IVehicleInsuranceAgent>().AddVehicleInsuranceAsync(new VehicleInsurance { Id = Guid.NewGuid(), VehicleId = vehicle.Id, InsuranceCompanyId = company.Id, PolicyNumber = "P-1", EffectiveDate = new DateTime(2026, 1, 1), ExpirationDate = new DateTime(2027, 1, 1) });
         }
 
         [Fact]
@@ -95,6 +98,7 @@ namespace Jalvelix.Tests
             Assert.Equal("Civic", Records(Public, "Vehicle").Single()["Name"].ToString());
             Assert.Equal("112", Records(Public, "EmergencyContact").Single()["Phone"].ToString());
             Assert.Equal("Acme", Records(Private, "InsuranceCompany").Single()["Name"].ToString());
+            Assert.Equal("P-1", Records(Private, "VehicleInsurance").Single()["PolicyNumber"].ToString());
             using (var db = Database())
                 Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { db.Shops.Single().TransmitStatus, db.Vehicles.Single().TransmitStatus, db.EmergencyContacts.Single().TransmitStatus, db.InsuranceCompanies.Single().TransmitStatus });
 
@@ -135,6 +139,7 @@ namespace Jalvelix.Tests
             Assert.Equal(("Civic", "Honda", 2019), db.Vehicles.AsEnumerable().Select(v => (v.Name, v.Make, v.Year)).Single());
             Assert.Equal("112", db.EmergencyContacts.Single().Phone);
             Assert.Equal(("Acme", "555-0100", "acme.example"), db.InsuranceCompanies.AsEnumerable().Select(i => (i.Name, i.Phone, i.Website)).Single());
+            Assert.Equal(("P-1", new DateTime(2027, 1, 1)), db.VehicleInsurances.AsEnumerable().Select(i => (i.PolicyNumber, i.ExpirationDate)).Single());
             Assert.All(db.Shops, s => Assert.Equal(1, s.TransmitStatus));
         }
 

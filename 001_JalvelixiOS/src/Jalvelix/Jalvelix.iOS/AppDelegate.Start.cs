@@ -31,6 +31,7 @@ namespace Jalvelix.iOS
             ServiceContainer.Register<IMaintenanceCloudKit>(() => new MaintenanceCloudKit());
             ServiceContainer.Register<IEmergencyContactCloudKit>(() => new EmergencyContactCloudKit());
             ServiceContainer.Register<IInsuranceCompanyCloudKit>(() => new InsuranceCompanyCloudKit());
+            ServiceContainer.Register<IVehicleInsuranceCloudKit>(() => new VehicleInsuranceCloudKit());
             ServiceContainer.Register<ISupportingDocumentCloudKit>(() => new SupportingDocumentCloudKit());
             ServiceContainer.Register<IExpenseCloudKit>(() => new ExpenseCloudKit());
             ServiceContainer.Register<IMediaCloudKit>(() => new MediaCloudKit());
