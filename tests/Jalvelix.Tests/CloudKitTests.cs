@@ -40,8 +40,11 @@ namespace Jalvelix.Tests
             if (before != null)
                 await before();
             var intro = (AppWalkThru)Xamarin.Forms.Application.Current.MainPage;
+            var lastSync = App.ICloudSync;
             intro.FindByName<Button>("EnableCloudKitButton").SendClicked();
-            await AppStart.Until(() => PreferenceValue(Enums.PreferenceType.CloudKitSync) == 1);
+            await AppStart.Until(() => App.ICloudSync != lastSync);
+            await App.ICloudSync;
+            Assert.Equal(1, PreferenceValue(Enums.PreferenceType.CloudKitSync));
             return device;
         }
 
@@ -52,11 +55,12 @@ namespace Jalvelix.Tests
             AppStart.Restart();
         }
 
-        /// <summary>iCloud tells the app of a change: a remote notification, delivered as iOS delivers it.</summary>
-        public static void Notify()
+        /// <summary>iCloud tells the app of a change: a remote notification, delivered as iOS delivers it; the sync it starts ends.</summary>
+        public static async Task Notify()
         {
             var appDelegate = (AppDelegate)UIApplication.SharedApplication.Delegate;
             appDelegate.DidReceiveRemoteNotification(UIApplication.SharedApplication, new NSDictionary(), result => { });
+            await App.ICloudSync;
         }
 
         static int PreferenceValue(Enums.PreferenceType type)
@@ -103,8 +107,7 @@ namespace Jalvelix.Tests
                 Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { db.Shops.Single().TransmitStatus, db.Vehicles.Single().TransmitStatus, db.EmergencyContacts.Single().TransmitStatus, db.InsuranceCompanies.Single().TransmitStatus });
 
             var saved = Records(Private, "Shop").Single().ModificationDate;
-            Notify();
-            await Task.Delay(300);
+            await Notify();
             Assert.Equal(saved, Records(Private, "Shop").Single().ModificationDate);
         }
             /// <summary>The root page's tab of the type given, which the person opens.</summary>
@@ -153,14 +156,13 @@ namespace Jalvelix.Tests
             var shop = (await shopAgent.GetShopsAsync()).Single();
             shop.City = "Dallas";
             await shopAgent.UpdateShopAsync(shop);
-            Notify();
-            await AppStart.Until(() => Records(Private, "Shop").Single()["City"].ToString() == "Dallas");
+            await Notify();
+            Assert.Equal("Dallas", Records(Private, "Shop").Single()["City"].ToString());
 
             SwitchTo(second);
-            Notify();
-            await AppStart.Until(() => { using var db = Database(); return db.Shops.Single().City == "Dallas"; });
+            await Notify();
             using (var db = Database())
-                Assert.Equal(("Midas", 1), db.Shops.AsEnumerable().Select(s => (s.Name, s.TransmitStatus)).Single());
+                Assert.Equal(("Midas", "Dallas", 1), db.Shops.AsEnumerable().Select(s => (s.Name, s.City, s.TransmitStatus)).Single());
         }
 
         [Fact]
@@ -170,8 +172,7 @@ namespace Jalvelix.Tests
             AppStart.Launch();
             await AddRecords();
 
-            Notify();
-            await Task.Delay(500);
+            await Notify();
 
             Assert.Empty(Records(Private, "Shop"));
             Assert.Empty(Records(Public, "Vehicle"));

@@ -42,8 +42,9 @@ namespace Jalvelix.Tests
             CloudKitTests.PublishAppMessage("Tires", "Check your tire pressure this winter.", new DateTime(2026, 11, 20));
             await CloudKitTests.LaunchWithICloud();
             AppStart.FinishIntro((AppWalkThru)Application.Current.MainPage);
-            CloudKitTests.Notify();
-            await AppStart.Until(() => { using var db = Database(); return db.AppMessages.Count() == 2; });
+            await CloudKitTests.Notify();
+            using (var db = Database())
+                Assert.Equal(2, db.AppMessages.Count());
         }
 
         [Fact]

@@ -74,11 +74,24 @@ namespace Jalvelix
         public static Page GetVehicleDetailPage() => RootPage().Children.ElementAtOrDefault(2);
 
         /// <summary>
+        /// The iCloud sync that runs, or ran last.
+        /// </summary>
+        public static Task ICloudSync { get; private set; } = Task.CompletedTask;
+
+        /// <summary>
         /// Syncs the app's records with iCloud when iCloud sync is on: the app messages' check, then the upload of
         /// the records not sent yet, then the download of iCloud's records.
         /// </summary>
-        public static async Task SyncICloudAsync()
+        public static Task SyncICloudAsync()
         {
+            return ICloudSync = SyncAsync();
+        }
+
+        static async Task SyncAsync()
+        {
+            // The sync runs in the background: its caller goes on
+            await Task.Yield();
+
             var cloudKitSync = await ServiceContainer.Resolve<IPreferenceAgent>().GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync);
             if (cloudKitSync?.Value != 1)
                 return;
