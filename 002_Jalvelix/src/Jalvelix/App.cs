@@ -1,11 +1,15 @@
+using System;
 using System.Linq;
+using System.Threading.Tasks;
 using Jalvelix.Agents;
 using Jalvelix.EF;
 using Jalvelix.Enums;
 using Jalvelix.IContracts;
+using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.UoW;
+using Jalvelix.ViewModels;
 using Xamarin.Forms;
 
 namespace Jalvelix
@@ -31,6 +35,7 @@ namespace Jalvelix
             ServiceContainer.Register<ISupportingDocumentAgent>(() => new SupportingDocumentAgent());
             ServiceContainer.Register<IMediaAgent>(() => new MediaAgent());
             ServiceContainer.Register<IServiceAgent>(() => new ServiceAgent());
+            ServiceContainer.Register<IAppMessageAgent>(() => new AppMessageAgent());
 
             bool isNewDatabase;
             using (var context = ServiceContainer.Resolve<DatabaseContext>())
@@ -67,6 +72,37 @@ namespace Jalvelix
         /// The root page's Service tab (the place of its deep link, 2), which shows a vehicle's scheduled services.
         /// </summary>
         public static Page GetVehicleDetailPage() => RootPage().Children.ElementAtOrDefault(2);
+
+        /// <summary>
+        /// The iCloud sync that runs, or ran last.
+        /// </summary>
+        public static Task ICloudSync { get; private set; } = Task.CompletedTask;
+
+        /// <summary>
+        /// Syncs the app's records with iCloud when iCloud sync is on: the app messages' check, then the upload of
+        /// the records not sent yet, then the download of iCloud's records.
+        /// </summary>
+        public static Task SyncICloudAsync()
+        {
+            return ICloudSync = SyncAsync();
+        }
+
+        static async Task SyncAsync()
+        {
+            // The sync runs in the background: its caller goes on
+            await Task.Yield();
+
+            var cloudKitSync = await ServiceContainer.Resolve<IPreferenceAgent>().GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync);
+            if (cloudKitSync?.Value != 1)
+                return;
+
+            // CloudKitSyncViewModel calls nothing on its agent (README: CloudKitAgent)
+            var sync = new CloudKitSyncViewModel(null);
+            var progress = new Progress<TaskReporter>();
+            await sync.SyncCheck();
+            await sync.UploadTask(progress);
+            await sync.DownloadTask(progress);
+        }
 
         static JalvelixTabbedPage RootPage() => Current.MainPage.Navigation.NavigationStack.OfType<JalvelixTabbedPage>().First();
     }
