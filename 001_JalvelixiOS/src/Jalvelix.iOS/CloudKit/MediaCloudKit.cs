@@ -515,13 +515,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<MediaItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             await BatchSaveOperation(items, items, records, await SetRecordZone());
         }
 

@@ -41,9 +41,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            _Database.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(_Database, id);
         }
 
         #endregion
@@ -60,13 +58,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<ScheduledServiceItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Jalvelix.iOS.Enums.Error>();
             ExcecuteSaveOperation(records, source);
             await source.Task;

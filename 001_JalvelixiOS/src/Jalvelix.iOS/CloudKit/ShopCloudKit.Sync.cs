@@ -139,9 +139,7 @@ namespace Jalvelix.iOS.CloudKit
 
         async Task DeleteAsync(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            _Database.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(_Database, id);
         }
 
         #endregion

@@ -99,9 +99,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            Records.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(Records, id);
         }
 
         #endregion
@@ -118,13 +116,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<VehicleInsuranceItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.None)

@@ -171,9 +171,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            CloudKitConfig._Container.PrivateCloudDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(CloudKitConfig._Container.PrivateCloudDatabase, id);
         }
 
         #endregion
@@ -190,13 +188,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<InsuranceCompanyItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.None)

@@ -38,9 +38,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            _CloudKitContainer.PrivateCloudDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(_CloudKitContainer.PrivateCloudDatabase, id);
         }
 
         #endregion
@@ -57,13 +55,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<MileageItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.Success)

@@ -169,9 +169,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            var source = new TaskCompletionSource<bool>();
-            PublicDatabase.DeleteRecord(new CKRecordID(id.ToString().ToUpper(), RecordZoneId), (recordId, error) => source.TrySetResult(error == null));
-            await source.Task;
+            await DeleteRecordAsync(PublicDatabase, id);
         }
 
         #endregion
@@ -199,13 +197,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<DocumentItem> items, string recordType)
         {
-            var records = new List<CKRecord>();
-            foreach (var item in items)
-            {
-                var record = new CKRecord(recordType, new CKRecordID(item.Id.ToString().ToUpper(), RecordZoneId));
-                SetRecord(item, record);
-                records.Add(record);
-            }
+            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<LocalizedError>();
             ExcecuteSaveOperation(records, source);
             var result = await source.Task;

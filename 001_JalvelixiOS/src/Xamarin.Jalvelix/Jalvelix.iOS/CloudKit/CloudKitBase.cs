@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using CloudKit;
 using Foundation;
@@ -109,6 +111,38 @@ namespace Jalvelix.iOS.CloudKit
 		protected Task<CKRecordZone> Setup() => GetCurrentRecordZone();
 
 		protected Task InitalizeDatabaseAsync() => Task.CompletedTask;
+
+		#endregion
+
+		#region Records
+
+		/// <summary>
+		/// The id of a record in the app's zone.
+		/// </summary>
+		protected CKRecordID RecordId(Guid id) => new CKRecordID(id.ToString().ToUpper(), RecordZoneId);
+
+		/// <summary>
+		/// A record of the type for each item, under the item's id, filled by the class's own SetRecord.
+		/// </summary>
+		protected List<CKRecord> NewRecords<TItem>(IEnumerable<TItem> items, string recordType, Func<TItem, Guid> id, Action<TItem, CKRecord> setRecord)
+		{
+			return items.Select(item =>
+			{
+				var record = new CKRecord(recordType, RecordId(id(item)));
+				setRecord(item, record);
+				return record;
+			}).ToList();
+		}
+
+		/// <summary>
+		/// Deletes the record of the id from the database; whether it was deleted.
+		/// </summary>
+		protected Task<bool> DeleteRecordAsync(CKDatabase database, Guid id)
+		{
+			var source = new TaskCompletionSource<bool>();
+			database.DeleteRecord(RecordId(id), (recordId, error) => source.TrySetResult(error == null));
+			return source.Task;
+		}
 
 		#endregion
 
