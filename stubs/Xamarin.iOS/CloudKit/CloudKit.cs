@@ -516,6 +516,7 @@ namespace CloudKit
             var records = Query?.RecordType == null ? new List<CKRecord>() : Target.ReadAll(Query.RecordType)
                 .Where(record => Query.Predicate == null || Query.Predicate.EvaluateWithObject(key => record[key]))
                 .ToList();
+            records = Sorted(records, Query?.SortDescriptors ?? new NSSortDescriptor[0]);
             foreach (var record in records)
             {
                 RecordFetched?.Invoke(record);
@@ -527,6 +528,29 @@ namespace CloudKit
             QueryCompletionHandler?.Invoke(null, null);
             QueryCompletionBlock?.Invoke(null, null);
             QueryCompletionDelegate?.Invoke(null, null);
+        }
+
+        // The records in the order of the sort descriptors, the first one first.
+        static List<CKRecord> Sorted(List<CKRecord> records, NSSortDescriptor[] sortDescriptors)
+        {
+            IOrderedEnumerable<CKRecord> sorted = null;
+            foreach (var descriptor in sortDescriptors)
+            {
+                Func<CKRecord, object> key = record => SortValue(record[descriptor.Key]);
+                sorted = sorted == null
+                    ? (descriptor.Ascending ? records.OrderBy(key) : records.OrderByDescending(key))
+                    : (descriptor.Ascending ? sorted.ThenBy(key) : sorted.ThenByDescending(key));
+            }
+            return sorted?.ToList() ?? records;
+        }
+
+        static object SortValue(NSObject value)
+        {
+            if (value is NSNumber number)
+                return number.DoubleValue;
+            if (value is NSDate date)
+                return (DateTime)date;
+            return value?.ToString();
         }
     }
 
