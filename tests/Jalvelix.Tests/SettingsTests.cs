@@ -1,9 +1,11 @@
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.Controls;
 using Jalvelix.EF;
 using Jalvelix.IContracts;
+using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Pages.Theme;
 using Jalvelix.Templates;
@@ -110,6 +112,39 @@ namespace Jalvelix.Tests
                 Assert.Equal(new[] { "Jiffy" }, db.Shops.Where(s => s.IsPrimaryShop).Select(s => s.Name));
             settings = await OpenSettings();
             await AppStart.Until(() => settings.SettingsItemsBag[1].ChoosenOption == "Jiffy");
+        }
+
+        [Fact]
+        public async Task DefaultDocument_AttachedThroughItsRow_IsTheDefaultShopsAndKept()
+        {
+            AppStart.Launch();
+            var settings = await OpenSettings();
+            var row = settings.SettingsItemsBag.Single(r => r.Name == "Default Document");
+            row.Command.Execute(row);
+            await AppStart.Until(() => Root().CurrentPage is SelectShopPage);
+            await Root().PopAsync();
+            await AddShop("Midas");
+            settings.Shop = new ShopItem(new DatabaseContext().Shops.Single());
+            await AppStart.Until(() => settings.SettingsItemsBag[1].ChoosenOption == "Midas");
+            var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".pdf");
+            File.WriteAllText(file, "price list");
+
+            row.Command.Execute(row);
+            await AppStart.Until(() => Root().CurrentPage is DocumentsPage);
+            var documents = (DocumentsPage)Root().CurrentPage;
+            UIKit.UIDocumentPickerViewController.Picks.Enqueue(file);
+            documents.FindByName<Button>("FileButton").SendClicked();
+            await AppStart.Until(() => ((SupportingDocumentsViewModel)documents.BindingContext).DocumentBag.Count == 1);
+
+            AppStart.Restart();
+            settings = await OpenSettings();
+            row = settings.SettingsItemsBag.Single(r => r.Name == "Select Default Supporting Document");
+            row.Command.Execute(row);
+            await AppStart.Until(() => Root().CurrentPage is DocumentsPage);
+            var shown = (SupportingDocumentsViewModel)Root().CurrentPage.BindingContext;
+            await AppStart.Until(() => shown.DocumentBag.Count == 1);
+            using (var db = new DatabaseContext())
+                Assert.Equal(db.Shops.Single().Id.ToString(), db.SupportingDocuments.Single().FolderName);
         }
 
         [Fact]

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Jalvelix.Models;
 
 namespace Jalvelix.ViewModels
@@ -38,6 +40,27 @@ namespace Jalvelix.ViewModels
         {
             get => _ThumbnailUri;
             set => SetProperty(ref _ThumbnailUri, value);
+        }
+
+        /// <summary>
+        /// Names the document in the folder of its record's documents; none when the file is attached already and may
+        /// not be again.
+        /// </summary>
+        public DocumentItem Register(DocumentItem document, Guid folderName, Guid? maintenanceId)
+        {
+            var fileName = Path.GetFileName(document.File.Path);
+            if (!DocumentItem.AllowCacheHomonyms && CacheStore.Documents.Any(d => d.OriginalFileName == fileName))
+                return null;
+
+            document.Id = Guid.NewGuid();
+            document.Name = document.Name ?? Path.GetFileNameWithoutExtension(fileName);
+            document.OriginalFileName = fileName;
+            document.FileExtension = Path.GetExtension(fileName);
+            document.FolderName = folderName.ToString();
+            document.FileName = document.Id + document.FileExtension;
+            document.FilePath = document.File.Path;
+            document.MaintenanceId = maintenanceId;
+            return document;
         }
 
         /// <summary>

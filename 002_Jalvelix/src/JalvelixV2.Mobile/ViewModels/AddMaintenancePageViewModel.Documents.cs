@@ -65,18 +65,9 @@ namespace Jalvelix.ViewModels
         /// </summary>
         public List<DocumentItem> AppendAndRegisterDocument(DocumentItem document)
         {
-            var fileName = Path.GetFileName(document.File.Path);
-            if (!DocumentItem.AllowCacheHomonyms && Selected.CacheStore.Documents.Any(d => d.OriginalFileName == fileName))
+            if (Selected.Register(document, FolderName, IsEditMode ? Maintenance.Id : (Guid?)null) == null)
                 return null;
 
-            document.Id = Guid.NewGuid();
-            document.Name = document.Name ?? Path.GetFileNameWithoutExtension(fileName);
-            document.OriginalFileName = fileName;
-            document.FileExtension = Path.GetExtension(fileName);
-            document.FolderName = FolderName.ToString();
-            document.FileName = document.Id + document.FileExtension;
-            document.FilePath = document.File.Path;
-            document.MaintenanceId = IsEditMode ? Maintenance.Id : (Guid?)null;
             _SelectedSupportingDocumentsIds.Add(document.Id);
 
             return new List<DocumentItem> { document };

@@ -13,7 +13,7 @@ using Xamarin.Forms;
 
 namespace Jalvelix.ViewModels
 {
-    public class SettingsPageViewModel : ViewModelBase, ISelectableShopViewModel
+    public partial class SettingsPageViewModel : ViewModelBase, ISelectableShopViewModel
     {
         #region BackingFields
         private ObservableCollection<SettingsItem> _SettingsItemsBag;
@@ -148,14 +148,16 @@ namespace Jalvelix.ViewModels
         }
 
         /// <summary>
-        /// The document page: it comes with the supporting documents, which join these rows to it.
+        /// The document page, with the default shop's documents.
         /// </summary>
         private async Task Go_To_DefaultDocumentPage()
         {
+            await OpenDefaultDocumentsAsync();
         }
 
         private async Task Go_To_Select_SD()
         {
+            await OpenDefaultDocumentsAsync();
         }
 
         /// <summary>
