@@ -36,6 +36,7 @@ namespace Xamarin.Forms
             foreach (var binding in _Bindings)
                 binding.Apply();
             OnBindingContextChanged();
+            OnPropertyChanged(nameof(BindingContext));
         }
 
         protected virtual void OnBindingContextChanged()

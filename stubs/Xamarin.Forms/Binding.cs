@@ -23,6 +23,9 @@ namespace Xamarin.Forms
 
         public string Path { get; }
         public BindingMode Mode { get; }
+
+        // The object the path starts from, in place of the element's binding context.
+        public object Source { get; set; }
     }
 
     class BindingExpression
@@ -53,7 +56,7 @@ namespace Xamarin.Forms
             foreach (var watched in _Watched)
                 watched.PropertyChanged -= SourceChanged;
             var watching = new System.Collections.Generic.List<INotifyPropertyChanged>();
-            object value = _Target.BindingContext;
+            object value = _Binding.Source ?? _Target.BindingContext;
             _Leaf = null;
             for (int i = 0; i < _Path.Length && value != null; i++)
             {

@@ -28,6 +28,8 @@ namespace Xamarin.Forms
 
     public abstract class Cell : Element
     {
+        // The actions a person reaches by swiping the row.
+        public IList<MenuItem> ContextActions { get; } = new List<MenuItem>();
     }
 
     [ContentProperty("View")]

@@ -133,12 +133,35 @@ namespace Xamarin.Forms
 
         public ICommand Command { get; set; }
 
+        public object CommandParameter { get; set; }
+
         public event EventHandler Clicked;
 
         // A person's tap: the command runs, then the Clicked handlers.
         internal void SendClicked()
         {
-            Command?.Execute(null);
+            Command?.Execute(CommandParameter);
+            Clicked?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    // An action of a cell (its context action), shown when a person swipes the row.
+    public class MenuItem : Element
+    {
+        public string Text { get; set; }
+
+        public bool IsDestructive { get; set; }
+
+        public ICommand Command { get; set; }
+
+        public object CommandParameter { get; set; }
+
+        public event EventHandler Clicked;
+
+        // A person's tap: the command runs, then the Clicked handlers.
+        internal void SendClicked()
+        {
+            Command?.Execute(CommandParameter);
             Clicked?.Invoke(this, EventArgs.Empty);
         }
     }

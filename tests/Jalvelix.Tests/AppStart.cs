@@ -82,6 +82,14 @@ namespace Jalvelix.Tests
         }
 
         /// <summary>
+        /// A person's swipe on the list's row of the item and tap on the row's action of the text.
+        /// </summary>
+        public static void TapRowAction(ListView list, object item, string action)
+        {
+            list.Cells.Single(c => c.BindingContext == item).ContextActions.Single(a => a.Text == action).SendClicked();
+        }
+
+        /// <summary>
         /// Waits for what a page shows after its view model's work, which runs in the background.
         /// </summary>
         public static async Task Until(Func<bool> condition)

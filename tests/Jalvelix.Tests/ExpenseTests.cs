@@ -102,7 +102,7 @@ namespace Jalvelix.Tests
             var log = await ShowFuelLog(2);
             var deleted = log.FuelBag.Single(e => e.StationName == "Esso");
 
-            log.DeleteCommand.Execute(deleted);
+            AppStart.TapRowAction(Tabs().Children.OfType<FuelPage>().Single().FindByName<ListView>("nativeListView"), deleted, "Delete");
             await AppStart.Until(() => Tabs().Navigation.NavigationStack.LastOrDefault() is ConfirmToDeletePopupPage);
             ((ConfirmToDeletePopupPage)Tabs().Navigation.NavigationStack.Last()).FindByName<Button>("DeleteButton").SendClicked();
 

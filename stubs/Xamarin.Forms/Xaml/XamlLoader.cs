@@ -1,6 +1,7 @@
 // Stand-in for Xamarin.Forms' XAML loader (not served here): builds the element tree of an embedded .xaml
 // onto the object whose InitializeComponent() calls it: elements (with their x:Arguments), attribute values,
-// bindings, references to named elements (x:Reference), event handlers, names.
+// bindings (with a named element as their source), references to named elements (x:Reference; a template's
+// elements find the names of the page that holds it), event handlers, names.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -48,7 +49,7 @@ namespace Xamarin.Forms.Xaml
             return view;
         }
 
-        static void Apply(object target, XElement node, Element root, Assembly assembly)
+        static void Apply(object target, XElement node, Element root, Assembly assembly, Element outer = null)
         {
             foreach (var attribute in node.Attributes().Where(a => !a.IsNamespaceDeclaration))
             {
@@ -58,7 +59,7 @@ namespace Xamarin.Forms.Xaml
                         root.Names[attribute.Value] = target;
                     continue;
                 }
-                SetMember(target, attribute.Name.LocalName, attribute.Value, root);
+                SetMember(target, attribute.Name.LocalName, attribute.Value, root, outer);
             }
             foreach (var child in node.Elements().Where(c => c.Name.NamespaceName != XNs))
             {
@@ -68,14 +69,14 @@ namespace Xamarin.Forms.Xaml
                 {
                     var property = target.GetType().GetProperty(local.Substring(dot + 1));
                     foreach (var item in child.Elements())
-                        AddOrSet(target, property, Create(item, root, assembly));
+                        AddOrSet(target, property, Create(item, root, assembly, outer));
                     continue;
                 }
-                AddOrSet(target, ContentProperty(target.GetType()), Create(child, root, assembly));
+                AddOrSet(target, ContentProperty(target.GetType()), Create(child, root, assembly, outer));
             }
         }
 
-        static object Create(XElement node, Element root, Assembly assembly)
+        static object Create(XElement node, Element root, Assembly assembly, Element outer = null)
         {
             if (node.Name == XName.Get("String", XNs))
                 return node.Value;
@@ -83,11 +84,11 @@ namespace Xamarin.Forms.Xaml
             if (type == typeof(DataTemplate))
             {
                 var content = node.Elements().Single();
-                return new DataTemplate(() => Create(content, null, assembly));
+                return new DataTemplate(() => Create(content, null, assembly, root ?? outer));
             }
             var arguments = node.Element(XName.Get("Arguments", XNs))?.Elements().Select(Argument).ToArray();
             var instance = Activator.CreateInstance(type, arguments);
-            Apply(instance, node, root ?? instance as Element, assembly);
+            Apply(instance, node, root ?? instance as Element, assembly, outer);
             return instance;
         }
 
@@ -114,7 +115,7 @@ namespace Xamarin.Forms.Xaml
             return type.GetProperty(attribute.Name);
         }
 
-        static void SetMember(object target, string name, string value, Element root)
+        static void SetMember(object target, string name, string value, Element root, Element outer)
         {
             var type = target.GetType();
             var ev = type.GetEvent(name);
@@ -127,7 +128,7 @@ namespace Xamarin.Forms.Xaml
             var property = type.GetProperty(name) ?? throw new MissingMemberException(type.Name, name);
             if (value.StartsWith("{x:Reference"))
             {
-                property.SetValue(target, root.FindByName<object>(value.Substring(12).TrimEnd('}').Trim()));
+                property.SetValue(target, Reference(value.Substring(12), root, outer));
                 return;
             }
             if (value.StartsWith("{Binding"))
@@ -135,10 +136,21 @@ namespace Xamarin.Forms.Xaml
                 var arguments = value.Substring(8).TrimEnd('}').Split(',').Select(a => a.Trim()).ToList();
                 var path = arguments.FirstOrDefault(a => a.Length > 0 && !a.Contains("=")) ?? arguments.FirstOrDefault(a => a.StartsWith("Path="))?.Substring(5);
                 var mode = arguments.FirstOrDefault(a => a.StartsWith("Mode="))?.Substring(5);
-                ((BindableObject)target).SetBinding(name, new Binding(path, mode == null ? BindingMode.Default : (BindingMode)Enum.Parse(typeof(BindingMode), mode)));
+                var source = arguments.FirstOrDefault(a => a.StartsWith("Source={x:Reference"))?.Substring(19);
+                ((BindableObject)target).SetBinding(name, new Binding(path, mode == null ? BindingMode.Default : (BindingMode)Enum.Parse(typeof(BindingMode), mode))
+                {
+                    Source = source == null ? null : Reference(source, root, outer)
+                });
                 return;
             }
             property.SetValue(target, Convert(value, property.PropertyType));
+        }
+
+        // The element named in an x:Reference, in the element's own XAML, else in the page that holds its template.
+        static object Reference(string name, Element root, Element outer)
+        {
+            name = name.TrimEnd('}').Trim();
+            return root?.FindByName<object>(name) ?? outer?.FindByName<object>(name);
         }
 
         internal static object Convert(string value, Type type)
