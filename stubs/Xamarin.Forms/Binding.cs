@@ -89,7 +89,16 @@ namespace Xamarin.Forms
             var source = _Leaf.GetType().GetProperty(_Path[_Path.Length - 1]);
             if (source?.SetMethod == null)
                 return;
-            source.SetValue(_Leaf, Convert(_Property.GetValue(_Target), source.PropertyType));
+            object value;
+            try
+            {
+                value = Convert(_Property.GetValue(_Target), source.PropertyType);
+            }
+            catch (Exception refused) when (refused is FormatException || refused is ArgumentException)
+            {
+                return; // a value that the source can't take (text that is no number) leaves it as it is
+            }
+            source.SetValue(_Leaf, value);
         }
 
         static object Convert(object value, Type type)

@@ -114,6 +114,19 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task LogFuelStop_WithTheAmountEmpty_IsSavedWithNoAmount()
+        {
+            AppStart.Launch();
+            var vehicle = await AddVehicle("Daily", true);
+
+            await LogFuelStop(await Open(new AddFuelPage(false)), vehicle.Id, "Shell", "");
+
+            Assert.Equal(0m, (await ShowFuelLog(1)).FuelBag.Single().Amount);
+            using var db = Database();
+            Assert.Equal(("Shell", 0m), (db.Expenses.Single().StationName, db.Expenses.Single().Amount));
+        }
+
+        [Fact]
         public async Task FuelLog_ShowsTheVehiclePickedInItsPicker()
         {
             AppStart.Launch();

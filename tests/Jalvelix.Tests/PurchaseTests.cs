@@ -31,12 +31,11 @@ namespace Jalvelix.Tests
         /// <summary>What the page shows: the texts of its labels.</summary>
         static string[] Texts(ContentPage page) => ((StackLayout)page.Content).Children.OfType<Label>().Select(l => l.Text).ToArray();
 
-        /// <summary>Starts the app with the store holding the purchases given, then runs the restore page's "Yes".</summary>
+        /// <summary>With the store holding the purchases given, runs the restore page's "Yes".</summary>
         static async Task Restore(params InAppBillingPurchase[] bought)
         {
             CrossInAppBilling.Current.Purchases.Clear();
             CrossInAppBilling.Current.Purchases.AddRange(bought);
-            AppStart.Launch();
             var restore = Tab<RestoreIAPPage>();
 
             restore.FindByName<Button>("YesButton").SendClicked();
@@ -82,6 +81,7 @@ namespace Jalvelix.Tests
         [Fact]
         public async Task Restore_WithNothingBought_StoresNothing()
         {
+            AppStart.Launch();
             await Restore();
 
             using var db = Database();
@@ -90,12 +90,17 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task Restore_AfterPurchases_StoresThisAppsProducts()
+        public async Task Restore_AfterPurchases_StoresThisAppsProductsOnce()
         {
-            await Restore(
+            AppStart.Launch();
+            var bought = new[]
+            {
                 new InAppBillingPurchase { Id = "1000000001", ProductId = "PremiumPack" },
                 new InAppBillingPurchase { Id = "1000000002", ProductId = "ThemePack" },
-                new InAppBillingPurchase { Id = "1000000003", ProductId = "AnotherAppsProduct" });
+                new InAppBillingPurchase { Id = "1000000003", ProductId = "AnotherAppsProduct" }
+            };
+            await Restore(bought);
+            await Restore(bought);
 
             using var db = Database();
             Assert.Equal(new[] { ("1000000001", "PremiumPack", (int?)IAPProductType.PremiumPack), ("1000000002", "ThemePack", (int?)IAPProductType.ThemePack) },

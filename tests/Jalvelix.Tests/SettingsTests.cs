@@ -169,6 +169,20 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public void Theme_SavedWithNoneChosen_ChangesNothing()
+        {
+            AppStart.Launch();
+            var page = Tab<AppThemePage4>();
+
+            page.FindByName<Button>("SaveButton").SendClicked();
+
+            Assert.Same(page, Tabs().CurrentPage);
+            Assert.Null(((ThemeViewModel)page.BindingContext).Message);
+            using var db = new DatabaseContext();
+            Assert.Equal(new[] { "DARK" }, db.AppThemes.Where(t => t.IsCurrent).Select(t => t.Name));
+        }
+
+        [Fact]
         public void Language_Chosen_IsKept()
         {
             AppStart.Launch();

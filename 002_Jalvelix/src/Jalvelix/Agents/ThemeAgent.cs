@@ -138,6 +138,9 @@ namespace Jalvelix.Agents
         /// </summary>
         public async Task<string> SaveThemeAsync(ThemeItem theme)
         {
+            if (theme == null)
+                return null;
+
             var appTheme = await SwitchTheme(theme.ThemeId);
 
             return appTheme == null ? null : $"{appTheme.Name} - {Resources.AppResources.AppTheme}";

@@ -27,7 +27,7 @@ namespace Jalvelix.Repositories
 
         public async Task<Purchase> SaveNewPurchase(Purchase purchase)
         {
-            var returnedPurchase = await GetSingle(x => x.Id == purchase.Id);
+            var returnedPurchase = await GetSingle(x => x.Id == purchase.Id || x.PurchaseId == purchase.PurchaseId);
             if (returnedPurchase == null)
             {
                 purchase.Id = Guid.NewGuid();

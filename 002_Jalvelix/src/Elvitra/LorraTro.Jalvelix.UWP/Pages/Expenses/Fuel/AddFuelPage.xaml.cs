@@ -85,7 +85,7 @@ namespace Jalvelix.Pages
             byte[] imageArray;
             string ext = "jpeg";
 
-            FuelingExpense.Amount = decimal.Parse(Price.Text);
+            FuelingExpense.Amount = decimal.TryParse(Price.Text, out var amount) ? amount : 0;
             FuelingExpense.ExpenseType = (int)ExpenseType.Fuel;
             FuelingExpense.ExpenseName = ExpenseType.Fuel.ToString();
 
