@@ -185,7 +185,7 @@ namespace Jalvelix.Tests
             using (var db = Database())
                 removedFile = Stored(db.SupportingDocuments.Single(d => d.Name == "IMG_0001"));
 
-            Documents(documents).RemoveMediaFileCommand.Execute(Documents(documents).DocumentBag.Single(d => d.Name == "IMG_0001"));
+            AppStart.TapRowAction(documents.FindByName<ListView>("DocumentsListView"), Documents(documents).DocumentBag.Single(d => d.Name == "IMG_0001"), "Delete");
 
             await AppStart.Until(() => Documents(documents).DocumentBag.Count == 1);
             await SaveRecord(form);

@@ -90,7 +90,7 @@ namespace Jalvelix.Tests
             var contacts = await LaunchWithTwoContacts();
             PhoneDialer.Dialed.Clear();
 
-            contacts.CallCommand.Execute(contacts.ContactBag.Single(c => c.Name == "Police"));
+            AppStart.TapRowAction(ContactsPage().FindByName<ListView>("EmergencyContactListView"), contacts.ContactBag.Single(c => c.Name == "Police"), "Call");
 
             Assert.Equal(new[] { "112" }, PhoneDialer.Dialed);
         }
@@ -101,7 +101,7 @@ namespace Jalvelix.Tests
             var contacts = await LaunchWithTwoContacts();
             var deleted = contacts.ContactBag.Single(c => c.Name == "Doctor");
 
-            contacts.DeleteCommand.Execute(deleted);
+            AppStart.TapRowAction(ContactsPage().FindByName<ListView>("EmergencyContactListView"), deleted, "Delete");
 
             await AppStart.Until(() => contacts.ContactBag.Count == 1);
             Assert.Equal("Police", contacts.ContactBag.Single().Name);

@@ -49,6 +49,12 @@ namespace Jalvelix.Tests
             await AppStart.Until(() => !form.Navigation.ModalStack.Any());
         }
 
+        /// <summary>A person's tap on the action of a row of the list page's list.</summary>
+        static void TapRow<T>(string list, object item, string action) where T : Page
+        {
+            AppStart.TapRowAction(Tabs().Children.OfType<T>().Single().FindByName<ListView>(list), item, action);
+        }
+
         static async Task AddCompany(string name, string phone)
         {
             var form = await Open(new AddInsuranceCompanyPage(false));
@@ -155,14 +161,15 @@ namespace Jalvelix.Tests
         {
             Launch();
             await AddCompany("Allianz", "555-0100");
-            var list = await ShowCompanies(1);
+            await AddCompany("Zurich", "555-0200");
+            var list = await ShowCompanies(2);
             PhoneDialer.Dialed.Clear();
 
             Page.Answers.Enqueue(Call);
-            list.CallCommand.Execute(list.CompanyBag.Single());
+            TapRow<InsuranceCompaniesPage>("InsuranceList", list.CompanyBag.Single(c => c.Name == "Zurich"), "Call");
 
             await AppStart.Until(() => PhoneDialer.Dialed.Count == 1);
-            Assert.Equal("555-0100", PhoneDialer.Dialed.Single());
+            Assert.Equal("555-0200", PhoneDialer.Dialed.Single());
         }
 
         [Fact]
@@ -173,7 +180,7 @@ namespace Jalvelix.Tests
             var list = await ShowCompanies(1);
             PhoneDialer.Dialed.Clear();
 
-            list.CallCommand.Execute(list.CompanyBag.Single());
+            TapRow<InsuranceCompaniesPage>("InsuranceList", list.CompanyBag.Single(), "Call");
 
             await AppStart.Until(() => Page.Alerts.Contains("555-0100"));
             Assert.Empty(PhoneDialer.Dialed);
@@ -188,7 +195,7 @@ namespace Jalvelix.Tests
             PhoneDialer.Dialed.Clear();
 
             Page.Answers.Enqueue(Call);
-            list.CallCommand.Execute(list.CompanyBag.Single());
+            TapRow<InsuranceCompaniesPage>("InsuranceList", list.CompanyBag.Single(), "Call");
 
             await AppStart.Until(() => Page.Answers.Count == 0);
             Assert.Empty(PhoneDialer.Dialed);
@@ -209,7 +216,7 @@ namespace Jalvelix.Tests
             list = await ShowCompanies(2);
 
             Page.Answers.Enqueue(Delete);
-            list.DeleteCompanyCommand.Execute(deleted);
+            TapRow<InsuranceCompaniesPage>("InsuranceList", list.CompanyBag.Single(c => c.Id == deleted.Id), "Delete");
 
             await AppStart.Until(() => Companies().CompanyBag.Count == 1);
             Assert.Equal(kept.Id, Companies().CompanyBag.Single().Id);
@@ -226,7 +233,7 @@ namespace Jalvelix.Tests
             await AddCompany("Allianz", "555-0100");
             var list = await ShowCompanies(1);
 
-            list.DeleteCompanyCommand.Execute(list.CompanyBag.Single());
+            TapRow<InsuranceCompaniesPage>("InsuranceList", list.CompanyBag.Single(), "Delete");
 
             await AppStart.Until(() => Page.Alerts.Count == 1);
             using var db = Database();
@@ -311,7 +318,7 @@ namespace Jalvelix.Tests
             var deleted = list.InsuranceBag.Single(i => i.PolicyNumber == "P-1");
 
             Page.Answers.Enqueue(Delete);
-            list.DeleteCommand.Execute(deleted);
+            TapRow<VehicleInsurancePage>("VehicleList", deleted, "Delete");
 
             await AppStart.Until(() => Insurances().InsuranceBag.Count == 1);
             Assert.Equal("P-2", Insurances().InsuranceBag.Single().PolicyNumber);
@@ -328,7 +335,7 @@ namespace Jalvelix.Tests
             await AddInsurance(vehicle.Id, company.Id, "P-1");
             var list = await ShowInsurances(1);
 
-            list.DeleteCommand.Execute(list.InsuranceBag.Single());
+            TapRow<VehicleInsurancePage>("VehicleList", list.InsuranceBag.Single(), "Delete");
 
             await AppStart.Until(() => Page.Alerts.Count == 1);
             using var db = Database();

@@ -109,7 +109,7 @@ namespace Jalvelix.Tests
             await LogTrip("Daily", 4m, 3.5m, "Shop");
             var deleted = Log().MileageBag.Single(t => t.Description == "Shop");
 
-            Log().DeleteCommand.Execute(deleted);
+            AppStart.TapRowAction(Mileage().FindByName<ListView>("nativeListView"), deleted, "Delete");
 
             await AppStart.Until(() => Log().MileageBag.Count == 1 && decimal.Parse(Log().TotalAmount) == 7.25m);
             Assert.Equal("Office", Log().MileageBag.Single().Description);
