@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Forms.BehaviorsPack (not served here): runs a command when an event of the view that
-// the behavior is attached to is raised. It takes the view's binding context, so the command binds to it.
+// the behavior is attached to is raised, with its parameter. It takes the view's binding context, so the command binds to it.
 using System;
 using System.Reflection;
 using System.Windows.Input;
@@ -18,6 +18,8 @@ namespace Xamarin.Forms.BehaviorsPack
             set { _Command = value; OnPropertyChanged(); }
         }
 
+        public object CommandParameter { get; set; }
+
         protected override void OnAttachedTo(View bindable)
         {
             BindingContext = bindable.BindingContext;
@@ -29,7 +31,7 @@ namespace Xamarin.Forms.BehaviorsPack
 
         void OnEvent(object sender, EventArgs e)
         {
-            Command?.Execute(null);
+            Command?.Execute(CommandParameter);
         }
     }
 }

@@ -153,11 +153,12 @@ namespace Jalvelix.Tests
 
         static ExpensePageViewModel Expenses() => (ExpensePageViewModel)Tabs().Children.OfType<ExpensePage>().Single().BindingContext;
 
-        /// <summary>On the expenses tab, the person chooses the type of the expense to add; its form opens.</summary>
+        /// <summary>On the expenses tab, the person taps the row of the type of the expense to add; its form opens.</summary>
         static T ChooseType<T>(string type) where T : Page
         {
             Tabs().CurrentPage = Tabs().Children.OfType<ExpensePage>().Single();
-            Expenses().SelectedExpenseType = Expenses().ExpenseTypeBag.Single(t => t.Name == type);
+            var types = Tabs().Children.OfType<ExpensePage>().Single().FindByName<ListView>("ExpenseTypeListView");
+            types.SelectedItem = types.ItemsSource.Cast<OptionItemType>().Single(t => t.Name == type);
             return (T)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
         }
 

@@ -283,6 +283,8 @@ namespace Jalvelix.Tests
             TapVehicleMenu("Weekend", "Scheduled Services");
             await AppStart.Until(() => Garage().Navigation.NavigationStack.Last() is DiffableScheduledServicePage);
             Assert.Equal("Weekend", ((DiffableScheduledServiceViewModel)Garage().Navigation.NavigationStack.Last().BindingContext).Vehicle.Name);
+            Garage().Navigation.NavigationStack.Last().FindByName<Button>("CloseButton").SendClicked();
+            await AppStart.Until(() => Garage().Navigation.NavigationStack.Last() is MileagePage);
         }
 
         /// <summary>The Daily's images, as its images page lists them.</summary>

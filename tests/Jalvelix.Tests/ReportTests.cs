@@ -146,6 +146,43 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public void Dashboard_ACategorysTap_ShowsItsCard()
+        {
+            AppStart.Launch();
+            var dashboard = ShowDashboard();
+            var carousel = dashboard.FindByName<CarouselViewControl>("CarouselViewControl");
+            string Shown() => ((StackLayout)(carousel.ItemsSource[carousel.Position] is ContentView card ? card.Content : carousel.ItemsSource[carousel.Position])).Children.OfType<Label>().First().Text;
+
+            foreach (var name in new[] { "Fuel", "VehiclePayment", "Maintenance", "VehicleParts", "VehicleWash", "Parking", "Rental", "Tolls", "Other" })
+            {
+                var frame = dashboard.FindByName<Frame>("PC" + name);
+                var button = ((StackLayout)frame.Content).Children.OfType<Button>().Single();
+                button.SendClicked();
+                Assert.Equal(button.Text, Shown());
+                ((TapGestureRecognizer)frame.GestureRecognizers.Single()).SendTapped();
+                Assert.Equal(button.Text, Shown());
+            }
+        }
+
+        [Fact]
+        public async Task Dashboard_VehiclePickedInItsPicker_ShowsWithItsTotals()
+        {
+            AppStart.Launch();
+            await AddThreeExpensesOnTwoDays();
+            await AddExpense((await AddVehicle("Truck")).Id, ExpenseType.Parking, FirstDay, 7m);
+            var dashboard = ShowDashboard();
+            var picker = dashboard.FindByName<Picker>("VehiclePicker");
+            await AppStart.Until(() => picker.ItemsSource?.Count == 2 && dashboard.FindByName<Label>("VehicleName").Text == "Daily");
+
+            picker.SelectedItem = picker.ItemsSource.Cast<VehicleItem>().Single(v => v.Name == "Truck");
+
+            Assert.Equal("Truck", dashboard.FindByName<Label>("VehicleName").Text);
+            ShowDashboard();
+            await AppStart.Until(() => dashboard.FindByName<Label>("TotalExpenses").Text == "7");
+            Assert.Equal((7m, 0m), (Total(dashboard, "ParkingTotal"), Total(dashboard, "MaintenanceTotal")));
+        }
+
+        [Fact]
         public async Task Dashboard_ShowsTheVehicleAndTheCostOfAPickedDay()
         {
             AppStart.Launch();

@@ -3,15 +3,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
-using Jalvelix.iOS.Delegates;
-using Jalvelix.iOS.ViewModels;
 using Jalvelix.IContracts;
 using Jalvelix.Models;
 using Jalvelix.Pages;
 using Jalvelix.Services;
 using Jalvelix.ViewModels;
-using Foundation;
-using UIKit;
 using Xamarin.Forms;
 using Xunit;
 
@@ -56,8 +52,8 @@ namespace Jalvelix.Tests
         {
             var expenses = Tabs().Children.OfType<ExpensePage>().Single();
             Tabs().CurrentPage = expenses;
-            var chooser = (ExpensePageViewModel)expenses.BindingContext;
-            chooser.SelectedExpenseType = chooser.ExpenseTypeBag.Single(t => t.Name == "Service");
+            var types = expenses.FindByName<ListView>("ExpenseTypeListView");
+            types.SelectedItem = types.ItemsSource.Cast<OptionItemType>().Single(t => t.Name == "Service");
             return (AddServicePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
         }
 
@@ -187,8 +183,7 @@ namespace Jalvelix.Tests
             await Schedule("Oil change", PastDate, "Daily Shop", "Daily");
             await Schedule("Tires", AheadDate, "Daily Shop", "Daily");
 
-            // A person's tap on the service's cell: UIKit tells the collection view's delegate.
-            new ScheduledServiceUICollectionViewDelegate(Services()).ItemSelected(new UICollectionView(default, new UICollectionViewLayout()), new NSIndexPath(Services().ServiceBag.IndexOf(Listed("Oil change")), 0));
+            ServicePage().FindByName<ListView>("ServiceListView").SendItemTapped(Listed("Oil change"));
             await AppStart.Until(() => Application.Current.ModalStack.Any());
             var form = (AddServicePage2)((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
             Assert.Equal("Oil change", form.FindByName<Entry>("TitleEntry").Text);
@@ -211,7 +206,7 @@ namespace Jalvelix.Tests
             var deleted = Listed("Tires");
 
             Page.Answers.Enqueue("Delete");
-            Services().DeleteCommand.Execute(deleted);
+            AppStart.TapRowAction(ServicePage().FindByName<ListView>("ServiceListView"), deleted, "Delete");
 
             await AppStart.Until(() => Listed("Tires") == null);
             Assert.Equal("Are you sure you want to delete this scheduled service?", Page.Alerts.Single());
@@ -227,7 +222,7 @@ namespace Jalvelix.Tests
             await Garage("Daily");
             await Schedule("Tires", AheadDate, "Daily Shop", "Daily");
 
-            Services().DeleteCommand.Execute(Listed("Tires"));
+            AppStart.TapRowAction(ServicePage().FindByName<ListView>("ServiceListView"), Listed("Tires"), "Delete");
 
             await AppStart.Until(() => Page.Alerts.Count == 1);
             Assert.NotNull(Listed("Tires"));
@@ -252,7 +247,7 @@ namespace Jalvelix.Tests
             await AppStart.Until(() => Services().ServiceBag.Count == 1);
             Assert.Equal("Oil change", Services().ServiceBag.Single().Title);
             Assert.Equal("Past Due", Services().Services.ServiceFilterTypeLabelValue);
-            Services().CloseCommand.Execute(null);
+            filter.FindByName<Button>("CloseButton").SendClicked();
             await AppStart.Until(() => !ServicePage().Navigation.NavigationStack.Contains(filter));
         }
 
@@ -263,11 +258,10 @@ namespace Jalvelix.Tests
             await Garage("Daily", "Truck");
             await Schedule("Oil change", PastDate, "Daily Shop", "Daily");
             await Schedule("Tires", AheadDate, "Truck Shop", "Truck");
-            await ServicePage().Navigation.PushAsync(new ScheduledServiceFilterPage(Services()));
-            await AppStart.Until(() => Services().Vehicles.Count == 2);
+            var picker = ServicePage().FindByName<Picker>("VehiclePicker");
+            await AppStart.Until(() => picker.ItemsSource.Count == 2);
 
-            // A person's pick of the vehicle's row: UIKit tells the picker's model.
-            new VehiclePickerModel(Services()).Selected(new UIPickerView(), Services().Vehicles.IndexOf(Services().Vehicles.Single(v => v.Name == "Truck")), 0);
+            picker.SelectedItem = picker.ItemsSource.Cast<VehicleItem>().Single(v => v.Name == "Truck");
 
             await AppStart.Until(() => Services().ServiceBag.Count == 1);
             Assert.Equal(("Tires", "Truck"), (Services().ServiceBag.Single().Title, Services().ServiceBag.Single().VehicleName));

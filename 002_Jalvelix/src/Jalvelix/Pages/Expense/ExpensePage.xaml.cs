@@ -32,6 +32,14 @@ namespace Jalvelix.Pages
             BindingContext = new ExpensePageViewModel(ServiceContainer.Resolve<IExpenseAgent>(), ServiceContainer.Resolve<IVehicleAgent>(), Navigation);
         }
 
+        /// <summary>
+        /// The chosen type's form has opened; the row is let go, so that the next tap on it opens the form again.
+        /// </summary>
+        void ExpenseTypeListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            ((ListView)sender).SelectedItem = null;
+        }
+
         void FeedListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             if (e.SelectedItem != null)

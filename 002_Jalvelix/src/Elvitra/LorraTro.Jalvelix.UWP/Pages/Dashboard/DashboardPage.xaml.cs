@@ -140,7 +140,7 @@ namespace Jalvelix.Pages
         private async void Tolls_Clicked(object sender, EventArgs e)
         {
             var cl = CarouselViewControl;
-            cl.Position = 8;
+            cl.Position = 9;
         }
 
         void Tolls_TapGestureRecognizer_Tapped(object sender, EventArgs e)
@@ -175,7 +175,7 @@ namespace Jalvelix.Pages
         private void Other_Clicked(object sender, EventArgs e)
         {
             var cl = CarouselViewControl;
-            cl.Position = 9;
+            cl.Position = 10;
         }
 
         void Other_TapGestureRecognizer_Tapped(object sender, EventArgs e)

@@ -29,12 +29,21 @@ namespace Jalvelix.Pages
         }
 
         /// <summary>
-        /// The list shows the scheduled services as they are now.
+        /// The list shows the scheduled services as they are now; the picker, the vehicles.
         /// </summary>
         protected override void OnAppearing()
         {
             base.OnAppearing();
             ((DiffableScheduledServiceViewModel)BindingContext).ReloadData(true);
+            ((DiffableScheduledServiceViewModel)BindingContext).ExecuteRefreshVehicles();
+        }
+
+        /// <summary>
+        /// A tap on a service opens it in its form, to edit it.
+        /// </summary>
+        async void ServiceListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        {
+            await ((DiffableScheduledServiceViewModel)BindingContext).OpenDetailsCommandAsync((ScheduledServiceItem)e.Item);
         }
     }
 }
