@@ -103,11 +103,21 @@ namespace Xamarin.Forms
     {
         string _Text;
 
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+
+        // What a person types; a change of the text is told to the TextChanged handlers.
         [TwoWay]
         public string Text
         {
             get => _Text;
-            set { _Text = value; OnPropertyChanged(); }
+            set
+            {
+                var old = _Text;
+                _Text = value;
+                OnPropertyChanged();
+                if (old != value)
+                    TextChanged?.Invoke(this, new TextChangedEventArgs(old, value));
+            }
         }
 
         public string Placeholder { get; set; }

@@ -104,6 +104,9 @@ namespace Jalvelix.Tests
 
         static Page Top() => ((NavigationPage)Application.Current.ModalStack.Last()).CurrentPage;
 
+        /// <summary>A person's tap on the photo that the layout shows.</summary>
+        static void TapPhoto(View layout) => ((TapGestureRecognizer)((StackLayout)layout).Children.OfType<Image>().Single().GestureRecognizers.Single()).SendTapped();
+
         /// <summary>Two photos of 2024 of the Daily, the later one opened.</summary>
         static async Task<(VehiclePhotosPageViewModel Photos, MediaSwipePage Page)> OpenPhoto()
         {
@@ -123,8 +126,6 @@ namespace Jalvelix.Tests
             await AppStart.Until(() => photos.PhotoYearBag.Count == 2);
             Assert.Equal(new[] { "2024", "2023" }, photos.PhotoYearBag.Select(y => y.Text));
             Assert.Equal("IMG-20240102-WA0002.jpg", photos.MediaBag.Single().FileName);
-            photos.SelectedDateFilterIndex = 1;
-            await AppStart.Until(() => photos.MediaBag.SingleOrDefault()?.FileName == "IMG-20230512-WA0001.jpg");
             using var db = Database();
             var daily = db.Vehicles.Single(v => v.Name == "Daily");
             var stored = db.Medias.OrderBy(m => m.DateTaken).ToList();
@@ -132,6 +133,24 @@ namespace Jalvelix.Tests
             Assert.All(stored, m => Assert.Equal(daily.Id, m.VehicleId));
             Assert.All(stored, m => Assert.Equal("the picture " + m.FileName, File.ReadAllText(Path.Combine(FileSystem.AppDataDirectory, "public", m.FileName))));
         }
+        [Fact]
+        public async Task ChooseAYear_AndSearch_ShowThePhotosOfThatYear_ThatMatch()
+        {
+            await Launch();
+            var photos = await AddPhotos("IMG-20230512-WA0001.jpg", "IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
+            var page = (VehiclePhotosPage)Modal();
+            var years = page.FindByName<ListView>("YearListView");
+
+            years.SelectedItem = photos.PhotoYearBag.Single(y => y.Text == "2023");
+            await AppStart.Until(() => photos.MediaBag.SingleOrDefault()?.FileName == "IMG-20230512-WA0001.jpg");
+            years.SelectedItem = photos.PhotoYearBag.Single(y => y.Text == "2024");
+            await AppStart.Until(() => photos.MediaBag.Count == 2);
+            page.FindByName<SearchBar>("PhotoSearchBar").Text = "WA0002";
+
+            await AppStart.Until(() => photos.MediaBag.Count == 1);
+            Assert.Equal(("IMG-20240102-WA0002.jpg", 0), (photos.MediaBag.Single().FileName, photos.SelectedDateFilterIndex));
+        }
+
         [Fact]
         public async Task AddVehiclePhotos_FromTheVehiclesMenu_AddsThePickedPhotosToIt()
         {
@@ -148,18 +167,22 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task OpenAPhoto_ShowsItWithItsCaption_AndASwipeGoesToTheOther()
+        public async Task OpenAPhoto_ShowsItWithItsCaption_ASwipeGoesToTheOther_WhoseMissingFileATapAsksFor()
         {
             await Launch();
 
             var (photos, page) = await OpenPhoto();
 
             var swipe = (MediaSwipePageViewModel)page.BindingContext;
-            Assert.Equal(("IMG-20240315-WA0003.jpg", "IMG-20240315-WA0003.jpg"), (swipe.Media.FileName, swipe.MediaCaption));
+            Assert.Equal(("IMG-20240315-WA0003.jpg", "IMG-20240315-WA0003.jpg"), (swipe.Media.FileName, page.Title));
             Assert.True(File.Exists(swipe.Media.FilePath));
             page.FindByName<ListView>("MediaListView").SendItemTapped(swipe.MediaBag[1]);
-            Assert.Equal("IMG-20240102-WA0002.jpg", swipe.Media.FileName);
+            Assert.Equal(("IMG-20240102-WA0002.jpg", "IMG-20240102-WA0002.jpg"), (swipe.Media.FileName, page.Title));
             Assert.Equal(photos.MediaItems[1].Id, swipe.Media.Id);
+            File.Delete(swipe.Media.FilePath);
+            TapPhoto(page.Content);
+            await AppStart.Until(() => Page.Alerts.Count == 1);
+            Assert.Equal("This picture has not been downloaded yet", Page.Alerts.Single());
         }
 
         [Fact]
@@ -179,20 +202,24 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task OpenAPhotoWhoseFileIsNotThere_AsksToDownloadIt()
+        public async Task TapAPhotoWhoseFileIsNotThere_AsksToDownloadIt()
         {
             await Launch();
             var photos = await AddPhotos("IMG-20240102-WA0002.jpg", "IMG-20240315-WA0003.jpg");
-            File.Delete(photos.MediaItems[1].FilePath);
+            TapPhotoMenu(photos, 1, "Preview");
+            await AppStart.Until(() => Top() is PhotoSwipePage);
+            var list = Top().FindByName<ListView>("PhotosListView");
+            var swipe = (PhotoSwipePageViewModel)Top().BindingContext;
+            var shown = swipe.MediaBag.ToList();
+            shown.ForEach(m => File.Delete(m.FilePath));
+            Page.Answers.Enqueue("Cancel");
             Page.Answers.Enqueue("Download");
 
-            TapPhotoMenu(photos, 1, "Preview");
+            shown.ForEach(m => TapPhoto(((ViewCell)list.Cells.Single(c => c.BindingContext == m)).View));
 
-            await AppStart.Until(() => Top() is PhotoSwipePage);
-            Assert.Equal("This picture has not been downloaded yet", Assert.Single(Page.Alerts));
-            var swipe = (PhotoSwipePageViewModel)Top().BindingContext;
-            await AppStart.Until(() => swipe.ChangedMediaItems.OfType<ChangedContentMediaItem>().Any(c => c.MyContentHasChanged));
-            Assert.Equal(photos.MediaItems[1].Id, swipe.MediaBag[1].Id);
+            await AppStart.Until(() => swipe.MediaBag[1] != shown[1]);
+            Assert.Equal(new[] { "This picture has not been downloaded yet", "This picture has not been downloaded yet" }, Page.Alerts);
+            Assert.Equal((shown[0], shown[1].Id), (swipe.MediaBag[0], swipe.MediaBag[1].Id));
         }
 
         [Fact]
@@ -214,7 +241,7 @@ namespace Jalvelix.Tests
             ((EditMediaDescriptionViewModel)descriptionPage.BindingContext).SaveCommand.Execute(null);
             await AppStart.Until(() => Top() == page);
 
-            Assert.Equal(("Front bumper", "Scratched in the car park"), (swipe.MediaCaption, swipe.Message));
+            Assert.Equal(new[] { "Front bumper", "Scratched in the car park" }, ((StackLayout)page.Content).Children.OfType<Label>().Select(l => l.Text));
             Assert.Equal(("Front bumper", "Scratched in the car park"), (photos.MediaItems[0].Name, photos.MediaItems[0].Description));
             using var db = Database();
             var stored = db.Medias.Single(m => m.Id == photo.Id);

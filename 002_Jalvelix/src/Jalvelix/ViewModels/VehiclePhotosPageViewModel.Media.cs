@@ -47,7 +47,7 @@ namespace Jalvelix.ViewModels
                 media = (await _MediaAgent.GetMediaAsync(specification)).OrderByDescending(m => m.DateTaken).ToList();
 
                 var directory = DependencyService.Get<IFileService>().GetFileDirectory();
-                media.ForEach(m => m.FilePath = Path.Combine(directory, m.FileName));
+                media.ForEach(m => { m.FilePath = Path.Combine(directory, m.FileName); m.MediaIndex = media.IndexOf(m); });
             }
 
             PhotoYearBag = new ObservableCollection<Models.SegmentItem>(years.Select(y => new Models.SegmentItem { Text = y.ToString() }));

@@ -30,9 +30,9 @@ namespace Jalvelix.ViewModels
         private ICommand photoCommand;
         private Color txtColor;
 
-        public MediaItem Media { get => _Media; set => _Media = value; }
+        public MediaItem Media { get => _Media; set => SetProperty(ref _Media, value); }
 
-        public string Message { get => _Message; set => _Message = value; }
+        public string Message { get => _Message; set => SetProperty(ref _Message, value); }
 
         public bool CanNavigateToSelectedMedia { get => _CanNavigateToSelectedMedia; set => _CanNavigateToSelectedMedia = value; }
         private IFileService FileService { set => _FileService = value; }
@@ -56,7 +56,7 @@ namespace Jalvelix.ViewModels
             get => _MediaCaption;
             set
             {
-                _MediaCaption = value;
+                SetProperty(ref _MediaCaption, value);
             }
         }
 
@@ -103,7 +103,7 @@ namespace Jalvelix.ViewModels
                 errorNumber = 5;
                 if (index >= 0)
                 {
-                    this._Media = _MediaBag[index];
+                    Media = _MediaBag[index];
                     MediaCaption = _Media.Name;
                     errorNumber = 6;
                 }

@@ -29,5 +29,25 @@ namespace Jalvelix.Pages
             var viewModel = (VehiclePhotosPageViewModel)BindingContext;
             await viewModel.LoadMedia(viewModel.Vehicle);
         }
+
+        /// <summary>
+        /// A year chosen in the year list: the page shows its photos.
+        /// </summary>
+        void YearListView_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+        {
+            var viewModel = (VehiclePhotosPageViewModel)BindingContext;
+            if (e.SelectedItem != null)
+                viewModel.SelectedDateFilterIndex = viewModel.PhotoYearBag.IndexOf((Models.SegmentItem)e.SelectedItem);
+        }
+
+        /// <summary>
+        /// A change of the search text: the photos of the year selected that match it.
+        /// </summary>
+        async void PhotoSearchBar_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            var viewModel = (VehiclePhotosPageViewModel)BindingContext;
+            viewModel.Filter = e.NewTextValue;
+            await viewModel.LoadMedia(viewModel.Vehicle);
+        }
 	}
 }
