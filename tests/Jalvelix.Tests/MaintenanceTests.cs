@@ -114,6 +114,25 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task WithICloudOn_TwoRecords_ShowOnTheSecondDevice_WithTheirAmountsAndTotal()
+        {
+            CloudKitTests.NewICloudAccount();
+            await CloudKitTests.LaunchWithICloud();
+            AppStart.FinishIntro((AppWalkThru)Application.Current.MainPage);
+            await Garage("Daily", "Midas");
+            await AddRecord("Oil change", "49.90", "Midas");
+            await AddRecord("Brakes", "320", "Midas");
+            await CloudKitTests.Notify();
+
+            await CloudKitTests.LaunchWithICloud();
+            AppStart.FinishIntro((AppWalkThru)Application.Current.MainPage);
+
+            await AppStart.Until(() => MaintenanceViewModel().MaintenanceBag.Count == 2);
+            Assert.Equal(new[] { ("Brakes", 320m, "Midas"), ("Oil change", 49.90m, "Midas") }, MaintenanceViewModel().MaintenanceBag.OrderBy(m => m.Name).Select(m => (m.Name, m.Cost, m.ShopName)));
+            Assert.Equal(369.90m.ToString("c"), MaintenanceViewModel().TotalAmount);
+        }
+
+        [Fact]
         public async Task EditMaintenance_FromTheList_ChangesIt()
         {
             Launch();

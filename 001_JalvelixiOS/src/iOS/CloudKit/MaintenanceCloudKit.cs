@@ -15,6 +15,7 @@ using CoreGraphics;
 using Jalvelix.iOS.CloudKit;
 using Jalvelix.Services;
 using System.Runtime.CompilerServices;
+using Jalvelix.EF;
 using Jalvelix.EF.Models;
 using Jalvelix.IContracts;
 
@@ -42,6 +43,11 @@ namespace Jalvelix.iOS.CloudKit
         private const string ExpenseId = "ExpenseId";
         private const string LastUpdatedDate = "LastUpdatedDate";
         private const string IsDeleted = "IsDeleted";
+        private const string Amount = "Amount";
+        private const string OdometerReading = "OdometerReading";
+        private const string OdometerReadingToNotifyAt = "OdometerReadingToNotifyAt";
+        private const string MaintenanceDate = "MaintenanceDate";
+        private const string ReplacementReminderDate = "ReplacementReminderDate";
 
         public MaintenanceCloudKit()
         { }
@@ -104,7 +110,12 @@ namespace Jalvelix.iOS.CloudKit
                 HasWarranty = Boolean.Parse(item[HasWarranty].ToString()),
                 LastUpdatedDate = item[LastUpdatedDate].ToString(),
                 VehicleId = new Guid(item[VehicleId].ToString()),
-                WarrantyExpirationDate = item[WarrantyExpirationDate] != null ? DateTime.Parse(item[WarrantyExpirationDate].ToString()) : new DateTime()
+                WarrantyExpirationDate = item[WarrantyExpirationDate] != null ? DateTime.Parse(item[WarrantyExpirationDate].ToString()) : new DateTime(),
+                Amount = decimal.Parse(item[Amount].ToString(), System.Globalization.CultureInfo.InvariantCulture),
+                OdometerReading = item[OdometerReading]?.ToString(),
+                OdometerReadingToNotifyAt = item[OdometerReadingToNotifyAt]?.ToString(),
+                MaintenanceDate = item[MaintenanceDate]?.ToString().ToNullableDateTime(),
+                ReplacementReminderDate = item[ReplacementReminderDate]?.ToString().ToNullableDateTime()
             });
         }
 
@@ -133,6 +144,11 @@ namespace Jalvelix.iOS.CloudKit
             _Record[LastUpdatedDate] = (NSString)item.Maintenance.LastUpdatedDate;
             _Record[VehicleId] = (NSString)item.VehicleId.ToString();
             _Record[WarrantyExpirationDate] = (NSString)(item.WarrantyExpirationDate != null ? item.WarrantyExpirationDate.ToString() : "");
+            _Record[Amount] = NSNumber.FromDouble((double)item.Cost);
+            _Record[OdometerReading] = (NSString)item.Maintenance.OdometerReading;
+            _Record[OdometerReadingToNotifyAt] = (NSString)item.Maintenance.OdometerReadingToNotifyAt;
+            _Record[MaintenanceDate] = (NSString)item.ScheduledForServiceDate.ToNullableString();
+            _Record[ReplacementReminderDate] = (NSString)item.OilDate.ToNullableString();
         }
 
         #region IMaintenanceCloudKit

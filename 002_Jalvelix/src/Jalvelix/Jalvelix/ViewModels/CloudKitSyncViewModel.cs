@@ -1328,6 +1328,10 @@ namespace Jalvelix.ViewModels
             progressReporter.Report(reporter);
             await this.DownloadScheduledServices();
 
+            reporter.Message = "Downloading Expenses";
+            progressReporter.Report(reporter);
+            await this.DownloadExpenses();
+
             reporter.Message = "Downloading Maintenances";
             progressReporter.Report(reporter);
             await this.DownloadMaintenances();
@@ -1347,10 +1351,6 @@ namespace Jalvelix.ViewModels
             reporter.Message = "Downloading Supporting Documents";
             progressReporter.Report(reporter);
             await this.DownloadSupportingDocuments();
-
-            reporter.Message = "Downloading Expenses";
-            progressReporter.Report(reporter);
-            await this.DownloadExpenses();
 
             reporter.Message = "Downloading Media files";
             progressReporter.Report(reporter);
