@@ -196,21 +196,24 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
-        public async Task SyncCheck_StoresThePublicAppMessages_WhichReachTheMessagesPage()
+        public async Task SyncCheck_StoresThePublicAppMessages_WhichReachTheMessagesPage_OfBothDevices()
         {
             NewICloudAccount();
             PublishAppMessage("Welcome", "Thanks for using Jalvelix.", new DateTime(2026, 1, 5));
             PublishAppMessage("New reports", "See your costs by quarter.", new DateTime(2026, 3, 1));
-            await LaunchWithICloud();
-            await AppStart.Until(() => Records(Public, "AppMessages").Length == 2);
-            AppStart.FinishIntro((AppWalkThru)Xamarin.Forms.Application.Current.MainPage);
+            for (int device = 0; device < 2; device++)
+            {
+                await LaunchWithICloud();
+                AppStart.FinishIntro((AppWalkThru)Xamarin.Forms.Application.Current.MainPage);
 
-            var list = Tab<PushMessagesPage>().FindByName<ListView>("NotificationListView");
-            await AppStart.Until(() => list.ItemsSource?.Cast<Models.AppMessageItem>().Count() == 2);
-            Assert.Equal(new[] { "New reports", "Welcome" }, list.ItemsSource.Cast<Models.AppMessageItem>().Select(m => m.Title));
-            using (var db = Database())
-                Assert.Equal(new[] { 1, 1 }, db.AppMessages.Select(m => m.TransmitStatus).ToArray());
+                var list = Tab<PushMessagesPage>().FindByName<ListView>("NotificationListView");
+                await AppStart.Until(() => list.ItemsSource?.Cast<Models.AppMessageItem>().Count() == 2);
+                Assert.Equal(new[] { "New reports", "Welcome" }, list.ItemsSource.Cast<Models.AppMessageItem>().Select(m => m.Title));
+                using (var db = Database())
+                    Assert.Equal(new[] { 1, 1 }, db.AppMessages.Select(m => m.TransmitStatus).ToArray());
+            }
             Assert.False(await new CloudKitSyncViewModel(null).SyncCheck());
+            Assert.Equal(2, Records(Public, "AppMessage").Length);
         }
             [Fact]
         public async Task WithICloudOn_AnInsuranceCompanySaved_IsSentAtOnce()

@@ -6,7 +6,9 @@
 // folders that name one CloudKit folder stand in for two devices on one iCloud account. An operation runs at once,
 // on the thread that adds it; a query answers with all its records at once (no cursor). An asset's file is copied
 // into the folder when its record is saved. A remote notification comes as iOS delivers it: by calling the app
-// delegate (a test plays that part).
+// delegate (a test plays that part). As CloudKit does, a save whose policy is IfServerRecordUnchanged (a database's
+// SaveRecord, an operation's default) refuses a new record (one not fetched from the server) under a name that exists,
+// with the server-record-changed error; an operation's completion gets the error of the first record refused.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -34,6 +36,7 @@ namespace CloudKit
         NetworkFailure = 4,
         ServiceUnavailable = 6,
         UnknownItem = 11,
+        ServerRecordChanged = 14,
         ZoneBusy = 23,
         LimitExceeded = 27,
         UserDeletedZone = 28,
@@ -125,8 +128,8 @@ namespace CloudKit
 
         public void SaveRecord(CKRecord record, Action<CKRecord, NSError> completionHandler)
         {
-            Write(record);
-            completionHandler(record, null);
+            var error = Write(record, CKRecordSavePolicy.IfServerRecordUnchanged);
+            completionHandler(error == null ? record : null, error);
         }
 
         public void DeleteRecord(CKRecordID recordId, Action<CKRecordID, NSError> completionHandler)
@@ -177,16 +180,21 @@ namespace CloudKit
             }
         }
 
-        internal void Write(CKRecord record)
+        // The error that refuses the save, else none.
+        internal NSError Write(CKRecord record, CKRecordSavePolicy savePolicy)
         {
             lock (_Lock)
             {
                 Directory.CreateDirectory(Folder);
                 var path = PathOf(record.RecordID);
+                if (File.Exists(path) && !record.Fetched && savePolicy == CKRecordSavePolicy.IfServerRecordUnchanged)
+                    return new NSError(new NSString("CKErrorDomain"), (nint)(long)CKErrorCode.ServerRecordChanged);
                 if (File.Exists(path))
                     record.CreationDate = StoredRecord.Load(File.ReadAllText(path)).CreationDate;
                 record.ModificationDate = DateTime.UtcNow;
                 File.WriteAllText(path, StoredRecord.Save(record, Path.Combine(Container.Folder, "assets")));
+                record.Fetched = true;
+                return null;
             }
         }
 
@@ -276,6 +284,7 @@ namespace CloudKit
             {
                 CreationDate = stored.CreationDate,
                 ModificationDate = stored.ModificationDate,
+                Fetched = true,
             };
             foreach (var pair in stored.Values)
             {
@@ -380,6 +389,9 @@ namespace CloudKit
         public DateTime CreationDate { get; internal set; } = DateTime.UtcNow;
 
         public DateTime ModificationDate { get; internal set; } = DateTime.UtcNow;
+
+        // Whether the record came from the server (fetched, or saved there) rather than made here.
+        internal bool Fetched { get; set; }
 
         public NSObject this[string key]
         {
@@ -587,16 +599,19 @@ namespace CloudKit
         public override void Main()
         {
             var saved = new List<CKRecord>();
+            NSError refused = null;
             foreach (var record in RecordsToSave ?? new CKRecord[0])
             {
-                Target.Write(record);
-                saved.Add(record);
-                SavedRecordsDelegate?.Invoke(record, null);
+                var error = Target.Write(record, SavePolicy);
+                if (error == null)
+                    saved.Add(record);
+                refused ??= error;
+                SavedRecordsDelegate?.Invoke(record, error);
             }
             var deleted = (RecordIdsToDelete ?? new CKRecordID[0]).Where(Target.Delete).ToArray();
-            Completed?.Invoke(saved.ToArray(), deleted, null);
-            ModifyRecordsCompletionHandler?.Invoke(saved.ToArray(), deleted, null);
-            ModifyRecordsCompletionBlock?.Invoke(saved.ToArray(), deleted, null);
+            Completed?.Invoke(saved.ToArray(), deleted, refused);
+            ModifyRecordsCompletionHandler?.Invoke(saved.ToArray(), deleted, refused);
+            ModifyRecordsCompletionBlock?.Invoke(saved.ToArray(), deleted, refused);
         }
     }
 
