@@ -35,11 +35,12 @@ namespace Jalvelix.Tests
         }
 
         /// <summary>
-        /// Starts the app again on the data folder it has.
+        /// Starts the app again on the data folder it has; as the host does, the application has its new delegate before FinishedLaunching.
         /// </summary>
         public static void Restart()
         {
-            new AppDelegate().FinishedLaunching(UIApplication.SharedApplication, null);
+            UIApplication.SharedApplication.Delegate = new AppDelegate();
+            UIApplication.SharedApplication.Delegate.FinishedLaunching(UIApplication.SharedApplication, null);
         }
 
         /// <summary>

@@ -166,6 +166,21 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task Start_WithNotificationsAllowed_SubscribesToTheVehicles_AndANotificationRunsTheSync()
+        {
+            NewICloudAccount();
+            UserNotifications.UNUserNotificationCenter.Current.Answers.Enqueue(true);
+            await LaunchWithICloud();
+            CKSubscription[] subscriptions = null;
+            Public.FetchAllSubscriptions((fetched, error) => subscriptions = fetched);
+            Assert.Equal("Vehicle", ((CKQuerySubscription)Assert.Single(subscriptions)).RecordType);
+
+            await ServiceContainer.Resolve<IShopAgent>().AddShopAsync(new Shop { Id = Guid.NewGuid(), Name = "Midas" });
+            await Notify();
+            Assert.Equal("Midas", Records(Private, "Shop").Single()["Name"].ToString());
+        }
+
+        [Fact]
         public async Task ICloudOff_SendsNothing()
         {
             NewICloudAccount();

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.iOS' CloudKit (Apple's iCloud server, not reachable here): a small working replacement that
 // keeps each container's public and private database on this machine, a file per record, and answers saves,
-// fetches, queries (by the predicates the app builds), deletes and subscriptions from them.
+// fetches, queries (by the predicates the app builds), deletes and subscriptions (a file each) from them.
 //
 // Its folder is the one that XAMARIN_IOS_CLOUDKIT names, else "CloudKit" in the app's data folder. Two app data
 // folders that name one CloudKit folder stand in for two devices on one iCloud account. An operation runs at once,
@@ -95,7 +95,6 @@ namespace CloudKit
 
     public class CKDatabase : NSObject
     {
-        readonly ConcurrentDictionary<string, CKSubscription> _Subscriptions = new ConcurrentDictionary<string, CKSubscription>();
         readonly object _Lock = new object();
 
         internal CKDatabase(CKContainer container, string scope)
@@ -109,6 +108,9 @@ namespace CloudKit
         internal string Scope { get; }
 
         string Folder => Path.Combine(Container.Folder, Scope);
+
+        // The database's subscriptions, a file each, named by its id.
+        string SubscriptionsFolder => Path.Combine(Folder, "subscriptions");
 
         #region Operations
 
@@ -142,12 +144,25 @@ namespace CloudKit
 
         public void SaveSubscription(CKSubscription subscription, Action<CKSubscription, NSError> completionHandler)
         {
-            _Subscriptions[subscription.SubscriptionID] = subscription;
+            lock (_Lock)
+            {
+                Directory.CreateDirectory(SubscriptionsFolder);
+                File.WriteAllText(Path.Combine(SubscriptionsFolder, subscription.SubscriptionID + ".json"), StoredSubscription.Save(subscription));
+            }
             completionHandler(subscription, null);
         }
 
         public void FetchAllSubscriptions(Action<CKSubscription[], NSError> completionHandler)
-            => completionHandler(_Subscriptions.Values.ToArray(), null);
+        {
+            CKSubscription[] subscriptions;
+            lock (_Lock)
+            {
+                subscriptions = !Directory.Exists(SubscriptionsFolder) ? new CKSubscription[0] : Directory.GetFiles(SubscriptionsFolder, "*.json")
+                    .Select(path => StoredSubscription.Load(Path.GetFileNameWithoutExtension(path), File.ReadAllText(path)))
+                    .ToArray();
+            }
+            completionHandler(subscriptions, null);
+        }
 
         #endregion
 
@@ -299,6 +314,42 @@ namespace CloudKit
                 };
             }
             return record;
+        }
+    }
+
+    /// <summary>
+    /// A query subscription as its file holds it: its record type, predicate, options and notification.
+    /// </summary>
+    static class StoredSubscription
+    {
+        class Stored
+        {
+            public string RecordType { get; set; }
+            public string Predicate { get; set; }
+            public CKQuerySubscriptionOptions Options { get; set; }
+            public bool ShouldSendContentAvailable { get; set; }
+        }
+
+        public static string Save(CKSubscription subscription)
+        {
+            var query = subscription as CKQuerySubscription;
+            return JsonSerializer.Serialize(new Stored
+            {
+                RecordType = query?.RecordType,
+                Predicate = query?.Predicate?.PredicateFormat,
+                Options = query?.Options ?? 0,
+                ShouldSendContentAvailable = subscription.NotificationInfo?.ShouldSendContentAvailable == true,
+            });
+        }
+
+        public static CKSubscription Load(string subscriptionId, string json)
+        {
+            var stored = JsonSerializer.Deserialize<Stored>(json);
+            return new CKQuerySubscription(stored.RecordType, NSPredicate.FromFormat(stored.Predicate), stored.Options)
+            {
+                SubscriptionID = subscriptionId,
+                NotificationInfo = new CKNotificationInfo { ShouldSendContentAvailable = stored.ShouldSendContentAvailable },
+            };
         }
     }
 
@@ -640,7 +691,7 @@ namespace CloudKit
 
     public class CKSubscription : NSObject
     {
-        public string SubscriptionID { get; } = Guid.NewGuid().ToString();
+        public string SubscriptionID { get; internal set; } = Guid.NewGuid().ToString();
         public CKNotificationInfo NotificationInfo { get; set; }
     }
 

@@ -39,8 +39,10 @@ namespace UIKit
             OpenedUrls.Add(url.Path);
         }
 
+        // The host registers the app at once and hands its delegate the device's token.
         public void RegisterForRemoteNotifications()
         {
+            Delegate?.RegisteredForRemoteNotifications(this, NSData.FromArray(new byte[32]));
         }
 
         // The status bar is not drawn.

@@ -30,8 +30,11 @@ namespace UserNotifications
 
         public UNUserNotificationCenterDelegate Delegate { get; set; }
 
+        // A person's answers to the permission requests, in order, which a test queues.
+        internal readonly Queue<bool> Answers = new Queue<bool>();
+
         public void RequestAuthorization(UNAuthorizationOptions options, Action<bool, NSError> completionHandler)
-            => completionHandler(false, null);
+            => completionHandler(Answers.TryDequeue(out var granted) && granted, null);
 
         // The requests the app added, in order.
         internal readonly List<UNNotificationRequest> Requests = new List<UNNotificationRequest>();

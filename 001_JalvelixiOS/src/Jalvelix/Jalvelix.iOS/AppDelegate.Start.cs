@@ -21,6 +21,7 @@ namespace Jalvelix.iOS
             Toolkit.Init();
 
             UNUserNotificationCenter.Current.Delegate = new UserNotificationCenterDelegate();
+            RequestPushPermissionAsync();
 
             // The iCloud classes that the sync reaches through ServiceContainer
             ServiceContainer.Register<IShopCloudKit>(() => new ShopCloudKit());

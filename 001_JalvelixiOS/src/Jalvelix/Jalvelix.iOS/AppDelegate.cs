@@ -83,10 +83,10 @@ namespace Jalvelix.iOS
             base.RegisteredForRemoteNotifications(application, deviceToken);
 
             if (privateDatabase == null)
-                privateDatabase = CKContainer.FromIdentifier("iCloud.YOUR_CONTAINER_ID").PrivateCloudDatabase;
+                privateDatabase = CloudKit.CloudKitBase.Container.PublicCloudDatabase;
 
             var subscription = new CKQuerySubscription(
-                    "VehicleInfo", NSPredicate.FromFormat("TRUEPREDICATE"),
+                    "Vehicle", NSPredicate.FromFormat("TRUEPREDICATE"),
                     CKQuerySubscriptionOptions.FiresOnRecordCreation
                         | CKQuerySubscriptionOptions.FiresOnRecordUpdate
                         | CKQuerySubscriptionOptions.FiresOnRecordDeletion);

@@ -52,7 +52,7 @@ namespace Jalvelix.iOS.CloudKit
 		#region Containers and databases
 
 		/// <summary> The app's iCloud container. </summary>
-		public CKContainer Container => CKContainer.DefaultContainer;
+		public static CKContainer Container => CKContainer.DefaultContainer;
 
 		protected CKContainer _CloudKitContainer => Container;
 
