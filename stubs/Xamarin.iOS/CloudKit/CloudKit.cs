@@ -1,12 +1,14 @@
 // Stand-in for Xamarin.iOS' CloudKit (Apple's iCloud server, not reachable here): a small working replacement that
 // keeps each container's public and private database on this machine, a file per record, and answers saves,
-// fetches, queries (by the predicates the app builds), deletes and subscriptions from them.
+// fetches, queries (by the predicates the app builds), deletes and subscriptions (a file each) from them.
 //
 // Its folder is the one that XAMARIN_IOS_CLOUDKIT names, else "CloudKit" in the app's data folder. Two app data
 // folders that name one CloudKit folder stand in for two devices on one iCloud account. An operation runs at once,
 // on the thread that adds it; a query answers with all its records at once (no cursor). An asset's file is copied
 // into the folder when its record is saved. A remote notification comes as iOS delivers it: by calling the app
-// delegate (a test plays that part).
+// delegate (a test plays that part). As CloudKit does, a save whose policy is IfServerRecordUnchanged (a database's
+// SaveRecord, an operation's default) refuses a new record (one not fetched from the server) under a name that exists,
+// with the server-record-changed error; an operation's completion gets the error of the first record refused.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -34,6 +36,7 @@ namespace CloudKit
         NetworkFailure = 4,
         ServiceUnavailable = 6,
         UnknownItem = 11,
+        ServerRecordChanged = 14,
         ZoneBusy = 23,
         LimitExceeded = 27,
         UserDeletedZone = 28,
@@ -92,7 +95,6 @@ namespace CloudKit
 
     public class CKDatabase : NSObject
     {
-        readonly ConcurrentDictionary<string, CKSubscription> _Subscriptions = new ConcurrentDictionary<string, CKSubscription>();
         readonly object _Lock = new object();
 
         internal CKDatabase(CKContainer container, string scope)
@@ -106,6 +108,9 @@ namespace CloudKit
         internal string Scope { get; }
 
         string Folder => Path.Combine(Container.Folder, Scope);
+
+        // The database's subscriptions, a file each, named by its id.
+        string SubscriptionsFolder => Path.Combine(Folder, "subscriptions");
 
         #region Operations
 
@@ -125,8 +130,8 @@ namespace CloudKit
 
         public void SaveRecord(CKRecord record, Action<CKRecord, NSError> completionHandler)
         {
-            Write(record);
-            completionHandler(record, null);
+            var error = Write(record, CKRecordSavePolicy.IfServerRecordUnchanged);
+            completionHandler(error == null ? record : null, error);
         }
 
         public void DeleteRecord(CKRecordID recordId, Action<CKRecordID, NSError> completionHandler)
@@ -139,12 +144,25 @@ namespace CloudKit
 
         public void SaveSubscription(CKSubscription subscription, Action<CKSubscription, NSError> completionHandler)
         {
-            _Subscriptions[subscription.SubscriptionID] = subscription;
+            lock (_Lock)
+            {
+                Directory.CreateDirectory(SubscriptionsFolder);
+                File.WriteAllText(Path.Combine(SubscriptionsFolder, subscription.SubscriptionID + ".json"), StoredSubscription.Save(subscription));
+            }
             completionHandler(subscription, null);
         }
 
         public void FetchAllSubscriptions(Action<CKSubscription[], NSError> completionHandler)
-            => completionHandler(_Subscriptions.Values.ToArray(), null);
+        {
+            CKSubscription[] subscriptions;
+            lock (_Lock)
+            {
+                subscriptions = !Directory.Exists(SubscriptionsFolder) ? new CKSubscription[0] : Directory.GetFiles(SubscriptionsFolder, "*.json")
+                    .Select(path => StoredSubscription.Load(Path.GetFileNameWithoutExtension(path), File.ReadAllText(path)))
+                    .ToArray();
+            }
+            completionHandler(subscriptions, null);
+        }
 
         #endregion
 
@@ -177,16 +195,21 @@ namespace CloudKit
             }
         }
 
-        internal void Write(CKRecord record)
+        // The error that refuses the save, else none.
+        internal NSError Write(CKRecord record, CKRecordSavePolicy savePolicy)
         {
             lock (_Lock)
             {
                 Directory.CreateDirectory(Folder);
                 var path = PathOf(record.RecordID);
+                if (File.Exists(path) && !record.Fetched && savePolicy == CKRecordSavePolicy.IfServerRecordUnchanged)
+                    return new NSError(new NSString("CKErrorDomain"), (nint)(long)CKErrorCode.ServerRecordChanged);
                 if (File.Exists(path))
                     record.CreationDate = StoredRecord.Load(File.ReadAllText(path)).CreationDate;
                 record.ModificationDate = DateTime.UtcNow;
                 File.WriteAllText(path, StoredRecord.Save(record, Path.Combine(Container.Folder, "assets")));
+                record.Fetched = true;
+                return null;
             }
         }
 
@@ -276,6 +299,7 @@ namespace CloudKit
             {
                 CreationDate = stored.CreationDate,
                 ModificationDate = stored.ModificationDate,
+                Fetched = true,
             };
             foreach (var pair in stored.Values)
             {
@@ -290,6 +314,42 @@ namespace CloudKit
                 };
             }
             return record;
+        }
+    }
+
+    /// <summary>
+    /// A query subscription as its file holds it: its record type, predicate, options and notification.
+    /// </summary>
+    static class StoredSubscription
+    {
+        class Stored
+        {
+            public string RecordType { get; set; }
+            public string Predicate { get; set; }
+            public CKQuerySubscriptionOptions Options { get; set; }
+            public bool ShouldSendContentAvailable { get; set; }
+        }
+
+        public static string Save(CKSubscription subscription)
+        {
+            var query = subscription as CKQuerySubscription;
+            return JsonSerializer.Serialize(new Stored
+            {
+                RecordType = query?.RecordType,
+                Predicate = query?.Predicate?.PredicateFormat,
+                Options = query?.Options ?? 0,
+                ShouldSendContentAvailable = subscription.NotificationInfo?.ShouldSendContentAvailable == true,
+            });
+        }
+
+        public static CKSubscription Load(string subscriptionId, string json)
+        {
+            var stored = JsonSerializer.Deserialize<Stored>(json);
+            return new CKQuerySubscription(stored.RecordType, NSPredicate.FromFormat(stored.Predicate), stored.Options)
+            {
+                SubscriptionID = subscriptionId,
+                NotificationInfo = new CKNotificationInfo { ShouldSendContentAvailable = stored.ShouldSendContentAvailable },
+            };
         }
     }
 
@@ -380,6 +440,9 @@ namespace CloudKit
         public DateTime CreationDate { get; internal set; } = DateTime.UtcNow;
 
         public DateTime ModificationDate { get; internal set; } = DateTime.UtcNow;
+
+        // Whether the record came from the server (fetched, or saved there) rather than made here.
+        internal bool Fetched { get; set; }
 
         public NSObject this[string key]
         {
@@ -587,16 +650,19 @@ namespace CloudKit
         public override void Main()
         {
             var saved = new List<CKRecord>();
+            NSError refused = null;
             foreach (var record in RecordsToSave ?? new CKRecord[0])
             {
-                Target.Write(record);
-                saved.Add(record);
-                SavedRecordsDelegate?.Invoke(record, null);
+                var error = Target.Write(record, SavePolicy);
+                if (error == null)
+                    saved.Add(record);
+                refused ??= error;
+                SavedRecordsDelegate?.Invoke(record, error);
             }
             var deleted = (RecordIdsToDelete ?? new CKRecordID[0]).Where(Target.Delete).ToArray();
-            Completed?.Invoke(saved.ToArray(), deleted, null);
-            ModifyRecordsCompletionHandler?.Invoke(saved.ToArray(), deleted, null);
-            ModifyRecordsCompletionBlock?.Invoke(saved.ToArray(), deleted, null);
+            Completed?.Invoke(saved.ToArray(), deleted, refused);
+            ModifyRecordsCompletionHandler?.Invoke(saved.ToArray(), deleted, refused);
+            ModifyRecordsCompletionBlock?.Invoke(saved.ToArray(), deleted, refused);
         }
     }
 
@@ -625,7 +691,7 @@ namespace CloudKit
 
     public class CKSubscription : NSObject
     {
-        public string SubscriptionID { get; } = Guid.NewGuid().ToString();
+        public string SubscriptionID { get; internal set; } = Guid.NewGuid().ToString();
         public CKNotificationInfo NotificationInfo { get; set; }
     }
 
