@@ -57,7 +57,8 @@ namespace Xamarin.Forms
         }
     }
 
-    public class Entry : View
+    // A view that a person types text into.
+    public abstract class InputView : View
     {
         string _Text;
 
@@ -78,9 +79,12 @@ namespace Xamarin.Forms
             }
         }
 
-        public int CursorPosition { get; set; }
-
         public string Placeholder { get; set; }
+    }
+
+    public class Entry : InputView
+    {
+        public int CursorPosition { get; set; }
 
         public bool IsReadOnly { get; set; }
 
@@ -99,29 +103,8 @@ namespace Xamarin.Forms
         public static Keyboard Telephone { get; } = new Keyboard();
     }
 
-    public class SearchBar : View
+    public class SearchBar : InputView
     {
-        string _Text;
-
-        public event EventHandler<TextChangedEventArgs> TextChanged;
-
-        // What a person types; a change of the text is told to the TextChanged handlers.
-        [TwoWay]
-        public string Text
-        {
-            get => _Text;
-            set
-            {
-                var old = _Text;
-                _Text = value;
-                OnPropertyChanged();
-                if (old != value)
-                    TextChanged?.Invoke(this, new TextChangedEventArgs(old, value));
-            }
-        }
-
-        public string Placeholder { get; set; }
-
         public ICommand SearchCommand { get; set; }
     }
 
@@ -166,14 +149,8 @@ namespace Xamarin.Forms
 
         public object CommandParameter { get; set; }
 
-        public event EventHandler Clicked;
-
-        // A person's tap: the command runs, then the Clicked handlers.
-        internal void SendClicked()
-        {
-            Command?.Execute(CommandParameter);
-            Clicked?.Invoke(this, EventArgs.Empty);
-        }
+        // A person's tap: the command runs.
+        internal void SendClicked() => Command?.Execute(CommandParameter);
     }
 
     public class Editor : View
