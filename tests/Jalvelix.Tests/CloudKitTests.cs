@@ -166,6 +166,47 @@ namespace Jalvelix.Tests
         }
 
         [Fact]
+        public async Task VehicleAndExpense_ChangedOrDeletedOnOneDevice_ChangeOnTheOther()
+        {
+            NewICloudAccount();
+            var civic = new Vehicle { Id = Guid.NewGuid(), Name = "Daily", Make = "Honda", Model = "Civic", Year = 2019, PurchaseDate = new DateTime(2020, 1, 2), IsPrimaryVehicle = true };
+            var sold = new Vehicle { Id = Guid.NewGuid(), Name = "Old", Make = "Toyota", Model = "Corolla", Year = 2008, PurchaseDate = new DateTime(2009, 1, 2) };
+            var fuel = new Expense { Id = Guid.NewGuid(), VehicleId = civic.Id, Description = "Fuel", ExpenseType = (int)Enums.ExpenseType.Fuel, Amount = 45m, CreatedDate = new DateTime(2026, 11, 2) };
+            var first = await LaunchWithICloud(async () =>
+            {
+                await ServiceContainer.Resolve<IVehicleAgent>().AddVehicleAsync(civic);
+                await ServiceContainer.Resolve<IVehicleAgent>().AddVehicleAsync(sold);
+                await ServiceContainer.Resolve<IExpenseAgent>().InsertAsync(fuel);
+            });
+            await AppStart.Until(() => Records(Public, "Vehicle").Length == 2 && Records(Private, "Expense").Length == 1);
+            var second = await LaunchWithICloud();
+            await AppStart.Until(() => { using var db = Database(); return db.Vehicles.Count() == 2 && db.Expenses.Any(); });
+
+            SwitchTo(first);
+            civic.Model = "Accord";
+            await ServiceContainer.Resolve<IVehicleAgent>().UpdateVehicleAsync(civic);
+            await ServiceContainer.Resolve<IVehicleAgent>().DeleteVehicleAsync(sold);
+            fuel.Amount = 50m;
+            await ServiceContainer.Resolve<IExpenseAgent>().UpdateAsync(fuel);
+            await Notify();
+
+            SwitchTo(second);
+            await Notify();
+            AppStart.FinishIntro((AppWalkThru)Xamarin.Forms.Application.Current.MainPage);
+            var garage = (VehiclePageViewModel)Tab<GaragePage>().BindingContext;
+            await AppStart.Until(() => garage.VehicleBag?.Count == 1);
+            Assert.Equal("Accord", garage.VehicleBag.Single().Model);
+            var expenses = (ExpensePageViewModel)Tab<ExpensePage>().BindingContext;
+            await AppStart.Until(() => expenses.ExpenseBag?.Count == 1);
+            Assert.Equal(50m, expenses.ExpenseBag.Single().Amount);
+            using (var db = Database())
+            {
+                Assert.Equal(("Accord", true), (db.Vehicles.Single(v => v.Id == civic.Id).Model, db.Vehicles.Single(v => v.Id == sold.Id).IsDeleted));
+                Assert.Equal(50m, db.Expenses.Single().Amount);
+            }
+        }
+
+        [Fact]
         public async Task Start_WithNotificationsAllowed_SubscribesToTheVehicles_AndANotificationRunsTheSync()
         {
             NewICloudAccount();

@@ -184,7 +184,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<ExpenseItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(Database, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.None)

@@ -515,7 +515,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<MediaItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(Database, items, recordType, item => item.Id, SetRecord);
             await BatchSaveOperation(items, items, records, await SetRecordZone());
         }
 

@@ -58,7 +58,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<ScheduledServiceItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(_Database, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Jalvelix.iOS.Enums.Error>();
             ExcecuteSaveOperation(records, source);
             await source.Task;

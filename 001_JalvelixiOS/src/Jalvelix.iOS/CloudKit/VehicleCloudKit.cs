@@ -502,7 +502,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<VehicleItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(PublicCloudDatabase, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.Sucess)

@@ -188,7 +188,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<InsuranceCompanyItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(CloudKitConfig._Container.PrivateCloudDatabase, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.None)

@@ -55,7 +55,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<MileageItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(_CloudKitContainer.PrivateCloudDatabase, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             if (await source.Task != Error.Success)

@@ -197,7 +197,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<DocumentItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(PublicDatabase, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<LocalizedError>();
             ExcecuteSaveOperation(records, source);
             var result = await source.Task;

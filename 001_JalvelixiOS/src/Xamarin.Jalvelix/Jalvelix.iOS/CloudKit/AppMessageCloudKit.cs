@@ -245,7 +245,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<AppMessageItem> items, string recordType)
         {
-            var records = NewRecords(items, recordType, item => item.Id, SetRecord);
+            var records = await NewRecords(DB.LyricsDatabase, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<Error>();
             ExcecuteSaveOperation(records, source);
             await source.Task;

@@ -122,16 +122,20 @@ namespace Jalvelix.iOS.CloudKit
 		protected CKRecordID RecordId(Guid id) => new CKRecordID(id.ToString().ToUpper(), RecordZoneId);
 
 		/// <summary>
-		/// A record of the type for each item, under the item's id, filled by the class's own SetRecord.
+		/// A record of the type for each item, under the item's id: the one that the database holds, else a new one, filled by the class's own SetRecord.
 		/// </summary>
-		protected List<CKRecord> NewRecords<TItem>(IEnumerable<TItem> items, string recordType, Func<TItem, Guid> id, Action<TItem, CKRecord> setRecord)
+		protected async Task<List<CKRecord>> NewRecords<TItem>(CKDatabase database, IEnumerable<TItem> items, string recordType, Func<TItem, Guid> id, Action<TItem, CKRecord> setRecord)
 		{
-			return items.Select(item =>
+			var records = new List<CKRecord>();
+			foreach (var item in items)
 			{
-				var record = new CKRecord(recordType, RecordId(id(item)));
+				var source = new TaskCompletionSource<CKRecord>();
+				database.FetchRecord(RecordId(id(item)), (held, error) => source.TrySetResult(held?.RecordType == recordType ? held : new CKRecord(recordType, RecordId(id(item)))));
+				var record = await source.Task;
 				setRecord(item, record);
-				return record;
-			}).ToList();
+				records.Add(record);
+			}
+			return records;
 		}
 
 		/// <summary>
