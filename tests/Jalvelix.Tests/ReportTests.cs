@@ -177,9 +177,12 @@ namespace Jalvelix.Tests
             picker.SelectedItem = picker.ItemsSource.Cast<VehicleItem>().Single(v => v.Name == "Truck");
 
             Assert.Equal("Truck", dashboard.FindByName<Label>("VehicleName").Text);
-            ShowDashboard();
             await AppStart.Until(() => dashboard.FindByName<Label>("TotalExpenses").Text == "7");
             Assert.Equal((7m, 0m), (Total(dashboard, "ParkingTotal"), Total(dashboard, "MaintenanceTotal")));
+
+            picker.SelectedItem = picker.ItemsSource.Cast<VehicleItem>().Single(v => v.Name == "Daily");
+            await AppStart.Until(() => dashboard.FindByName<Label>("TotalExpenses").Text == "152");
+            Assert.Equal((12m, 100m), (Total(dashboard, "ParkingTotal"), Total(dashboard, "MaintenanceTotal")));
         }
 
         [Fact]

@@ -22,6 +22,10 @@ namespace Jalvelix.Pages
             // The view model asks for the media page of the vehicle that the dashboard shows.
             MessagingCenter.Subscribe<DashboardPage, EF.Models.Vehicle>(this, "PushMediaPage",
                 async (page, vehicle) => await Navigation.PushAsync(new VehiclePhotosPage(((DashboardPageViewModel)BindingContext).Vehicle)), this);
+
+            // The view model tells of a vehicle chosen in the picker: the dashboard of that vehicle.
+            MessagingCenter.Subscribe<DashboardPage, SelectionChangedEventArgs>(this, "OnSelectedIndexChanged",
+                (page, args) => ((DashboardPageViewModel)BindingContext).LoadOnAppearing(), this);
         }
 
         void ExportAsPDF()
