@@ -71,6 +71,8 @@ namespace Jalvelix.iOS.Controllers
                     ((UICollectionViewFlowLayout)_CollectionView.CollectionViewLayout).SectionInset = new UIEdgeInsets(30, 0, 0, 0);
                 }
                 var horizontalItemCount = (int)Math.Floor(width / (_renderer.TargetCollectionCellHeight + margins2));
+                if (horizontalItemCount < 1)
+                    return;
                 if (!_viewModel.ShowPDFs)
                 {
                     float spacing = 3;
