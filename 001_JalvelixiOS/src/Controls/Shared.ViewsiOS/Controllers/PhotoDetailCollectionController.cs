@@ -26,17 +26,19 @@ namespace Jalvelix.iOS.Controllers
 
         public void GenerateCollections(IEnumerable<MediaItem> photos)
         {
+            var collections = new List<PhotoCollection>();
             foreach (var category in photos)
             {
                 try
                 {
-                    Collections = new[] { new PhotoCollection(category.ToItemArray()) };
+                    collections.Add(new PhotoCollection(category.ToItemArray()));
                 }
                 catch (Exception e)
                 {
                     Console.WriteLine(e.Message);
                 }
             }
+            Collections = collections.ToArray();
         }
 
         #region Nested
