@@ -42,7 +42,7 @@ namespace Jalvelix.iOS.Cells
             }
 
             var defaultUri = containerType == ContainerType.Album ? "baseline_car_repair_white_48.png" : "default_profile.png";
-            var image = string.IsNullOrEmpty(profileImagePath) ? UIImage.FromBundle(defaultUri) : UIImage.FromFile(profileImagePath);
+            var image = string.IsNullOrEmpty(profileImagePath) ? UIImage.FromBundle(defaultUri) : UIImage.FromFile(profileImagePath) ?? UIImage.FromBundle(defaultUri);
             var scaledImage = image.Scale(new CGSize(256, 256));
             CoverImageView.Image = scaledImage;
         }
