@@ -33,7 +33,6 @@ namespace Jalvelix.iOS.Cells
 
 
                 NameLabel.TextColor = UIColor.White;
-                NameLabel.Text = string.Empty;
 
             }
             else
@@ -45,7 +44,8 @@ namespace Jalvelix.iOS.Cells
 
             }
 
-            newBackgroundConfiguration.BackgroundColor = ColorPalette.BlackBg;
+            if (!state.Selected)
+                newBackgroundConfiguration.BackgroundColor = ColorPalette.BlackBg;
 
 
 
@@ -55,7 +55,6 @@ namespace Jalvelix.iOS.Cells
             //250/255 = 98% white
             ContainerView.Layer.BackgroundColor = UIColor.FromRGB(250, 250, 250).CGColor;
             ContainerView.Layer.BorderWidth = 1;
-            ContainerView.Layer.BorderColor = UIColor.FromRGB(220, 220, 220).CGColor;
             ContainerView.Layer.CornerRadius = 10;
         }
 
