@@ -24,8 +24,8 @@ namespace Jalvelix.iOS.Cells
             var widthConstraint = UIScreen.MainScreen.Bounds.Width / 1.5f >= UIScreen.MainScreen.Bounds.Height ? 500f : 185f;
 
 
-            ImageView.WidthAnchor.ConstraintEqualTo(widthConstraint * (95 / 100));
-            ImageView.HeightAnchor.ConstraintEqualTo(widthConstraint * (97 / 100));
+            ImageView.WidthAnchor.ConstraintEqualTo(widthConstraint * 0.95f).Active = true;
+            ImageView.HeightAnchor.ConstraintEqualTo(widthConstraint * 0.97f).Active = true;
 
 
             //this gets rid off the top of images from being cut off
