@@ -197,6 +197,8 @@ namespace Jalvelix.iOS.CloudKit
             var source = new TaskCompletionSource<BagCompletionItem<EI.Expense>>();
             ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
             var bag = await source.Task;
+            if (bag.Error != Error.None)
+                throw new InvalidOperationException($"iCloud did not return the expenses: {bag.Error}");
             return bag.Items.Select(e => new ExpenseItem(e)).ToList();
         }
 
