@@ -121,6 +121,7 @@ namespace Jalvelix.iOS.CloudKit
             var recordsToSave = record == null ? new CKRecord[] { } : record.ToArray();
             var deletedRecordIds = new CKRecordID[] { };
             var isAtomic = false;
+            var saveSource = new TaskCompletionSource<NSError>();
 
             var task = new Task(() =>
             {
@@ -134,6 +135,7 @@ namespace Jalvelix.iOS.CloudKit
                     Atomic = isAtomic,
                     ModifyRecordsCompletionBlock = (savedRecords, deletedRecordIDs, operationError) =>
                         {
+                            saveSource.TrySetResult(operationError);
                         }
                 }
               );
@@ -142,6 +144,9 @@ namespace Jalvelix.iOS.CloudKit
 
             task.Start();
             await task;
+            var saveError = await saveSource.Task;
+            if (saveError != null)
+                throw new InvalidOperationException(saveError.LocalizedDescription);
         }
 
 
@@ -164,18 +169,20 @@ namespace Jalvelix.iOS.CloudKit
                         Container = Container,
                     }
             };
+            var fetchSource = new TaskCompletionSource<List<CKRecord>>();
             fetchOperation.FetchRecordsCompletionBlock += (records, error) =>
             {
                 if (error == null)
                 {
                     Records = records.Select(r => r.Value as CKRecord).ToList();
                 }
+                fetchSource.TrySetResult(Records);
             };
 
 
             Database.Add(fetchOperation);
 
-            return Records;
+            return await fetchSource.Task;
         }
 
         private async Task ExcecuteDeleteOperation(CKRecordZone zone, IEnumerable<MediaItem> bags)
@@ -300,20 +307,23 @@ namespace Jalvelix.iOS.CloudKit
             try
             {
                 var _Zone = await SetRecordZone();
+                var bagSaved = new TaskCompletionSource<bool>();
                 Database.FetchRecord(new CKRecordID(item.RowGuid.ToString(), _Zone.ZoneID), delegate (CKRecord @record, NSError err)
                 {
                     if (record == null)
                     {
+                        bagSaved.TrySetResult(true);
                         return;
                     }
                     UpdateMedia(item, record);
 
                     Database.SaveRecord(record, delegate (CKRecord r, NSError e)
                     {
+                        bagSaved.TrySetResult(e == null);
                     });
                 });
 
-                return true;
+                return await bagSaved.Task;
             }
             catch (Exception ex)
             {
@@ -328,10 +338,12 @@ namespace Jalvelix.iOS.CloudKit
             try
             {
                 var _Zone = await SetRecordZone();
+                var tagSaved = new TaskCompletionSource<bool>();
                 Database.FetchRecord(new CKRecordID(media.RowGuid.ToString(), _Zone.ZoneID), delegate (CKRecord @record, NSError err)
                 {
                     if (record == null)
                     {
+                        tagSaved.TrySetResult(true);
                         return;
                     }
 
@@ -339,11 +351,12 @@ namespace Jalvelix.iOS.CloudKit
 
                     Database.SaveRecord(record, delegate (CKRecord r, NSError e)
                     {
+                        tagSaved.TrySetResult(e == null);
                     
                     });
                 });
 
-                return true;
+                return await tagSaved.Task;
             }
             catch (Exception ex)
             {
@@ -410,7 +423,7 @@ namespace Jalvelix.iOS.CloudKit
             _Record.SetObject(media.VehicleId != null ? new NSString(media.VehicleId.ToString()) : null, VehicleId);
             _Record.SetObject(media.IsPinned ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsPinned);
             _Record.SetObject(media.IsTagged ? NSNumber.FromBoolean(true) : NSNumber.FromBoolean(false), IsTagged);
-            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.FileName)), MediaBlob);
+            _Record.SetObject(media.MediaBlob == null ? null : new CKAsset(NSUrl.FromFilename(System.IO.Path.Combine(PhotoDirectory, media.FileName ?? string.Empty))), MediaBlob);
             _Record.SetObject(media.MediaVideoBlob == null ? null : new CKAsset(NSUrl.FromFilename(media.VideoFileName)), MediaVideoBlob);
             _Record.SetObject((NSDate)media.DateTaken, DateTaken);
             _Record.SetObject((NSDate)media.LastUpdatedDate, LastUpdatedDate);
@@ -521,17 +534,21 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task<List<MediaItem>> getNewItemsFromCloudkit(string recordType)
         {
-            var source = new TaskCompletionSource<NSError>();
             nf = new List<MediaItem>();
-            var query = new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+            CKQueryCursor nextCursor = null;
+            do
             {
-                RecordFetchedHandler = OnPostFetched,
-                QueryCompletionHandler = (cursor, error) => source.TrySetResult(error)
-            };
-            Database.AddOperation(query);
-            var queryError = await source.Task;
-            if (queryError != null)
-                throw new InvalidOperationException(queryError.LocalizedDescription);
+                var source = new TaskCompletionSource<NSError>();
+                var query = nextCursor == null
+                    ? new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+                    : new CKQueryOperation(nextCursor);
+                query.RecordFetchedHandler = OnPostFetched;
+                query.QueryCompletionHandler = (cursor, error) => { nextCursor = cursor; source.TrySetResult(error); };
+                Database.AddOperation(query);
+                var queryError = await source.Task;
+                if (queryError != null)
+                    throw new InvalidOperationException(queryError.LocalizedDescription);
+            } while (nextCursor != null);
             return nf.ToList();
         }
 
