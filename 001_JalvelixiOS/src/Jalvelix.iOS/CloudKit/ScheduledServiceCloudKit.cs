@@ -166,7 +166,7 @@ namespace Jalvelix.iOS.CloudKit
                 List<NSPredicate> predicates = new List<NSPredicate>();
 
                 //-- Pull out all the updatable records.
-                var _serviceDate = NSDate.FromTimeIntervalSinceReferenceDate(_LastSyncDate.Date.ToOADate());
+                var _serviceDate = NSDate.FromTimeIntervalSinceReferenceDate((_LastSyncDate.Date - new DateTime(2001, 1, 1)).TotalSeconds);
                 var _serviceDatepredicate = NSPredicate.FromFormat("ServiceDueDate >= %@", _serviceDate);
                 predicates.Add(_serviceDatepredicate);
                 NSPredicate compPredicate = NSCompoundPredicate.CreateAndPredicate(predicates.ToArray());
@@ -201,15 +201,26 @@ namespace Jalvelix.iOS.CloudKit
             {
                 var _RecordId = new CKRecordID(item.CloudKitID.ToString(), _PetrolJalvelixZone.ZoneID);
 
+                var _Completion = new TaskCompletionSource<bool>();
                 _Database.FetchRecord(_RecordId, (record, err) => {
 
                     if (record == null)
+                    {
+                        if (err != null)
+                            ErrorStatus = err.LocalizedDescription;
+                        _Completion.TrySetResult(false);
                         return;
+                    }
 
                     SetRecord(item, record);
-                    _Database.SaveRecord(record, (savedRecord, saveError) => { });
+                    _Database.SaveRecord(record, (savedRecord, saveError) => {
+                        if (saveError != null)
+                            ErrorStatus = saveError.LocalizedDescription;
+                        _Completion.TrySetResult(saveError == null);
+                    });
 
                 });
+                await _Completion.Task;
             }
 
             #endregion
