@@ -123,6 +123,12 @@ namespace Jalvelix.iOS.CloudKit
                 System.Diagnostics.Debug.WriteLine("CloudKit, issue connecting to iCloud: ");
                 source.SetResult(new BagCompletionItem<Shop>(Error.NetworkIssue));
             }
+
+            else
+            {
+                System.Diagnostics.Debug.WriteLine("CloudKit, query could not be completed.");
+                source.SetResult(new BagCompletionItem<Shop>(Error.FailedToFetch));
+            }
         }
 
         #endregion ExcecuteJobQueryOperationd 
@@ -250,6 +256,10 @@ namespace Jalvelix.iOS.CloudKit
                 {
                     perStatus = WaitforPermission(perStatus);
                     await Task.Delay(new TimeSpan(0, 0, 0, 0, 600));
+                    if (perStatus == CKAccountStatus.Available)
+                    {
+                        perStatus = await SaveAsync(_Item);
+                    }
                 }
                 System.Diagnostics.Debug.WriteLine("BagItem Saved");
             }
