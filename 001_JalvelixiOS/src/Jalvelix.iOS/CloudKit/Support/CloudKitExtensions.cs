@@ -30,7 +30,7 @@ namespace Jalvelix.iOS.Extensions
         /// </summary>
         public static void SetNSDate(this CKRecord record, string key, string value)
         {
-            record[key] = DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? (NSDate)date : null;
+            record[key] = DateTime.TryParse(value, CultureInfo.InvariantCulture, DateTimeStyles.AssumeLocal, out var date) ? (NSDate)date : null;
         }
 
         /// <summary>
