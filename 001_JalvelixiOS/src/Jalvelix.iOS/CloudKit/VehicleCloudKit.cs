@@ -98,6 +98,7 @@ namespace Jalvelix.iOS.CloudKit
             CKRecordZone zone = await GetCurrentRecordZone();
 
             Jalvelix.Models.VehicleItem item = new Jalvelix.Models.VehicleItem();
+            TaskCompletionSource<CKRecord> fetchSource = new TaskCompletionSource<CKRecord>();
 
             CKRecordID recid = new CKRecordID(id.ToString().ToUpper());
 
@@ -109,17 +110,29 @@ namespace Jalvelix.iOS.CloudKit
                     if (err != null)
                     {
                         this.OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                        fetchSource.TrySetResult(null);
                         return;
                     }
                     if (record == null)
                     {
                         this.OnError(this, new Events.LocalStorageEventArgs { Error = new NSError(new NSString("-1"), -1) });
+                        fetchSource.TrySetResult(null);
                         return;
                     }
 
-                    this.OnRecordFetched(record);
+                    fetchSource.TrySetResult(record);
                 }
                 );
+
+            CKRecord fetched = await fetchSource.Task;
+            if (fetched != null)
+            {
+                var previous = _Vehicles;
+                _Vehicles = new List<Vehicle>();
+                OnPostFetched(fetched);
+                item = new Jalvelix.Models.VehicleItem(_Vehicles[0]);
+                _Vehicles = previous;
+            }
 
             return item;
         }
@@ -132,9 +145,10 @@ namespace Jalvelix.iOS.CloudKit
         {
             CKRecordZone zone = await GetCurrentRecordZone();
 
-            CKRecord record = new CKRecord(RecordType, zone.ZoneId);
+            CKRecord record = new CKRecord(RecordType, new CKRecordID(item.Id.ToString().ToUpper(), zone.ZoneId));
 
             SetRecord(item, record);
+            TaskCompletionSource<bool> saved = new TaskCompletionSource<bool>();
 
             PublicCloudDatabase.SaveRecord(
                 record,
@@ -143,13 +157,15 @@ namespace Jalvelix.iOS.CloudKit
                     if (e != null)
                     {
                         OnError(this, new Events.LocalStorageEventArgs { Error = e });
+                        saved.TrySetResult(false);
                         return;
                     }
                     Console.WriteLine("Success");
+                    saved.TrySetResult(true);
                 }
             );
 
-            return true;
+            return await saved.Task;
         }
 
         async Task<bool> IVehicleCloudKit.DeleteVehicleAsync(Guid id)
@@ -157,25 +173,29 @@ namespace Jalvelix.iOS.CloudKit
             CKRecordZone zone = await GetCurrentRecordZone();
 
             CKRecordID recordId = new CKRecordID(id.ToString().ToUpper());
+            TaskCompletionSource<bool> deleted = new TaskCompletionSource<bool>();
 
             PublicCloudDatabase.DeleteRecord(recordId, (CKRecordID arg1, NSError arg2) =>
             {
                 if (arg2 != null)
                 {
                     OnError(this, new Events.LocalStorageEventArgs { Error = arg2 });
+                    deleted.TrySetResult(false);
                     return;
                 }
                 Console.WriteLine($"Success deleted record id is {arg1}");
+                deleted.TrySetResult(true);
             });
 
-            return true;
+            return await deleted.Task;
         }
         async Task<Error> IVehicleCloudKit.UpdateVehicleAsync(Jalvelix.Models.VehicleItem item)
         {
             Error result = Error.Sucess;
             CKRecordZone zone = await GetCurrentRecordZone();
 
-            CKRecord _Vehicle = new CKRecord(new NSString(item.Id.ToString().ToUpper()), zone.ZoneId);
+            CKRecord _Vehicle = new CKRecord(RecordType, new CKRecordID(item.Id.ToString().ToUpper(), zone.ZoneId));
+            TaskCompletionSource<Error> updated = new TaskCompletionSource<Error>();
 
             // Dummy Read
             PublicCloudDatabase.FetchRecord
@@ -185,23 +205,27 @@ namespace Jalvelix.iOS.CloudKit
                     if (err != null)
                     {
                         OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                        updated.TrySetResult(Error.Failure);
                         return;
                     }
 
-                    SetRecord(item, _Vehicle);
+                    SetRecord(item, record);
 
-                    PublicCloudDatabase.SaveRecord(_Vehicle, (record1, err1) =>
+                    PublicCloudDatabase.SaveRecord(record, (record1, err1) =>
                     {
                         // Error in updating record.
                         if (err1 != null)
                         {
                             OnError(this, new Events.LocalStorageEventArgs { Error = err1 });
+                            updated.TrySetResult(Error.Failure);
                             return;
                         }
                         Console.WriteLine($"Successfully updated a record {record1.ID}");
+                        updated.TrySetResult(Error.Sucess);
                     });
                 });
 
+            result = await updated.Task;
             return result;
         }
         Task<Error> IVehicleCloudKit.UpdateVehiclesAsync(List<Jalvelix.Models.VehicleItem> bags)
@@ -214,43 +238,60 @@ namespace Jalvelix.iOS.CloudKit
             List<CKRecord> remainingItems = new List<CKRecord>(bags.Count);
             List<Error> errors = new List<Error>(0);
             TaskCompletionSource<Error> source = new TaskCompletionSource<Error>();
+            List<Task<Error>> saves = new List<Task<Error>>();
+            int pending = bags.Count;
+
+            if (bags.Count == 0)
+                source.TrySetResult(Error.Sucess);
 
             for (int ctr = 0; ctr < bags.Count; ctr++)
             {
                 Jalvelix.Models.VehicleItem current = bags[ctr];
 
-                CKRecord _Vehicle = new CKRecord(new NSString(current.Id.ToString().ToUpper()));
+                CKRecord _Vehicle = new CKRecord(RecordType, new CKRecordID(current.Id.ToString().ToUpper(), RecordZoneId));
 
                 // Dummy Read
                 PublicCloudDatabase.FetchRecord
                     (_Vehicle.ID,
                     (record, err) =>
                     {
-                        if (err != null)
+                        lock (remainingItems)
                         {
-                            OnError(this, new Events.LocalStorageEventArgs { Error = err });
-                            return;
+                            if (err != null)
+                            {
+                                OnError(this, new Events.LocalStorageEventArgs { Error = err });
+                                errors.Add(Error.Failure);
+                            }
+                            else
+                            {
+                                SetRecord(current, record);
+                                _ItemsInGroup.Add(record);
+                                remainingItems.Add(record);
+                            }
+
+                            pending--;
+                            if (_ItemsInGroup.Count < UploadStepSize && pending > 0)
+                                return;
+
+                            // copy all remaining items into list.
+
+                            List<CKRecord> _Group = new List<CKRecord>(_ItemsInGroup.Count);
+                            _Group.AddRange(_ItemsInGroup);
+
+                            _ItemsInGroup.Clear();
+                            _ItemsInGroup = null;
+                            _ItemsInGroup = new List<CKRecord>(UploadStepSize);
+
+                            if (_Group.Count > 0)
+                            {
+                                TaskCompletionSource<Error> groupSource = new TaskCompletionSource<Error>();
+                                saves.Add(groupSource.Task);
+                                ExcecuteSaveOperation(_Group, groupSource);
+                            }
+
+                            if (pending == 0)
+                                Task.WhenAll(saves).ContinueWith(t => source.TrySetResult(errors.Count == 0 && t.Result.All(r => r == Error.Sucess) ? Error.Sucess : Error.Failure));
                         }
-
-                        SetRecord(current, _Vehicle);
-
-                        if (_ItemsInGroup.Count < UploadStepSize)
-                        {
-                            _ItemsInGroup.Add(_Vehicle);
-                            remainingItems.Add(_Vehicle);
-                            return;
-                        }
-
-                        // copy all remaining items into list.
-
-                        List<CKRecord> _Group = new List<CKRecord>(_ItemsInGroup.Count);
-                        _Group.AddRange(_ItemsInGroup);
-
-                        _ItemsInGroup.Clear();
-                        _ItemsInGroup = null;
-                        _ItemsInGroup = new List<CKRecord>(UploadStepSize);
-
-                        ExcecuteSaveOperation(_Group, source);
                     });
             }
 
@@ -388,6 +429,11 @@ namespace Jalvelix.iOS.CloudKit
                 });
                 return;
             }
+            source.SetResult(new BagCompletionItem<Vehicle>
+            {
+                Error = Error.Sucess,
+                Items = new List<Vehicle>(_Vehicles)
+            });
         }
 
 
