@@ -44,7 +44,16 @@ namespace Jalvelix.iOS.CloudKit
         void ExcecuteQueryOperation(CKQueryOperation queryoperation, TaskCompletionSource<BagCompletionItem<VehicleInsurance>> source)
         {
             queryoperation.RecordFetched = OnPostFetched;
-            queryoperation.Completed = (cursor, operationError) => source.TrySetResult(new BagCompletionItem<VehicleInsurance>(GetCloudKitError(operationError), _data.ToList(), cursor == null));
+            queryoperation.Completed = (cursor, operationError) =>
+            {
+                var error = GetCloudKitError(operationError);
+                if (error != Error.None)
+                    source.TrySetException(new InvalidOperationException("iCloud did not return the vehicle insurances."));
+                else if (cursor != null)
+                    ExcecuteQueryOperation(new CKQueryOperation(cursor), source);
+                else
+                    source.TrySetResult(new BagCompletionItem<VehicleInsurance>(error, _data.ToList(), true));
+            };
             Records.AddOperation(queryoperation);
         }
 
@@ -72,9 +81,9 @@ namespace Jalvelix.iOS.CloudKit
             _Record[ExpirationDate] = (NSDate)insurance.ExpirationDate;
             _Record[InsuranceCompanyId] = new NSString(insurance.InsuranceCompanyId.ToString());
             _Record[VehicleId] = new NSString(insurance.VehicleId.ToString());
-            _Record[PolicyNumber] = new NSString(insurance.PolicyNumber);
-            _Record[CustomerNumber] = new NSString(insurance.CustomerNumber);
-            _Record[Notes] = new NSString(insurance.Notes);
+            _Record[PolicyNumber] = insurance.PolicyNumber == null ? null : new NSString(insurance.PolicyNumber);
+            _Record[CustomerNumber] = insurance.CustomerNumber == null ? null : new NSString(insurance.CustomerNumber);
+            _Record[Notes] = insurance.Notes == null ? null : new NSString(insurance.Notes);
             _Record[LastUpdatedDate] = new NSString(insurance.LastUpdatedDate);
             _Record[IsDeleted] = NSNumber.FromBoolean(insurance.IsDeleted);
         }
