@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Linq;
 using System.Windows.Input;
 
 namespace Xamarin.Forms
@@ -197,28 +199,39 @@ namespace Xamarin.Forms
         public static ImageSource FromFile(string file) => new FileImageSource();
     }
 
-    // A colour keeps the text it was made from; two colours made from the same text are equal. The default colour
-    // (an element's own, where none was set) was made from none.
+    // A colour keeps its alpha, red, green and blue; two colours of the same parts are equal. Hex text is read as
+    // "#RGB", "#ARGB", "#RRGGBB" or "#AARRGGBB" (the "#" may be left out) and written as "#AARRGGBB"; other text,
+    // like the default colour (an element's own, where none was set), has no parts.
     public struct Color
     {
-        string _Hex;
+        uint? _Argb;
 
-        public static Color FromHex(string hex) => new Color { _Hex = hex };
+        public static Color FromHex(string hex)
+        {
+            var digits = hex.TrimStart('#');
+            if (digits.Length == 3 || digits.Length == 4)
+                digits = string.Concat(digits.Select(d => new string(d, 2)));
+            if (digits.Length == 6)
+                digits = "FF" + digits;
+            return digits.Length == 8 && uint.TryParse(digits, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var argb) ? new Color { _Argb = argb } : Default;
+        }
 
-        public string ToHex() => _Hex;
+        public string ToHex() => $"#{_Argb ?? 0:X8}";
         public static Color White => FromHex("#FFFFFF");
+
+        public static Color Black => FromHex("#000000");
 
         public static Color Default => new Color();
 
         public static Color Transparent => FromHex("#00FFFFFF");
 
-        public static bool operator ==(Color left, Color right) => left._Hex == right._Hex;
+        public static bool operator ==(Color left, Color right) => left._Argb == right._Argb;
 
         public static bool operator !=(Color left, Color right) => !(left == right);
 
         public override bool Equals(object obj) => obj is Color other && this == other;
 
-        public override int GetHashCode() => _Hex?.GetHashCode() ?? 0;
+        public override int GetHashCode() => _Argb.GetHashCode();
     }
 
     public abstract class GestureRecognizer : Element

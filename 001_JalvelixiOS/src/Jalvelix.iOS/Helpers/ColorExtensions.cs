@@ -25,7 +25,7 @@ namespace Jalvelix.Utilities
         {
             var hex = color.ToHex().TrimStart('#');
             nfloat Part(int i) => int.Parse(hex.Substring(i, 2), NumberStyles.HexNumber) / 255f;
-            return new UIColor(Part(0), Part(2), Part(4), 1f);
+            return new UIColor(Part(2), Part(4), Part(6), 1f);
         }
     }
 }
