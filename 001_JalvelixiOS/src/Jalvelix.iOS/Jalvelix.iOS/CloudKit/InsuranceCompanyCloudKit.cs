@@ -201,6 +201,8 @@ namespace Jalvelix.iOS.CloudKit
             var source = new TaskCompletionSource<BagCompletionItem<InsuranceCompany>>();
             ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
             var bag = await source.Task;
+            if (bag.CloudKitStatusCode != Error.None)
+                throw new InvalidOperationException("iCloud did not return the insurance companies.");
             return bag.Items.Select(i => new InsuranceCompanyItem(i)).ToList();
         }
 
