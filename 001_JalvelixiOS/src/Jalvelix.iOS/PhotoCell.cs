@@ -27,6 +27,7 @@ namespace Jalvelix.iOS
                 Font = UIFont.SystemFontOfSize(12),
                 TranslatesAutoresizingMaskIntoConstraints = false
             };
+            ContentView.AddSubview(TitleLabel);
 
             imageView.LeadingAnchor.ConstraintEqualTo(ContentView.LeadingAnchor).Active = true;
             imageView.TopAnchor.ConstraintEqualTo(ContentView.TopAnchor).Active = true;
