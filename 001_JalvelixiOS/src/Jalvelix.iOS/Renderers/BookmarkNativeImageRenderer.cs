@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.BookmarkImage), typeof(BookmarkNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class BookmarkNativeImage : FormsUIImageView
+	public class BookmarkNativeImage : ImageRenderer
 	{ 
 		public BookmarkNativeImage() : base()
 		{
