@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.BuildingImage), typeof(BuildingNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class BuildingNativeImage : FormsUIImageView
+	public class BuildingNativeImage : ImageRenderer
 	{ 
 		public BuildingNativeImage() : base()
 		{
