@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.CloseImage), typeof(CloseNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class CloseNativeImage : FormsUIImageView
+	public class CloseNativeImage : ImageRenderer
 	{ 
 		public CloseNativeImage() : base()
 		{
