@@ -85,6 +85,18 @@ namespace Jalvelix.iOS.Renderers
                         }
                     }
 
+                    foreach (var itemId in _DeletedMedia)
+                    {
+                        var _DeletedPhotoItem = _VehicleController.photoItems.FirstOrDefault(x => x._ItemId == itemId);
+
+                        if (_DeletedPhotoItem != null)
+                        {
+                            _VehicleController.photoItems.Remove(_DeletedPhotoItem);
+
+                            snapshot.DeleteItems(new PhotoItem[] { _DeletedPhotoItem });
+                        }
+                    }
+
                     await dataSource.ApplySnapshotAsync(snapshot, true);
                 }
             }
