@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.GearImage), typeof(GearNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class GearNativeImage : FormsUIImageView
+	public class GearNativeImage : ImageRenderer
 	{ 
 		public GearNativeImage() : base()
 		{
