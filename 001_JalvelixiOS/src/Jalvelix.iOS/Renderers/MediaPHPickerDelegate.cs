@@ -63,8 +63,9 @@ namespace Jalvelix.iOS
 				Directory.CreateDirectory(_GalleryPath);
 
 			var _ResultCounter = results.Count();
+			var _Lock = new object();
 
-			void CompletionHandler(NSUrl url, NSError error)
+			void CompletionHandler(NSUrl url, NSError error, PHPickerResult picked)
 			{
 				if (url == null)
 				{
@@ -119,14 +120,17 @@ namespace Jalvelix.iOS
 
 				if (dateTimeRevised == default)
 				{
-					var ps = PHAsset.FetchAssetsUsingLocalIdentifiers(new string[] { results[_ResultCounter - 1].AssetIdentifier }, null);
+					var ps = picked.AssetIdentifier == null ? null : PHAsset.FetchAssetsUsingLocalIdentifiers(new string[] { picked.AssetIdentifier }, null);
 
-					var o = ps.firstObject;
-					dateTimeRevised = ((PHAsset)o).CreationDate.ToDateTime();
+					var o = ps?.firstObject as PHAsset;
+					if (o?.CreationDate != null)
+						dateTimeRevised = o.CreationDate.ToDateTime();
 				}
 				else
 					File.SetCreationTimeUtc(newFilePath, dateTimeRevised);
 
+				lock (_Lock)
+				{
 				mediaResult.Add(new MediaFile(
 					  avAsset.Url.Path,
 					  newFilePath,
@@ -135,13 +139,14 @@ namespace Jalvelix.iOS
 					  {
 						  if (UIDevice.CurrentDevice.CheckSystemVersion(14, 0))
 						  {
-							  return Task.FromResult<Stream>(File.OpenRead(avAsset.Url.Path));
+							  return Task.FromResult<Stream>(File.OpenRead(newFilePath));
 						  }
 						  return Task.FromResult(Stream.Null);
 					  },
 					  dateTimeRevised.ToString(format)));
 				if (--_ResultCounter == 0)
 					_tcs.TrySetResult(mediaResult);
+				}
 
 			}
 
@@ -154,14 +159,23 @@ namespace Jalvelix.iOS
 					var types = _PHAssetMediaType == PHAssetMediaType.Image ? new[] { UTTypes.Png.Identifier, UTTypes.Jpeg.Identifier } :
 				  new[] { UTTypes.QuickTimeMovie.Identifier, UTTypes.Mpeg.Identifier, UTTypes.Mpeg4.Identifier, UTTypes.Avi.Identifier, UTTypes.AppleProtectedMpeg4Video.Identifier, UTTypes.Video.Identifier };
 
+					bool loaded = false;
 					for (int t = 0; t < types.Length; t++)
 						if (r.ItemProvider.HasItemConformingTo(types[t]))
 						{
+							loaded = true;
 							r.ItemProvider.LoadFileRepresentation(
 							   types[t],
-							   (url, error) => CompletionHandler(url, error));
+							   (url, error) => CompletionHandler(url, error, r));
 
 							break;
+						}
+
+					if (!loaded)
+						lock (_Lock)
+						{
+							if (--_ResultCounter == 0)
+								_tcs.TrySetResult(mediaResult);
 						}
 				}
 			}
