@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.MileageImage), typeof(MileageNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class MileageNativeImage : FormsUIImageView
+	public class MileageNativeImage : ImageRenderer
 	{ 
 		public MileageNativeImage() : base()
 		{
