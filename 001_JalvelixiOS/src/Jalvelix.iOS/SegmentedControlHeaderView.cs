@@ -30,9 +30,9 @@ namespace Jalvelix.iOS
         {
             if (scrollView.Frame.Width == 0)
             {
-                var pos = this.Frame.GetMaxY();
+                var pos = this.Bounds.GetMinY();
 
-                scrollView.Frame = new CGRect(0, pos, this.Frame.Width, this.Frame.GetMinY());
+                scrollView.Frame = new CGRect(0, pos, this.Bounds.Width, this.Bounds.Height);
 
                 ConfigureScrollableSegmentedControl(data);
 
