@@ -35,6 +35,7 @@ namespace Jalvelix.iOS.ViewControllers
         void ConfigureFilterTableView()
         {
             collectionView = new UIKit.UICollectionView(View.Bounds, UIKit.UICollectionViewCompositionalLayout.GetLayout(new UIKit.UICollectionLayoutListConfiguration(UIKit.UICollectionLayoutListAppearance.Plain)));
+            View.AddSubview(collectionView);
         }
 
         void ConfigureDataSource()
