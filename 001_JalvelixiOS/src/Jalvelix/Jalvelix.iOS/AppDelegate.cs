@@ -159,8 +159,10 @@ namespace Jalvelix.iOS
 
         public override void PerformActionForShortcutItem(UIApplication application, UIApplicationShortcutItem shortcutItem, UIOperationHandler completionHandler)
         {
-            if (shortcutItem == null|| shortcutItem.IsKindOfClass(new ObjCRuntime.Class(typeof(UIApplicationShortcutItem))))
+            if (shortcutItem == null|| !shortcutItem.IsKindOfClass(new ObjCRuntime.Class(typeof(UIApplicationShortcutItem))))
                 return;
+            HandleShortcut(shortcutItem);
+            completionHandler(true);
         }
 
         void ContinueNavigation(AppPage page, string id = null)
