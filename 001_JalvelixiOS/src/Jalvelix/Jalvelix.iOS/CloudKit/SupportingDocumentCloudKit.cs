@@ -29,6 +29,7 @@ namespace Jalvelix.iOS.CloudKit
 
         List<DocumentItem> my;
         CKQueryCursor postCursor;
+        NSError queryError;
 
         new List<DocumentItem> _Data
         {
@@ -118,6 +119,7 @@ namespace Jalvelix.iOS.CloudKit
             }
             else
             {
+                queryError = operationError;
                 source.SetResult(new BagCompletionItem<DocumentItem>(operationError));
             }
         }
@@ -136,9 +138,8 @@ namespace Jalvelix.iOS.CloudKit
                 {
                     if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(path)))
                         System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
-
-                    System.IO.File.WriteAllBytes(path, document.SupportingDocumentBlob);
                 }
+                System.IO.File.WriteAllBytes(path, document.SupportingDocumentBlob);
 
             }
 
@@ -209,9 +210,12 @@ namespace Jalvelix.iOS.CloudKit
         {
             my = new List<DocumentItem>();
             postCursor = null;
+            queryError = null;
             var source = new TaskCompletionSource<BagCompletionItem<DocumentItem>>();
             ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
             await source.Task;
+            if (queryError != null)
+                throw new InvalidOperationException(queryError.LocalizedDescription);
             return my.ToList();
         }
 
