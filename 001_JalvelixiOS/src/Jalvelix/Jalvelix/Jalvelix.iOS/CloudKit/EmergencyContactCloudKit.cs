@@ -59,11 +59,11 @@ namespace Jalvelix.iOS.CloudKit
             {
                 var recordID = await GetRecordZones();
 
-                foreach (var bag in bags)
+                foreach (var bag in bags.Take(MaxBatchSize))
                 {
                     var record = await GetRecord(bag.Id);
                     if (record == null)
-                        _Record = new CKRecord(new NSString(RecordType), new CKRecordID(Guid.NewGuid().ToString(), recordID.ZoneId));
+                        _Record = new CKRecord(new NSString(RecordType), new CKRecordID(bag.Id.ToString().ToUpper(), recordID.ZoneId));
                     else
                         _Record = new CKRecord(new NSString(RecordType), record.Id);
 
@@ -84,8 +84,7 @@ namespace Jalvelix.iOS.CloudKit
 
             if (result == Error.NoError && bags.Count > MaxBatchSize)
             {
-                var item = bags.GetRange(0, MaxBatchSize);
-                bags.RemoveRange(0, MaxBatchSize);
+                var item = bags.GetRange(MaxBatchSize, bags.Count - MaxBatchSize);
                 await this.UpSyncTableDataAsync(item);
             }
         }
@@ -99,7 +98,7 @@ namespace Jalvelix.iOS.CloudKit
 
             var operation = new CKModifyRecordsOperation
             {
-                RecordsToSave = _Group.ToArray(),
+                RecordsToSave = _Group.Where(I => !((NSNumber)I[IsDeleted]).BoolValue).ToArray(),
                 RecordIdsToDelete = _Group.Where(I => ((NSNumber)I[IsDeleted]).BoolValue).Select(I => I.Id).ToArray(),
                 SavePolicy = CKRecordSavePolicy.SaveAllKeys,
                 Configuration = config,
@@ -113,6 +112,10 @@ namespace Jalvelix.iOS.CloudKit
             if (null != CKPublicDatabase)
             {
                 CKPublicDatabase.AddOperation(operation);
+            }
+            else
+            {
+                source.TrySetException(new InvalidOperationException("The public iCloud database is not available."));
             }
         }
 
