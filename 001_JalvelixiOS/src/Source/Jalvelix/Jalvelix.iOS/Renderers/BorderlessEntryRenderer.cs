@@ -52,7 +52,7 @@ namespace Jalvelix.iOS.Renderers
                 })
             };
             doneToolbar.SizeToFit();
-            InputAccessoryView = doneToolbar;
+            Control.InputAccessoryView = doneToolbar;
         }
     }
 }
