@@ -95,6 +95,12 @@ namespace Jalvelix.iOS.Services
 
                 foreach (var reminders in remindersList)
                 {
+                    if (reminders.CalendarItemIdentifier != NewRem.CalendarItemIdentifier)
+                    {
+                        RemId++;
+                        continue;
+                    }
+
                     var data = new ReminderData { Id = RemId, Title = reminderTitle, Reminder = NewRem,
                         Name = appointment.Title,
                         Date = appointment.ExpireDate,
