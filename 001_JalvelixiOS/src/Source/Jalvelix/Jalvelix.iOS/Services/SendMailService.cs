@@ -46,6 +46,8 @@ namespace Jalvelix.iOS.Services
 
         public void ShowDraft(string subject, string body, bool html, string[] to, string[] cc, string[] bcc, IEnumerable<string> attachments = null)
         {
+            if (!MFMailComposeViewController.CanSendMail)
+                return;
             var vc = UIApplication.SharedApplication.KeyWindow.RootViewController;
             var email = new MFMailComposeViewController();
 
