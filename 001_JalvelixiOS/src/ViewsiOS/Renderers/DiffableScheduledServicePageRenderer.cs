@@ -248,6 +248,9 @@ namespace Jalvelix.iOS.Renderers
             button.Hidden = !Element.ShowOwner;
 
             contentCell.MenuButton.Hidden = photoItem.ScheduledService.Id == Guid.Empty;
+            if (contentCell.MenuTapGesture != null)
+                contentCell.RemoveGestureRecognizer(contentCell.MenuTapGesture);
+            contentCell.MenuButton.RemoveTarget(null, null, UIControlEvent.TouchUpInside);
             contentCell.MenuTapGesture = new UITapGestureRecognizer((tap) =>
             {
                 _ContainersController.OnSelected?.Invoke(index.Row);
