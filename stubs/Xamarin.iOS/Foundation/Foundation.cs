@@ -87,6 +87,13 @@ namespace Foundation
         public override string ToString() => LocalizedDescription;
     }
 
+    public class NSErrorException : Exception
+    {
+        public NSErrorException(NSError error) : base(error.LocalizedDescription) => Error = error;
+
+        public NSError Error { get; }
+    }
+
     public enum NSQualityOfService : long
     {
         UserInteractive = 33,

@@ -154,6 +154,12 @@ namespace Jalvelix.iOS.CloudKit
             NSOperationQueue operationQueue, 
             TaskCompletionSource<BagCompletionItem<AppMessage>> source)
         {
+            if (operationError != null)
+            {
+                source.TrySetException(new NSErrorException(operationError));
+                return;
+            }
+
             postCursor = cursor;
 
             if (postCursor == null)
