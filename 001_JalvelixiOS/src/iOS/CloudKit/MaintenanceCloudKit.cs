@@ -121,6 +121,18 @@ namespace Jalvelix.iOS.CloudKit
 
         private void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<Maintenance>> source)
         {
+            if (operationError != null)
+            {
+                source.TrySetException(new NSErrorException(operationError));
+                return;
+            }
+
+            if (cursor != null)
+            {
+                ExcecuteQueryOperation(new CKQueryOperation(cursor), operationQueue, source);
+                return;
+            }
+
             var result = new BagCompletionItem<Maintenance>()
             {
                 CkQueryCursor = cursor,
@@ -180,7 +192,8 @@ namespace Jalvelix.iOS.CloudKit
                 ModifyRecordsCompletionHandler = (saved, deleted, error) => source.TrySetResult(error == null)
             };
             _CloudContainer.PrivateCloudDatabase.AddOperation(operation);
-            await source.Task;
+            if (!await source.Task)
+                throw new InvalidOperationException("iCloud did not delete the maintenance records.");
         }
 
         #endregion
@@ -208,7 +221,7 @@ namespace Jalvelix.iOS.CloudKit
         {
             _Data = new List<Maintenance>();
             var source = new TaskCompletionSource<BagCompletionItem<Maintenance>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             var bag = await source.Task;
             return bag.Items.Select(m => new MaintenanceItem(m)).ToList();
         }
