@@ -75,7 +75,20 @@ namespace Jalvelix.iOS.Delegates
                 }
 
                 var _ActionShare = UIAction.Create("Share", UIImage.FromBundle("OpenFile"), null, ShareFunc);
-                var _OpenAction = UIAction.Create("Delete", UIImage.FromBundle("DeleteImg"), null, DeleteFunc);
+                var _OpenAction = UIAction.Create("Open", UIImage.FromBundle("OpenFile"), null, async (UIAction openAction) =>
+                {
+                    if (_Document != null && _ViewModel != null)
+                    {
+                        try
+                        {
+                            await _ViewModel.DocumentSelected(_Document);
+                        }
+                        catch (Exception e)
+                        {
+                            Debug.WriteLine("er1");
+                        }
+                    }
+                });
 
                 var destructiveAttributes = UIMenuElementAttributes.Destructive;
 
