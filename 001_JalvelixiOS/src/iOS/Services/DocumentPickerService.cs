@@ -26,7 +26,7 @@ namespace Jalvelix.iOS.Services
         {
             var filePath = System.IO.Path.Combine(directory, folderName + "/" + file);
 
-            NSUrl fileUrl = new NSUrl(filePath, true);
+            NSUrl fileUrl = new NSUrl(filePath, false);
             var documentViewController = UIDocumentInteractionController.FromUrl(fileUrl);
             documentViewController.PresentOpenInMenu(UIScreen.MainScreen.Bounds, UIApplication.SharedApplication.KeyWindow.RootViewController.View, true);
         }
