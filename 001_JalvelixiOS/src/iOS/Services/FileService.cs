@@ -230,6 +230,7 @@ namespace Jalvelix.iOS.Services
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 
@@ -252,6 +253,7 @@ namespace Jalvelix.iOS.Services
             }
             catch (Exception e)
             {
+                throw;
             }
         }
     }
