@@ -40,6 +40,7 @@ namespace Jalvelix.iOS.Services
             }
             catch (Exception e)
             {
+                throw;
             }
         }
     }
