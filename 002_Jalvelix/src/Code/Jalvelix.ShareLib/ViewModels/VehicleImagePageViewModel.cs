@@ -112,6 +112,8 @@ namespace Jalvelix.ViewModels
 
                     });
                     
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
                     BagCount = lstVehicleImageItem.Count;
                     NoRecordsFound = BagCount == 0;
 
@@ -119,12 +121,13 @@ namespace Jalvelix.ViewModels
                     {
                         Message = ResxLocalizationService.GetStringResource("NoRecordsFound");
                     }
+                    });
 
 
                 }
                 catch (Exception ex)
                 {
-                    await Application.Current.MainPage.DisplayAlert("Error while loading VehicleImages", ex.Message, "Ok");
+                    Device.BeginInvokeOnMainThread(async () => await Application.Current.MainPage.DisplayAlert("Error while loading VehicleImages", ex.Message, "Ok"));
                 }
 
             }).ConfigureAwait(false);
