@@ -12,6 +12,7 @@ namespace Jalvelix.Controls
 
         protected override void OnBindingContextChanged()
         {
+            base.OnBindingContextChanged();
         }
     }
 }
