@@ -79,7 +79,6 @@ namespace Jalvelix.Pages
             }
             FuelingExpense.Date = this.Date.Date;
             FuelingExpense.Description = this.ValuationSheetFull.Text;
-            FuelingExpense.StationName = this.StationNameFull.Text;
 
 
             byte[] imageArray;
