@@ -23,7 +23,7 @@ namespace Jalvelix.Controls
 		{
 			if (source is ExpensesListViewCell cell)
 			{
-				CellItemTaped(this, cell);
+				CellItemTaped?.Invoke(this, cell);
 			}
 		}
 
