@@ -24,7 +24,7 @@ namespace Jalvelix.Controls
         {
             if (source is ShopsListViewCell cell)
             {
-                CellItemTaped(this, cell);
+                CellItemTaped?.Invoke(this, cell);
             }
         }
 
