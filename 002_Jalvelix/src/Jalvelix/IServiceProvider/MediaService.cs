@@ -129,7 +129,7 @@ namespace Jalvelix.Services
             {
                 Preference pref = await _UnitOfWork.PreferenceRepository.GetPreferenceByTypeAsync((int)PreferenceType.MEDIA_Thumbnail);
                 // Thumbnail remove
-                if (pref != null && media.Id.ToString() == pref.KeyValue)
+                if (pref != null && media.Id.ToString() == pref.KeyValue && media.IsThumbnailSelected != true)
                     return await _UnitOfWork.PreferenceRepository.DeactiveAsync(pref.Id);
 
                 // Thumbnail make
