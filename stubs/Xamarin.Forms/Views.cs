@@ -234,6 +234,19 @@ namespace Xamarin.Forms
         public override int GetHashCode() => _Argb.GetHashCode();
     }
 
+    // Reads a colour as XAML gives it: hex text ("#...") or the name of one of Color's colours; other text can't be read.
+    public class ColorTypeConverter
+    {
+        public object ConvertFromInvariantString(string value)
+        {
+            var text = value?.Trim() ?? string.Empty;
+            if (text.StartsWith("#"))
+                return Color.FromHex(text);
+            return typeof(Color).GetProperty(text, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.IgnoreCase)?.GetValue(null)
+                ?? throw new InvalidOperationException($"Cannot convert \"{value}\" into {typeof(Color)}");
+        }
+    }
+
     public abstract class GestureRecognizer : Element
     {
     }

@@ -155,6 +155,7 @@ namespace Jalvelix.Tests
             var themes = (ThemeViewModel)page.BindingContext;
             Assert.Equal(9, themes.ThemeBag.Count);
             Assert.Equal("DARK", themes.ThemeBag[0].Name);
+            Assert.Equal((Color.White, Color.FromHex("#2d2d39")), (themes.ThemeBag[0].ForegroundColor, themes.ThemeBag[0].BackgroundColor));
 
             page.FindByName<ListView>("Vetlist").SelectedItem = themes.ThemeBag.Single(t => t.Name == "SKYE");
             page.FindByName<Button>("SaveButton").SendClicked();

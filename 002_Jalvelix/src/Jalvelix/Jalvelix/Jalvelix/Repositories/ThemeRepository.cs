@@ -126,9 +126,9 @@ namespace Jalvelix.Repositories
                 themeItem.IsCurrent = theme.IsCurrent;
                 themeItem.ThemeId = theme.Id;
                 themeItem.Name = theme.Name;
-                themeItem.ForegroundColor = Color.FromHex(theme.ForegroundColor);
-                themeItem.BackgroundColor = Color.FromHex(theme.BackgroundColor);
-                themeItem.CurrentThemeFillColor = Color.FromHex(theme.FillColor);
+                themeItem.ForegroundColor = ToColor(theme.ForegroundColor);
+                themeItem.BackgroundColor = ToColor(theme.BackgroundColor);
+                themeItem.CurrentThemeFillColor = ToColor(theme.FillColor);
                 themeItem.IsPremium = theme.IsPremium;
 
                 themeItems.Add(themeItem);
@@ -255,6 +255,18 @@ namespace Jalvelix.Repositories
 
         #region Helpers
         DatabaseContext EntityContext => _Context;
+
+        internal static Color ToColor(string value)
+        {
+            try
+            {
+                return (Color)new ColorTypeConverter().ConvertFromInvariantString(value);
+            }
+            catch (InvalidOperationException)
+            {
+                return Color.FromHex(value);
+            }
+        }
 
         async Task<AppTheme> FirstOrDefault(Expression<Func<AppTheme, bool>> predicate)
         {
