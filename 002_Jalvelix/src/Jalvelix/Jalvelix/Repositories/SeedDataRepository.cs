@@ -40,41 +40,41 @@ namespace Jalvelix.Repositories
         public async Task<int> SavePreferencesFromFile()
         {
             var list = await GetPreferencesList();
-            var performance = list.Where(x => x.PreferenceType == (int)PreferenceType.Performance).FirstOrDefault();
-            await DeletePreference(performance);
+            foreach (var performance in list.Where(x => x.PreferenceType == (int)PreferenceType.Performance))
+                await DeletePreference(performance);
 
-            var fuel = list.Where(x => x.PreferenceType == (int)PreferenceType.FuelConsumptionUnit).FirstOrDefault();
-            await DeletePreference(fuel);
+            foreach (var fuel in list.Where(x => x.PreferenceType == (int)PreferenceType.FuelConsumptionUnit))
+                await DeletePreference(fuel);
 
-            var fuel2 = list.Where(x => x.PreferenceType == (int)PreferenceType.FuelType).FirstOrDefault();
-            await DeletePreference(fuel2);
+            foreach (var fuel2 in list.Where(x => x.PreferenceType == (int)PreferenceType.FuelType))
+                await DeletePreference(fuel2);
 
-            var fuel3 = list.Where(x => x.PreferenceType == (int)PreferenceType.FuelUnit).FirstOrDefault();
-            await DeletePreference(fuel3);
+            foreach (var fuel3 in list.Where(x => x.PreferenceType == (int)PreferenceType.FuelUnit))
+                await DeletePreference(fuel3);
 
-            var storage = list.Where(x => x.PreferenceType == (int)PreferenceType.StorageUnit).FirstOrDefault();
-            await DeletePreference(storage);
+            foreach (var storage in list.Where(x => x.PreferenceType == (int)PreferenceType.StorageUnit))
+                await DeletePreference(storage);
 
-            var distance = list.Where(x => x.PreferenceType == (int)PreferenceType.DistanceUnit).FirstOrDefault();
-            await DeletePreference(distance);
+            foreach (var distance in list.Where(x => x.PreferenceType == (int)PreferenceType.DistanceUnit))
+                await DeletePreference(distance);
 
-            var height = list.Where(x => x.PreferenceType == (int)PreferenceType.HeightUnit).FirstOrDefault();
-            await DeletePreference(height);
+            foreach (var height in list.Where(x => x.PreferenceType == (int)PreferenceType.HeightUnit))
+                await DeletePreference(height);
 
-            var weight = list.Where(x => x.PreferenceType == (int)PreferenceType.WeightUnit).FirstOrDefault();
-            await DeletePreference(weight);
+            foreach (var weight in list.Where(x => x.PreferenceType == (int)PreferenceType.WeightUnit))
+                await DeletePreference(weight);
 
-            var currency = list.Where(x => x.PreferenceType == (int)PreferenceType.Currency).FirstOrDefault();
-            await DeletePreference(currency);
+            foreach (var currency in list.Where(x => x.PreferenceType == (int)PreferenceType.Currency))
+                await DeletePreference(currency);
 
-            var theme = list.Where(x => x.PreferenceType == (int)PreferenceType.Theme).FirstOrDefault();
-            await DeletePreference(theme);
+            foreach (var theme in list.Where(x => x.PreferenceType == (int)PreferenceType.Theme))
+                await DeletePreference(theme);
 
-            var regionFormat = list.Where(x => x.PreferenceType == (int)PreferenceType.RegionFormat).FirstOrDefault();
-            await DeletePreference(regionFormat);
+            foreach (var regionFormat in list.Where(x => x.PreferenceType == (int)PreferenceType.RegionFormat))
+                await DeletePreference(regionFormat);
 
-            var timeFormat = list.Where(x => x.PreferenceType == (int)PreferenceType.TimeFormat).FirstOrDefault();
-            await DeletePreference(timeFormat);
+            foreach (var timeFormat in list.Where(x => x.PreferenceType == (int)PreferenceType.TimeFormat))
+                await DeletePreference(timeFormat);
 
             var pref1 = new Preference
             {
