@@ -167,6 +167,9 @@ namespace Jalvelix.Repositories
 		public virtual async Task<Shop> Delete(Guid id)
 		{
 			var shop = await _context.Shops.FirstOrDefaultAsync(s => s.Id == id);
+			if (shop == null)
+				return null;
+
 			_context.Shops.Remove(shop);
 			await _context.SaveChangesAsync();
 
