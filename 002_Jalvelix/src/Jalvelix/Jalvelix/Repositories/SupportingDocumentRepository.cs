@@ -114,12 +114,12 @@ namespace Jalvelix.Repositories
 				}
 			}
 
-			var firstOrderFolderName = documentsToSave.FirstOrDefault()?.FolderName;
+			var documentIdsToSave = documentsToSave.Select(d => d.Id).ToList();
 
 			// must check that we haven't added the document
 			var foundDocuments = from document in documentsToSave
 								 join sqlData in await (from image in _context.Set<SupportingDocument>()
-                                                 where image.FolderName == firstOrderFolderName
+                                                 where documentIdsToSave.Contains(image.Id)
                                                  select image).ToListAsync()
 								 on document.Id equals sqlData.Id
 								 select document;
@@ -130,9 +130,10 @@ namespace Jalvelix.Repositories
             // add documents to the database
             foreach (var document in documentsToSave)
 			{
+				SupportingDocument newDoc = null;
 				try
 				{
-					var newDoc = document.SupportingDocument;
+					newDoc = document.SupportingDocument;
 
 					await Add(newDoc);
 					await SaveChangesAsync();
@@ -145,6 +146,9 @@ namespace Jalvelix.Repositories
                 catch (Exception e)
 				{
                     // documents that could not be saved are not returned
+                    System.Diagnostics.Debug.WriteLine(e);
+                    if (newDoc != null)
+                        _context.Entry(newDoc).State = EntityState.Detached;
                 }
 			}
 
