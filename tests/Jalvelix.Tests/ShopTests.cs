@@ -111,6 +111,13 @@ namespace Jalvelix.Tests
             using var db = Database();
             var stored = db.Shops.Single(s => s.Id == shop.Id);
             Assert.Equal(("Midas", "Cambridge"), (stored.Name, stored.City));
+
+            Tap("Jiffy", "Edit");
+            await AppStart.Until(() => Shops().Navigation.NavigationStack.Last() is AddShopPage);
+            await SaveForm(s => s.Name = "Midas");
+
+            Assert.Contains("Thier is already a shop with this name! Please change name to more distinctive name.", Page.Alerts);
+            Assert.Equal(new[] { "Jiffy", "Midas" }, db.Shops.OrderBy(s => s.Name).Select(s => s.Name));
         }
 
         [Fact]

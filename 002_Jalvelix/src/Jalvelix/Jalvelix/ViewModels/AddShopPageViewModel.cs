@@ -17,10 +17,11 @@ namespace Jalvelix.ViewModels
         string _PageHeaderInfo;
         IiOSSound _SoundPlayer;
         bool _IsEditMode;
+        string _OriginalName;
         ICommand saveCommand;
         public IiOSSound SoundPlayer { set => _SoundPlayer = value; }
         public bool IsEditMode { set => _IsEditMode = value; }
-        public ShopItem Shop { get => _Shop; set => _Shop = value; }
+        public ShopItem Shop { get => _Shop; set { _Shop = value; _OriginalName = value?.Name; } }
         public string PageHeaderInfo { set => _PageHeaderInfo = value; }
 
         public AddShopPageViewModel(INavigation Navigation, IShopAgent ShopAgent, bool isEditMode, ShopItem shop = null)
@@ -29,6 +30,7 @@ namespace Jalvelix.ViewModels
             this._ShopAgent = ShopAgent;
             this._IsEditMode = isEditMode;
             this._Shop = shop ?? new ShopItem();
+            this._OriginalName = this._Shop.Name;
         }
 
         public ICommand SaveCommand => this.saveCommand ??
@@ -42,7 +44,7 @@ namespace Jalvelix.ViewModels
             {
                 int count = await _ShopAgent.GetShopsCountsByNameAsync(_Shop.Name);
 
-                if (count >= 2)
+                if (count >= (_Shop.Name == _OriginalName ? 2 : 1))
                 { 
                     bool answer = await PageDialog.DisplayAlertAsync("The Error", "Thier is already a shop with this name! Please change name to more distinctive name.", "Ok", "Cancel");
                     return;
