@@ -19,8 +19,8 @@ namespace Jalvelix.ViewModels
         private async Task ProcessUpdatable<TItem, TEntity>(ICloudKitSync<TItem, TEntity> service, List<TItem> items)
         {
             await Policy.Handle<Exception>()
-                    .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUpdateRetryError)
-                    .Execute(async (Context) => await service.UpdateEntries(items), new Dictionary<string, object> { { "recordType", typeof(TEntity).Name } });
+                    .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUpdateRetryError)
+                    .ExecuteAsync(async (Context) => await service.UpdateEntries(items), new Dictionary<string, object> { { "recordType", typeof(TEntity).Name } });
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace Jalvelix.ViewModels
         private async Task ProcessInserts<TItem, TEntity>(ICloudKitSync<TItem, TEntity> service, List<TEntity> entities, List<TEntity> newItems)
         {
             await Policy.Handle<Exception>()
-                    .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogInsertRetryError)
-                    .Execute(async (Context) => await service.InsertEntries(newItems), new Dictionary<string, object> { { "recordType", typeof(TEntity).Name } });
+                    .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogInsertRetryError)
+                    .ExecuteAsync(async (Context) => await service.InsertEntries(newItems), new Dictionary<string, object> { { "recordType", typeof(TEntity).Name } });
         }
 
         #endregion
