@@ -182,8 +182,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) =>
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) =>
                             {
                                 entitiesToUpload = await shopCloudKitService.GetForTransmission();
                                 if (appMessageCount > 0)
@@ -207,8 +207,8 @@ namespace Jalvelix.ViewModels
                         IShopCloudKit agent = ServiceContainer.Resolve<IShopCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.Shop);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 await shopCloudKitService.UpdateTransmittedStatus(entitiesToUpload);
                                 if (appMessageCount > 0)
                                 {
@@ -247,8 +247,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                                 }, new Dictionary<string, object> { { "recordType", RecordType.Vehicle } });
                     if (entitiesToUpload.Count > 0)
@@ -261,8 +261,8 @@ namespace Jalvelix.ViewModels
                         IVehicleCloudKit agent = ServiceContainer.Resolve<IVehicleCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.Vehicle);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Vehicle } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Vehicle } });
                     }
 
                 }
@@ -294,8 +294,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.Mileage } });
                     if (entitiesToUpload.Count > 0)
@@ -308,8 +308,8 @@ namespace Jalvelix.ViewModels
                         IMileageCloudKit agent = ServiceContainer.Resolve<IMileageCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.Mileage);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Mileage } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Mileage } });
                     }
 
                 }
@@ -341,8 +341,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.ScheduledService } });
                     if (entitiesToUpload.Count > 0)
@@ -355,8 +355,8 @@ namespace Jalvelix.ViewModels
                         IScheduledServiceCloudKit agent = ServiceContainer.Resolve<IScheduledServiceCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.ScheduledService);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.ScheduledService } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.ScheduledService } });
                     }
 
                 }
@@ -390,8 +390,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.EmergencyContact } });
                     if (entitiesToUpload.Count > 0)
@@ -404,8 +404,8 @@ namespace Jalvelix.ViewModels
                         IEmergencyContactCloudKit agent = ServiceContainer.Resolve<IEmergencyContactCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.EmergencyContact);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.EmergencyContact } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.EmergencyContact } });
                     }
 
                 }
@@ -439,8 +439,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) =>
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) =>
                             {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.InsuranceCompany } });
@@ -454,8 +454,8 @@ namespace Jalvelix.ViewModels
                         IInsuranceCompanyCloudKit agent = ServiceContainer.Resolve<IInsuranceCompanyCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.InsuranceCompany);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.InsuranceCompany } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.InsuranceCompany } });
                     }
 
                 }
@@ -487,8 +487,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.VehicleInsurance } });
                     if (entitiesToUpload.Count > 0)
@@ -501,8 +501,8 @@ namespace Jalvelix.ViewModels
                         IVehicleInsuranceCloudKit agent = ServiceContainer.Resolve<IVehicleInsuranceCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.VehicleInsurance);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.VehicleInsurance } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.VehicleInsurance } });
                     }
 
                 }
@@ -534,12 +534,12 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 List<DocumentItem> Items = await service.GetForTransmission();
                                 await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUriRetryError)
-                                .Execute(async (subcontext) => entitiesToUpload = await service.GetEntityFromUries(Items), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUriRetryError)
+                                .ExecuteAsync(async (subcontext) => entitiesToUpload = await service.GetEntityFromUries(Items), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
                             }, new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
                     if (entitiesToUpload.Count > 0)
                     {
@@ -551,8 +551,8 @@ namespace Jalvelix.ViewModels
                         ISupportingDocumentCloudKit agent = ServiceContainer.Resolve<ISupportingDocumentCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.SupportingDocument);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
 
                     }
 
@@ -585,8 +585,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.Maintenance } });
                     if (entitiesToUpload.Count > 0)
@@ -599,8 +599,8 @@ namespace Jalvelix.ViewModels
                         IMaintenanceCloudKit agent = ServiceContainer.Resolve<IMaintenanceCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.Maintenance);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Maintenance } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Maintenance } });
                     }
 
                 }
@@ -632,8 +632,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 entitiesToUpload = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", RecordType.Expense } });
                     if (entitiesToUpload.Count > 0)
@@ -646,8 +646,8 @@ namespace Jalvelix.ViewModels
                         IExpenseCloudKit agent = ServiceContainer.Resolve<IExpenseCloudKit>();
                         await agent.AddEntries(itemsToUpload, RecordType.Expense);
                         await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                            .Execute(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Expense } });
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(entitiesToUpload), new Dictionary<string, object> { { "recordType", RecordType.Expense } });
                     }
 
                 }
@@ -680,8 +680,8 @@ namespace Jalvelix.ViewModels
                 if (entityCount > 0)
                 {
                     await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 mediaItemsToUpload = await service.GetForTransmission();
                                 ServiceContainer.Resolve<IMediaCloudKit>().GetPhotosForTransmission(mediaItemsToUpload);
                             }, new Dictionary<string, object> { { "recordType", RecordType.Media } });
@@ -702,8 +702,8 @@ namespace Jalvelix.ViewModels
                             }
                             await agent.AddEntries(subMediaItemsToUpload, RecordType.Media);
                             await Policy.Handle<Exception>()
-                                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                                            .Execute(async (Context) => await service.UpdateTransmittedStatus(subMediaItemsToUpload), new Dictionary<string, object> { { "recordType", RecordType.Media } });
+                                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                                            .ExecuteAsync(async (Context) => await service.UpdateTransmittedStatus(subMediaItemsToUpload), new Dictionary<string, object> { { "recordType", RecordType.Media } });
                         }
                     }
 
@@ -734,8 +734,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IShopCloudKit service = ServiceContainer.Resolve<IShopCloudKit>();
                           List<ShopItem> items = await service.getNewItemsFromCloudkit(RecordType.Shop);
                           List < EF.Models.Shop > entities = new List<EF.Models.Shop>();
@@ -746,8 +746,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.ShopSearchParameters(), JalvelixSettings.CurrentJalvelixSettings.LanguageId);
                                 }, new Dictionary<string, object> { { "recordType", RecordType.Shop } });
                           //localEntities contains local entities
@@ -774,8 +774,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IVehicleCloudKit service = ServiceContainer.Resolve<IVehicleCloudKit>();
                           List<VehicleItem> items = await service.getNewItemsFromCloudkit(RecordType.Vehicle);
                           List<EF.Models.Vehicle> entities = new List<EF.Models.Vehicle>();
@@ -786,8 +786,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     VehicleSearchParameters sp = new VehicleSearchParameters()
                                     {
                                         CurrentPage = 0,
@@ -823,8 +823,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IMileageCloudKit service = ServiceContainer.Resolve<IMileageCloudKit>();
                           List<MileageItem> items = await service.getNewItemsFromCloudkit(RecordType.Mileage);
                           List<EF.Models.Mileage> entities = new List<EF.Models.Mileage>();
@@ -835,8 +835,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.MileageSearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.Mileage } });
                           //localEntities contains local entities
@@ -863,8 +863,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IScheduledServiceCloudKit service = ServiceContainer.Resolve<IScheduledServiceCloudKit>();
                           List<ScheduledServiceItem> items = await service.getNewItemsFromCloudkit(RecordType.ScheduledService);
                           List<EF.Models.ScheduledService> entities = new List<EF.Models.ScheduledService>();
@@ -875,8 +875,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.ScheduledServiceSearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.ScheduledService } });
                           //localEntities contains local entities
@@ -903,8 +903,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IEmergencyContactCloudKit service = ServiceContainer.Resolve<IEmergencyContactCloudKit>();
                           List<EmergencyContactItem> items = await service.getNewItemsFromCloudkit(RecordType.EmergencyContact);
                           List<EF.Models.EmergencyContact> entities = new List<EF.Models.EmergencyContact>();
@@ -915,8 +915,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.EmergencyContactSearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.EmergencyContact } });
                           //localEntities contains local entities
@@ -943,8 +943,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IInsuranceCompanyCloudKit service = ServiceContainer.Resolve<IInsuranceCompanyCloudKit>();
                           List<InsuranceCompanyItem> items = await service.getNewItemsFromCloudkit(RecordType.InsuranceCompany);
                           List<EF.Models.InsuranceCompany> entities = new List<EF.Models.InsuranceCompany>();
@@ -955,8 +955,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.InsuranceCompanySearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.InsuranceCompany } });
                           //localEntities contains local entities
@@ -983,8 +983,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IVehicleInsuranceCloudKit service = ServiceContainer.Resolve<IVehicleInsuranceCloudKit>();
                           List<VehicleInsuranceItem> items = await service.getNewItemsFromCloudkit(RecordType.VehicleInsurance);
                           List<EF.Models.VehicleInsurance> entities = new List<EF.Models.VehicleInsurance>();
@@ -995,8 +995,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.VehicleInsuranceSearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.VehicleInsurance } });
                           //localEntities contains local entities
@@ -1023,8 +1023,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           ISupportingDocumentCloudKit service = ServiceContainer.Resolve<ISupportingDocumentCloudKit>();
                           List<DocumentItem> items = await service.getNewItemsFromCloudkit(RecordType.SupportingDocument);
                           List<EF.Models.SupportingDocument> entities = new List<EF.Models.SupportingDocument>();
@@ -1035,8 +1035,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData(new EF.Models.SupportingDocumentSearchParameters());
                                 }, new Dictionary<string, object> { { "recordType", RecordType.SupportingDocument } });
                           //localEntities contains local entities
@@ -1063,8 +1063,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IMaintenanceCloudKit service = ServiceContainer.Resolve<IMaintenanceCloudKit>();
                           List<MaintenanceItem> items = await service.getNewItemsFromCloudkit(RecordType.Maintenance);
                           List<EF.Models.Maintenance> entities = new List<EF.Models.Maintenance>();
@@ -1075,8 +1075,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     MaintenanceSearchParameters sp = new MaintenanceSearchParameters
                                     {
                                         CurrentPage = 0,
@@ -1119,8 +1119,8 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDownloadRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IExpenseCloudKit service = ServiceContainer.Resolve<IExpenseCloudKit>();
                           List<ExpenseItem> items = await service.getNewItemsFromCloudkit(RecordType.Expense);
                           List<EF.Models.Expense> entities = new List<EF.Models.Expense>();
@@ -1131,8 +1131,8 @@ namespace Jalvelix.ViewModels
                           }
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     ExpenseSearchParameters sp = new ExpenseSearchParameters
                                     {
                                         CurrentPage = 0,
@@ -1173,16 +1173,16 @@ namespace Jalvelix.ViewModels
             try
             {
                 await Policy.Handle<Exception>()
-                      .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogMediaRetryError)
-                      .Execute(async (Context) => {
+                      .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogMediaRetryError)
+                      .ExecuteAsync(async (Context) => {
                           IMediaCloudKit service = ServiceContainer.Resolve<IMediaCloudKit>();
                           List<MediaItem> items = await service.getNewItemsFromCloudkit(RecordType.Media);
                           List<EF.Models.Media> entities = items.Select(item => item.Media).ToList();
                           List<EF.Models.Media> localEntities = null;
                           //entitles contains items from cloudkit
                           await Policy.Handle<Exception>()
-                                .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                                .Execute(async (Context) => {
+                                .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                                .ExecuteAsync(async (Context) => {
                                     localEntities = await service.GetData();
                                 }, new Dictionary<string, object> { { "recordType", RecordType.Media } });
                           //localEntities contains local entities
@@ -1210,8 +1210,8 @@ namespace Jalvelix.ViewModels
             List<EF.Models.AppMessage> appMessageEntities = null;
 
             await Policy.Handle<Exception>()
-                            .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
-                            .Execute(async (Context) => {
+                            .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogDatabaseRetryError)
+                            .ExecuteAsync(async (Context) => {
                                 IAppMessageCloudKit service = ServiceContainer.Resolve<IAppMessageCloudKit>();
                                 appMessageEntities = await service.GetForTransmission();
                             }, new Dictionary<string, object> { { "recordType", "AppMessages" } });
@@ -1220,8 +1220,8 @@ namespace Jalvelix.ViewModels
             if (appMessageEntities.Count > 0)
             {
                 await Policy.Handle<Exception>()
-                        .WaitAndRetry(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
-                        .Execute(async (Context) => {
+                        .WaitAndRetryAsync(BaseRetryCount, retryAttempt => System.TimeSpan.FromSeconds(Math.Pow(2, retryAttempt)), LogUploadRetryError)
+                        .ExecuteAsync(async (Context) => {
                             IAppMessageCloudKit service = ServiceContainer.Resolve<IAppMessageCloudKit>();
                             List<AppMessageItem> itemsToUpload = new List<AppMessageItem>();
                             foreach (EF.Models.AppMessage entityToUpload in appMessageEntities)
