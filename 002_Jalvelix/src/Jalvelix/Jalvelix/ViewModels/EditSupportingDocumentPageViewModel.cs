@@ -16,6 +16,7 @@ namespace Jalvelix.ViewModels
 
         DocumentItem _Document;
         ICommand saveCommand;
+        bool _updateFailed;
         public DocumentItem Document { get => _Document; set => SetProperty(ref _Document, value); }
         public EditSupportingDocumentPageViewModel(ISupportingDocumentAgent supportingDocumentAgent, 
                                                    DocumentItem document, INavigation navigation)
@@ -34,6 +35,9 @@ namespace Jalvelix.ViewModels
 
             await HideProgress();
 
+            if (_updateFailed)
+                return;
+
             await _Navigation.PopAsync();
 
             return;
@@ -42,12 +46,14 @@ namespace Jalvelix.ViewModels
 
         private async Task ExecuteUpdateSupportingDocument(DocumentItem document)
         {
+            _updateFailed = false;
             try
             {
                 await _SupportingDocumentAgent.UpdateSupportingDocumentAsync(document);
             }
             catch (Exception ex) 
             {
+                _updateFailed = true;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     await PageDialog.AlertAsync(ex.Message, "Jalvelix", "OK");
