@@ -69,8 +69,15 @@ namespace Jalvelix.ViewModels
 
         async void ExecuteDeleteCommand(EmergencyContactItem r)
             {
-                await _EmergencyContactAgent.DeleteEmergencyContact(r.Id);
-                await LoadContactsAsync();
+                try
+                {
+                    await _EmergencyContactAgent.DeleteEmergencyContact(r.Id);
+                    await LoadContactsAsync();
+                }
+                catch (System.Exception ex)
+                {
+                    System.Diagnostics.Debug.WriteLine(ex);
+                }
             }
 
         async void ExecuteCallCommand(EmergencyContactItem r)
