@@ -224,7 +224,7 @@ namespace Jalvelix.ViewModels
                                         if (changedMediaItem == null)
                                         {
                                             changedMediaItem = new ChangedContentMediaItem();
-                                            _MediaBag[photoIndex] = media;
+                                            Device.BeginInvokeOnMainThread(() => _MediaBag[photoIndex] = changedImage);
                                             changedMediaItem.NewImageMediaItem = media;
                                             changedMediaItem.CurrentIndex = photoIndex;
                                             changedMediaItem.MyContentHasChanged = true;
@@ -232,7 +232,7 @@ namespace Jalvelix.ViewModels
                                         }
                                         else
                                         {
-                                            _MediaBag[photoIndex] = media;
+                                            Device.BeginInvokeOnMainThread(() => _MediaBag[photoIndex] = changedImage);
                                             changedMediaItem.NewImageMediaItem = media;
                                             changedMediaItem.CurrentIndex = photoIndex;
                                             changedMediaItem.MyContentHasChanged = true;
