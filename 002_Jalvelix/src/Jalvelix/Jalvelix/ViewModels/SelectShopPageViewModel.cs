@@ -72,10 +72,11 @@ namespace Jalvelix.ViewModels
                 }
                 else
                 {
-                    _Message = "No records found!";
+                    _ShopBag.Clear();
+                    Message = "No records found!";
                 }
 
-                _NoRecordsFound = (_ShopBag.Count == 0);
+                NoRecordsFound = (_ShopBag.Count == 0);
 
             }
             catch (Exception ex)
