@@ -45,8 +45,11 @@ namespace Jalvelix.ViewModels
         {
             var vehicles = (await _VehicleAgent.GetVehiclesAsync()).Select(v => new VehicleItem(v)).ToList();
 
-            VehicleBag = new ObservableRangeCollection<VehicleItem>(vehicles);
-            NoRecordsFound = vehicles.Count == 0;
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                VehicleBag = new ObservableRangeCollection<VehicleItem>(vehicles);
+                NoRecordsFound = vehicles.Count == 0;
+            });
         }
 
         /// <summary>
