@@ -79,7 +79,6 @@ namespace Jalvelix.Models {
 
 		public override void Validate ()
 		{
-			Clear ();
 			IsValid = true;
 			Errors.Clear ();
 		}
