@@ -63,7 +63,8 @@ namespace Jalvelix.Models
         {
             _Type = type;
             _GetStream = () => getStream().Result;
-            DateTime.TryParseExact(dateTaken, "yyyy:MM:dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out _DateTaken);
+            if (DateTime.TryParseExact(dateTaken, "yyyy:MM:dd HH:mm:ss", null, System.Globalization.DateTimeStyles.None, out DateTime parsed))
+                _DateTaken = parsed;
         }
 
         public long ContentLength => File.Exists(_Path) ? new FileInfo(_Path).Length : 0;
