@@ -158,7 +158,7 @@ namespace Jalvelix.Pages
                     var DaysPast = (LastDate - FirstDate).TotalDays;
                     if (DaysPast > 0)
                     {
-                        DistancePerDay = ((int)expenseItemList[expenseItemList.Count - 1].Odometer - (int)expenseItemList[0].Odometer) / DaysPast;
+                        DistancePerDay = Convert.ToDouble(Sum) / DaysPast * 365;
                         toggleImage.Source = ImagePathHelper.ImagePath(ImageLibrary.SWITCH_BUTTON);
                         dailyDistance.Text = Distance.AnnualExpense;
                         dailyDistanceNumber.Text = StringToDecimalPlace1.TruncateToDecimalPlace(DistancePerDay.ToString()) + Currency.DollarSign;
