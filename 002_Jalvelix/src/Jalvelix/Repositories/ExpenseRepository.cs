@@ -38,7 +38,7 @@ namespace Jalvelix.Repositories
                 int result;
                 DatabaseContext database = _databaseContext;
                 var expensesGrouped = database.Expenses.OrderByDescending(i => i.JULIANTIMESTAMP).GroupBy(i => i.Id);
-                var expenses = expensesGrouped.Select(i => i.FirstOrDefault()).Where(v => v.Id == id).ToList();
+                var expenses = expensesGrouped.Select(i => i.FirstOrDefault()).Where(v => v.VehicleId == id).ToList();
                 Expense latest = null;
                 if (expenses.Count == 0)
                 {
