@@ -36,7 +36,7 @@ namespace Jalvelix.Repositories
             var mileageItems = new List<MileageItem>();
             var mileagesList = mileages.ToList();
             var vehicles = await Context.Vehicles.ToListAsync();
-            var startMileages = Context.Mileages.Where(x => x.VehicleId == vehicleId).ToList();
+            var startMileages = Context.Mileages.Where(x => x.VehicleId == vehicleId && x.IsDeleted == false).AsEnumerable().Where(x => mileagesList.All(m => m.Id != x.Id)).ToList();
 
             var fuelStops = Context.Expenses.Where(x => x.VehicleId == vehicleId && x.ExpenseType == (int)ExpenseType.Fuel).ToList();
 
