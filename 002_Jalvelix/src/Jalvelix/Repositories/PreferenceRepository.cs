@@ -131,6 +131,8 @@ namespace Jalvelix.Repositories
                 return await Add(new Preference { Id = Guid.NewGuid(), PreferenceType = type, KeyValue = keyValue, DateCreated = DateTime.UtcNow });
 
             var preference = await GetByType(type);
+            if (preference == null)
+                return await Add(new Preference { Id = Guid.NewGuid(), PreferenceType = type, KeyValue = keyValue, DateCreated = DateTime.UtcNow });
             preference.KeyValue = keyValue;
             preference.LastUpdatedDate = DateTime.UtcNow;
             return await _Context.SaveChangesAsync();
