@@ -82,6 +82,12 @@ namespace Xamarin.Forms
 
         public static System.Threading.Tasks.Task InvokeOnMainThreadAsync(Func<System.Threading.Tasks.Task> funcTask) => funcTask();
 
+        public static System.Threading.Tasks.Task InvokeOnMainThreadAsync(Action action)
+        {
+            action();
+            return System.Threading.Tasks.Task.CompletedTask;
+        }
+
         // The callback runs after each interval (a zero one: each frame, 1/60 s) until it returns false.
         public static void StartTimer(TimeSpan interval, Func<bool> callback)
         {

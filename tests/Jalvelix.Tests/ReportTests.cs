@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Jalvelix.EF;
@@ -19,7 +20,7 @@ namespace Jalvelix.Tests
 {
     public class ReportTests
     {
-        const int ThisMonth = 1, SpecificYear = 6;
+        const int ThisWeek = 0, ThisMonth = 1, SpecificYear = 6;
 
         static readonly DateTime FirstDay = new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1);
         static readonly DateTime LastDay = FirstDay.AddMonths(1).AddDays(-1);
@@ -77,7 +78,7 @@ namespace Jalvelix.Tests
         public async Task ExpenseReport_ShowsTheRowsAndSumOfThePeriod_AndNoneForAPeriodWithout()
         {
             AppStart.Launch();
-            await AddThreeExpensesOnTwoDays();
+            var vehicle = await AddThreeExpensesOnTwoDays();
             var report = Tabs().Children.OfType<ExpenseReportPage>().Single();
             Tabs().CurrentPage = report;
 
@@ -92,6 +93,14 @@ namespace Jalvelix.Tests
             await ChoosePeriod(report, SpecificYear);
 
             await AppStart.Until(() => Rows(report)?.Length == 0 && report.FindByName<Label>("sumCost").Text == "$0");
+
+            var weekStart = DateTime.Today.AddDays(-(int)(7 + DateTime.Today.DayOfWeek - CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek) % 7);
+            await AddExpense(vehicle.Id, ExpenseType.Parking, weekStart, 9m);
+            Tabs().CurrentPage = Tabs().Children.OfType<ShopsPage>().Single();
+            Tabs().CurrentPage = report;
+            await ChoosePeriod(report, ThisWeek);
+
+            await AppStart.Until(() => Rows(report)?.Any(r => r.Describe == weekStart.ToString("MMM dd yyyy")) == true);
         }
 
         [Fact]

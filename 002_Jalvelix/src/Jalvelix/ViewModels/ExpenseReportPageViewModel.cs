@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
@@ -464,7 +465,7 @@ namespace Jalvelix.ViewModels
 
         async Task LoadDateSegments()
         {
-            await Task.Run(() =>
+            await Device.InvokeOnMainThreadAsync(() =>
             {
                 DateFilterBag = new ObservableCollection<SegmentItem>();
 
@@ -502,8 +503,9 @@ namespace Jalvelix.ViewModels
                 filter.SegmentItem = new SegmentItem();
                 filter.SegmentItem.Name = item;
                 filter.SegmentItem.Status = false;
-                filter.ParseStartDateTime = new DateTime(now.Year, now.Month, now.Day);
-                filter.ParseEndDateTime = now.AddDays(6);
+                int daysFromWeekStart = (7 + (now.DayOfWeek - CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek)) % 7;
+                filter.ParseStartDateTime = now.Date.AddDays(-daysFromWeekStart);
+                filter.ParseEndDateTime = filter.ParseStartDateTime.AddDays(6);
                 filter.ExpenseReportFilterType = reportItemType;
                 filter.Trigger = 6;
                 filter.Sequence = i;
@@ -681,6 +683,8 @@ namespace Jalvelix.ViewModels
 
         List<ReportFilterItem> _Bag;
 
+        bool _PreferredPeriodApplied;
+
         private void GetDateRangeLabel(IOrderedEnumerable<DateTime> bag, IEnumerable<Expense> expenseBag)
         {
             DateTime start = bag.Last();
@@ -725,7 +729,7 @@ namespace Jalvelix.ViewModels
         {
             _ExpenseData = new ObservableRangeCollection<ExpenseReportItem>();
 
-            await Task.Run(async () =>
+            await Device.InvokeOnMainThreadAsync(async () =>
             {
                 DateTime _StartDateTime = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
                 DateTime _EndDateTime = DateTime.Now;
@@ -736,7 +740,7 @@ namespace Jalvelix.ViewModels
 
                 int? preferenceValue = null;
                 Preference preference = await _PreferenceAgent.GetSingleByUserPreferenceDefaultDateReportView();
-                if (preference != null)
+                if (preference != null && !_PreferredPeriodApplied)
                 {
                     preferenceValue = int.Parse(preference.PreferenceValue);
                 }
@@ -768,6 +772,7 @@ namespace Jalvelix.ViewModels
                             _EndDateTime = filter.ParseEndDateTime;
 
                             SelectedDateFilterIndex = filter.Sequence - 1;
+                            _PreferredPeriodApplied = true;
                             break;
                         }
 
