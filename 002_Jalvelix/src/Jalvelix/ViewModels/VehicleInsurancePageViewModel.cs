@@ -90,7 +90,6 @@ namespace Jalvelix.ViewModels
                     {
 
                         FormsToolkit.Notifier.NotifyShort("خطأ", "هناك خطأ, لم يتم حذف تأمين المركبة");
-                        throw;
                     }
                     finally
                     {
