@@ -74,8 +74,9 @@ namespace Jalvelix.ViewModels
         #region PresentationModelLogic
         private void MoveCurrentThemeToTop()
         {
-            _ThemeBag.Add(_ThemeAgent.CurrentTheme);
-            _ThemeBag = new ObservableCollection<ThemeItem>(_ThemeBag.OrderByDescending(t => t.Name.Equals(_ThemeAgent.CurrentTheme.Name)));
+            if (!_ThemeBag.Any(t => t.Name.Equals(_ThemeAgent.CurrentTheme.Name)))
+                _ThemeBag.Add(_ThemeAgent.CurrentTheme);
+            ThemeBag = new ObservableCollection<ThemeItem>(_ThemeBag.OrderByDescending(t => t.Name.Equals(_ThemeAgent.CurrentTheme.Name)));
         }
 
         private async Task SaveTheme()
