@@ -425,6 +425,8 @@ namespace Jalvelix.Models
             _IsPrimaryShop = false;
             _IsSelected = false;
             _Image = null;
+            _ImagesFolderName = null;
+            _FirstImageFileName = null;
             _Notes = null;
 
             #endregion
