@@ -103,7 +103,8 @@ namespace Jalvelix.Repositories
             Maintenance maintenance = await Context.Maintenances.Where (i=>i.Id == id).Include(i=>i.Expense).FirstOrDefaultAsync();
             if(maintenance!=null)
             {
-                Context.Remove(maintenance.Expense);
+                if (maintenance.Expense != null)
+                    Context.Remove(maintenance.Expense);
                 return await Context.SaveChangesAsync();
             }
             return 0;
