@@ -44,7 +44,7 @@ namespace Jalvelix.Services
 
         public async Task<int> SetPreferenceAsync(Preference preference, int transactionType)
         {
-            _ = await CreateUpdatePreference();
+            await _UnitOfWork.PreferenceRepository.UpdatePreferenceAsync(preference);
             return await _UnitOfWork.Commit();
         }
 
