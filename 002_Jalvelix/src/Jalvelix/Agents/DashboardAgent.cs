@@ -61,7 +61,7 @@ namespace Jalvelix.Agents
 			using var uow = new EFRepositoryUnitOfWork();
 
 			var theme = new DashboardService(uow).GetCurrentThemeAsync().GetAwaiter().GetResult();
-			return theme?.FillColor == null ? default : Color.FromHex(theme.FillColor);
+			return theme?.FillColor == null ? default : Repositories.ThemeRepository.ToColor(theme.FillColor);
 		}
 
 		/// <summary>

@@ -154,9 +154,9 @@ namespace Jalvelix.Agents
                 Name = theme.Name,
                 IsCurrent = theme.IsCurrent,
                 IsPremium = theme.IsPremium,
-                BackgroundColor = Color.FromHex(theme.BackgroundColor),
-                ForegroundColor = Color.FromHex(theme.ForegroundColor),
-                CurrentThemeFillColor = Color.FromHex(theme.FillColor),
+                BackgroundColor = Repositories.ThemeRepository.ToColor(theme.BackgroundColor),
+                ForegroundColor = Repositories.ThemeRepository.ToColor(theme.ForegroundColor),
+                CurrentThemeFillColor = Repositories.ThemeRepository.ToColor(theme.FillColor),
                 LastUpdatedDate = theme.LastUpdatedDate,
             };
         }
