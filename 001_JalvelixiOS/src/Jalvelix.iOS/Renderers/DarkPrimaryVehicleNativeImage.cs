@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.DarkPrimaryVehicleImage), typeof(DarkPrimaryVehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class DarkPrimaryVehicleNativeImage : FormsUIImageView
+	public class DarkPrimaryVehicleNativeImage : ImageRenderer
 	{ 
 		public DarkPrimaryVehicleNativeImage() : base()
 		{

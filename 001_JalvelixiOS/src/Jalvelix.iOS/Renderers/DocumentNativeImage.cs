@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.DocumentImage), typeof(DocumentNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class DocumentNativeImage : FormsUIImageView
+	public class DocumentNativeImage : ImageRenderer
 	{ 
 		public DocumentNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.EllipsisImage), typeof(EllipsisNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class EllipsisNativeImage : FormsUIImageView
+	public class EllipsisNativeImage : ImageRenderer
 	{ 
 		public EllipsisNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.EmergencyImage), typeof(EmergencyNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class EmergencyNativeImage : FormsUIImageView
+	public class EmergencyNativeImage : ImageRenderer
 	{ 
 		public EmergencyNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineImageLarge), typeof(EngineLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class EngineLargeNativeImage : FormsUIImageView
+	public class EngineLargeNativeImage : ImageRenderer
 	{ 
 		public EngineLargeNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.EngineImage), typeof(EngineNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class EngineNativeImage : FormsUIImageView
+	public class EngineNativeImage : ImageRenderer
 	{ 
 		public EngineNativeImage() : base()
 		{

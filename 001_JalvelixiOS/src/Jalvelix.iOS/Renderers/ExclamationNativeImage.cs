@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ExclamationImage), typeof(ExclamationNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ExclamationNativeImage : FormsUIImageView
+	public class ExclamationNativeImage : ImageRenderer
 	{ 
 		public ExclamationNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseImageLarge), typeof(ExpenseLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ExpenseLargeNativeImage : FormsUIImageView
+	public class ExpenseLargeNativeImage : ImageRenderer
 	{ 
 		public ExpenseLargeNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ExpenseImage), typeof(ExpenseNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ExpenseNativeImage : FormsUIImageView
+	public class ExpenseNativeImage : ImageRenderer
 	{ 
 		public ExpenseNativeImage() : base()
 		{

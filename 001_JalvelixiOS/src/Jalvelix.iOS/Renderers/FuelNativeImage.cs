@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.FuelImage), typeof(FuelNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class FuelNativeImage : FormsUIImageView
+	public class FuelNativeImage : ImageRenderer
 	{ 
 		public FuelNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.IAPImage), typeof(IAPNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class IAPNativeImage : FormsUIImageView
+	public class IAPNativeImage : ImageRenderer
 	{ 
 		public IAPNativeImage() : base()
 		{

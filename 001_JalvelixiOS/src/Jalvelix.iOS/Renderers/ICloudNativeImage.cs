@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ICloudImage), typeof(ICloudNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ICloudNativeImage : FormsUIImageView
+	public class ICloudNativeImage : ImageRenderer
 	{ 
 		public ICloudNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.InsuranceImage), typeof(InsuranceNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class InsuranceNativeImage : FormsUIImageView
+	public class InsuranceNativeImage : ImageRenderer
 	{ 
 		public InsuranceNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.PrimaryVehicleImage), typeof(PrimaryVehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class PrimaryVehicleNativeImage : FormsUIImageView
+	public class PrimaryVehicleNativeImage : ImageRenderer
 	{ 
 		public PrimaryVehicleNativeImage() : base()
 		{

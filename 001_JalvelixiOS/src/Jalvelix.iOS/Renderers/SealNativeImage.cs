@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.SealImage), typeof(SealNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class SealNativeImage : FormsUIImageView
+	public class SealNativeImage : ImageRenderer
 	{ 
 		public SealNativeImage() : base()
 		{

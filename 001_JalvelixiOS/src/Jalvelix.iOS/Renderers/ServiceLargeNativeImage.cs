@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceImageLarge), typeof(ServiceLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ServiceLargeNativeImage : FormsUIImageView
+	public class ServiceLargeNativeImage : ImageRenderer
 	{ 
 		public ServiceLargeNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ServiceImage), typeof(ServiceNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ServiceNativeImage : FormsUIImageView
+	public class ServiceNativeImage : ImageRenderer
 	{ 
 		public ServiceNativeImage() : base()
 		{

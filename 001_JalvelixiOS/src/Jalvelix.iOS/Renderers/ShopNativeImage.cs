@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.ShopImage), typeof(ShopNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class ShopNativeImage : FormsUIImageView
+	public class ShopNativeImage : ImageRenderer
 	{ 
 		public ShopNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleImageLarge), typeof(VehicleLargeNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class VehicleLargeNativeImage : FormsUIImageView
+	public class VehicleLargeNativeImage : ImageRenderer
 	{ 
 		public VehicleLargeNativeImage() : base()
 		{

@@ -8,7 +8,7 @@ using Xamarin.Forms.Platform.iOS;
 [assembly: ExportRenderer(typeof(Jalvelix.Controls.VehicleImage), typeof(VehicleNativeImage))]
 namespace Jalvelix.iOS.Renderers
 {
-	public class VehicleNativeImage : FormsUIImageView
+	public class VehicleNativeImage : ImageRenderer
 	{ 
 		public VehicleNativeImage() : base()
 		{
