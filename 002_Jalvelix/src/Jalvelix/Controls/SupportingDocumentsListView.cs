@@ -22,7 +22,7 @@ namespace Jalvelix.Controls
 		{
 			if (source is SupportingDocumentsViewCell cell)
 			{
-				CellItemTaped(this, cell);
+				CellItemTaped?.Invoke(this, cell);
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace Jalvelix.Controls
 		{
 			if (source is VehiclesCustomListViewCell cell)
 			{
-				CellItemTaped(this, cell);
+				CellItemTaped?.Invoke(this, cell);
 			}
 		}
 
