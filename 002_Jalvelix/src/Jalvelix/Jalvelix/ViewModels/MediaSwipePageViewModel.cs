@@ -321,7 +321,7 @@ namespace Jalvelix.ViewModels
                                         if (changedMediaItem == null)
                                         {
                                             changedMediaItem = new ChangedContentMediaItem();
-                                            _MediaBag[mediaIndex] = media;
+                                            Device.BeginInvokeOnMainThread(() => _MediaBag[mediaIndex] = changedImage);
                                             changedMediaItem.NewImageMediaItem = media;
                                             changedMediaItem.CurrentIndex = mediaIndex;
                                             changedMediaItem.MyContentHasChanged = true;
@@ -329,7 +329,7 @@ namespace Jalvelix.ViewModels
                                         } 
                                         else
                                         {
-                                            _MediaBag[mediaIndex] = media;
+                                            Device.BeginInvokeOnMainThread(() => _MediaBag[mediaIndex] = changedImage);
                                             changedMediaItem.NewImageMediaItem = media;
                                             changedMediaItem.CurrentIndex = mediaIndex;
                                             changedMediaItem.MyContentHasChanged = true;
