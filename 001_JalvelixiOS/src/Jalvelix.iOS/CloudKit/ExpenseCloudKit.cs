@@ -195,7 +195,7 @@ namespace Jalvelix.iOS.CloudKit
         {
             _Data = new List<EI.Expense>();
             var source = new TaskCompletionSource<BagCompletionItem<EI.Expense>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             var bag = await source.Task;
             if (bag.Error != Error.None)
                 throw new InvalidOperationException($"iCloud did not return the expenses: {bag.Error}");

@@ -540,7 +540,7 @@ namespace Jalvelix.iOS.CloudKit
             {
                 var source = new TaskCompletionSource<NSError>();
                 var query = nextCursor == null
-                    ? new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+                    ? new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }
                     : new CKQueryOperation(nextCursor);
                 query.RecordFetchedHandler = OnPostFetched;
                 query.QueryCompletionHandler = (cursor, error) => { nextCursor = cursor; source.TrySetResult(error); };

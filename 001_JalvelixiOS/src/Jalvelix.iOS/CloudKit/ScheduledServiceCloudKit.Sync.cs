@@ -69,7 +69,7 @@ namespace Jalvelix.iOS.CloudKit
             _ScheduledServices = new List<ScheduledService>();
             postCursor = null;
             var source = new TaskCompletionSource<BagCompletionItem<ScheduledService>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             var bag = await source.Task;
             return bag.Items.Select(s => new ScheduledServiceItem(s)).ToList();
         }

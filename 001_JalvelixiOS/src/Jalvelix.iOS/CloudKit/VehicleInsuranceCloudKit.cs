@@ -136,7 +136,7 @@ namespace Jalvelix.iOS.CloudKit
         {
             _data = new List<VehicleInsurance>();
             var source = new TaskCompletionSource<BagCompletionItem<VehicleInsurance>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, source);
             var bag = await source.Task;
             return bag.Items.Select(i => new VehicleInsuranceItem(i)).ToList();
         }

@@ -199,7 +199,7 @@ namespace Jalvelix.iOS.CloudKit
         {
             _Data = new List<InsuranceCompany>();
             var source = new TaskCompletionSource<BagCompletionItem<InsuranceCompany>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             var bag = await source.Task;
             if (bag.CloudKitStatusCode != Error.None)
                 throw new InvalidOperationException("iCloud did not return the insurance companies.");

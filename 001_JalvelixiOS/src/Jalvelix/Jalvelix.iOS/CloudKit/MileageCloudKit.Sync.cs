@@ -66,7 +66,7 @@ namespace Jalvelix.iOS.CloudKit
         {
             _Data = new List<Mileage>();
             var source = new TaskCompletionSource<BagCompletionItem<Mileage>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             var bag = await source.Task;
             return bag.Items.Select(m => new MileageItem(m)).ToList();
         }
