@@ -106,7 +106,13 @@ namespace Jalvelix.iOS.CloudKit
             NSOperationQueue operationQueue,
             TaskCompletionSource<BagCompletionItem<Shop>> source)
         {
-            if (operationError == null)
+            if (operationError == null && cursor != null)
+            {
+                postCursor = cursor;
+                ExcecuteQueryOperation(new CKQueryOperation(cursor), operationQueue, source);
+            }
+
+            else if (operationError == null)
             {
                 postCursor = cursor;
                 source.SetResult(new BagCompletionItem<Shop>(_Data));

@@ -557,17 +557,21 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task<List<VehicleItem>> getNewItemsFromCloudkit(string recordType)
         {
-            var source = new TaskCompletionSource<NSError>();
             _Vehicles = new List<Vehicle>();
-            var query = new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+            CKQueryCursor nextCursor = null;
+            do
             {
-                RecordFetchedHandler = OnPostFetched,
-                QueryCompletionHandler = (cursor, error) => source.TrySetResult(error)
-            };
-            PublicCloudDatabase.AddOperation(query);
-            var queryError = await source.Task;
-            if (queryError != null)
-                throw new InvalidOperationException(queryError.LocalizedDescription);
+                var source = new TaskCompletionSource<NSError>();
+                var query = nextCursor == null
+                    ? new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true)))
+                    : new CKQueryOperation(nextCursor);
+                query.RecordFetchedHandler = OnPostFetched;
+                query.QueryCompletionHandler = (cursor, error) => { nextCursor = cursor; source.TrySetResult(error); };
+                PublicCloudDatabase.AddOperation(query);
+                var queryError = await source.Task;
+                if (queryError != null)
+                    throw new InvalidOperationException(queryError.LocalizedDescription);
+            } while (nextCursor != null);
             return _Vehicles.Select(v => new VehicleItem(v)).ToList();
         }
 

@@ -126,6 +126,12 @@ namespace Jalvelix.iOS.CloudKit
                 return;
             }
 
+            if (cursor != null)
+            {
+                ExcecuteQueryOperation(new CKQueryOperation(cursor), operationQueue, source);
+                return;
+            }
+
             if (_mileages == null || !_mileages.Any())
             {
                 source.TrySetResult(new BagCompletionItem<Jalvelix.EF.Models.Mileage>(Error.Success));
