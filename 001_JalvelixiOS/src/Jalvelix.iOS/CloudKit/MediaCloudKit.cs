@@ -39,7 +39,7 @@ namespace Jalvelix.iOS.CloudKit
         private const string Sequence = "Sequence";
         private const string Vehicle = "Vehicle";
 
-        List<MediaItem> nf;
+        List<MediaItem> _FetchedMedia;
         CKQueryCursor postCursor;
         List<MediaItem> _Data { set; get; }
 
@@ -70,7 +70,7 @@ namespace Jalvelix.iOS.CloudKit
                     bto.Dispose();
                 }
 
-                SimpleIoc.Default.GetInstance<LogService>().Log(new Exception("NF : " + nf[0].ToJson()));
+                SimpleIoc.Default.GetInstance<LogService>().Log(new Exception("NF : " + _FetchedMedia[0].ToJson()));
 
             }
             catch (Exception ex)
@@ -213,7 +213,7 @@ namespace Jalvelix.iOS.CloudKit
 
         private void OnPostFetched(CKRecord item)
         {
-            nf.Add(ConvertMediaItem(item));
+            _FetchedMedia.Add(ConvertMediaItem(item));
         }
         private void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue,
             TaskCompletionSource<BagCompletionItem<MediaItem>> source)
@@ -534,7 +534,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task<List<MediaItem>> getNewItemsFromCloudkit(string recordType)
         {
-            nf = new List<MediaItem>();
+            _FetchedMedia = new List<MediaItem>();
             CKQueryCursor nextCursor = null;
             do
             {
@@ -549,7 +549,7 @@ namespace Jalvelix.iOS.CloudKit
                 if (queryError != null)
                     throw new InvalidOperationException(queryError.LocalizedDescription);
             } while (nextCursor != null);
-            return nf.ToList();
+            return _FetchedMedia.ToList();
         }
 
         public Task UpdateEntries(List<MediaItem> items) => _DbContext.Apply(items.Select(i => i.Media), Sent);
@@ -559,7 +559,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public async Task InsertEntries(List<Jalvelix.EF.Models.Media> entities)
         {
-            foreach (var item in (nf ?? new List<MediaItem>()).Where(i => i.FilePath != null && entities.Any(e => e.Id == i.Id)))
+            foreach (var item in (_FetchedMedia ?? new List<MediaItem>()).Where(i => i.FilePath != null && entities.Any(e => e.Id == i.Id)))
             {
                 System.IO.Directory.CreateDirectory(PhotoDirectory);
                 System.IO.File.Copy(item.FilePath, System.IO.Path.Combine(PhotoDirectory, item.FileName), true);

@@ -27,7 +27,7 @@ namespace Jalvelix.iOS.CloudKit
         const string LastUpdatedDate = "LastUpdatedDate";
         const string Maintenance = "Maintenance";
 
-        List<DocumentItem> my;
+        List<DocumentItem> _FetchedDocuments;
         CKQueryCursor postCursor;
         NSError queryError;
 
@@ -105,7 +105,7 @@ namespace Jalvelix.iOS.CloudKit
             }
             record.IsModified = false;
 
-            my.Add(record);
+            _FetchedDocuments.Add(record);
         }
 
         void OnBatchCompleted(CKQueryCursor cursor, NSError operationError, NSOperationQueue operationQueue, TaskCompletionSource<BagCompletionItem<DocumentItem>> source)
@@ -208,7 +208,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task<List<DocumentItem>> getNewItemsFromCloudkit(string recordType)
         {
-            my = new List<DocumentItem>();
+            _FetchedDocuments = new List<DocumentItem>();
             postCursor = null;
             queryError = null;
             var source = new TaskCompletionSource<BagCompletionItem<DocumentItem>>();
@@ -216,7 +216,7 @@ namespace Jalvelix.iOS.CloudKit
             await source.Task;
             if (queryError != null)
                 throw new InvalidOperationException(queryError.LocalizedDescription);
-            return my.ToList();
+            return _FetchedDocuments.ToList();
         }
 
         public Task UpdateEntries(List<DocumentItem> items) => _DbContext.Apply(items.Select(i => i.ToEF()), Sent);
@@ -226,7 +226,7 @@ namespace Jalvelix.iOS.CloudKit
         /// </summary>
         public async Task InsertEntries(List<SupportingDocument> entities)
         {
-            foreach (var item in (my ?? new List<DocumentItem>()).Where(i => i.SupportingDocumentBlob != null && entities.Any(e => e.Id == i.Id)))
+            foreach (var item in (_FetchedDocuments ?? new List<DocumentItem>()).Where(i => i.SupportingDocumentBlob != null && entities.Any(e => e.Id == i.Id)))
             {
                 var path = System.IO.Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, item.LocalFileName);
                 System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));

@@ -31,19 +31,19 @@ namespace Jalvelix.iOS.CloudKit
         {
             set
             {
-                if (nb == null)
-                    nb = new List<EmergencyContact>();
-                nb.AddRange(value);
+                if (_FetchedContacts == null)
+                    _FetchedContacts = new List<EmergencyContact>();
+                _FetchedContacts.AddRange(value);
                 //Reset
 
                 if (postCursor == null)
                 {
-                    nb = new List<EmergencyContact>();
+                    _FetchedContacts = new List<EmergencyContact>();
                 }
             }
         }
 
-        private List<EmergencyContact> nb;
+        private List<EmergencyContact> _FetchedContacts;
         private CKQueryCursor postCursor;
 
         public EmergencyContactCloudKit()
@@ -176,7 +176,7 @@ namespace Jalvelix.iOS.CloudKit
 
         private void OnPostFetched(CKRecord item)
         {
-            this.nb.Add(new EmergencyContact
+            this._FetchedContacts.Add(new EmergencyContact
             {
                 Id = Guid.Parse(item.Id.RecordName),
                 Name = item[Name].ToString(),
@@ -229,8 +229,8 @@ namespace Jalvelix.iOS.CloudKit
 
             var completionItem = new BagCompletionItem<EmergencyContact>
             {
-                Items = nb.ToList(),
-                Count = nb.Count,
+                Items = _FetchedContacts.ToList(),
+                Count = _FetchedContacts.Count,
                 IsCompleted = isComplete,
                 Error = GetCloudKitError(operationError)
             };
@@ -302,11 +302,11 @@ namespace Jalvelix.iOS.CloudKit
         {
             var record = new CKRecord(new NSString(RecordType), new CKRecordID(contact.Id.ToString().ToUpper(), RecordZoneId));
             SetRecord(new EmergencyContactItem(contact), record);
-            var fetched = nb;
-            nb = new List<EmergencyContact>();
+            var fetched = _FetchedContacts;
+            _FetchedContacts = new List<EmergencyContact>();
             OnPostFetched(record);
-            var sent = nb[0];
-            nb = fetched;
+            var sent = _FetchedContacts[0];
+            _FetchedContacts = fetched;
             return sent;
         }
 
