@@ -111,7 +111,7 @@ namespace Jalvelix.iOS.Renderers
 
 		public override void RowSelected(UITableView tableView, Foundation.NSIndexPath indexPath)
 		{
-			tableItems[indexPath.Row].Selecd();
+			tableItems[indexPath.Row].Select();
 		}
 		public override void RowDeselected(UITableView tableView, Foundation.NSIndexPath indexPath) {
 			tableItems[indexPath.Row].Deselect();

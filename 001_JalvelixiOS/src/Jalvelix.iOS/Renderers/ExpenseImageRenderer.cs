@@ -10,10 +10,10 @@ using Xamarin.Forms.Platform.iOS;
 using Xamarin.Forms;
 using Foundation;
 
-[assembly: ExportRenderer(typeof(Image), typeof(ExpenseImageResnderer))]
+[assembly: ExportRenderer(typeof(Image), typeof(ExpenseImageRenderer))]
 namespace Jalvelix.iOS.Renderers
 {
-    public class ExpenseImageResnderer : ImageRenderer
+    public class ExpenseImageRenderer : ImageRenderer
     {
         protected override void OnElementChanged(ElementChangedEventArgs<Image> e)
         {

@@ -131,7 +131,7 @@ namespace Jalvelix.Repositories
                 return resultsDeduped;
         }
 
-        public async Task<int> Insertode(Expense expense)
+        public async Task<int> InsertExpense(Expense expense)
         {
             TraceCallStack(nameof(InsertEntity));
                 var result = await InsertEntity(expense);
@@ -172,7 +172,7 @@ namespace Jalvelix.Repositories
 
         public async Task AddExpenseAsync(Expense expense)
         {
-            await Insertode(expense);
+            await InsertExpense(expense);
         }
 
         /// <summary>

@@ -167,7 +167,7 @@ namespace Jalvelix.Models
         /// <summary>
         /// The row is selected in the settings list.
         /// </summary>
-        public void Selecd() => IsSelected = true;
+        public void Select() => IsSelected = true;
 
         /// <summary>
         /// The row is no longer selected.

@@ -53,7 +53,7 @@ namespace Jalvelix.Agents
             }
         }
 
-        public async Task<DocumentItem> GetSupportingDocumentAsy(Guid id)
+        public async Task<DocumentItem> GetSupportingDocumentAsync(Guid id)
         {
             var document = await GetSupportingDocumentByIdAsync(id);
             return document == null ? null : new DocumentItem(document);
