@@ -12,7 +12,6 @@ using FormsToolkit;
 using Syncfusion.XForms.Buttons;
 using Jalvelix.Enums;
 using Jalvelix.IContracts;
-using MileageCarrecord = Jalvelix.Models.MileageItem;
 
 namespace Jalvelix.Pages
 {
@@ -127,7 +126,7 @@ namespace Jalvelix.Pages
             {
                 int selectionIndex = VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MilageChart.SelectionIndex;
 
-                VM.Pages.Milage.MilageActiveGroupItems = new List<MileageCarrecord>(VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesActiveItems.Where((c) => (c.Stamp == VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesDisplayItems[selectionIndex].Stamp))).ToList();
+                VM.Pages.Milage.MilageActiveGroupItems = new List<MileageItem>(VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesActiveItems.Where((c) => (c.Stamp == VM.Pages.GetMonthlyMilesCharts[VM.Pages.Milage.SelectedMilesDataAndMaintenanceIndex].MonthlyMilesDisplayItems[selectionIndex].Stamp))).ToList();
             }
             catch
             {
