@@ -18,9 +18,9 @@ namespace Jalvelix.Agents
         public async Task<int> InsertAsync(Expense expense)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new ExpenseService(tractor).AddExpenseAsync(expense);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new ExpenseService(uow).AddExpenseAsync(expense);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -28,9 +28,9 @@ namespace Jalvelix.Agents
         public async Task<int> UpdateAsync(Expense expense)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new ExpenseService(tractor).UpdateExpenseAsync(expense);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new ExpenseService(uow).UpdateExpenseAsync(expense);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -38,9 +38,9 @@ namespace Jalvelix.Agents
         public async Task<int> DeleteAsync(Guid id)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new ExpenseService(tractor).DeleteExpenseAsync(id);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new ExpenseService(uow).DeleteExpenseAsync(id);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -48,9 +48,9 @@ namespace Jalvelix.Agents
         public async Task<int> DeleteAsync(Expense expense)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new ExpenseService(tractor).DeleteExpenseAsync(expense);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new ExpenseService(uow).DeleteExpenseAsync(expense);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -58,8 +58,8 @@ namespace Jalvelix.Agents
         public async Task<Expense> GetAsync(Guid id)
         {
             Expense expense;
-            using EFRepositoryUnitOfWork tractor = new();
-            expense = await new ExpenseService(tractor).GetExpenseByIdAsync(id);
+            using EFRepositoryUnitOfWork uow = new();
+            expense = await new ExpenseService(uow).GetExpenseByIdAsync(id);
 
             return expense;
         }
@@ -67,8 +67,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(bool isDeleted)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesAsync(isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesAsync(isDeleted);
 
             return expenses;
         }
@@ -76,8 +76,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(ISpecification<Expense> specification)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesAsync(specification);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesAsync(specification);
 
             return expenses;
         }
@@ -85,8 +85,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(Guid vehicleId, bool isDeleted = false)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesAsync(vehicleId, isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesAsync(vehicleId, isDeleted);
 
             return expenses;
         }
@@ -94,8 +94,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(Guid vehicleId, int expenseType, bool isDeleted = false)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesByTypeAsync(expenseType, 0, vehicleId, isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesByTypeAsync(expenseType, 0, vehicleId, isDeleted);
 
             return expenses;
         }
@@ -103,8 +103,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(Guid vehicleId, int expenseType, DateTime filterDate, bool isDeleted = false)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesAsync(vehicleId, expenseType, filterDate, isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesAsync(vehicleId, expenseType, filterDate, isDeleted);
 
             return expenses;
         }
@@ -112,8 +112,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetAllAsync(int expenseType, int year = 0, Guid vehicleId = new Guid(), bool isDeleted = false)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesByTypeAsync(expenseType, year, vehicleId, isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesByTypeAsync(expenseType, year, vehicleId, isDeleted);
 
             return expenses;
         }
@@ -125,8 +125,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<Expense>> GetExpensesByReportTypeAndFilterIndex(int reportType, int filterIndex, int? preferenceValue, DateTime startDateTime, DateTime endDateTime)
         {
             IEnumerable<Expense> expenses;
-            using EFRepositoryUnitOfWork tractor = new();
-            expenses = await new ExpenseService(tractor).GetExpensesByReportTypeAsync(reportType, startDateTime, endDateTime);
+            using EFRepositoryUnitOfWork uow = new();
+            expenses = await new ExpenseService(uow).GetExpensesByReportTypeAsync(reportType, startDateTime, endDateTime);
 
             return expenses;
         }

@@ -19,9 +19,9 @@ namespace Jalvelix.Agents
         public async Task<int> AddInsuranceCompanyAsync(InsuranceCompany vehicle)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).AddInsuranceCompanyAsync(vehicle);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).AddInsuranceCompanyAsync(vehicle);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -29,9 +29,9 @@ namespace Jalvelix.Agents
         public async Task<int> UpdateInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).UpdateInsuranceCompanyAsync(insuranceCompany);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).UpdateInsuranceCompanyAsync(insuranceCompany);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -39,9 +39,9 @@ namespace Jalvelix.Agents
         public async Task<int> DeleteInsuranceCompanyAsync(InsuranceCompany insuranceCompany)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).DeleteInsuranceCompanyAsync(insuranceCompany);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).DeleteInsuranceCompanyAsync(insuranceCompany);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -49,8 +49,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<InsuranceCompany>> GetInsuranceCompaniesAsync(bool isDeleted = false)
         {
             IEnumerable<InsuranceCompany> companies;
-            using EFRepositoryUnitOfWork tractor = new();
-            companies = await new InsuranceCompanyService(tractor).GetInsuranceCompaniesAsync(isDeleted);
+            using EFRepositoryUnitOfWork uow = new();
+            companies = await new InsuranceCompanyService(uow).GetInsuranceCompaniesAsync(isDeleted);
 
             return companies;
         }
@@ -58,8 +58,8 @@ namespace Jalvelix.Agents
         public async Task<InsuranceCompany> GetInsuranceCompanyByIdAsync(Guid id)
         {
             InsuranceCompany insuranceCompany;
-            using EFRepositoryUnitOfWork tractor = new();
-            insuranceCompany = await new InsuranceCompanyService(tractor).GetInsuranceCompanyByIdAsync(id);
+            using EFRepositoryUnitOfWork uow = new();
+            insuranceCompany = await new InsuranceCompanyService(uow).GetInsuranceCompanyByIdAsync(id);
 
             return insuranceCompany;
         }
@@ -67,8 +67,8 @@ namespace Jalvelix.Agents
         public async Task<IEnumerable<RelatedRecord>> GetRelatedRecords(Guid id)
         {
             IEnumerable<RelatedRecord> relatedRecords;
-            using EFRepositoryUnitOfWork tractor = new();
-            relatedRecords = await new InsuranceCompanyService(tractor).GetInsuranceCompanyRelatedRecordsAsync(id);
+            using EFRepositoryUnitOfWork uow = new();
+            relatedRecords = await new InsuranceCompanyService(uow).GetInsuranceCompanyRelatedRecordsAsync(id);
 
             return relatedRecords;
         }
@@ -76,9 +76,9 @@ namespace Jalvelix.Agents
         public async Task<int> DeactivateAsync(Guid id)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).DeleteAsync(id);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).DeleteAsync(id);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -86,9 +86,9 @@ namespace Jalvelix.Agents
         public async Task<int> DeleteAllInsuranceCompaniesAsync()
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).DeleteAllInsuranceCompaniesAsync();
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).DeleteAllInsuranceCompaniesAsync();
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -96,9 +96,9 @@ namespace Jalvelix.Agents
         public async Task<int> PurgeInsuranceCompanyAsync(Guid id)
         {
             int rows;
-            using EFRepositoryUnitOfWork tractor = new();
-            rows = await new InsuranceCompanyService(tractor).PurgeInsuranceCompanyAsync(id);
-            rows += await tractor.SaveAsync();
+            using EFRepositoryUnitOfWork uow = new();
+            rows = await new InsuranceCompanyService(uow).PurgeInsuranceCompanyAsync(id);
+            rows += await uow.SaveAsync();
 
             return rows;
         }
@@ -125,14 +125,14 @@ namespace Jalvelix.Agents
         public async Task<int> UpdateInsuranceCompanyIds(Guid forwardingTo, Guid id)
         {
             int rows = 0;
-            using EFRepositoryUnitOfWork tractor = new();
-            var vehicleInsuranceService = new VehicleInsuranceService(tractor);
+            using EFRepositoryUnitOfWork uow = new();
+            var vehicleInsuranceService = new VehicleInsuranceService(uow);
             foreach (var insurance in (await vehicleInsuranceService.GetVehicleInsurancesAsync(true)).Where(i => i.InsuranceCompanyId == id))
             {
                 insurance.InsuranceCompanyId = forwardingTo;
                 rows += await vehicleInsuranceService.UpdateVehicleInsuranceAsync(insurance);
             }
-            rows += await tractor.SaveAsync();
+            rows += await uow.SaveAsync();
 
             return rows;
         }
