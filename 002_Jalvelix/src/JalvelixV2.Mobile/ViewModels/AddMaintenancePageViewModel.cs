@@ -238,29 +238,29 @@ namespace Jalvelix.ViewModels
         {
             Guid CurrentVehicleId = Vehicle?.Id ?? Guid.Empty;
             
-            MaintenanceItem MIencapsulate = Maintenance;
-            MIencapsulate.VehicleId = CurrentVehicleId;
-            MIencapsulate.ShopId = Shop?.Id ?? Guid.Empty;
+            MaintenanceItem maintenance = Maintenance;
+            maintenance.VehicleId = CurrentVehicleId;
+            maintenance.ShopId = Shop?.Id ?? Guid.Empty;
 
             if (Content == null)
             {
-                MIencapsulate.Description = string.Empty;
+                maintenance.Description = string.Empty;
             }
             else
             {
-                MIencapsulate.Description = Content;
+                maintenance.Description = Content;
             }
 
-            MIencapsulate.Errors.Clear();
-            MIencapsulate.Validate();
-            if (MIencapsulate.Errors.Count > 0)
+            maintenance.Errors.Clear();
+            maintenance.Validate();
+            if (maintenance.Errors.Count > 0)
             {
-                await iOSDialogService.ShowAlert(MIencapsulate.Errors[0]);
+                await iOSDialogService.ShowAlert(maintenance.Errors[0]);
                 return;
             }
 
-            var saved = IsEditMode ? await _MaintenanceAgent.UpdateMaintenanceAsync(MIencapsulate.Maintenance)
-                                   : await _MaintenanceAgent.AddMaintenanceAsync(MIencapsulate.Maintenance, SelectedSupportingDocumentsIds);
+            var saved = IsEditMode ? await _MaintenanceAgent.UpdateMaintenanceAsync(maintenance.Maintenance)
+                                   : await _MaintenanceAgent.AddMaintenanceAsync(maintenance.Maintenance, SelectedSupportingDocumentsIds);
 
             string supportingdocumentsuuids = string.Empty;
             if (SelectedSupportingDocumentsIds != null && SelectedSupportingDocumentsIds.Count > 0)
