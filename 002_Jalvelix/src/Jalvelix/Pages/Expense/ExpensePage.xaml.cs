@@ -136,8 +136,8 @@ namespace Jalvelix.Pages
             var convertedString = DateFormating.YearFilterRemoverString(DateTime.Now);
             monthlyOutText.Text = Labels.monthlyOut + " - " + convertedString;
 
-            var filterminyDate = DateFormating.MonthFilterString(DateTime.Now);
-            string thisMonthPartString = MileValidation.readableCurrency(expenseItemList.Where(x => DateFormating.MonthFilterString(x.Date) == filterminyDate).Sum(x => (double)x.Amount));
+            var thisMonthFilter = DateFormating.MonthFilterString(DateTime.Now);
+            string thisMonthPartString = MileValidation.readableCurrency(expenseItemList.Where(x => DateFormating.MonthFilterString(x.Date) == thisMonthFilter).Sum(x => (double)x.Amount));
             serviceLabelP.Text = thisMonthPartString;
 
             int dayDifference = 0;
@@ -156,9 +156,9 @@ namespace Jalvelix.Pages
             }
             else
             {
-                string mileperday = ((double)(TotalPartCost / dayDifference)).ToString();
+                string costPerDay = ((double)(TotalPartCost / dayDifference)).ToString();
                 dailyOutText.Text = Calculations.DailyCostString;
-                dailyOut.Text = Calculations.DollarSignString + StringToDecimalPlace1.Convert(mileperday);
+                dailyOut.Text = Calculations.DollarSignString + StringToDecimalPlace1.Convert(costPerDay);
             }
         }
 
