@@ -69,9 +69,9 @@ namespace Jalvelix.iOS
 			{
 				if (url == null)
 				{
-					var vn = LifeTimeManager.FindFieldDataResolver().GetVehicleNameValue();
-					if (! string.IsNullOrEmpty(vn))
-                        new NSNotificationManager().Post(vn);
+					var vehicleName = LifeTimeManager.FindFieldDataResolver().GetVehicleNameValue();
+					if (! string.IsNullOrEmpty(vehicleName))
+                        new NSNotificationManager().Post(vehicleName);
 					
 					_tcs.TrySetResult(null);
 					return;
@@ -120,11 +120,11 @@ namespace Jalvelix.iOS
 
 				if (dateTimeRevised == default)
 				{
-					var ps = picked.AssetIdentifier == null ? null : PHAsset.FetchAssetsUsingLocalIdentifiers(new string[] { picked.AssetIdentifier }, null);
+					var assets = picked.AssetIdentifier == null ? null : PHAsset.FetchAssetsUsingLocalIdentifiers(new string[] { picked.AssetIdentifier }, null);
 
-					var o = ps?.firstObject as PHAsset;
-					if (o?.CreationDate != null)
-						dateTimeRevised = o.CreationDate.ToDateTime();
+					var asset = assets?.firstObject as PHAsset;
+					if (asset?.CreationDate != null)
+						dateTimeRevised = asset.CreationDate.ToDateTime();
 				}
 				else
 					File.SetCreationTimeUtc(newFilePath, dateTimeRevised);
