@@ -53,7 +53,7 @@ namespace Jalvelix.Tests
             await AppStart.Until(() => !Mileage().Navigation.NavigationStack.Contains(form));
         }
 
-        /// <summary>Logs a trip: a tap on the log's vehicle list opens the form, as the first commit opens it.</summary>
+        /// <summary>Logs a trip: a tap on the log's vehicle list opens the form, as the mileage page opens it.</summary>
         static async Task LogTrip(string vehicle, decimal miles, decimal cost, string note)
         {
             int count = Log().MileageBag.Count;

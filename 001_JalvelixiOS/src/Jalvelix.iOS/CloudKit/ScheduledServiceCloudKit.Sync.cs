@@ -11,8 +11,8 @@ using Jalvelix.Models;
 namespace Jalvelix.iOS.CloudKit
 {
     /// <summary>
-    /// ScheduledServiceCloudKit's missing part: the IScheduledServiceCloudKit members (the scheduled services'
-    /// records in iCloud, and the iCloud sync's steps) and the helper its first part calls.
+    /// ScheduledServiceCloudKit's IScheduledServiceCloudKit members (the scheduled services' records in iCloud, and
+    /// the iCloud sync's steps) and the helper that ScheduledServiceCloudKit.cs calls.
     /// </summary>
     public partial class ScheduledServiceCloudKit
     {

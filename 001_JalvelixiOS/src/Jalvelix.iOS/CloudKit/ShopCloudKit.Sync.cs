@@ -12,8 +12,8 @@ using Jalvelix.Models;
 namespace Jalvelix.iOS.CloudKit
 {
     /// <summary>
-    /// ShopCloudKit's missing part: the IShopCloudKit members (the shops' records in iCloud, and the iCloud sync's
-    /// steps) and the helpers its first part calls.
+    /// ShopCloudKit's IShopCloudKit members (the shops' records in iCloud, and the iCloud sync's steps) and the
+    /// helpers that ShopCloudKit.cs calls.
     /// </summary>
     public partial class ShopCloudKit
     {

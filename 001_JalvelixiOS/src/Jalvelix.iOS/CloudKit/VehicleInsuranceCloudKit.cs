@@ -12,8 +12,8 @@ using Jalvelix.Models;
 namespace Jalvelix.iOS.CloudKit
 {
     /// <summary>
-    /// The vehicle insurances' records in iCloud (IVehicleInsuranceCloudKit, which the sync resolves and for which
-    /// the first commit has no class), written as its sibling InsuranceCompanyCloudKit is.
+    /// The vehicle insurances' records in iCloud (IVehicleInsuranceCloudKit, which the sync resolves), written as its
+    /// sibling InsuranceCompanyCloudKit is.
     /// </summary>
     public class VehicleInsuranceCloudKit : CloudKitBase, Jalvelix.IContracts.IVehicleInsuranceCloudKit
     {

@@ -13,8 +13,7 @@ using Mileage = Jalvelix.EF.Models.Mileage;
 namespace Jalvelix.iOS.CloudKit
 {
     /// <summary>
-    /// MileageCloudKit's missing part: the IMileageCloudKit members (the trips' records in iCloud, and the iCloud
-    /// sync's steps).
+    /// MileageCloudKit's IMileageCloudKit members (the trips' records in iCloud, and the iCloud sync's steps).
     /// </summary>
     public partial class MileageCloudKit
     {

@@ -5,8 +5,8 @@ using Jalvelix.Services;
 namespace Jalvelix.Pages
 {
     /// <summary>
-    /// PushMessagesPage's missing part: the message tapped, and the list of the app's messages (those that the
-    /// iCloud sync check stores), which no view model holds: the page reads them through IAppMessageAgent.
+    /// The messages page's message tapped, and the list of the app's messages (those that the iCloud sync check
+    /// stores), which no view model holds: the page reads them through IAppMessageAgent.
     /// </summary>
     public partial class PushMessagesPage
     {

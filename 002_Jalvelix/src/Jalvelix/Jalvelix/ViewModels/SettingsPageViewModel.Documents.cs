@@ -9,8 +9,8 @@ using Jalvelix.Pages;
 namespace Jalvelix.ViewModels
 {
     /// <summary>
-    /// The default document: the documents of the default shop, as the document page works on them (the first commit's
-    /// maintenance form handed that page its shop); they go in the shop's folder.
+    /// The default document: the documents of the default shop, as the document page works on them (the maintenance
+    /// form hands that page its shop); they go in the shop's folder.
     /// </summary>
     public partial class SettingsPageViewModel : ISelectableSupportDocumentViewModel
     {
