@@ -1358,19 +1358,19 @@ namespace Jalvelix.ViewModels
                         fuel: fl => fl.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Fuel
                             && expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
-                        autopart: ap => ap.Where(expense => expense.ExpenseType == 2 // autopart only
+                        autopart: ap => ap.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.AutoParts // autopart only
                             && expense.ExpenseDate.Year == DateTime.Now.Year
                             && expense.VehicleId == Vehicle.ID),
                         autoWash: aw => aw.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.VehicleWash
                             && expense.VehicleId == Vehicle.ID // WASH
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
-                        rental: rt => rt.Where(expense => expense.ExpenseType == 9
+                        rental: rt => rt.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Rental
                             && expense.VehicleId == Vehicle.ID // Rental
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
                         parking: pk => pk.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Parking
                             && expense.VehicleId == Vehicle.ID // Parking
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
-                        tollway: tl => tl.Where(expense => expense.ExpenseType == 11
+                        tollway: tl => tl.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Tolls
                             && expense.VehicleId == Vehicle.ID // Toll Way
                             && expense.ExpenseDate.Year == DateTime.Now.Year),
                         other: ot => ot.Where(expense => expense.ExpenseType == (int)Enums.ExpenseType.Other
