@@ -93,7 +93,7 @@ namespace Jalvelix
             await Task.Yield();
 
             var cloudKitSync = await ServiceContainer.Resolve<IPreferenceAgent>().GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync);
-            if (cloudKitSync?.Value != 1)
+            if (cloudKitSync?.Value != (int)CloudKitSyncValueType.Yes)
                 return;
 
             // CloudKitSyncViewModel calls nothing on its agent (README: CloudKitAgent)

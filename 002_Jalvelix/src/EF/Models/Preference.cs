@@ -25,7 +25,7 @@ namespace Jalvelix.EF.Models
 		/// <summary>
 		/// Whether this is the iCloud sync preference, turned on.
 		/// </summary>
-		public bool IsCloudKitSync => PreferenceType == (int)Enums.PreferenceType.CloudKitSync && Value == 1;
+		public bool IsCloudKitSync => PreferenceType == (int)Enums.PreferenceType.CloudKitSync && Value == (int)Enums.CloudKitSyncValueType.Yes;
 
 		/// <summary>
 		/// The preference's value as text, as the report and the dashboard read and write it: its Value.

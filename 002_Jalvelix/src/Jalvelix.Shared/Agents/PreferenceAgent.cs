@@ -74,7 +74,7 @@ namespace Jalvelix.Agents
         /// </summary>
         public async Task<int> EnableUseCloudKit()
         {
-            return await SavePreferenceValue(PreferenceType.CloudKitSync, 1);
+            return await SavePreferenceValue(PreferenceType.CloudKitSync, (int)CloudKitSyncValueType.Yes);
         }
 
         /// <summary>

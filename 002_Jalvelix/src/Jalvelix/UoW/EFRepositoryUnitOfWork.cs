@@ -96,7 +96,7 @@ namespace Jalvelix.UoW
         public T GetCloudKit<T>() where T : class
         {
             var cloudKitSync = PreferenceRepository.GetPreferenceByTypeAsync((int)PreferenceType.CloudKitSync).GetAwaiter().GetResult();
-            return cloudKitSync?.Value == 1 ? ServiceContainer.Resolve<T>() : null;
+            return cloudKitSync?.Value == (int)CloudKitSyncValueType.Yes ? ServiceContainer.Resolve<T>() : null;
         }
 
         #endregion

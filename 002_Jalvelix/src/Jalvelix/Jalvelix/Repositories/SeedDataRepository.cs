@@ -381,7 +381,7 @@ namespace Jalvelix.Repositories
                 Id = Guid.NewGuid(),
                 PreferenceType = (int)PreferenceType.CloudKitSync,
                 PreferenceName = "cloudKitSync",
-                Value = 0
+                Value = (int)CloudKitSyncValueType.No
             });
             await SaveNewPreference(new Preference
             {
