@@ -8,7 +8,7 @@ using Jalvelix.iOS.Renderers;
 
 namespace Jalvelix.iOS.Renderers
 {
-    public class BorberlessTimePickerRenderer : TimePickerRenderer
+    public class BorderlessTimePickerRenderer : TimePickerRenderer
     {
         protected override void OnElementChanged(ElementChangedEventArgs<TimePicker> e)
         {
