@@ -63,7 +63,7 @@ namespace Jalvelix.Tests
         static async Task<T> Pick<T>(AddServicePage2 form, string button, string list, Func<T, bool> row)
         {
             form.FindByName<Button>(button).SendClicked();
-            var picker = (Page)form.Navigation.NavigationStack.Last();
+            var picker = form.Navigation.NavigationStack.Last();
             var rows = picker.FindByName<ListView>(list);
             await AppStart.Until(() => rows.ItemsSource?.Cast<T>().Any(row) == true);
             var picked = rows.ItemsSource.Cast<T>().First(row);

@@ -95,7 +95,7 @@ namespace Xamarin.Forms.Xaml
         // A constructor argument (x:Arguments): x:String or x:Int32.
         static object Argument(XElement node)
         {
-            return node.Name == XName.Get("Int32", XNs) ? int.Parse(node.Value) : (object)node.Value;
+            return node.Name == XName.Get("Int32", XNs) ? int.Parse(node.Value) : node.Value;
         }
 
         static void AddOrSet(object target, PropertyInfo property, object value)

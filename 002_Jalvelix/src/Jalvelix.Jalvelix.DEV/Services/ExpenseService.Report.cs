@@ -20,7 +20,7 @@ namespace Jalvelix.Services
         {
             int? expenseType = reportType == (int)ExpenseReportFilterType.Gas ? (int)ExpenseType.Fuel
                 : reportType == (int)ExpenseReportFilterType.Maintenance ? (int)ExpenseType.Maintenance
-                : (int?)null;
+                : null;
 
             return GetExpenseAsync(new DirectSpecification<Expense>(e => !e.IsDeleted && e.Vehicle.IsPrimaryVehicle
                 && e.CreatedDate >= startDateTime && e.CreatedDate <= endDateTime

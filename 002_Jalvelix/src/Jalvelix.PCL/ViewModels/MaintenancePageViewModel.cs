@@ -85,7 +85,7 @@ namespace Jalvelix.ViewModels
                     var years = (await _MaintenanceAgent.GetMaintenanceYearsAsync(Vehicle.Id)).Select(m => m.ServiceDate.Year).ToList();
                     MaintenanceYearBag = new System.Collections.ObjectModel.ObservableCollection<SegmentItem>(
                         new[] { Resources.AppResources.All }.Concat(years.Select(y => y.ToString())).Select(t => new SegmentItem { Text = t }));
-                    int? year = SelectedDateFilterIndex > 0 && SelectedDateFilterIndex <= years.Count ? years[SelectedDateFilterIndex - 1] : (int?)null;
+                    int? year = SelectedDateFilterIndex > 0 && SelectedDateFilterIndex <= years.Count ? years[SelectedDateFilterIndex - 1] : null;
 
                     var maintenances = await _MaintenanceAgent.GetMaintenancesAsync(new MaintenanceSearchSpecification(Vehicle.Id, Filter));
                     MaintenanceBag.ReplaceRange(maintenances.Where(m => year == null || m.ServiceDate.Year == year)

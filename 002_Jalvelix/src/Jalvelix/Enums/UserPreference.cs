@@ -6,9 +6,9 @@ namespace Jalvelix.Enums
     /// </summary>
     public enum UserPreference
     {
-        ActualUsedGasVolumeUnit = (int)PreferenceType.FuelUnit,
-        DistanceUnit = (int)PreferenceType.DistanceUnit,
-        FuelConsumptionUnit = (int)PreferenceType.FuelConsumptionUnit,
+        ActualUsedGasVolumeUnit = PreferenceType.FuelUnit,
+        DistanceUnit = PreferenceType.DistanceUnit,
+        FuelConsumptionUnit = PreferenceType.FuelConsumptionUnit,
         VehicleLogo = 100,
         DefaultDateReportView = 101
     }

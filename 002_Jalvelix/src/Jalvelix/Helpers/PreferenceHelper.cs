@@ -21,7 +21,7 @@ namespace Jalvelix.Helpers
         /// </summary>
         public enum PreferenceType
         {
-            ParkingAmount = (int)Enums.PreferenceType.VehicleParkingFilter
+            ParkingAmount = Enums.PreferenceType.VehicleParkingFilter
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace Jalvelix.EF
 
         public static DateTime? ToNullableDateTime(this string value) => string.IsNullOrEmpty(value) ? (DateTime?)null : value.ToDateTime();
 
-        public static double? ToNullableDouble(this string value) => string.IsNullOrEmpty(value) ? (double?)null : double.Parse(value, CultureInfo.InvariantCulture);
+        public static double? ToNullableDouble(this string value) => string.IsNullOrEmpty(value) ? null : double.Parse(value, CultureInfo.InvariantCulture);
 
         public static int? ToNullableInt(this int? value) => value;
 
