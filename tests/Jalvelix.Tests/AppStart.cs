@@ -26,6 +26,7 @@ namespace Jalvelix.Tests
         /// </summary>
         public static string Launch(bool finishIntro = true)
         {
+            EndSync();
             var folder = Path.Combine(Path.GetTempPath(), "jalvelix-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_APPDATA", folder);
             Restart();
@@ -39,9 +40,16 @@ namespace Jalvelix.Tests
         /// </summary>
         public static void Restart()
         {
+            EndSync();
             UIApplication.SharedApplication.Delegate = new AppDelegate();
             UIApplication.SharedApplication.Delegate.FinishedLaunching(UIApplication.SharedApplication, null);
         }
+
+        /// <summary>
+        /// Waits until the iCloud sync that the app runs in the background has ended, as it ends with the app's process,
+        /// before another start takes the data folder (a failed step of the sync is tried again after a wait).
+        /// </summary>
+        public static void EndSync() => Task.WhenAny(App.ICloudSync, Task.Delay(TimeSpan.FromMinutes(1))).Wait();
 
         /// <summary>
         /// Taps the intro's Get Started and waits until the app has recorded that the intro was shown.

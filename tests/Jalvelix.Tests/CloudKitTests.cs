@@ -51,6 +51,7 @@ namespace Jalvelix.Tests
         /// <summary>Starts the app again on the device (data folder) given.</summary>
         public static void SwitchTo(string device)
         {
+            AppStart.EndSync();
             Environment.SetEnvironmentVariable("XAMARIN_ESSENTIALS_APPDATA", device);
             AppStart.Restart();
         }
