@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
-using System.Linq;
 using System.Windows.Input;
 
 namespace Xamarin.Forms
@@ -200,7 +199,7 @@ namespace Xamarin.Forms
     }
 
     // A colour keeps its alpha, red, green and blue; two colours of the same parts are equal. Hex text is read as
-    // "#RGB", "#ARGB", "#RRGGBB" or "#AARRGGBB" (the "#" may be left out) and written as "#AARRGGBB"; other text,
+    // "#RRGGBB" or "#AARRGGBB" (the "#" may be left out) and written as "#AARRGGBB"; other text,
     // like the default colour (an element's own, where none was set), has no parts.
     public struct Color
     {
@@ -209,8 +208,6 @@ namespace Xamarin.Forms
         public static Color FromHex(string hex)
         {
             var digits = hex.TrimStart('#');
-            if (digits.Length == 3 || digits.Length == 4)
-                digits = string.Concat(digits.Select(d => new string(d, 2)));
             if (digits.Length == 6)
                 digits = "FF" + digits;
             return digits.Length == 8 && uint.TryParse(digits, NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var argb) ? new Color { _Argb = argb } : Default;

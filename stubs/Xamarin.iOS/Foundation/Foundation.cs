@@ -89,9 +89,9 @@ namespace Foundation
 
     public class NSErrorException : Exception
     {
-        public NSErrorException(NSError error) : base(error.LocalizedDescription) => Error = error;
-
-        public NSError Error { get; }
+        public NSErrorException(NSError error) : base(error.LocalizedDescription)
+        {
+        }
     }
 
     public enum NSQualityOfService : long
