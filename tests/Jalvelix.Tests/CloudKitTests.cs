@@ -70,16 +70,16 @@ namespace Jalvelix.Tests
             return db.Preferences.Single(p => p.PreferenceType == (int)type).Value;
         }
 
-        static CKRecord[] Records(CKDatabase database, string recordType)
+        internal static CKRecord[] Records(CKDatabase database, string recordType)
         {
             var records = new System.Collections.Generic.List<CKRecord>();
             database.AddOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { RecordFetched = records.Add });
             return records.ToArray();
         }
 
-        static CKDatabase Private => CKContainer.DefaultContainer.PrivateCloudDatabase;
+        internal static CKDatabase Private => CKContainer.DefaultContainer.PrivateCloudDatabase;
 
-        static CKDatabase Public => CKContainer.DefaultContainer.PublicCloudDatabase;
+        internal static CKDatabase Public => CKContainer.DefaultContainer.PublicCloudDatabase;
 
         static async Task AddRecords()
         {

@@ -5,9 +5,11 @@ using System.Threading.Tasks;
 using Jalvelix.Controls;
 using Jalvelix.EF;
 using Jalvelix.EF.Models;
+using Jalvelix.IContracts;
 using Jalvelix.IViews;
 using Jalvelix.Models;
 using Jalvelix.Pages;
+using Jalvelix.Services;
 using Jalvelix.ViewModels;
 using Plugin.Media;
 using QuickLook;
@@ -117,6 +119,33 @@ namespace Jalvelix.Tests
             var shown = Documents((DocumentsPage)Top());
             await AppStart.Until(() => shown.DocumentBag.Count == 3);
             Assert.Equal(new[] { "IMG_0001", "IMG_0002", "invoice" }, shown.DocumentBag.Select(d => d.Name).OrderBy(n => n));
+        }
+
+        [Fact]
+        public async Task WithICloudOn_TheDocuments_AreSentToTheOwnDatabase_AndReachTheSecondDevice_WithTheirRecord()
+        {
+            CloudKitTests.NewICloudAccount();
+            await CloudKitTests.LaunchWithICloud(async () =>
+            {
+                UIDocumentPickerViewController.Picks.Clear();
+                await ServiceContainer.Resolve<IShopAgent>().AddShopAsync(new Shop { Id = Guid.NewGuid(), Name = "Midas" });
+                await ServiceContainer.Resolve<IVehicleAgent>().AddVehicleAsync(new Vehicle { Id = Guid.NewGuid(), Name = "Daily", IsPrimaryVehicle = true });
+            });
+            AppStart.FinishIntro((AppWalkThru)Application.Current.MainPage);
+            var (form, documents) = await OpenDocuments();
+            UIDocumentPickerViewController.Picks.Enqueue(DeviceFile("invoice.pdf"));
+            await Tap(documents, "FileButton", 1);
+            await SaveRecord(form);
+            await CloudKitTests.Notify();
+
+            Assert.Single(CloudKitTests.Records(CloudKitTests.Private, "SupportingDocument"));
+            Assert.Empty(CloudKitTests.Records(CloudKitTests.Public, "SupportingDocument"));
+            await CloudKitTests.LaunchWithICloud();
+            await AppStart.Until(() => { using var db = Database(); return db.SupportingDocuments.Any(); });
+            using var check = Database();
+            var document = check.SupportingDocuments.Single();
+            Assert.Equal(("invoice", check.Maintenances.Single().Id), (document.Name, document.MaintenanceId.Value));
+            Assert.Equal("the content of invoice.pdf", File.ReadAllText(Stored(document)));
         }
 
         [Fact]

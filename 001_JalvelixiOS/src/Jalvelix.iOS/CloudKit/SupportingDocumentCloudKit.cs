@@ -65,7 +65,7 @@ namespace Jalvelix.iOS.CloudKit
             _Operation.ModifyRecordsCompletionHandler = (saved, ids, error) => OnSaveBatchCompleted(saved, ids, error, source);
 
             _Operation.RecordsToSave = _Group.ToArray();
-            PublicDatabase.AddOperation(_Operation);
+            Database.AddOperation(_Operation);
         }
 
         void OnSaveBatchCompleted(CKRecord[] savedRecords, CKRecordID[] deletedRecordIds, NSError operationError, TaskCompletionSource<LocalizedError> source)
@@ -79,7 +79,7 @@ namespace Jalvelix.iOS.CloudKit
             queryoperation.QueryCompletionHandler = (cursor, error) => OnBatchCompleted(cursor, error, operationQueue, source);
             queryoperation.ResultsLimit = 15;
 
-            PublicDatabase.AddOperation(queryoperation);
+            Database.AddOperation(queryoperation);
         }
 
         async void OnPostFetched(CKRecord item)
@@ -90,6 +90,7 @@ namespace Jalvelix.iOS.CloudKit
             record.RelativePath = item.ValueForKey((NSString)FolderName)?.ToString();
             record.FileName = item.ValueForKey((NSString)FileName)?.ToString();
             record.FileExtension = item.ValueForKey((NSString)FileExtension)?.ToString();
+            record.MaintenanceId = Guid.TryParse(item.ValueForKey((NSString)MaintenanceId)?.ToString(), out var maintenanceId) ? maintenanceId : (Guid?)null;
             record.CreatedDate = DateTime.Parse(item.ValueForKey((NSString)CreatedDate)?.ToString());
             record.LastUpdatedDate = DateTime.Parse(item.ValueForKey((NSString)LastUpdatedDate)?.ToString());
             if (item.ValueForKey((NSString)SupportingDocumentBlob) != null)
@@ -170,7 +171,7 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task PurgeRecord(Guid id)
         {
-            await DeleteRecordAsync(PublicDatabase, id);
+            await DeleteRecordAsync(Database, id);
         }
 
         #endregion
@@ -198,7 +199,9 @@ namespace Jalvelix.iOS.CloudKit
 
         public async Task AddEntries(List<DocumentItem> items, string recordType)
         {
-            var records = await NewRecords(PublicDatabase, items, recordType, item => item.Id, SetRecord);
+            foreach (var item in items.Where(i => i.SupportingDocumentBlob == null && System.IO.File.Exists(i.FilePath)))
+                item.SupportingDocumentBlob = System.IO.File.ReadAllBytes(item.FilePath);
+            var records = await NewRecords(Database, items, recordType, item => item.Id, SetRecord);
             var source = new TaskCompletionSource<LocalizedError>();
             ExcecuteSaveOperation(records, source);
             var result = await source.Task;
@@ -212,7 +215,7 @@ namespace Jalvelix.iOS.CloudKit
             postCursor = null;
             queryError = null;
             var source = new TaskCompletionSource<BagCompletionItem<DocumentItem>>();
-            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))), new NSOperationQueue(), source);
+            ExcecuteQueryOperation(new CKQueryOperation(new CKQuery(recordType, NSPredicate.FromValue(true))) { ZoneId = RecordZoneId }, new NSOperationQueue(), source);
             await source.Task;
             if (queryError != null)
                 throw new InvalidOperationException(queryError.LocalizedDescription);
@@ -247,6 +250,7 @@ namespace Jalvelix.iOS.CloudKit
                 FolderName = document.FolderName,
                 FileName = document.FileName,
                 Extension = document.Extension,
+                MaintenanceId = document.MaintenanceId,
                 CreatedDate = DateTime.Parse(document.CreatedDate.ToString()),
                 LastUpdatedDate = DateTime.Parse(document.LastUpdatedDate.ToString()),
             };
