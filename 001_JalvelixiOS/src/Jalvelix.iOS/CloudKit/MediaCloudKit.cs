@@ -97,11 +97,12 @@ namespace Jalvelix.iOS.CloudKit
                 }
 
 
-                var record = await FetchRecord(_Zone, bags);
+                var record = await NewRecords(Database, bags, RecordType, item => item.Id, SetRecord);
 
                 await ExcecuteDeleteOperation(_Zone, bags);
 
-                await BatchSaveOperation(bags, Vehicles, record, _Zone);
+                foreach (var group in record.Chunk(MaxBatchSize))
+                    await BatchSaveOperation(bags, Vehicles, group.ToList(), _Zone);
 
 
 
@@ -529,7 +530,8 @@ namespace Jalvelix.iOS.CloudKit
         public async Task AddEntries(List<MediaItem> items, string recordType)
         {
             var records = await NewRecords(Database, items, recordType, item => item.Id, SetRecord);
-            await BatchSaveOperation(items, items, records, await SetRecordZone());
+            foreach (var group in records.Chunk(MaxBatchSize))
+                await BatchSaveOperation(items, items, group.ToList(), await SetRecordZone());
         }
 
         public async Task<List<MediaItem>> getNewItemsFromCloudkit(string recordType)
