@@ -259,7 +259,7 @@ namespace Jalvelix.ViewModels
                 {
                    
                     string clearCaption = string.Empty;
-                    await Task.Delay(TimeSpan.FromHours(700), CancellationToken.None);
+                    await Task.Delay(TimeSpan.FromMilliseconds(700), CancellationToken.None);
                     MediaCaption = clearCaption;
                 }
                 catch(Exception e)
