@@ -107,7 +107,7 @@ namespace Jalvelix.iOS.CloudKit
                     IsCompleted = item[IsCompleted] != null ? ((NSNumber)item[IsCompleted]).BoolValue : false,
                     IsDeleted = item[IsDeleted] != null ? ((NSNumber)item[IsDeleted]).BoolValue : false,
                     LastUpdatedDate = _LastModified.ToString("o"),
-                    ServiceDueDate = DateTimeOffset.Parse(item[ServiceDueDate].ToString()).DateTime,
+                    ServiceDueDate = DateTimeOffset.Parse(item[ServiceDueDate].ToString()).LocalDateTime,
                     ServiceTime = item[ServiceTime].ToString(),
                     ShopId = item[ShopId] != null ? Guid.Parse(item[ShopId].ToString()) : Guid.Empty,
                     Title = item[Title] != null ? item[Title].ToString() : string.Empty,
@@ -145,7 +145,7 @@ namespace Jalvelix.iOS.CloudKit
             _Record[EventAlarmType] = new NSNumber(item.EventAlarmType);
             _Record[IsCompleted] = new NSNumber(item.IsCompleted);
             _Record[IsDeleted] = new NSNumber(item.IsDeleted);
-            _Record[ServiceDueDate] = new NSString(item.ServiceDueDate.ToString());
+            _Record[ServiceDueDate] = (NSDate)item.ServiceDueDate;
             _Record[ServiceTime] = new NSString(item.ServiceTime.ToString());
             _Record[ShopId] = new NSString(item.ShopId.ToString());
             _Record[Title] = new NSString(string.IsNullOrEmpty(item.Title) ? string.Empty : item.Title);
