@@ -669,10 +669,6 @@ namespace Jalvelix.iOS.Renderers
             alert.View.AddSubview(captionLabel);
 
             #region Alerts
-            alert.View.CenterXAnchor.ConstraintEqualTo(View.CenterXAnchor).Active = true;
-            alert.View.TrailingAnchor.ConstraintEqualTo(View.TrailingAnchor, 10).Active = true;
-            alert.View.LeadingAnchor.ConstraintEqualTo(View.LeadingAnchor, 10).Active = true;
-
             captionLabel.TranslatesAutoresizingMaskIntoConstraints = false;
             captionLabel.TopAnchor.ConstraintEqualTo(alert.View.TopAnchor, 45).Active = true;
             captionLabel.LeadingAnchor.ConstraintEqualTo(alert.View.LeadingAnchor, 20).Active = true;
@@ -681,6 +677,9 @@ namespace Jalvelix.iOS.Renderers
             #endregion
             PresentViewController(alert, true, () =>
             {
+                alert.View.CenterXAnchor.ConstraintEqualTo(View.CenterXAnchor).Active = true;
+                alert.View.TrailingAnchor.ConstraintEqualTo(View.TrailingAnchor, 10).Active = true;
+                alert.View.LeadingAnchor.ConstraintEqualTo(View.LeadingAnchor, 10).Active = true;
             });
             alert.View.Superview.BackgroundColor = new UIColor(red: 0.25f, green: 0.58f, blue: 0.99f, alpha: 0.10f);
             alert.AddAction(UIAlertAction.Create(Jalvelix.Resx.AppStrings.GlobalOkTitle, UIAlertActionStyle.Cancel, (obj) =>
