@@ -238,6 +238,9 @@ namespace Jalvelix.Services
 		/// <returns>The number of supporting documents successfully updated for the specified maintenance record.</returns>
 		public async Task<int> UpdateSupportingDocumentsAsync(Guid id, List<Guid> supportingDocumentsIds)
 		{
+			foreach (var supportingDocument in await _UnitOfWork.SupportingDocumentRepository.GetSupportingDocumentsByMaintenanceIdAsync(id))
+				if (!supportingDocumentsIds.Contains(supportingDocument.Id))
+					supportingDocument.MaintenanceId = null;
 			foreach (var supportingDocumentId in supportingDocumentsIds)
 				await _UnitOfWork.SupportingDocumentRepository.AssociateSupportingDocumentWithMaintenanceAsync(id, supportingDocumentId);
 			return await _UnitOfWork.Commit();
