@@ -491,7 +491,10 @@ namespace Jalvelix.iOS.CloudKit
             qo.QueryCompletionHandler = (cursor, error) =>
             {
                 completion?.Invoke(cursor, error);
-                done.Set();
+                if (cursor != null)
+                    PublicCloudDatabase.AddOperation(new CKQueryOperation(cursor) { DesiredKeys = qo.DesiredKeys, RecordFetchedHandler = qo.RecordFetchedHandler, QueryCompletionHandler = qo.QueryCompletionHandler });
+                else
+                    done.Set();
             };
             _Vehicles = new List<Vehicle>();
             PublicCloudDatabase.AddOperation(qo);
