@@ -59,9 +59,12 @@ namespace Jalvelix.iOS.CloudKit
         public async Task AddEntries(List<ScheduledServiceItem> items, string recordType)
         {
             var records = await NewRecords(_Database, items, recordType, item => item.Id, SetRecord);
-            var source = new TaskCompletionSource<Jalvelix.iOS.Enums.Error>();
-            ExcecuteSaveOperation(records, source);
-            await source.Task;
+            foreach (var group in records.Chunk(MaxBatchSize))
+            {
+                var source = new TaskCompletionSource<Jalvelix.iOS.Enums.Error>();
+                ExcecuteSaveOperation(group.ToList(), source);
+                await source.Task;
+            }
         }
 
         public async Task<List<ScheduledServiceItem>> getNewItemsFromCloudkit(string recordType)

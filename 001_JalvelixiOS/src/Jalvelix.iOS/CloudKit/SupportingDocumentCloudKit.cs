@@ -202,11 +202,14 @@ namespace Jalvelix.iOS.CloudKit
             foreach (var item in items.Where(i => i.SupportingDocumentBlob == null && System.IO.File.Exists(i.FilePath)))
                 item.SupportingDocumentBlob = System.IO.File.ReadAllBytes(item.FilePath);
             var records = await NewRecords(Database, items, recordType, item => item.Id, SetRecord);
-            var source = new TaskCompletionSource<LocalizedError>();
-            ExcecuteSaveOperation(records, source);
-            var result = await source.Task;
-            if (result.IsError)
-                throw new InvalidOperationException(result.Error.LocalizedDescription);
+            foreach (var group in records.Chunk(MaxBatchSize))
+            {
+                var source = new TaskCompletionSource<LocalizedError>();
+                ExcecuteSaveOperation(group.ToList(), source);
+                var result = await source.Task;
+                if (result.IsError)
+                    throw new InvalidOperationException(result.Error.LocalizedDescription);
+            }
         }
 
         public async Task<List<DocumentItem>> getNewItemsFromCloudkit(string recordType)

@@ -552,10 +552,13 @@ namespace Jalvelix.iOS.CloudKit
         public async Task AddEntries(List<VehicleItem> items, string recordType)
         {
             var records = await NewRecords(PublicCloudDatabase, items, recordType, item => item.Id, SetRecord);
-            var source = new TaskCompletionSource<Error>();
-            ExcecuteSaveOperation(records, source);
-            if (await source.Task != Error.Sucess)
-                throw new InvalidOperationException("iCloud did not save the vehicles.");
+            foreach (var group in records.Chunk(MaxBatchSize))
+            {
+                var source = new TaskCompletionSource<Error>();
+                ExcecuteSaveOperation(group.ToList(), source);
+                if (await source.Task != Error.Sucess)
+                    throw new InvalidOperationException("iCloud did not save the vehicles.");
+            }
         }
 
         public async Task<List<VehicleItem>> getNewItemsFromCloudkit(string recordType)

@@ -211,10 +211,13 @@ namespace Jalvelix.iOS.CloudKit
         public async Task AddEntries(List<MaintenanceItem> items, string recordType)
         {
             var records = await NewRecords(_CloudContainer.PrivateCloudDatabase, items, recordType, item => item.Id, SetRecord);
-            var source = new TaskCompletionSource<Error>();
-            ExcecuteSaveOperation(records, source);
-            if (await source.Task != Error.None)
-                throw new InvalidOperationException("iCloud did not save the maintenance records.");
+            foreach (var group in records.Chunk(MaxBatchSize))
+            {
+                var source = new TaskCompletionSource<Error>();
+                ExcecuteSaveOperation(group.ToList(), source);
+                if (await source.Task != Error.None)
+                    throw new InvalidOperationException("iCloud did not save the maintenance records.");
+            }
         }
 
         public async Task<List<MaintenanceItem>> getNewItemsFromCloudkit(string recordType)
