@@ -181,14 +181,11 @@ namespace Jalvelix.iOS.CloudKit
         public Task<int> GetUntransmittedCount() => _DbContext.CountUntransmitted<SupportingDocument>();
 
         /// <summary>
-        /// The documents not sent yet, with their files.
+        /// The documents not sent yet; AddEntries reads their files.
         /// </summary>
         public async Task<List<DocumentItem>> GetForTransmission()
         {
-            var items = (await _DbContext.GetUntransmitted<SupportingDocument>()).Select(d => new DocumentItem(d)).ToList();
-            foreach (var item in items.Where(i => System.IO.File.Exists(i.FilePath)))
-                item.SupportingDocumentBlob = System.IO.File.ReadAllBytes(item.FilePath);
-            return items;
+            return (await _DbContext.GetUntransmitted<SupportingDocument>()).Select(d => new DocumentItem(d)).ToList();
         }
 
         public Task<List<SupportingDocument>> GetEntityFromUries(List<DocumentItem> items) => Task.FromResult(items.Select(i => i.ToEF()).ToList());
